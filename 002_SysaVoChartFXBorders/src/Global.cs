@@ -1,0 +1,250 @@
+using System;
+using System.Resources;
+using System.Reflection;
+using System.Globalization;
+using System.Xml.Serialization;
+using System.Drawing;
+using SysaVo.ChartFX.Base;
+
+namespace SysaVo.ChartFX.Borders
+{
+    internal sealed class BorderHelper
+    {
+        #region Private Fields
+        private static ResourceManager resMgr;
+        private static ResourceSet resSet;
+        #endregion Private Fields
+
+        #region Internal Methods
+
+        #region GetResourceBaseName(string name)
+        internal static string GetResourceBaseName(string name)
+        {
+            // Resources live under the namespace of ImageBorderType, which is
+            // SysaVo.ChartFX.Borders.
+            Type typ = ImageBorderType.Embed.GetType();
+            return typ.Namespace + "." + name;
+        }
+        #endregion GetResourceBaseName(string name)
+
+        #region CreateResourceManager(string name)
+        internal static ResourceManager CreateResourceManager(string name)
+        {
+            return new ResourceManager(GetResourceBaseName(name),
+                                       Assembly.GetExecutingAssembly());
+        }
+        #endregion CreateResourceManager(string name)
+
+        #region GetBitmapResource(string name)
+        internal static object GetBitmapResource(string name)
+        {
+            // The manager and set are created from the first name requested and cached. Later
+            // names are looked up in that same set.
+            if (resSet == null)
+            {
+                resMgr = CreateResourceManager(name);
+                resSet = resMgr.GetResourceSet(CultureInfo.InvariantCulture, true, true);
+            }
+            // ".bmp" is appended to the key. A missing entry returns null.
+            return (resSet.GetObject(name + ".bmp"));
+        }
+        #endregion GetBitmapResource(string name)
+
+        #region GetExtractorChain(IBorderSource extractor, string sName)
+        internal static IBorderSource GetExtractorChain(IBorderSource extractor, string sName)
+        {
+            // Only a leading ';' starts a list. Any other name, or an empty one, goes to a single
+            // extractor.
+            if (sName == "" || sName[0] != ';')
+            {
+                return extractor.GetExtractor(sName);
+            }
+
+            CompositeBorderSource chain = new CompositeBorderSource();
+            int iLength = sName.Length;
+            int iFirst = 1;
+            // ";A;B" adds sources for "A" then "B". A trailing ';' stops the loop because iFirst
+            // reaches the length. An empty segment, as in ";;A", passes "" on.
+            while (iFirst < iLength)
+            {
+                int iLength2;
+                string sPath;
+
+                int iLast = sName.IndexOf(';', iFirst);
+                if (iLast == -1)
+                {
+                    iLength2 = iLength - iFirst;
+                }
+                else
+                {
+                    iLength2 = iLast - iFirst;
+                }
+
+                sPath = sName.Substring(iFirst,iLength2);
+
+                // A null from GetExtractor is still added, and the composite will call into it.
+                chain.AddSource(extractor.GetExtractor(sPath));
+
+                if (iLast == -1) break;
+
+                iFirst = iLast + 1;
+            }
+            return chain;
+        }
+        #endregion GetExtractorChain(IBorderSource extractor, string sName)
+
+        internal static void PaintBorder(ref PaintInfo pi, ref Rectangle outer, IAdornment decorations, Color back, IAdornmentHost host)
+        {
+            ToolBorder border = pi.adornmentInfo.toolBorder;
+            
+            // Adornments may paint the back and report Handled, which skips the fill. ForcedBorder
+            // always uses the plain fill.
+            if (decorations != null && border != ToolBorder.ForcedBorder && (decorations.Draw(AdornmentItem.Back, pi.g, ref outer, ref pi.adornmentInfo, ref pi) & AdornmentFlags.Handled) != 0)
+            {
+                return;
+            }
+
+            // A color that isn't fully opaque needs the host's background painted first so the
+            // fill blends over it.
+            if (back.A != 255 && host != null)
+            {
+                host.PaintBackground(ref pi, ref outer, border);
+            }
+
+            // The brush is disposed after one fill. If FillRectangle throws, it is left for the
+            // finalizer.
+            Brush brush = new SolidBrush(back);
+            pi.g.FillRectangle(brush, outer);
+            brush.Dispose();
+        }
+        #endregion Internal Methods
+    }
+
+    #region Structures
+    internal enum BorderSide
+    {
+        Inner                       = 0x01,
+        Outer                       = 0x02
+    }
+
+    internal enum BorderEdges
+    {
+        Left                        = 0x01,
+        Top                         = 0x02,
+        Right                       = 0x04,
+        Bottom                      = 0x08
+    }
+
+    internal struct BorderInsets
+    {
+        public int X;
+        public int Y;
+        public int Width;
+        public int Height;
+        public BorderEdges Edges;
+    };
+
+    internal enum BorderStyleFlags
+    {
+        /// <summary>
+        /// The high byte holds the Flag bits and the low byte a Mode number. Each Combo value is
+        /// one of each, e.g. 0x1101 is Flag4096 with Mode1.
+        /// </summary>
+        Flag256                     = 0x0100,
+        Flag512                     = 0x0200,
+        Flag1024                    = 0x0400,
+        Flag2048                    = 0x0800,
+        Flag4096                    = 0x1000,
+        Flag8192                    = 0x2000,
+        Flag16384                   = 0x4000,
+        Flag32768                   = 0x8000,
+        HighByteMask                = 0xff00,
+        Mode1                       = 0x01,
+        Mode2                       = 0x02,
+        Mode3                       = 0x03,
+        Mode4                       = 0x04,
+        Mode5                       = 0x05,
+        Mode6                       = 0x06,
+        Mode7                       = 0x07,
+        Mode8                       = 0x08,
+        Mode9                       = 0x09,
+        Mode10                      = 0x0A,
+        Mode11                      = 0x0B,
+        Mode12                      = 0x0C,
+        Mode13                      = 0x0D,
+        Mode14                      = 0x0E,
+        Mode15                      = 0x0F,
+        Mode16                      = 0x10,
+        Mode17                      = 0x11,
+        Mode18                      = 0x12,
+        Mode19                      = 0x13,
+        Mode20                      = 0x14,
+        Mode21                      = 0x15,
+        Mode22                      = 0x16,
+        Mode31                      = 0x1f,
+        Combo4353                   = 0x1101,
+        Combo8450                   = 0x2102,
+        Combo16643                  = 0x4103,
+        Combo4612                   = 0x1204,
+        Combo16901                  = 0x4205,
+        Combo5126                   = 0x1406,
+        Combo9223                   = 0x2407,
+        Combo17416                  = 0x4408,
+        Combo2057                   = 0x0809,
+        Combo2058                   = 0x080a,
+        Combo2059                   = 0x080b,
+        Combo32780                  = 0x800c,
+        Combo32781                  = 0x800d,
+        Combo32782                  = 0x800e,
+        Combo4367                   = 0x110f,
+        Combo16656                  = 0x4110,
+        Combo5137                   = 0x1411,
+        Combo17426                  = 0x4412,
+        Combo275                    = 0x0113,
+        Combo4116                   = 0x1014,
+        Combo16405                  = 0x4015,
+        Combo1046                   = 0x0416
+    }
+
+    internal enum BorderDrawFlags
+    {
+        Option1                     = 0x0001,
+        Option2                     = 0x0002,
+        Option4                     = 0x0004,
+        Option8                     = 0x0008,
+        Option16                    = 0x0010,
+        Option32                    = 0x0020,
+        Option64                    = 0x0040,
+        Option128                   = 0x0080,
+        Option256                   = 0x0100,
+        /// <summary>
+        /// Same value as Option256. Both names compare equal.
+        /// </summary>
+        LegacyOption256             = 0x0100,
+        Option512                   = 0x0200,
+        Option1024                  = 0x0400
+    }
+
+    internal struct BorderLayoutInfo
+    {
+        public int X;
+        public int Y;
+        public BorderStyleFlags LeftStyle;
+        public BorderStyleFlags TopStyle;
+        public BorderStyleFlags RightStyle;
+        public BorderStyleFlags BottomStyle;
+        public BorderStyleFlags InnerStyle;
+        public BorderStyleFlags OuterStyle;
+        public BorderStyleFlags CaptionStyle;
+        public BorderStyleFlags ShadowStyle;
+        public BorderSide Side;
+        public Color PrimaryColor;
+        public Color SecondaryColor;
+        public bool IsVisible;
+        public int PaddingLeft;
+        public int PaddingTop;
+        public int PaddingRight;
+        public int PaddingBottom;
+    }
+    #endregion Structures
+}
