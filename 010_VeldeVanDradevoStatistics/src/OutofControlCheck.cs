@@ -538,9 +538,7 @@ namespace VeldeVan.Dradevo.Statistics
 			{
 				if (m_bHaveLimits)
 				{
-					// Note iCnt > 1, so the oldest existing point is never tested against the
-					// limits during this replay.
-					if (iCnt > 1 && bPerformExceedsLimits)
+					if (iCnt >= 1 && bPerformExceedsLimits)
 					{
 						CheckBeyondLimits(m_Limits, m_Buffer, i, mOutOfControlArray, ref m_OutOfControlCounts.TotalOutOfControlCount, ref m_OutOfControlCounts.BeyondLimitsCount);
 					}
