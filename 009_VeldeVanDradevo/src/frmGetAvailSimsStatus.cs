@@ -122,9 +122,9 @@ namespace VeldeVan.Dradevo
 		private void frmGetAvailSimsStatus_Load(object sender, System.EventArgs e)
 		{
 			m_WebService = new GetSimulators();
-			// the service's address is the program's setting, so each machine can point it at its
-			// own service
-			m_WebService.Url = ConfigurationManager.AppSettings["GetSimulatorsUrl"];
+			// The service's address is a setting in the program's own config file (read from
+			// beside this assembly, so a test host loading it reads the same file).
+			m_WebService.Url = ConfigurationManager.OpenExeConfiguration(typeof(GetSimulators).Assembly.Location).AppSettings.Settings["GetSimulatorsUrl"].Value;
 
 			if (m_iMode == 2)
 			{
