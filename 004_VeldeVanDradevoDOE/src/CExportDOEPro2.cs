@@ -6,9 +6,8 @@ using System.Xml;
 using System.Xml.Serialization;
 
 using VeldeVan.Dradevo;
-using VeldeVan.Dradevo.Output;
+using VeldeVan.Dradevo.Outputs;
 using VeldeVan.Dradevo.Inputs;
-using VeldeVan.Dradevo.EvalEquation;
 
 using FlexCel.Core;
 using FlexCel.XlsAdapter;

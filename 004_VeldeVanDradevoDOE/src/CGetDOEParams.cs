@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 
 using VeldeVan.Dradevo;
-using VeldeVan.Dradevo.Output;
+using VeldeVan.Dradevo.Outputs;
 using VeldeVan.Dradevo.Inputs;
 using VeldeVan.Dradevo.EvalEquation;
 

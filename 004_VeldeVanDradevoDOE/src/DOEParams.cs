@@ -3,9 +3,8 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 
 using VeldeVan.Dradevo;
-using VeldeVan.Dradevo.Output;
+using VeldeVan.Dradevo.Outputs;
 using VeldeVan.Dradevo.Inputs;
-using VeldeVan.Dradevo.EvalEquation;
 
 namespace VeldeVan.Dradevo.DOE
 {

@@ -16,7 +16,7 @@ namespace VeldeVan.Dradevo.DOE
 		string[] m_strFactorNames;
 		double[] m_dMin;
 		double[] m_dMax;
-		Dradevo.Inputs.InputType[] m_TypeInputs;
+		InputType[] m_TypeInputs;
 		int m_iNumFactors;
 		public double[] m_dLow;
 		public double[] m_dHigh;
@@ -25,7 +25,7 @@ namespace VeldeVan.Dradevo.DOE
 		int  m_NumLevels;
 
 
-		public frmGetLowsAndHighs(int NumLevels,string[] FactorNames,double[] Min,double[] Max,Dradevo.Inputs.InputType[] TypeInputs)
+		public frmGetLowsAndHighs(int NumLevels,string[] FactorNames,double[] Min,double[] Max,InputType[] TypeInputs)
 		{
 			//
 			// Required for Windows Form Designer support
@@ -180,7 +180,7 @@ namespace VeldeVan.Dradevo.DOE
 				gridControl1[i+1,1].BackColor= Color.LightGray;
 				gridControl1[i+1,1].Enabled=false;
 				// Binomial factors are shown fixed at their min and max and cannot be edited.
-				if(m_TypeInputs[i]==Dradevo.Inputs.InputType.Binomial)
+				if(m_TypeInputs[i]==InputType.Binomial)
 				{
 					gridControl1[i+1,1].Text = m_strFactorNames[i] + " (Fixed)";
 
@@ -197,7 +197,7 @@ namespace VeldeVan.Dradevo.DOE
 					gridControl1[i+1,3].BackColor = Color.LightGray;
 
 				}
-				else if(m_TypeInputs[i]==Dradevo.Inputs.InputType.Integer)
+				else if(m_TypeInputs[i]==InputType.Integer)
 				{
 
 					gridControl1[i+1,1].Text=m_strFactorNames[i] + " (Integer Only)";
@@ -256,7 +256,7 @@ namespace VeldeVan.Dradevo.DOE
 		{
 			if(ValidateandReadGrid())
 			{
-				m_ExitStatus=Dradevo.Base.ExitStatus.ClickNext;
+				m_ExitStatus=ExitStatus.ClickNext;
 				// The form is hidden rather than closed, so the caller can still read m_dLow and
 				// m_dHigh.
 				this.Visible=false;
@@ -321,14 +321,14 @@ namespace VeldeVan.Dradevo.DOE
 
 				// Binomial factors can only be two-level. This check runs after the range checks,
 				// which such factors always pass because their cells are fixed at min and max.
-				if(m_NumLevels==3 & m_TypeInputs[i]==Dradevo.Inputs.InputType.Binomial)
+				if(m_NumLevels==3 & m_TypeInputs[i]==InputType.Binomial)
 				{
 					bOK=false;
 					MessageBox.Show("Factor " + m_strFactorNames[i] + " is a binomial input and can not be at three levels. Change to a two level design or do not include a binomial factor. ");
 					break;
 				}
 
-				if(m_NumLevels==3 & m_TypeInputs[i]==Dradevo.Inputs.InputType.Integer)
+				if(m_NumLevels==3 & m_TypeInputs[i]==InputType.Integer)
 				{
 					// A three-level design puts an integer factor's mid point at (low + high) / 2,
 					// so high minus low must be even. For example, low 1 and high 5 give a mid
