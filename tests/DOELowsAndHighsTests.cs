@@ -24,7 +24,8 @@ namespace Dradevo.Tests
 			timer.Interval = 50;
 			timer.Tick += delegate
 			{
-				foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
+				foreach (Form open in Application.OpenForms.Cast<Form>()
+					.Where(f => f != form && !f.InvokeRequired && f.GetType().FullName.StartsWith("System.Windows.Forms.MessageBox")).ToList())
 				{
 					strMessage += string.Join(" ", open.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
 						.Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(open)));
