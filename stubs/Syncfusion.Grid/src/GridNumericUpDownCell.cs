@@ -14,8 +14,9 @@ namespace Syncfusion.Windows.Forms.Grid
 
 		public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
 		{
-			base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
-			NumericUpDown spin = (NumericUpDown)DataGridView.EditingControl;
+			// The text box cell's own set-up is not called: it would put a text box in place of the spin box.
+			GridNumericUpDownEditingControl spin = (GridNumericUpDownEditingControl)DataGridView.EditingControl;
+			spin.ApplyCellStyleToEditingControl(dataGridViewCellStyle);
 			GridNumericUpDownCellInfo info = ((GridControl)DataGridView.Parent)[rowIndex + 1, ColumnIndex + 1].NumericUpDown;
 			decimal dValue;
 			if (!decimal.TryParse(Convert.ToString(initialFormattedValue), out dValue))
