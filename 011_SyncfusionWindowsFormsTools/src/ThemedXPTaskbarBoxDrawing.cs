@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Security.Permissions;
-using Syncfusion.Diagnostics;
 
 namespace Syncfusion.Windows.Forms.Tools
 {

@@ -8,7 +8,6 @@ using System.ComponentModel.Design.Serialization;
 using System.Drawing.Drawing2D;
 
 using Syncfusion.ComponentModel;
-using Syncfusion.Diagnostics;
 using Syncfusion.Runtime.InteropServices;
 using Syncfusion.Windows.Forms.Design;
 using Syncfusion.Windows.Forms.Tools;

@@ -9,15 +9,11 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 
-using Syncfusion.Runtime;
 using Syncfusion.Windows.Forms;
 using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.ComponentModel;
 using Syncfusion.Runtime.Serialization;
 using Syncfusion.Collections;
-using Syncfusion.Windows.Forms.Grid;
-using Syncfusion.Drawing;
-using Syncfusion.Diagnostics;
 using Syncfusion.Documentation;
 #endregion
 
@@ -1102,7 +1098,7 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 
 			formFullName = Form.GetType().FullName;
 
-			// At run time this does not create a command bar manager. CreateCommandBarManager only
+			// At run time this does not create a command bar manager. CreateCommandBarManager
 			// builds one in design mode, and otherwise creation is deferred to FormLoaded or
 			// GetCommandBarManager.
 			if (commandBarManager == null)
@@ -1114,9 +1110,10 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 		[DocumentationExclude()]
 		protected virtual void CreateCommandBarManager()
 		{
-			// Both conditions are required. At run time a child manager borrows the main frame's
-			// command bar manager through GetCommandBarManager.
-			if (DesignMode && Form != null)
+			// At run time a child manager borrows the main frame's command bar manager through
+			// GetCommandBarManager; a form without a main frame gets its own once its window
+			// exists (from FormLoaded), when its MDI parent, if any, is known.
+			if (Form != null && (DesignMode || (Form.IsHandleCreated && MainFrameBarManager == null)))
 				commandBarManager = new CommandBarManager(Form, this);
 		}
         /// <summary>
@@ -1129,7 +1126,7 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 			{
 				// The manager creates its own command bar manager only at design time or when it
 				// is the main frame. Other managers return the main frame's instance and do not
-				// cache it, and without a main frame the result is null.
+				// cache it, and without a main frame the result is the one built in FormLoaded.
 				if (DesignMode || MainFrameBarManager == this)
 					CreateCommandBarManager();
 				else if (MainFrameBarManager != null)
@@ -1234,6 +1231,10 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 				highPriorityFilter.Dispose();
 				highPriorityFilter = null;
 			}
+
+			// A form without a main frame has nothing to unbind from or report to.
+			if (this.MainFrameBarManager == null)
+				return;
 
 			// Unbind from the MainFrameBarManager's PropertyChanged, CustomizingItemChanged events if 
 			// this bar is added on this form and the BarManager is not the MainFrameBarManager

@@ -14,7 +14,6 @@ using System.Drawing.Drawing2D;
 using Syncfusion.Collections;
 using Syncfusion.Runtime.InteropServices;
 using Syncfusion.Windows.Forms;
-using Syncfusion.Windows.Forms.VisualStyles;
 
 namespace Syncfusion.Windows.Forms.Tools.XPMenus
 {

@@ -11,7 +11,6 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 	using System.Text;
 	using Syncfusion.Runtime.Serialization;
 	using System.ComponentModel.Design.Serialization;
-	using Syncfusion.Windows.Forms.Grid;
 	using Syncfusion;
 
 	using Syncfusion.ComponentModel;
@@ -19,7 +18,6 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 	using Syncfusion.Windows.Forms;
 	using Syncfusion.Windows.Forms.Tools;
 	using Syncfusion.Windows.Forms.Tools.XPMenus.Helpers;
-	using Syncfusion.Windows.Forms.Tools.XPMenus.Enums;
 	using Syncfusion.Windows.Forms.Tools.XPMenus;
 	using Syncfusion.Windows.Forms.Tools.XPMenus.MultiDoc;
 	
@@ -1372,7 +1370,7 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 		[DocumentationExcludeAttribute]
 		public void RecordInsert(BarItem sourceItem, BarItem adjacentItem, IBarItemContainer destinationItem, bool beforeOrAfter)
 		{
-			UpdateType updateType = beforeOrAfter ? UpdateType.InsertItemBefore : UpdateType.InsertItemAfter;
+			UpdateType updateType = beforeOrAfter ? UpdateType.InsertBefore : UpdateType.InsertAfter;
 			RecordCommon(sourceItem, adjacentItem, destinationItem, updateType, null);
 
 		}
