@@ -1342,7 +1342,7 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 			// active MDI child of the active container. This stops two open forms that define the
 			// same key from both reacting.
 			if (shortcuts[(int)key] != null && Form != null &&
-				(Form.ActiveForm == Form || (Form.ActiveForm.IsMdiContainer && Form.ActiveForm.ActiveMdiChild == Form)))
+				(Form.ActiveForm == Form || (Form.ActiveForm != null && Form.ActiveForm.IsMdiContainer && Form.ActiveForm.ActiveMdiChild == Form)))
 			{
 				BarItem item = shortcuts[(int)key] as BarItem;
 				// A disabled item still consumes the lookup but returns false, so the key goes on
