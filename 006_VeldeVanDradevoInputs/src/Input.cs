@@ -5,10 +5,10 @@ namespace VeldeVan.Dradevo.Inputs
 {
 	public enum TypeStandardDev
 	{
-		Local = 1,
-		OtherControl = 2,
-		None = 3,
-		IsStandardDev = 4
+		ValueStandardDev = 1,
+		OutputStandardDev = 2,
+		nStandardDev = 3,
+		InputStandardDev = 4
 	}
 
 	public class Input
