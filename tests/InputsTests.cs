@@ -7,6 +7,7 @@ using Xunit;
 
 namespace Dradevo.Tests
 {
+	[Collection("WinForms")]
 	public class InputsTests
 	{
 		/// <summary>

@@ -186,7 +186,7 @@ namespace JalveVex.Win.Widgets
 		Color activeColor = Color.Lime;
 		Color inactiveColor = Color.FromArgb(0,48,0);
 
-		public LEDDigits(Control owner)
+		internal LEDDigits(Control owner)
 		{
 			this.owner = owner;
 		}

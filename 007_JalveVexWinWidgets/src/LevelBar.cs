@@ -190,10 +190,6 @@ namespace JalveVex.Win.Widgets
 				Invalidate();
 			}
 		}
-		public bool ShouldSerializeStartColor()
-		{
-			return startColor != Color.Lime;
-		}
 		Color middleColor = Color.Yellow;
 		[Category("Appearance")]
 		[Description("Colour halfway up the column")]
@@ -208,10 +204,6 @@ namespace JalveVex.Win.Widgets
 				Invalidate();
 			}
 		}
-		public bool ShouldSerializeMiddleColor()
-		{
-			return middleColor != Color.Yellow;
-		}
 		Color endColor = Color.Red;
 		[Category("Appearance")]
 		[Description("Colour at the top of the column")]
@@ -225,10 +217,6 @@ namespace JalveVex.Win.Widgets
 				endColor = value;
 				Invalidate();
 			}
-		}
-		public bool ShouldSerializeEndColor()
-		{
-			return endColor != Color.Red;
 		}
 		#endregion public members
 	}
