@@ -19,6 +19,8 @@ namespace Dradevo.Tests
 		[Fact]
 		public void WizardFetchesTheChosenSimulatorAndSavesIt()
 		{
+			// the completions of the client's async calls come back on the dialogs' thread, as in the program
+			SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
 			string strBase = AppDomain.CurrentDomain.BaseDirectory;
 			SimData pSample = new SimData();
 			pSample.ReadXml(Path.Combine(strBase, "Simulators", "CoffeeRoaster.xml"));
