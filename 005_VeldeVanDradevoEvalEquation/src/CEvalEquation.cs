@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Collections;
-using info.lundin.Math;
+using info.lundin.math;
 using VeldeVan.Dradevo.Inputs;
 using VeldeVan.Dradevo.Outputs;
 
@@ -179,7 +179,10 @@ namespace VeldeVan.Dradevo.EvalEquation
 			double ret = 0;
 			try
 			{
-				ret = m_Parser.Parse(In_strEquation, m_HashTable);
+				m_Parser.Values.Clear();
+				foreach (DictionaryEntry Entry in m_HashTable)
+					m_Parser.Values.Add((string)Entry.Key, Convert.ToDouble(Entry.Value));
+				ret = m_Parser.Parse(In_strEquation);
 				// Results are stored as strings because the table is filled the same way as the
 				// inputs and passed straight to the parser.
 				m_HashTable[EquationName] = (ret).ToString();

@@ -13,7 +13,7 @@ namespace VeldeVan.Dradevo.Outputs
 	public enum TypeOutput
 	{
 		Variable=1,
-		Attribute=2,
+		AttributeOut=2,
 		AttributeTotal=3
 	}
 	/// <summary>
@@ -208,7 +208,7 @@ namespace VeldeVan.Dradevo.Outputs
 		/// </summary>
 		public Output(TypeOutput typeOutput,string NameInEquation, bool visible, string equation)
 		{			
-			if(typeOutput==TypeOutput.Attribute)
+			if(typeOutput==TypeOutput.AttributeOut)
 			{				
 				m_TypeOutput=typeOutput;
 				m_strNameInEquation=NameInEquation.ToLower();

@@ -11,7 +11,7 @@ namespace VeldeVan.Dradevo
 	/// <summary>
 	/// The main window: an MDI parent whose menus reach every operation of the open simulator.
 	/// </summary>
-	public class frmMain : System.Windows.Forms.Form
+	public partial class frmMain : System.Windows.Forms.Form
 	{
 		// CAnimation hands these two to CInInstruments, which places the input instruments with them
 		public System.Windows.Forms.TabControl tabControl;
@@ -28,6 +28,7 @@ namespace VeldeVan.Dradevo
 		private Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem parentData;
 		private Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem parentExport;
 		private Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem parentStatistics;
+		private Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem parentSelectOutput;
 		private Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem parentDOE;
 		private Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem parentHelp;
 		private Syncfusion.Windows.Forms.Tools.XPMenus.BarItem menuOpen;
@@ -92,6 +93,7 @@ namespace VeldeVan.Dradevo
 			this.parentData = new Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem();
 			this.parentExport = new Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem();
 			this.parentStatistics = new Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem();
+			this.parentSelectOutput = new Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem();
 			this.parentDOE = new Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem();
 			this.parentHelp = new Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem();
 			this.menuOpen = new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem();
@@ -142,6 +144,7 @@ namespace VeldeVan.Dradevo
 				this.parentData,
 				this.parentExport,
 				this.parentStatistics,
+				this.parentSelectOutput,
 				this.parentDOE,
 				this.parentHelp,
 				this.menuOpen,
@@ -379,10 +382,17 @@ namespace VeldeVan.Dradevo
 			this.parentStatistics.CategoryIndex = 0;
 			this.parentStatistics.ID = "&Statistics";
 			this.parentStatistics.Items.AddRange(new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem[] {
+				this.parentSelectOutput,
 				this.menuControlChart,
 				this.menuHistogram,
 				this.menuCpk});
 			this.parentStatistics.Text = "&Statistics";
+			// 
+			// parentSelectOutput
+			// 
+			this.parentSelectOutput.CategoryIndex = 0;
+			this.parentSelectOutput.ID = "&Output";
+			this.parentSelectOutput.Text = "&Output";
 			// 
 			// menuControlChart
 			// 

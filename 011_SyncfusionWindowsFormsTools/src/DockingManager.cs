@@ -66,9 +66,16 @@ namespace Syncfusion.Windows.Forms.Tools
 				parent.Controls.Add(ctrl);
 			if (pSplitter.Parent != parent)
 				parent.Controls.Add(pSplitter);
-			// docking works from the end of the control list: the control first, then its splitter
-			pSplitter.SendToBack();
-			ctrl.SendToBack();
+			// docking works from the back of the z-order: bars already docked keep their edge, the
+			// control comes next, then its splitter, and a filling control (the MDI client) last
+			ctrl.BringToFront();
+			pSplitter.BringToFront();
+			ArrayList Fill = new ArrayList();
+			foreach (Control child in parent.Controls)
+				if (child.Dock == DockStyle.Fill)
+					Fill.Add(child);
+			foreach (Control child in Fill)
+				child.BringToFront();
 			SetDockVisibility(ctrl, true);
 		}
 
