@@ -52,6 +52,13 @@ namespace SysaVo.ChartFX
 		Focused = 0x040000,
 		Disabled = 0x080000,
 		Selected = 0x100000,
+		DataLoading = 0x200000,
+		GalleryChanged = 0x400000,
+		HandleObjects = 0x800000,
+		HasUrls = 0x1000000,
+		HtmlRequired = 0x2000000,
+		InChartChanged = 0x4000000,
+		Posting = 0x8000000,
 	}
 
 	[Flags]
@@ -69,6 +76,22 @@ namespace SysaVo.ChartFX
 		Fill = 256,
 		Stretch = 512,
 		Wrap = 1024,
+		/// <summary>
+		/// Data states from here on; they are persisted with the data.
+		/// </summary>
+		HasData = 0x0800,
+		AutoScale = 0x1000,
+		Cleared = 0x2000,
+		InitEmpty = 0x4000,
+		Looped = 0x8000,
+		PointsAppended = 0x10000,
+		PointsInserted = 0x20000,
+		PointsChanged = 0x40000,
+		SeriesChanged = 0x80000,
+		VariablePoints = 0x100000,
+		UpdatePending = 0x200000,
+		XYPRESENT = 0x400000,
+		Data = 0x800000,
 	}
 
 	[Flags]
@@ -91,6 +114,16 @@ namespace SysaVo.ChartFX
 		Inset = 8192,
 		Outset = 16384,
 		Groove = 32768,
+		/// <summary>
+		/// Axis painting and hit-test bits from here on.
+		/// </summary>
+		Labels = 0x10000,
+		Overlay = 0x20000,
+		AxisHit = 0x40000,
+		LabelHit = 0x80000,
+		NoGrid = 0x100000,
+		Default = Labels,
+		DefaultWithUI = Labels | Overlay,
 	}
 
 	/// <summary>
@@ -102,6 +135,15 @@ namespace SysaVo.ChartFX
 		Right = 2,
 		Bottom = 4,
 		Left = 8,
+		/// <summary>
+		/// Refresh requests for the design-time data from here on.
+		/// </summary>
+		PreserveData = 16,
+		Refresh = 32,
+		KeepRange = 64,
+		NoAutoScale = 128,
+		This = 256,
+		Range = 512,
 	}
 
 	internal enum ItemKind
@@ -111,12 +153,17 @@ namespace SysaVo.ChartFX
 		Pair = 2,
 		Triple = 3,
 		Quad = 4,
+		/// <summary>
+		/// The extension list of IMouseX handlers (slot 2 of ExtensionCollection).
+		/// </summary>
+		mouse = 2,
 	}
 
 	[Flags]
 	internal enum ElementFlags
 	{
 		Highlighted = 1,
+		CustomFormat = 2,
 	}
 
 	[Flags]

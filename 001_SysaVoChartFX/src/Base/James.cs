@@ -72,6 +72,44 @@ namespace SysaVo.ChartFX.Base {
       Docked = 10485760,
       /// <summary>11534336 </summary>
       Snapped = 11534336,
+      // Licence flags. The same type holds the items a licence key carries (bits 0 to 17), the
+      // licence state (bits 18 to 20) and the errors: bits 21 to 26 are left for the hardware
+      // check's field number, IOERR is bit 27 and the top four bits hold one error code.
+      /// <summary>The key carries an expiry date; as an error, the licence has expired.</summary>
+      EXPIRED = 0x00000001,
+      QUANTITY = 0x00000002,
+      TRIALDAYS = 0x00000004,
+      MACHINE = 0x00000008,
+      USER = 0x00000010,
+      COMPANY = 0x00000020,
+      FILE = 0x00000040,
+      PRODUCT_CODE = 0x00000080,
+      EDITION = 0x00000100,
+      EXPIRYDAYS = 0x00000200,
+      PRIVATEKEY = 0x00000400,
+      HEADING = 0x00000800,
+      OEM = 0x00001000,
+      /// <summary>The key carries a hardware id; as an error, the machine does not match it.</summary>
+      HARDWAREID = 0x00002000,
+      DISTRIBUTOR = 0x00004000,
+      USAGEMODE = 0x00008000,
+      FULLKEY = 0x00010000,
+      TRIALKEY = 0x00020000,
+      NOLIC = 0x00040000,
+      LICINVALID = 0x00080000,
+      LICENABLED = 0x00100000,
+      IOERR = 0x08000000,
+      BADFORMAT = 0x10000000,
+      NOREGLIC = 0x20000000,
+      ACCESSDENIED = 0x30000000,
+      NOACCESSRIGHTS = 0x40000000,
+      EMPTYLIC = 0x50000000,
+      REGREADERR = 0x60000000,
+      NOPARSE = 0x70000000,
+      NOHASH = unchecked((int)0x80000000),
+      NOKEY = unchecked((int)0x90000000),
+      BADADDR = unchecked((int)0xA0000000),
+      LICCREDERR = unchecked((int)0xB0000000),
    }
    /// <summary>
    /// Levels rise by one from Minimal at 0, so they can be compared by numeric order.
@@ -81,6 +119,9 @@ namespace SysaVo.ChartFX.Base {
       Small = 1,
       Medium = 2,
       Large = 3,
+      /// <summary>Usage bits of a licence key, kept clear of the levels.</summary>
+      ENABLE_DEMO = 0x10,
+      ENABLE_DESIGN = 0x20,
    }
 }
 namespace SysaVo.ChartFX.GalleryObj {
