@@ -35,17 +35,17 @@ namespace SysaVo.ChartFX
      // When flag 2 is set, AutoScale, Notify, Visible and ForceZero are each also handled as their
      // own named entry. This is done on the combined bits, and the result is written back to
      // Style2.
-     if ((pb.Flags & 2) != 0)
+     if (((int)pb.Flags & 2) != 0)
        {
         uint uS = (uint)Style2;
         uS = GraphicsUtil.SerializeFlag (pb, "AutoScale", uS, (uint)AxisStyle.AutoScale, true, true);
         uS = GraphicsUtil.SerializeFlag (pb, "Notify", uS, (uint)AxisStyle.Notify, false, true);
-        uS = GraphicsUtil.SerializeFlag (pb, "Visible", uS, (uint)AxisStyle.Visible, true, false);
+        uS = GraphicsUtil.SerializeFlag (pb, "Visible", uS, (uint)AxisStyle.Hide, true, false);
         uS = GraphicsUtil.SerializeFlag (pb, "ForceZero", uS, (uint)AxisStyle.ForceZero, true, true);
         Style2 = (AxisStyle)uS;
        }
 
-     FileMask fm = pb.FileMask;
+     FileMask fm = (FileMask)pb.FileMask;
 
      if ((fm & FileMask.DynamicValues) != 0)
        {
@@ -73,8 +73,8 @@ namespace SysaVo.ChartFX
 
      if ((fm & FileMask.Ticks) != 0)
        {
-        ValueLabels = (LabelList)pb.Serialize ("LabelList", ValueLabels, "LabelList", ObjFlags.ObjExist);
-        CustomLabels = (LabelList)pb.Serialize ("KeyList", CustomLabels, "LabelList", ObjFlags.ObjExist);
+        ValueLabels = (LabelList)pb.Serialize ("LabelList", ValueLabels, "LabelList", ObjFlags.Existing);
+        CustomLabels = (LabelList)pb.Serialize ("KeyList", CustomLabels, "LabelList", ObjFlags.Existing);
         // On save, both label lists are told whether this is an X axis driven by data values,
         // matching how the getters create them.
         if (!bLoad) { if (ValueLabels != null) ValueLabels.UsesDataValues = IsXAxisWithData(); if (CustomLabels != null) CustomLabels.UsesDataValues = IsXAxisWithData(); }
@@ -117,7 +117,7 @@ namespace SysaVo.ChartFX
         if (pb.FileVersion >= 7)
           {
            // On save with flag 2, a null array becomes empty so the entry is still written.
-           if (!bLoad && CustomSteps2 == null && (pb.Flags & 2) != 0) CustomSteps2 = new double[0];
+           if (!bLoad && CustomSteps2 == null && ((int)pb.Flags & 2) != 0) CustomSteps2 = new double[0];
            CustomSteps2 = (double[])pb.Serialize ("CustomSteps", CustomSteps2, string.Empty, ObjFlags.NonCollectible);
            // An empty array always ends as null, so callers only ever see null or a non-empty
            // array.
@@ -128,8 +128,8 @@ namespace SysaVo.ChartFX
        {
         // If the data range was not saved, the Visible bit goes back to its value from before this
         // call. The other style bits keep what the serializer returned.
-        Style2 &= (~AxisStyle.Visible);
-        Style2 |= (CStyle & AxisStyle.Visible);
+        Style2 &= (~AxisStyle.Hide);
+        Style2 |= (CStyle & AxisStyle.Hide);
        }
 
      if ((fm & FileMask.TitleInfo) != 0)
@@ -532,7 +532,7 @@ namespace SysaVo.ChartFX
       SetStyle (AxisStyle.Inverted, value, true);
       // Inverting changes the whole chart layout, not just this axis.
       Scale.aca.D6 (SetPropFlag.Chart | SetPropFlag.ChartGallery | SetPropFlag.ChartLayout | SetPropFlag.ChartSize);
-      if (Scale.aca.ahr) Scale.aca.ot.FR (AnchorSide.This);
+      if (Scale.aca.ahr) Scale.aca.ot.RequestRefresh (AnchorSide.This);
      }
     }
 

@@ -121,11 +121,11 @@ namespace SysaVo.ChartFX {
 			GraphicsUtil.SetDisplayInfoRecursive(MinorGridLine,Scale);
 			GraphicsUtil.SetDisplayInfoRecursive(AxisLine,Scale);
 			if (GridLine!=null)
-				GridLine.colorSlot=ElementColor.ElementOnly;
+				GridLine.colorSlot=ElementColor.Axis;
 			if (MinorGridLine!=null)
-				MinorGridLine.colorSlot=ElementColor.ElementOnly;
+				MinorGridLine.colorSlot=ElementColor.Axis;
 			if (AxisLine!=null)
-				AxisLine.colorSlot=ElementColor.ElementOnly;
+				AxisLine.colorSlot=ElementColor.Axis;
 			UpdateSetPropFlags(false);
 		}
 
@@ -191,7 +191,7 @@ namespace SysaVo.ChartFX {
 		}
 
 		internal Line CreateLine() {
-			return new Line(Scale,ElementColor.ElementOnly);
+			return new Line(Scale,ElementColor.Axis);
 		}
 
 		internal LineInfo GetLineInfo(Line pLine) {
@@ -235,7 +235,7 @@ namespace SysaVo.ChartFX {
 						flLog10=Math.Pow(10,nDecimals);
 					}
 					if (!bNumeric)
-						flLog10=(nType==AxisFormat.Date || nType==AxisFormat.LongDate) ? 1.0 : 1000000.0;
+						flLog10=(nType==AxisFormat.ShortDate || nType==AxisFormat.LongDate) ? 1.0 : 1000000.0;
 
 					int nCount;
 					double flValue,flSpacing;
@@ -533,9 +533,9 @@ namespace SysaVo.ChartFX {
 			// The pending flags name the chart side this axis is on. Inverted means the near
 			// position has been flipped to the other side.
 			if (bInverted)
-				PendingFlags=bHorz ? SetPropFlag.eBottomAxis : SetPropFlag.eLeftAxis;
+				PendingFlags=bHorz ? SetPropFlag.LPROP_MARGIN_BOTTOM : SetPropFlag.LPROP_MARGIN_LEFT;
 			else
-				PendingFlags=bHorz ? SetPropFlag.eTopAxis : SetPropFlag.eRightAxis;
+				PendingFlags=bHorz ? SetPropFlag.LPROP_MARGIN_TOP : SetPropFlag.LPROP_MARGIN_RIGHT;
 			if (b)
 				Scale.OwnerChart.qg.CS();
 		}
@@ -552,7 +552,7 @@ namespace SysaVo.ChartFX {
 		internal void ApplyAutoRange() {
 			if ((Style2&AxisStyle.AutoScale)==0)
 				return;
-			if (DefaultFormat.FormatType>=AxisFormat.Date || DataMin==double.MaxValue)
+			if (DefaultFormat.FormatType>=AxisFormat.ShortDate || DataMin==double.MaxValue)
 				return;
 
 			double dTemp;
@@ -654,7 +654,7 @@ namespace SysaVo.ChartFX {
 				bool bXData=IsXAxisWithData();
 
 				if (nCount2==0) {
-					if (bXData && (!Scale.IsChartType(ChartType.XValues) || Scale.IsChartType(ChartType.ForceLabels)) || !bXData)
+					if (bXData && (!Scale.IsChartType(ChartType.Scatter) || Scale.IsChartType(ChartType.ForceLabels)) || !bXData)
 						pList=ValueLabels;
 				}
 			}
@@ -696,7 +696,7 @@ namespace SysaVo.ChartFX {
 			ValueFormat pVal=GetFormat(bAlternate);
 			// Numeric labels are measured at both ends of the range, and the larger width and
 			// height are kept.
-			if (pVal.FormatType<AxisFormat.Date) {
+			if (pVal.FormatType<AxisFormat.ShortDate) {
 				// double values
 				sz=MeasureValueLabel(gr,font,ScaleMax,DataMax,pVal);
 				sz1=MeasureValueLabel(gr,font,ScaleMin,DataMin,pVal);
@@ -921,7 +921,7 @@ namespace SysaVo.ChartFX {
 			return b;
 		}
 
-		internal BorderFlags PaintTicks(PointMarkPainter b,IGraphicsEx g,Rectangle[] rcs,ref SetPropFlag dwFlags,BorderFlags dFlags) {
+		internal BorderFlags PaintTicks(PaintMarkPainter b,IGraphicsEx g,Rectangle[] rcs,ref SetPropFlag dwFlags,BorderFlags dFlags) {
 			double flHalf=0;
 			Pen pen=null;
 			int nCustomIndex=0;
@@ -1032,10 +1032,10 @@ namespace SysaVo.ChartFX {
 			} else
 				bStaggered=bStaggered && (!b.m_b3DViewVal || !bHorz);
 
-			dtLeft=DT.eLeft;
-			dtRight=DT.eRight;
-			dtTop=DT.eTop;
-			dtBottom=DT.eBottom;
+			dtLeft=DT.Left;
+			dtRight=DT.Right;
+			dtTop=DT.Top;
+			dtBottom=DT.Bottom;
 
 			bool bUpper,bVertical;
 			if (nTextAngle!=0) {
@@ -1045,16 +1045,16 @@ namespace SysaVo.ChartFX {
 				bUpper=nTextAngle<=1800;
 				bVertical=nTextAngle==900 || nTextAngle==2700;
 				bFlat=false;
-				dtBottom=DT.eVCenter;
-				dtTop=DT.eVCenter;
+				dtBottom=DT.VCenter;
+				dtTop=DT.VCenter;
 				if (!bUpper) {
 					if (bHorz) {
-						dtRight=DT.eLeft;
-						dtLeft=DT.eRight;
+						dtRight=DT.Left;
+						dtLeft=DT.Right;
 					}
 				}
 				if (bVertical && !bHorz)
-					dtRight=DT.eCenter;
+					dtRight=DT.HCenter;
 			}
 
 			// The near-edge flags allow ticks right at the plot edges. They are set when there are
@@ -1070,25 +1070,25 @@ namespace SysaVo.ChartFX {
 						dtFormat|=dtRight;
 					else
 						dtFormat|=dtLeft;
-					dtFormat|=DT.eSingleLine;
+					dtFormat|=DT.SingleLine;
 				} else
-					dtFormat|=DT.eCenter;
+					dtFormat|=DT.HCenter;
 				if (bNear) {
-					if ((dwFlags&SetPropFlag.eBottomAxis)!=0)
+					if ((dwFlags&SetPropFlag.LPROP_MARGIN_BOTTOM)!=0)
 						bNearEdge=true;
-				} else if ((dwFlags&SetPropFlag.eTopAxis)!=0)
+				} else if ((dwFlags&SetPropFlag.LPROP_MARGIN_TOP)!=0)
 					bNearEdge=true;
 				yPos=info.Right;
 				nOffsetY=info.Left;
 			} else {
 				if (nTextAngle!=0)
-					dtFormat|=DT.eVCenter|(bNear ? dtLeft : dtRight);
+					dtFormat|=DT.VCenter|(bNear ? dtLeft : dtRight);
 				else
-					dtFormat|=DT.eVCenter|dtRight;
+					dtFormat|=DT.VCenter|dtRight;
 				if (bNear) {
-					if ((dwFlags&SetPropFlag.eLeftAxis)!=0)
+					if ((dwFlags&SetPropFlag.LPROP_MARGIN_LEFT)!=0)
 						bNearEdge=true;
-				} else if ((dwFlags&SetPropFlag.eRightAxis)!=0)
+				} else if ((dwFlags&SetPropFlag.LPROP_MARGIN_RIGHT)!=0)
 					bNearEdge=true;
 				xPos=info.Right;
 				nOffsetX=info.Left;
@@ -1116,26 +1116,26 @@ namespace SysaVo.ChartFX {
 				szCell=szLabel;
 
 			if ((Style2&AxisStyle.SingleLine)!=0 || nLabelCount==0 || bStaggered)
-				dtFormat|=DT.eSingleLine;
+				dtFormat|=DT.SingleLine;
 			else if (bFixedWidth)
-				dtFormat|=DT.eWordBreak;
+				dtFormat|=DT.WordBreak;
 			if (!bFixedWidth)
-				dtFormat|=DT.eNoClip;
+				dtFormat|=DT.NoClip;
 
-			bShiftRight=(dtFormat&DT.eRight)!=0 && (!bHorz && (bNear && Scale.m_zWall!=0 || !bNear && Scale.m_zWall==0));
+			bShiftRight=(dtFormat&DT.Right)!=0 && (!bHorz && (bNear && Scale.m_zWall!=0 || !bNear && Scale.m_zWall==0));
 			nSign=bNear ? -1 : 1;
 
 			// align text
 			rcTemplate=new Rectangle(0,0,szCell.Width,szCell.Height);
 			// The template rectangle puts the anchor point at the text alignment: bottom, middle
 			// or right of the cell.
-			if ((dtFormat&dtBottom)==dtBottom && (dtFormat&DT.eVCenter)==0 && (dtFormat&dtTop)==0)
+			if ((dtFormat&dtBottom)==dtBottom && (dtFormat&DT.VCenter)==0 && (dtFormat&dtTop)==0)
 				rcTemplate.Y=-szCell.Height;
-			else if ((dtFormat&DT.eVCenter)!=0)
+			else if ((dtFormat&DT.VCenter)!=0)
 				rcTemplate.Y=-szCell.Height/2+1;
-			if ((dtFormat&DT.eRight)!=0)
+			if ((dtFormat&DT.Right)!=0)
 				rcTemplate.X=-szCell.Width;
-			else if ((dtFormat&DT.eCenter)!=0)
+			else if ((dtFormat&DT.HCenter)!=0)
 				rcTemplate.X=-szCell.Width/2;
 
 			DrawText drawText=DrawText.FromDT(b.IsTypeEx(ChartTypeEx.BlackAndWhite) ? Color.Black : TextColor,dtFormat,nAngle,nTextAngle);
@@ -1153,13 +1153,13 @@ namespace SysaVo.ChartFX {
 			// the axis line
 			if (!bScrollBar) {
 				if (bHorz) {
-					if ((dwFlags&SetPropFlag.eBottomAxis)!=0 && bNear || (dwFlags&SetPropFlag.eTopAxis)!=0 && !bNear) {
-						pen=b.CreateLinePen(AxisLine,ElementColor.ElementOnly);
+					if ((dwFlags&SetPropFlag.LPROP_MARGIN_BOTTOM)!=0 && bNear || (dwFlags&SetPropFlag.LPROP_MARGIN_TOP)!=0 && !bNear) {
+						pen=b.CreateLinePen(AxisLine,ElementColor.Axis);
 						b.m_px3D.DrawLine(g,pen,rcs[info.Level].Left,info.Right,info.Index,rcs[info.Level].Right,info.Right,info.Index);
 						pen.Dispose();
 					}
-				} else if ((dwFlags&SetPropFlag.eLeftAxis)!=0 && bNear || (dwFlags&SetPropFlag.eRightAxis)!=0 && !bNear) {
-					pen=b.CreateLinePen(AxisLine,ElementColor.ElementOnly);
+				} else if ((dwFlags&SetPropFlag.LPROP_MARGIN_LEFT)!=0 && bNear || (dwFlags&SetPropFlag.LPROP_MARGIN_RIGHT)!=0 && !bNear) {
+					pen=b.CreateLinePen(AxisLine,ElementColor.Axis);
 					b.m_px3D.DrawLine(g,pen,info.Right,rcs[info.Level].Top,info.Index,info.Right,rcs[info.Level].Bottom,info.Index);
 					pen.Dispose();
 				}
@@ -1208,7 +1208,7 @@ namespace SysaVo.ChartFX {
 					if (pen!=null)
 						pen.Dispose();
 				}
-				pen=b.CreateLinePen(line,ElementColor.ElementOnly);
+				pen=b.CreateLinePen(line,ElementColor.Axis);
 				// Smoothing is turned off for dashed 2D lines while they are drawn and restored
 				// afterwards, so the dashes stay sharp.
 				bDashed=!b3D && pen.DashStyle!=DashStyle.Solid;
@@ -1276,7 +1276,7 @@ namespace SysaVo.ChartFX {
 				}
 
 				// steps of whole months
-				bMonths=(nFormat==AxisFormat.Date || nFormat==AxisFormat.LongDate) && flStep!=0 && flStep/30==Math.Floor(flStep/30);
+				bMonths=(nFormat==AxisFormat.ShortDate || nFormat==AxisFormat.LongDate) && flStep!=0 && flStep/30==Math.Floor(flStep/30);
 				if (bMonths) {
 					flStep=flStep/30*31;
 					nMonthStep=(int)(flStep/31);
@@ -1464,20 +1464,20 @@ namespace SysaVo.ChartFX {
 				int nHeight=GetAxisThickness(szLabel.Height,ref info,bHorz);
 				if (bNear) {
 					rcs[info.Level].Height-=nHeight;
-					dwFlags|=SetPropFlag.eBottomAxis;
+					dwFlags|=SetPropFlag.LPROP_MARGIN_BOTTOM;
 				} else {
 					rcs[info.Level].Y+=nHeight;
 					rcs[info.Level].Height-=nHeight;
-					dwFlags|=SetPropFlag.eTopAxis;
+					dwFlags|=SetPropFlag.LPROP_MARGIN_TOP;
 				}
 			} else {
 				int nWidth=GetAxisThickness(szLabel.Width,ref info,bHorz);
 				if (bNear) {
 					rcs[info.Level].X+=nWidth;
 					rcs[info.Level].Width-=nWidth;
-					dwFlags|=SetPropFlag.eLeftAxis;
+					dwFlags|=SetPropFlag.LPROP_MARGIN_LEFT;
 				} else {
-					dwFlags|=SetPropFlag.eRightAxis;
+					dwFlags|=SetPropFlag.LPROP_MARGIN_RIGHT;
 					rcs[info.Level].Width-=nWidth;
 				}
 			}
@@ -1498,7 +1498,7 @@ namespace SysaVo.ChartFX {
 			return !Scale.m_bPrint && ((int)Scale.OwnerChart.oz&8)!=0 && TickCount!=0;
 		}
 
-		private void PaintScrollBar(PointMarkPainter b,IGraphicsEx g,ref Rectangle rc,int nPos)
+		private void PaintScrollBar(PaintMarkPainter b,IGraphicsEx g,ref Rectangle rc,int nPos)
 		{
 			bool bInverted=IsInverted();
 			Rectangle rcBar;
@@ -1514,13 +1514,13 @@ namespace SysaVo.ChartFX {
 
 			if (StripePainter==null)
 				StripePainter=new SliderTracker();
-			Color clr=AxisLine==null ? Scale.GetElementColor(ElementColor.ElementOnly,Color.Empty) : AxisLine.Color;
+			Color clr=AxisLine==null ? Scale.GetElementColor(ElementColor.Axis,Color.Empty) : AxisLine.Color;
 			// The thumb size is the visible share of the scale. For example, a view of 25 out of
 			// 100 gives 0.25.
 			StripePainter.M1(g,IsHorizontal(),!b.m_bDetecting,Scale.OwnerChart.InsideColor,clr,ref rcBar,(ViewMax-ViewMin)/(ScaleMax-ScaleMin),FirstTickIndex,TickCount);
 		}
 
-		private void DrawVerticalTick3D(PointMarkPainter b,IGraphicsEx g,Pen pen,int yPos,int nLength,bool bGrid,int nAxisPos,bool bNear)
+		private void DrawVerticalTick3D(PaintMarkPainter b,IGraphicsEx g,Pen pen,int yPos,int nLength,bool bGrid,int nAxisPos,bool bNear)
 		{
 			if (bGrid)
 				Scale.ShowHorzLimit(b,g,pen,yPos,true);
@@ -1534,7 +1534,7 @@ namespace SysaVo.ChartFX {
 			b.m_px3D.DrawLine(g,pen,Scale.m_xWall,yPos,z,Scale.m_xWall+Scale.m_x3DSig*nLength,yPos,z);
 		}
 
-		private void DrawHorizontalTick3D(PointMarkPainter b,IGraphicsEx g,Pen pen,int xPos,int nLength,bool bGrid,int nAxisPos,bool bNear)
+		private void DrawHorizontalTick3D(PaintMarkPainter b,IGraphicsEx g,Pen pen,int xPos,int nLength,bool bGrid,int nAxisPos,bool bNear)
 		{
 			if (Scale.m_bFloor) {
 				if (bGrid)
@@ -1565,7 +1565,7 @@ namespace SysaVo.ChartFX {
 			return true;
 		}
 
-		internal void PaintTitle(PointMarkPainter b,IGraphicsEx g,Rectangle[] rcs,ref CellInfo info)
+		internal void PaintTitle(PaintMarkPainter b,IGraphicsEx g,Rectangle[] rcs,ref CellInfo info)
 		{
 			if (AxisTitle == null)
 				return;

@@ -93,7 +93,7 @@ public class AxisBaseCollection : IEnumerable, IPersistable, IDisposable
       }
    }
 
-   internal BorderFlags ComputeFlags(PointMarkPainter painter, IGraphicsEx graphics, Rectangle[] rects, BorderFlags flags)
+   internal BorderFlags ComputeFlags(PaintMarkPainter painter, IGraphicsEx graphics, Rectangle[] rects, BorderFlags flags)
    {
       SetPropFlag none = SetPropFlag.None;
       BorderFlags result = BorderFlags.Default;
@@ -160,7 +160,7 @@ public class AxisBaseCollection : IEnumerable, IPersistable, IDisposable
       }
    }
 
-   internal void LayoutAxes(PointMarkPainter painter, int iSideX, int iSideY)
+   internal void LayoutAxes(PaintMarkPainter painter, int iSideX, int iSideY)
    {
       for (int num = 0; num < this.Axes.Length; num++)
       {
@@ -214,7 +214,7 @@ public class AxisBaseCollection : IEnumerable, IPersistable, IDisposable
       }
    }
 
-   internal IUIObject HitTestAxes(PointMarkPainter painter, IGraphicsEx graphics, Rectangle[] rects, int iArea, int iSide)
+   internal IUIObject HitTestAxes(PaintMarkPainter painter, IGraphicsEx graphics, Rectangle[] rects, int iArea, int iSide)
    {
       SetPropFlag none = SetPropFlag.None;
       BorderFlags result = BorderFlags.Default;
@@ -226,15 +226,15 @@ public class AxisBaseCollection : IEnumerable, IPersistable, IDisposable
             // Painting with UI flags doubles as the hit test; the first axis reporting a hit wins,
             // checked as bar, then title spot, then pan spot, which also starts tracking.
             result = axis.PaintTicks(painter, graphics, rects, ref none, BorderFlags.DefaultWithUI);
-            if ((result & BorderFlags.BarPos) != 0)
+            if ((result & BorderFlags.AxisHit) != 0)
             {
                return axis;
             }
-            if ((result & BorderFlags.BarSpot) != 0)
+            if ((result & BorderFlags.LabelHit) != 0)
             {
                return axis.AxisTitle;
             }
-            if ((result & BorderFlags.PanSpot) != 0)
+            if ((result & BorderFlags.Overlay) != 0)
             {
                axis.isTracking = true;
                return axis;

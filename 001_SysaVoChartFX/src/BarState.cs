@@ -134,8 +134,8 @@ namespace SysaVo.ChartFX
 			}
 			// now paint a standard bar
 			// (1) get dock style
-			bool horizontal = ! ((this.Dock & Docked.Horz) == 0);
-			bool vertical = ! ((this.Dock & Docked.Vert) == 0);
+			bool horizontal = ! ((this.Dock & Docked.Horizontal) == 0);
+			bool vertical = ! ((this.Dock & Docked.Vertical) == 0);
 			IAdornment adornment = this.Adornment;
 			if (adornment == null)
 			{

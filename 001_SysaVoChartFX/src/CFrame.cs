@@ -80,7 +80,7 @@ internal sealed class ChartBarControl : Control, IHitTestable, IBarImpl, IBar, I
 
         // In designer mode, loading discards the stored size (-1), so the size is not applied from
         // the saved values.
-        bool autoSize = (pBase.Flags & PersistFlags.IsDesigner)!=0;
+        bool autoSize = (pBase.Flags & PersFlags.IsDesigner)!=0;
         wid = Width;
         hgt = Height;
         visible = Visible;
@@ -130,7 +130,7 @@ internal sealed class ChartBarControl : Control, IHitTestable, IBarImpl, IBar, I
 
     protected override void OnMouseDown(MouseEventArgs e)
     {
-        if (mouseClient!=null && mouseClient.OnMouseDown(e.Button,e.X,e.Y,e.Clicks,e.Delta))
+        if (mouseClient!=null && mouseClient.OnMouseDown((MouseButton)e.Button,e.X,e.Y,e.Clicks,e.Delta))
         {
             return;
         }
@@ -158,7 +158,7 @@ internal sealed class ChartBarControl : Control, IHitTestable, IBarImpl, IBar, I
     {
         toolTipHelper.HandleMouseMove(e);
         if (mouseClient!=null)
-            mouseClient.OnMouseMove (e.Button,e.X,e.Y,e.Clicks,e.Delta);
+            mouseClient.OnMouseMove((MouseButton)e.Button,e.X,e.Y,e.Clicks,e.Delta);
     }
 
     protected override void OnMouseUp(MouseEventArgs e)
@@ -166,7 +166,7 @@ internal sealed class ChartBarControl : Control, IHitTestable, IBarImpl, IBar, I
         bool handled=false;
 
         if (mouseClient!=null)
-            handled = mouseClient.OnMouseUp(e.Button,e.X,e.Y,e.Clicks,e.Delta);
+            handled = mouseClient.OnMouseUp((MouseButton)e.Button,e.X,e.Y,e.Clicks,e.Delta);
 
         if (handled==false)
         {
@@ -235,7 +235,7 @@ internal sealed class ChartBarControl : Control, IHitTestable, IBarImpl, IBar, I
         // put the bar.
         bool resized = state.RecalcLayout (client,args,state.Bounds.Size);
         lastLocation = args.m_rectLastBar.Location;
-        if ((args.m_flags & BarLayoutFlag.NoSetBarPos)==0)
+        if ((args.m_flags & LayoutFlag.NoSetBarPos)==0)
         {
             // A resize that layout itself caused is suppressed, so SetBounds does not feed back
             // into another relayout.

@@ -198,7 +198,7 @@ namespace SysaVo.ChartFX
                     chart._commandListner = new ChartCommandController(chart);
                 }
                 ((ICommandBar) commandBar).Init(resources, 16, 29440, 30207, 29952);
-                chart._commandListner.UpdateCommandStates(SetPropFlag.PropertiesUpdated | SetPropFlag.Gallery | SetPropFlag.Palette | SetPropFlag.Style | SetPropFlag.Series);
+                chart._commandListner.UpdateCommandStates(SetPropFlag.PropertiesUpdated | SetPropFlag.Gallery | SetPropFlag.PALCOLORS | SetPropFlag.Style | SetPropFlag.SERIES);
             }
             return chart._toolbarCmds;
         }

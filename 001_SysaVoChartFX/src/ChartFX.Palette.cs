@@ -275,12 +275,12 @@ namespace SysaVo.ChartFX
 			persist.Serialize("ForceColors",ref forceColors,false);
 			persist.Serialize("UsePrinterResolution",ref usePrinterResolution,false);
 			persist.Serialize("Compress",ref compress,false);
-			orientation=(Orientation)persist.Serialize("Orientation",(Enum)orientation,(Enum)Orientation.Default);
+			orientation=(PageOrientation)persist.Serialize("Orientation",(Enum)orientation,(Enum)PageOrientation.Default);
 			margins=(PrintMargins)persist.Serialize("margins",margins,"MyMargins",0);
 		}
 		Chart chart;
 		bool forceColors,usePrinterResolution,compress;
-		Orientation orientation;
+		PageOrientation orientation;
 		PrintMargins margins;
 		ChartTypeEx savedChartType;
 		ChartStyle savedStyle;
@@ -304,9 +304,9 @@ namespace SysaVo.ChartFX
 			{
 				document.DocumentName=chart.DO("Chart");
 			}
-			if(orientation!=Orientation.Default)
+			if(orientation!=PageOrientation.Default)
 			{
-				document.DefaultPageSettings.Landscape=(orientation==Orientation.Landscape);
+				document.DefaultPageSettings.Landscape=(orientation==PageOrientation.Landscape);
 			}
 			if(margins!=null)
 			{
@@ -412,9 +412,9 @@ namespace SysaVo.ChartFX
 			{
 				settings.Margins=margins;
 			}
-			if(orientation!=Orientation.Default)
+			if(orientation!=PageOrientation.Default)
 			{
-				settings.Landscape=(orientation==Orientation.Landscape);
+				settings.Landscape=(orientation==PageOrientation.Landscape);
 			}
 			dialog.PageSettings=settings;
 			dialog.AllowPaper=false;
@@ -423,7 +423,7 @@ namespace SysaVo.ChartFX
 			if(result==DialogResult.OK)
 			{
 				margins=new PrintMargins(settings.Margins);
-				orientation=settings.Landscape ? Orientation.Landscape:Orientation.Portrait;
+				orientation=settings.Landscape ? PageOrientation.Landscape:PageOrientation.Portrait;
 			}
 			return result;
 		}
@@ -596,7 +596,7 @@ namespace SysaVo.ChartFX
 			}
 		}
 
-		public Orientation Orientation
+		public PageOrientation Orientation
 		{
 			get
 			{

@@ -41,7 +41,7 @@ namespace SysaVo.ChartFX{
 					// type makes ApplyGallery create the gallery type from the shared attributes.
 					ApplyGallery((Gallery)value, (int)value, null, null, this);
 				}
-				value = GetAttribute(Base.AttributeCode.YAxis);
+				value = GetAttribute(Base.AttributeCode.AxisYIndex);
 				if (value != null) {
 					Axis axis = GlobalAttributes.OwnerChart.AxisList.FindAxis((short)value);
 					if (axis != null) {
@@ -166,7 +166,7 @@ namespace SysaVo.ChartFX{
 		[DefaultValue(YAxis.Main)]
 		public YAxis YAxis {
 			get {
-				object value = GetAttribute(Base.AttributeCode.YAxis);
+				object value = GetAttribute(Base.AttributeCode.AxisYIndex);
 				if (value == null) {
 					return (YAxis)GlobalAttributes.m_axis.AxisPos;
 				}
@@ -178,7 +178,7 @@ namespace SysaVo.ChartFX{
 				// attached to a chart.
 				if (GlobalAttributes != null) {
 					Axis axis;
-					object current = GetAttribute(Base.AttributeCode.YAxis);
+					object current = GetAttribute(Base.AttributeCode.AxisYIndex);
 					if (current != null) {
 						axis = GlobalAttributes.OwnerChart.AxisList.FindAxis((short)current);
 						if (axis != null) {
@@ -192,8 +192,8 @@ namespace SysaVo.ChartFX{
 				}
 				// Main is stored as no override, so the series again follows the shared axis and
 				// ShouldSerialize-style checks see nothing set.
-				SetAttribute(Base.AttributeCode.YAxis, value == YAxis.Main ? null : (object)(short)(int)value);
-				Invalidate(Base.SetPropFlag.Recalc | Base.SetPropFlag.Repaint);
+				SetAttribute(Base.AttributeCode.AxisYIndex, value == YAxis.Main ? null : (object)(short)(int)value);
+				Invalidate(Base.SetPropFlag.CHART_AXES | Base.SetPropFlag.LPROP_REDRAW);
 			}
 		}
 
@@ -211,7 +211,7 @@ namespace SysaVo.ChartFX{
 				} else {
 					SetAttribute(Base.AttributeCode.Legend, value);
 				}
-				Invalidate(Base.SetPropFlag.Legend | Base.SetPropFlag.Repaint);
+				Invalidate(Base.SetPropFlag.Legend | Base.SetPropFlag.LPROP_REDRAW);
 			}
 		}
 
@@ -221,13 +221,13 @@ namespace SysaVo.ChartFX{
 				object value = GetAttribute(Base.AttributeCode.Stacked);
 				if (value == null) {
 					// Any stacked mode other than No counts as stacked for this series.
-					return GlobalAttributes.m_nStacked != ChartFX.Stacked.No;
+					return GlobalAttributes.m_nStacked != ChartFX.Stacked.NoStack;
 				}
 				return (bool)value;
 			}
 			set {
 				SetAttribute(Base.AttributeCode.Stacked, value);
-				Invalidate(Base.SetPropFlag.Legend | Base.SetPropFlag.Repaint | Base.SetPropFlag.Recalc);
+				Invalidate(Base.SetPropFlag.Legend | Base.SetPropFlag.LPROP_REDRAW | Base.SetPropFlag.CHART_AXES);
 			}
 		}
 
@@ -242,7 +242,7 @@ namespace SysaVo.ChartFX{
 			}
 			set {
 				SetAttribute(Base.AttributeCode.MarkerStep, value);
-				Invalidate(Base.SetPropFlag.Repaint);
+				Invalidate(Base.SetPropFlag.LPROP_REDRAW);
 			}
 		}
 
@@ -250,15 +250,15 @@ namespace SysaVo.ChartFX{
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public SmoothFlags SmoothFlags {
 			get {
-				object value = GetAttribute(Base.AttributeCode.SmoothFlags);
+				object value = GetAttribute(Base.AttributeCode.SmoothingMode);
 				if (value == null) {
 					return GlobalAttributes.m_nSmoothFlags;
 				}
 				return (SmoothFlags)value;
 			}
 			set {
-				SetAttribute(Base.AttributeCode.SmoothFlags, value);
-				Invalidate(Base.SetPropFlag.Repaint | Base.SetPropFlag.Palette | Base.SetPropFlag.Legend | Base.SetPropFlag.Markers | Base.SetPropFlag.Lines);
+				SetAttribute(Base.AttributeCode.SmoothingMode, value);
+				Invalidate(Base.SetPropFlag.LPROP_REDRAW | Base.SetPropFlag.PALCOLORS | Base.SetPropFlag.Legend | Base.SetPropFlag.Markers | Base.SetPropFlag.Lines);
 			}
 		}
 
@@ -266,7 +266,7 @@ namespace SysaVo.ChartFX{
 		[DefaultValue(true)]
 		public bool Visible {
 			get {
-				object value = GetAttribute(Base.AttributeCode.Visible);
+				object value = GetAttribute(Base.AttributeCode.MarkerVisible);
 				if (value == null) {
 					// With no override, visibility follows the shared Hidden type flag.
 					return !GlobalAttributes.IsType(ChartType.Hidden);
@@ -276,8 +276,8 @@ namespace SysaVo.ChartFX{
 			set {
 				// Only false is stored, so true clears the override and the series again follows
 				// the shared Hidden flag.
-				SetAttribute(Base.AttributeCode.Visible, value ? null : (object)value);
-				Invalidate(Base.SetPropFlag.Series | Base.SetPropFlag.Repaint | Base.SetPropFlag.Palette | Base.SetPropFlag.Legend | Base.SetPropFlag.Markers | Base.SetPropFlag.Lines | Base.SetPropFlag.Recalc);
+				SetAttribute(Base.AttributeCode.MarkerVisible, value ? null : (object)value);
+				Invalidate(Base.SetPropFlag.SERIES | Base.SetPropFlag.LPROP_REDRAW | Base.SetPropFlag.PALCOLORS | Base.SetPropFlag.Legend | Base.SetPropFlag.Markers | Base.SetPropFlag.Lines | Base.SetPropFlag.CHART_AXES);
 			}
 		}
 
@@ -295,7 +295,7 @@ namespace SysaVo.ChartFX{
 			set {
 				// Color.Empty clears the override instead of being stored.
 				SetAttribute(Base.AttributeCode.Color, value != Color.Empty ? (object)value : null);
-				Invalidate(Base.SetPropFlag.Repaint | Base.SetPropFlag.Palette | Base.SetPropFlag.Legend | Base.SetPropFlag.Markers | Base.SetPropFlag.Lines);
+				Invalidate(Base.SetPropFlag.LPROP_REDRAW | Base.SetPropFlag.PALCOLORS | Base.SetPropFlag.Legend | Base.SetPropFlag.Markers | Base.SetPropFlag.Lines);
 			}
 		}
 
@@ -305,7 +305,7 @@ namespace SysaVo.ChartFX{
 		/// </summary>
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeSmoothFlags() {
-			return GetAttribute(Base.AttributeCode.SmoothFlags) != null;
+			return GetAttribute(Base.AttributeCode.SmoothingMode) != null;
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -366,7 +366,7 @@ namespace SysaVo.ChartFX.UI{
 				case Base.AttributeCode.Volume:
 					GlobalAttributes.m_nVolume = (short)value;
 					break;
-				case Base.AttributeCode.LineWidth:
+				case Base.AttributeCode.BorderWidth:
 					GlobalAttributes.m_Border.m_nWidth = (short)value;
 					break;
 				case Base.AttributeCode.LineStyle:
@@ -393,19 +393,19 @@ namespace SysaVo.ChartFX.UI{
 				case Base.AttributeCode.AlternateColor:
 					GlobalAttributes.m_clrBack = (System.Drawing.Color)value;
 					break;
-				case Base.AttributeCode.Url:
+				case Base.AttributeCode.URL:
 					GlobalAttributes.m_sURL = (string)value;
 					break;
-				case Base.AttributeCode.SmoothFlags:
+				case Base.AttributeCode.SmoothingMode:
 					GlobalAttributes.m_nSmoothFlags = (SmoothFlags)value;
 					break;
 				case Base.AttributeCode.MarkerStep:
 					GlobalAttributes.m_nMarkerStep = (short)value;
 					break;
 				case Base.AttributeCode.Stacked:
-					GlobalAttributes.m_nStacked = (bool)value ? ChartFX.Stacked.Normal : ChartFX.Stacked.No;
+					GlobalAttributes.m_nStacked = (bool)value ? ChartFX.Stacked.Normal : ChartFX.Stacked.NoStack;
 					break;
-				case Base.AttributeCode.YAxis:
+				case Base.AttributeCode.AxisYIndex:
 					GlobalAttributes.m_axis = GlobalAttributes.OwnerChart.AxisList.FindAxis((short)value);
 					break;
 				case Base.AttributeCode.Gallery:
@@ -414,13 +414,13 @@ namespace SysaVo.ChartFX.UI{
 				case Base.AttributeCode.Pattern:
 					GlobalAttributes.m_nPattern = (short)value;
 					break;
-				case Base.AttributeCode.Visible:
+				case Base.AttributeCode.MarkerVisible:
 					GlobalAttributes.SetTypeFlag(ChartType.Hidden, !(bool)value);
 					break;
-				case Base.AttributeCode.ShowInLegend:
+				case Base.AttributeCode.BorderEnable:
 					GlobalAttributes.SetTypeFlag(ChartType.NoLegend, !(bool)value);
 					break;
-				case Base.AttributeCode.PointLabels:
+				case Base.AttributeCode.PointLabelsVisible:
 					GlobalAttributes.SetTypeFlag(ChartType.PointLabels, (bool)value);
 					break;
 				case Base.AttributeCode.SeparateSlice:
@@ -432,7 +432,7 @@ namespace SysaVo.ChartFX.UI{
 				case Base.AttributeCode.PointLabelFont:
 					GlobalAttributes.m_fontLabel = (System.Drawing.Font)value;
 					break;
-				case Base.AttributeCode.Postback:
+				case Base.AttributeCode.PostBack:
 					GlobalAttributes.m_bPostback = (bool)value;
 					break;
 				case Base.AttributeCode.LineStartCap:
@@ -461,7 +461,7 @@ namespace SysaVo.ChartFX.UI{
 					return GlobalAttributes.m_image;
 				case Base.AttributeCode.Volume:
 					return GlobalAttributes.m_nVolume;
-				case Base.AttributeCode.LineWidth:
+				case Base.AttributeCode.BorderWidth:
 					return (short)GlobalAttributes.m_Border.m_nWidth;
 				case Base.AttributeCode.LineStyle:
 					return GlobalAttributes.m_Border.m_nStyle;
@@ -479,15 +479,15 @@ namespace SysaVo.ChartFX.UI{
 					return GlobalAttributes.m_clrFore;
 				case Base.AttributeCode.AlternateColor:
 					return GlobalAttributes.m_clrBack;
-				case Base.AttributeCode.Url:
+				case Base.AttributeCode.URL:
 					return GlobalAttributes.m_sURL;
-				case Base.AttributeCode.SmoothFlags:
+				case Base.AttributeCode.SmoothingMode:
 					return GlobalAttributes.m_nSmoothFlags;
 				case Base.AttributeCode.MarkerStep:
 					return GlobalAttributes.m_nMarkerStep;
 				case Base.AttributeCode.Stacked:
 					return GlobalAttributes.m_nStacked == ChartFX.Stacked.Normal;
-				case Base.AttributeCode.YAxis:
+				case Base.AttributeCode.AxisYIndex:
 					// Reading the axis code always gives zero here, whatever the shared axis is,
 					// so the YAxis getter casts it to a short and never reaches the shared axis
 					// fallback.
@@ -496,11 +496,11 @@ namespace SysaVo.ChartFX.UI{
 					return GlobalAttributes.m_nGallery;
 				case Base.AttributeCode.Pattern:
 					return GlobalAttributes.m_nPattern;
-				case Base.AttributeCode.Visible:
+				case Base.AttributeCode.MarkerVisible:
 					return !GlobalAttributes.IsType(ChartType.Hidden);
-				case Base.AttributeCode.ShowInLegend:
+				case Base.AttributeCode.BorderEnable:
 					return !GlobalAttributes.IsType(ChartType.NoLegend);
-				case Base.AttributeCode.PointLabels:
+				case Base.AttributeCode.PointLabelsVisible:
 					return GlobalAttributes.IsType(ChartType.PointLabels);
 				case Base.AttributeCode.SeparateSlice:
 					return GlobalAttributes.m_nSeparateSlice;
@@ -508,11 +508,11 @@ namespace SysaVo.ChartFX.UI{
 					return GlobalAttributes.m_clrLabel;
 				case Base.AttributeCode.PointLabelFont:
 					return GlobalAttributes.m_fontLabel;
-				case Base.AttributeCode.ToolTip:
+				case Base.AttributeCode.Tag:
 					// ToolTip has no shared field, so it reads as an empty string and a write to
 					// it is ignored.
 					return string.Empty;
-				case Base.AttributeCode.Postback:
+				case Base.AttributeCode.PostBack:
 					return GlobalAttributes.m_bPostback;
 				case Base.AttributeCode.LineStartCap:
 					return GlobalAttributes.m_Border.m_nStartCap;

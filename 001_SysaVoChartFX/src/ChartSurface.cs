@@ -162,7 +162,7 @@ namespace SysaVo.ChartFX
 			SetStyle (nStyle,bAdd);
 		}
 
-		IUIObject HitTestPoints(PointMarkPainter b,bool bTrack ,int xPos,int yPos)
+		IUIObject HitTestPoints(PaintMarkPainter b,bool bTrack ,int xPos,int yPos)
 		{
 			if (!bTrack)
 				return this;
@@ -186,7 +186,7 @@ namespace SysaVo.ChartFX
 			// a grid of nSerCount columns. The cell under the cursor selects the series. With
 			// depth 5 and 2 columns there are 3 rows, and a point in row 1, column 0 is cell 2.
 			if  ((this.Scale.m_nDepth > 1)
-				&& (((this.Scale.m_dwTypeProp & GalleryProp.block) != 0)
+				&& (((this.Scale.m_dwTypeProp & GalleryProp.blocks) != 0)
 				|| (b.IsMulti(MultiFlag.series))))
 			{
 				// chart dims
@@ -209,7 +209,7 @@ namespace SysaVo.ChartFX
 					{
 						sa = OwnerChart.DB (b,nSerIdx,MultiFlag.series);
 
-						if ((sa.TypeMask & DataProp.DirectionY) == 0)
+						if ((sa.TypeMask & ChartType.DirectionY) == 0)
 						{
 							if (nFound >= nSeriesAtPosY)
 								break;
@@ -268,19 +268,19 @@ namespace SysaVo.ChartFX
 			{
 				PointTracker ht = new PointTracker (OwnerChart,b.m_nCurSer,b.m_nCurVal);
 				// The printing flag picks chValueObject, otherwise chValueObjectOutside.
-				ht.hitType = ((b.m_flags & PaintFlags.printing) == 0 ? HitType.chValueObjectOutside : HitType.chValueObject);
+				ht.hitType = ((b.m_flags & PaintMarkFlags.Printing) == 0 ? HitType.chValueObjectOutside : HitType.chValueObject);
 				return ht;				
 			}
 			
 			return this;
 		}
 		
-		IUIObject HitTestRectangles(PointMarkPainter b,int da,int de)
+		IUIObject HitTestRectangles(PaintMarkPainter b,int da,int de)
 		{
 			return this;
 		}
 		
-		internal bool ComputeMarkerRect (PointMarkPainter b,Point pt,bool fSignifUsed,out Rectangle dr,bool bAxis)
+		internal bool ComputeMarkerRect (PaintMarkPainter b,Point pt,bool fSignifUsed,out Rectangle dr,bool bAxis)
 		{
 			RECT iRect =new RECT();
 	
@@ -306,7 +306,7 @@ namespace SysaVo.ChartFX
 			if ((b.m_dwTypeProp&GalleryProp.marksBetweenAxes) != 0 && (b.m_dwTypeProp&GalleryProp.lastvalveXmark) == 0) 
 				xyIndex -= Scale.m_iXsig * Scale.m_xyDist/2;
 
-			if (b.IsType (ChartType.blocks))
+			if (b.IsType (ChartType.Chart3D))
 			{
 				int nPoints = 8;
 				Point3D [] point3d = new Point3D[8];
@@ -432,7 +432,7 @@ namespace SysaVo.ChartFX
 			}
 		}
 
-		IUIObject HitTestChartObjects (PointMarkPainter b,IGraphicsEx gx,bool bOnlyVisibles,bool bCnnglix)
+		IUIObject HitTestChartObjects (PaintMarkPainter b,IGraphicsEx gx,bool bOnlyVisibles,bool bCnnglix)
 		{
 			Rectangle[] arcl = Scale.GetChartRects ();
 			IUIObject co;
@@ -471,7 +471,7 @@ namespace SysaVo.ChartFX
 			return null;
 		}
 
-		IUIObject HitTestExtraObjects(PointMarkPainter b,IGraphicsEx gx,bool bOnlyVisibles,bool bCnnglix)
+		IUIObject HitTestExtraObjects(PaintMarkPainter b,IGraphicsEx gx,bool bOnlyVisibles,bool bCnnglix)
 		{
 			if (bOnlyVisibles)
 			{
@@ -491,7 +491,7 @@ namespace SysaVo.ChartFX
 
 		internal IUIObject GetObjectAt(int px,int py)
 		{
-			this.CurrentHitType = HitType.chNone;
+			this.CurrentHitType = HitType.None;
 
 			// While the chart is suspended, no hit testing is done and the surface itself is
 			// returned.
@@ -500,7 +500,7 @@ namespace SysaVo.ChartFX
 
 			// Objects the pe member reports take precedence over series and points.
 			IUIObject obj = OwnerChart.pe.HitTest (px, py);
-			if (obj != null && obj.HitType != HitType.chNone)
+			if (obj != null && obj.HitType != HitType.None)
 				return obj;
 
 
@@ -522,7 +522,7 @@ namespace SysaVo.ChartFX
 			
 			IGraphicsEx gx   = new GraphicsEx(gr);
 
-			PointMarkPainter b = new PointMarkPainter(OwnerChart,true,true);
+			PaintMarkPainter b = new PaintMarkPainter(OwnerChart,true,true);
 			b.m_gx = gx;
 
 			b.m_bitmapDetect = bmp1;
@@ -600,10 +600,10 @@ namespace SysaVo.ChartFX
 
 		internal void InvalidateMarker (int nVal,GalleryProp dw,bool bAll,bool bCubes,int add)
 		{
-			PointMarkPainter b;
+			PaintMarkPainter b;
 			Rectangle dr;
 
-			b = new PointMarkPainter (OwnerChart,false,false);
+			b = new PaintMarkPainter (OwnerChart,false,false);
 
 			b.m_nCurVal = nVal;
 			b.m_dwTypeProp  = dw;
@@ -719,7 +719,7 @@ namespace SysaVo.ChartFX
 		}
 		
 		internal UIString UrlStringKey
-		{get{return UIString.Url;}}
+		{get{return UIString.URL;}}
 
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
@@ -763,7 +763,7 @@ namespace SysaVo.ChartFX
 
 				TrackTarget = null;
 			}
-			else if ((OwnerChart.po & RenderFlags.url) != 0)
+			else if ((OwnerChart.po & RenderFlags.HasUrls) != 0)
 			{
 				string strURL = MouseTarget.GetString (UrlStringKey);
 				if (strURL != null)
@@ -798,7 +798,7 @@ namespace SysaVo.ChartFX
 
 			if (TrackTarget != null)
 				TrackTarget.MouseTracking (e.X,e.Y);
-			else if ((OwnerChart.po & RenderFlags.url) == 0)
+			else if ((OwnerChart.po & RenderFlags.HasUrls) == 0)
 				return;
 			else
 			{
@@ -879,7 +879,7 @@ namespace SysaVo.ChartFX
 						dblEnd		= kk.PixelToValue (xe);
 						// Category axes without data flow snap inward to whole indices: ceiling of
 						// the start and floor of the end. 2.3 to 7.8 zooms to 3 to 7.
-						if (!Scale.m_bUseXData && ((kk.Style2 & StyleFlags.hasDataFlow) == 0))
+						if (!Scale.m_bUseXData && ((kk.Style2 & AxisStyle.hasDataFlow) == 0))
 						{
 							dblBegin = Math.Ceiling(dblBegin);
 							dblEnd   = Math.Floor(dblEnd);
@@ -1003,7 +1003,7 @@ namespace SysaVo.ChartFX
 
 				// Pixel scrolling is used only for the X axis when fast scroll is on, the chart is
 				// flat and X data is not used. Otherwise the surface repaints fully.
-				if ((OwnerChart.qh.m_dwTypeMask & DataProp.fastScroll) == 0 || OwnerChart.Chart3D || Scale.m_bUseXData)
+				if ((OwnerChart.qh.m_dwTypeMask & ChartType.fastScroll) == 0 || OwnerChart.Chart3D || Scale.m_bUseXData)
 				{
 					Invalidate ();
 					return;

@@ -31,7 +31,7 @@ internal sealed class CommandMenuItem : MenuItem
             return;
         }
         // With MenuData, nID is kept as-is and every item draws the parent command from info.
-        if ((info.style & CBarProcessFlags.MenuData) != 0) {
+        if ((info.style & CommandStyle.MenuData) != 0) {
             nItem = nID;
             drawCmd = info.command;
             return;
@@ -79,7 +79,7 @@ internal sealed class CommandMenuItem : MenuItem
         // List style lays the items out in a grid. The display handler may give the size through a
         // DropNotification; if it gives an empty size, SplitTriangularIndex derives one from the
         // item count.
-        if ( (data.style & CBarProcessFlags.List) != 0 )
+        if ( (data.style & CommandStyle.List) != 0 )
         {
             int c = cmdList.Count;
             CommandsEventArgs args = new CommandsEventArgs(data.command.ID,-1);
@@ -102,7 +102,7 @@ internal sealed class CommandMenuItem : MenuItem
 
         // An ID of -1, or any ID under MenuData, is passed straight through with a null command.
         foreach (Int32 id in cmdList) {
-            if (id != -1 && (data.style & CBarProcessFlags.MenuData) == 0) {
+            if (id != -1 && (data.style & CommandStyle.MenuData) == 0) {
                 pos = cmds.GetCommandPosFromID(id);
                 cmd = cmds.GetCommandFromPos(pos);
                 // A MenuAsList command with exactly one sub-command is replaced by that
@@ -186,7 +186,7 @@ internal sealed class CommandMenuItem : MenuItem
         protected override void OnClick(EventArgs e)
         {
             int newnItem = nItem;
-            if ((data.style & CBarProcessFlags.MenuData)!=0)
+            if ((data.style & CommandStyle.MenuData)!=0)
                 newnItem = -nItem;
             if (data.handler!=null) {
                 CommandsEventArgs cmdEvent;

@@ -152,7 +152,7 @@ namespace SysaVo.ChartFX
 		/// Called once for normal painting and once for threshold painting; the flags decide which
 		/// pass draws the line, so it is never drawn twice.
 		/// </summary>
-		internal void Draw(PointMarkPainter caiChartArea, IGraphicsEx gr, bool bPaintingThresh)
+		internal void Draw(PaintMarkPainter caiChartArea, IGraphicsEx gr, bool bPaintingThresh)
 		{
 			// A line flagged with YAxis0 is never drawn by this method.
 			if ( (m_flags & ConstantFlag.YAxis0) != 0 )
@@ -211,7 +211,7 @@ namespace SysaVo.ChartFX
 				}
 				else
 					rc = m_siScale.m_rcChart;
-				DrawText drText = new DrawText(txtClr, sa, m_lalign, DT.NoWrap, nSideways, nSideways, true);
+				DrawText drText = new DrawText(txtClr, sa, m_lalign, DT.SingleLine, nSideways, nSideways, true);
 				Size szTextCalc = gr.MeasureString(m_strText, font).ToSize();
 				// A 2-pixel margin converted to printer units so the padding is the same on screen
 				// and paper.

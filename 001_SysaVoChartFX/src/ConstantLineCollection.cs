@@ -27,13 +27,13 @@ namespace SysaVo.ChartFX
 			return new ConstantLine();
 		}
 
-		internal void DrawAll(PointMarkPainter caiChartArea, IGraphicsEx gr, bool bPaintingThresh)
+		internal void DrawAll(PaintMarkPainter caiChartArea, IGraphicsEx gr, bool bPaintingThresh)
 		{
 			foreach (ConstantLine cl in List)
 				cl.Draw(caiChartArea, gr, bPaintingThresh);
 		}
 
-		internal IUIObject HitTestAll(PointMarkPainter caiChartArea, IGraphicsEx gr, bool bPaintingThresh)
+		internal IUIObject HitTestAll(PaintMarkPainter caiChartArea, IGraphicsEx gr, bool bPaintingThresh)
 		{
 			foreach (ConstantLine cl in List)
 			{

@@ -420,7 +420,7 @@ namespace SysaVo.ChartFX
             case TypeCode.DateTime:
                DateTime date = (DateTime)value;
                ValueFormat vf = axis.DefaultFormat;
-               if (vf.FormatType >= ValueNotation.TimeStandard)
+               if (vf.FormatType >= AxisFormat.ShortDate)
                {
                   return vf.FormatDateTime(date);
                }
@@ -539,7 +539,7 @@ namespace SysaVo.ChartFX
             IDataProviderEx exDataProvider = dataProvider as IDataProviderEx;
             if (exDataProvider != null)
             {
-               dataTypes = (DataType[])exDataProvider.GetObjectEx(DataProviderEx.Types);
+               dataTypes = (DataType[])exDataProvider.GetObjectEx(DataProviderEx.DataType);
             }
             if (m_dataTypes != null && ( (flags & DataProviderFlags.FreeTypes) == 0))
             {

@@ -101,7 +101,7 @@ namespace SysaVo.ChartFX
 		void IPersistable.Serialize(bool bIsStoring, IPersistBase pb)
 		{
 			m_fontVoy = (Font)pb.SerializeAsFont("Font", m_fontVoy, ObjFlags.None);
-			m_tbAlign = (ToolAlignment)pb.Serialize("Alignment", m_tbAlign, ToolAlignment.None);
+			m_tbAlign = (ToolAlignment)pb.Serialize("Alignment", m_tbAlign, ToolAlignment.Disable);
 			m_tbIntMode = (Interlaced)pb.Serialize("Interlaced", m_tbIntMode, Interlaced.None);
 			pb.Serialize("BackColorData", ref m_clrBackColorData, Color.Empty);
 			pb.Serialize("TextColorData", ref m_clrColorData, Color.Empty);
@@ -148,7 +148,7 @@ namespace SysaVo.ChartFX
 		{
 			get
 			{
-				return Scale.GetElementColor(ElementColor.ChartBackground, m_clrBackColor);
+				return Scale.GetElementColor(ElementColor.Background, m_clrBackColor);
 			}
 			set
 			{
@@ -949,11 +949,11 @@ namespace SysaVo.ChartFX
 
 			switch (m_tbAlign)
 			{
-				case ToolAlignment.None:
+				case ToolAlignment.Disable:
 					// Nothing to do
 					return;
 
-				case ToolAlignment.Left:
+				case ToolAlignment.LeftTop:
 					if (((int)dockPos & (int)Docked.Horizontal) != 0)
 					{
 						rcAvail.X += sizeAvail.Width;
@@ -965,7 +965,7 @@ namespace SysaVo.ChartFX
 
 					return;
 
-				case ToolAlignment.Center:
+				case ToolAlignment.CenterCenter:
 					if (((int)dockPos & (int)Docked.Horizontal) != 0)
 					{
 						rcAvail.X += (nRefResize - rcAvail.X - nSize) / 2;
@@ -976,7 +976,7 @@ namespace SysaVo.ChartFX
 					}
 					return;
 
-				case ToolAlignment.Right:
+				case ToolAlignment.RightBottom:
 					if (((int)dockPos & (int)Docked.Horizontal) != 0)
 					{
 						rcAvail.X = nRefResize - nSize - sizeAfter.Width;
@@ -1063,7 +1063,7 @@ namespace SysaVo.ChartFX
 			
 			nStop2 = Math.Min(nStop2, m_nVisibleSeriesCount);
 
-			PointMarkPainter dvlRow = new PointMarkPainter(Scale.OwnerChart, false, true);
+			PaintMarkPainter dvlRow = new PaintMarkPainter(Scale.OwnerChart, false, true);
 			dvlRow.m_gx = gx;
 			dvlRow.BeginPaint(false);
 
@@ -1090,11 +1090,11 @@ namespace SysaVo.ChartFX
 
 			if (GraphicsUtil.IsRightToLeft(Scale.OwnerChart.Culture))
 			{
-				dt |= DT.End;
+				dt |= DT.Right;
 			}
 			else
 			{
-				dt |= DT.Near;
+				dt |= DT.Left;
 			}
 
 			DrawText drawTextLeft, drawTextRight;
@@ -1118,9 +1118,9 @@ namespace SysaVo.ChartFX
 
 				// Hidden series are skipped here the same way GetValue skips them, so titles stay
 				// in line with values.
-				if (!m_bShowHiddenSeries && !m_bUserControlsOrientation && chart.DA(null, MultiFlag.PrintableMarker))
+				if (!m_bShowHiddenSeries && !m_bUserControlsOrientation && chart.DA(null, MultiFlag.Visibility))
 				{
-					while (!chart.DB(null, nMarker, MultiFlag.PrintableMarker).Visible)
+					while (!chart.DB(null, nMarker, MultiFlag.Visibility).Visible)
 					{
 						nMarker++;
 					}
@@ -1218,7 +1218,7 @@ namespace SysaVo.ChartFX
 			stRect2.Y = r.Y;
 			stRect2.Height = m_rcValues.Height + (m_rcValues.Y - r.Y);
 
-			drawTextLeft = DrawText.FromDT((bPointChart ? Color.Black : TextColorHeader), DT.Center | DT.SingleLine | DT.NoClip);
+			drawTextLeft = DrawText.FromDT((bPointChart ? Color.Black : TextColorHeader), DT.HCenter | DT.SingleLine | DT.NoClip);
 
 			bEvenMarkers = m_bXData && m_bUserControlsOrientation;
 			nMarker = (bEvenMarkers ? m_nStartX / 2 : m_nStartX);
@@ -1227,9 +1227,9 @@ namespace SysaVo.ChartFX
 			{
 				rc6.Width = m_rcValues.X + GraphicsUtil.MulDiv(i - m_nStartX + 1, nDX, m_nVisibleMarkers) - rc6.X;
 
-				if (!m_bShowHiddenSeries && m_bUserControlsOrientation && chart.DA(null, MultiFlag.PrintableMarker))
+				if (!m_bShowHiddenSeries && m_bUserControlsOrientation && chart.DA(null, MultiFlag.Visibility))
 				{
-					while (!chart.DB(null, nMarker, MultiFlag.PrintableMarker).Visible)
+					while (!chart.DB(null, nMarker, MultiFlag.Visibility).Visible)
 					{
 						nMarker++;
 					}
@@ -1306,11 +1306,11 @@ namespace SysaVo.ChartFX
 
 			rc6.X = m_rcValues.X;
 
-			drawTextLeft = drawTextRight = DrawText.FromDT((bPointChart ? Color.Black : TextColorData), DT.End | DT.SingleLine | DT.NoClip);
+			drawTextLeft = drawTextRight = DrawText.FromDT((bPointChart ? Color.Black : TextColorData), DT.Right | DT.SingleLine | DT.NoClip);
 
 			if (m_tbIntMode != Interlaced.None)
 			{
-				drawTextRight = DrawText.FromDT((bPointChart ? Color.Black : TextColorDataAlternate), DT.End | DT.SingleLine | DT.NoClip);
+				drawTextRight = DrawText.FromDT((bPointChart ? Color.Black : TextColorDataAlternate), DT.Right | DT.SingleLine | DT.NoClip);
 			}
 
 			Axis axis;
@@ -1454,7 +1454,7 @@ namespace SysaVo.ChartFX
 				m_nVisibleSeriesCount - m_nVisibleSeries);
 		}
 
-		private void DrawMouseMarker(PointMarkPainter dvlRow, int nLabelIndex, ref Rectangle rc, int nWidth, int nOffY)
+		private void DrawMouseMarker(PaintMarkPainter dvlRow, int nLabelIndex, ref Rectangle rc, int nWidth, int nOffY)
 		{
 			if (((int)Scale.m_dwTypeProp & (int)ChartTypeEx.Pie) != 0 || Scale.OwnerChart.qh.IsType(ChartType.User))
 			{
@@ -1504,11 +1504,11 @@ namespace SysaVo.ChartFX
 
 			// Hidden series are skipped: the index grows by one for each invisible series up to
 			// it, so display row n maps to the n-th visible series.
-			if (!m_bShowHiddenSeries && Scale.OwnerChart.DA(null, MultiFlag.PrintableMarker))
+			if (!m_bShowHiddenSeries && Scale.OwnerChart.DA(null, MultiFlag.Visibility))
 			{
 				for (nInc = 0; nInc <= nPRow; nInc++)
 				{
-					if (!(Scale.OwnerChart.DB(null, nInc, MultiFlag.PrintableMarker).Visible))
+					if (!(Scale.OwnerChart.DB(null, nInc, MultiFlag.Visibility).Visible))
 					{
 						nPRow++;
 					}
@@ -1699,7 +1699,7 @@ namespace SysaVo.ChartFX
 			// Auto-fit only applies to point-type charts with no X data and no alignment set. Then
 			// the columns are lined up with the chart's own marker spacing, as long as the row
 			// header fits left of the plot area.
-			if (m_tbAlign == ToolAlignment.None && ((int)Scale.m_dwTypeProp & (int)ChartTypeEx.Point) != 0 && !Scale.m_bUseXData)
+			if (m_tbAlign == ToolAlignment.Disable && ((int)Scale.m_dwTypeProp & (int)ChartTypeEx.Point) != 0 && !Scale.m_bUseXData)
 			{
 				AutoFitActive = ((int)dwDock & (int)Docked.Floating) == 0 && (!m_bUserControlsOrientation && !Scale.m_bHorizontal || m_bUserControlsOrientation
 				&& Scale.m_bHorizontal) && m_nW <= (Scale.m_rcChart.left - Scale.m_rcControl.left);
@@ -1810,7 +1810,7 @@ namespace SysaVo.ChartFX
 			m_nVisibleSeries = Math.Max(1, m_nVisibleSeries);
 			m_nVisibleMarkers = Math.Max(1, m_nVisibleMarkers);
 
-			if (!AutoFitActive && m_tbAlign == ToolAlignment.None)
+			if (!AutoFitActive && m_tbAlign == ToolAlignment.Disable)
 			{
 				// Leftover width is spread over the visible columns. With 700 px, a 100 px header
 				// and 9 visible columns, each column is 66 px and m_nDX2 is 599 % 9 = 5.
@@ -1851,7 +1851,7 @@ namespace SysaVo.ChartFX
 		{
 			// Any alignment other than None makes the bar compact, so that GetCompactDisplay
 			// places it.
-			m_ctlTBBarImpl.Compact = (m_tbAlign != ToolAlignment.None);
+			m_ctlTBBarImpl.Compact = (m_tbAlign != ToolAlignment.Disable);
 		}
 
 		[Browsable(false)]
@@ -1980,7 +1980,7 @@ namespace SysaVo.ChartFX
 			}
 		}
 
-		[EldevexDescription("DataEditor.Alignment"), DefaultValue(ToolAlignment.None), NotifyParentProperty(true)]
+		[EldevexDescription("DataEditor.Alignment"), DefaultValue(ToolAlignment.Disable), NotifyParentProperty(true)]
 		public ToolAlignment Alignment
 		{
 			get

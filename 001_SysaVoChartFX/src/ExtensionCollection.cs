@@ -112,7 +112,7 @@ namespace SysaVo.ChartFX
 
 						// lCount gives how many consecutive indices, starting at the base index,
 						// belong to this gallery.
-						int count=(int)pGallery.GetAttr(0,GalleryAttribute.lCount,0,null);
+						int count=(int)pGallery.GetAttr(0,GalleryAttribute.Count,0,null);
 						for (int j=0;j<count;j++)
 						{
 							GalleryEntry gd = (GalleryEntry)m_Galleries[nfi+j];

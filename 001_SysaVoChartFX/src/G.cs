@@ -273,7 +273,7 @@ namespace SysaVo.ChartFX
 		{
 			if (WriteObjectId(obj)) {
 				if (sType != null)
-					flags |= ObjFlags.AsType;
+					flags |= ObjFlags.ExplicitType;
 				WriteObject(sName, obj, flags);
 			}
 
@@ -339,7 +339,7 @@ namespace SysaVo.ChartFX
 				return true;
 			}
 
-			writeName = (flags & ObjFlags.AsType) == 0;
+			writeName = (flags & ObjFlags.ExplicitType) == 0;
 			writer.Write(writeName);
 
 			if (firstTime) {
@@ -410,7 +410,7 @@ namespace SysaVo.ChartFX
 					if (listPersist != null) {
 						listPersist.EnumaratedItemToIndex(item, out indexes, out value);
 						if (indexes != null)
-							Serialize(null, indexes, null, ObjFlags.AsArray);
+							Serialize(null, indexes, null, ObjFlags.PersistArray);
 					}
 
 					if (itemCode == TypeCode.Object)
@@ -493,7 +493,7 @@ namespace SysaVo.ChartFX
 				WriteList(type, obj);
 			}
 
-			if ((flags & ObjFlags.AsArray) != 0) {
+			if ((flags & ObjFlags.PersistArray) != 0) {
 				writer.Write(FlagFour);
 				WriteArray(type, obj);
 				return;

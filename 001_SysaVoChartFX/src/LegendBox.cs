@@ -38,12 +38,12 @@ namespace SysaVo.ChartFX {
 		internal abstract Int32 GetScrollOffset(); 
 		internal abstract String GetMaskName(); 
 		internal abstract Boolean HasMarkerOverlay(); 
-		internal abstract PointMarkPainter BeginPaintSession(IGraphicsEx gx); 
-		internal abstract void EndPaintSession(PointMarkPainter painter); 
-		internal abstract Boolean IsReversed(PointMarkPainter painter); 
-		internal abstract Boolean ShouldSkipEntry(PointMarkPainter painter,Int32 index,String label); 
-		internal abstract void SelectEntry(PointMarkPainter painter,Int32 index); 
-		internal abstract void DrawMarker(PointMarkPainter painter,Int32 x,Int32 y,Int32 height); 
+		internal abstract PaintMarkPainter BeginPaintSession(IGraphicsEx gx); 
+		internal abstract void EndPaintSession(PaintMarkPainter painter); 
+		internal abstract Boolean IsReversed(PaintMarkPainter painter); 
+		internal abstract Boolean ShouldSkipEntry(PaintMarkPainter painter,Int32 index,String label); 
+		internal abstract void SelectEntry(PaintMarkPainter painter,Int32 index); 
+		internal abstract void DrawMarker(PaintMarkPainter painter,Int32 x,Int32 y,Int32 height); 
 		internal abstract void LoadLabels();
 		internal abstract Int32 GetItemCount(out Int32 visibleCount); 
 
@@ -188,7 +188,7 @@ namespace SysaVo.ChartFX {
 			Font fnt;
 			Rectangle rClient;
 			Int32 nOffset;
-			PointMarkPainter bdMain;
+			PaintMarkPainter bdMain;
 			Boolean fFixedLegMark;
 
 			IGraphicsEx gxPaint=info.gx;
@@ -935,29 +935,29 @@ namespace SysaVo.ChartFX {
 			// case.
 			return (!useValues || ((int)scaleInfo.m_dwTypeProp&0x1)!=0 || scaleInfo.OwnerChart.qh.IsType(ChartType.Bubble)) && (legendFlags&LegendBoxFlag.NoMarkers)==0;
 		}
-		internal override PointMarkPainter BeginPaintSession(IGraphicsEx gx) {
-			PointMarkPainter painter=new PointMarkPainter(scaleInfo.OwnerChart,false,true);
+		internal override PaintMarkPainter BeginPaintSession(IGraphicsEx gx) {
+			PaintMarkPainter painter=new PaintMarkPainter(scaleInfo.OwnerChart,false,true);
 			painter.m_gx=gx;
 			painter.BeginPaint(false);
 			return painter;
 		}
-		internal override void EndPaintSession(PointMarkPainter painter) {
+		internal override void EndPaintSession(PaintMarkPainter painter) {
 			painter.EndPaint();
 			painter.Restore();
 		}
-		internal override Boolean IsReversed(PointMarkPainter painter) {
+		internal override Boolean IsReversed(PaintMarkPainter painter) {
 			// Stacked series in a single column are listed last-first by default, to match the
 			// stacking order. ReverseOrder flips whichever order applies.
 			bool fReverse=!useValues && ((int)painter.m_attributesThis.m_nStacked!=0 && ColumnCount==1);
 			fReverse=fReverse && (legendFlags&LegendBoxFlag.ReverseOrder)==0 || !fReverse && (legendFlags&LegendBoxFlag.ReverseOrder)!=0;
 			return fReverse;
 		}
-		internal override Boolean ShouldSkipEntry(PointMarkPainter painter,Int32 index,String label) {
+		internal override Boolean ShouldSkipEntry(PaintMarkPainter painter,Int32 index,String label) {
 			// Series flagged NoLegend are skipped, and so are empty labels when NoEmptyLabels is
 			// set.
-			return !useValues && painter.IsMulti(MultiFlag.NoLegend) && !scaleInfo.OwnerChart.DC(index,MultiFlag.NoLegend).Visible || (legendFlags&LegendBoxFlag.NoEmptyLabels)!=0 && label.Length==0;
+			return !useValues && painter.IsMulti(MultiFlag.Visibility) && !scaleInfo.OwnerChart.DC(index,MultiFlag.Visibility).Visible || (legendFlags&LegendBoxFlag.NoEmptyLabels)!=0 && label.Length==0;
 		}
-		internal override void SelectEntry(PointMarkPainter painter,Int32 index) {
+		internal override void SelectEntry(PaintMarkPainter painter,Int32 index) {
 			if(!useValues) {
 				painter.m_nCurSer=index;
 				painter.SelectSeries(index);
@@ -969,7 +969,7 @@ namespace SysaVo.ChartFX {
 			painter.m_attributesThis.m_nMarkerSize=(short)MarkerSize;
 			painter.SelectObjects();
 		}
-		internal override void DrawMarker(PointMarkPainter painter,Int32 x,Int32 y,Int32 height) {
+		internal override void DrawMarker(PaintMarkPainter painter,Int32 x,Int32 y,Int32 height) {
 			painter.DrawPointMarker(x,y,MarkerSize,0);
 		}
 		
@@ -1004,7 +1004,7 @@ namespace SysaVo.ChartFX {
 				visibleCount=nCount;
 			// When some series are hidden from the legend, the visible count is capped at the
 			// number of visible series, while the total stays at the full count.
-			if(!useValues && scaleInfo.OwnerChart.DA(null,MultiFlag.NoLegend))
+			if(!useValues && scaleInfo.OwnerChart.DA(null,MultiFlag.Visibility))
 				visibleCount=Math.Min(visibleCount,scaleInfo.m_nVisibleSeries);
 			return nCount;
 		}

@@ -76,7 +76,7 @@ namespace SysaVo.ChartFX
 
 			// the gallery is always drawn flat
 			if ((m_dwTypeProp & GalleryProp.NearBack) != 0)
-				BaseAttributes.m_dwTypeMask &= ~ChartType.Draw3D;
+				BaseAttributes.m_dwTypeMask &= ~ChartType.Chart3D;
 
 			// the gallery can't be shown with a rotated 3D view
 			if ((m_dwTypeProp & GalleryProp.NoView3D) != 0 && m_b3DViewVal)
@@ -112,7 +112,7 @@ namespace SysaVo.ChartFX
 					m_px3D.Perspective = 0;
 					m_px3D.Show3DView = m_b3DViewVal = true;
 
-					BaseAttributes.m_dwTypeMask |= ChartType.Draw3D;
+					BaseAttributes.m_dwTypeMask |= ChartType.Chart3D;
 					// The contour depth follows the control's aspect ratio. For example, a 800x400
 					// control gives MulDiv(100, 800, 400) = 200.
 					m_nDepthVal = GraphicsUtil.MulDiv(100, m_scaleInfo.m_rcControl.Width, m_scaleInfo.m_rcControl.Height);
@@ -126,7 +126,7 @@ namespace SysaVo.ChartFX
 
 			// Without Draw3D, every later projection uses the default View3D instance and the
 			// rotated view is off. This holds even if a contour setup above turned it on.
-			if ((BaseAttributes.m_dwTypeMask & ChartType.Draw3D) == 0)
+			if ((BaseAttributes.m_dwTypeMask & ChartType.Chart3D) == 0)
 			{
 				m_b3DViewVal = false;
 				m_px3D = View3D.GetInstance();
@@ -145,7 +145,7 @@ namespace SysaVo.ChartFX
 					m_px3D = (IView3D)m_px3D.Clone();
 					m_px3D.Shadow = Shadow.None;
 				}
-				m_dwMultiMask &= ~MultiFlag.Color;
+				m_dwMultiMask &= ~MultiFlag.ForeColor;
 				m_dwTypeExVal |= ChartTypeEx.Minimal |
                     ChartTypeEx.AxesExternal |
                     ChartTypeEx.DelayedDelete;
@@ -162,7 +162,7 @@ namespace SysaVo.ChartFX
 
 		internal void Apply3DLayout()
 		{
-			if (IsType(ChartType.Draw3D))
+			if (IsType(ChartType.Chart3D))
 			{
 				// The 3D margin is converted to printer units and added on every side of the depth
 				// range, from -percent to zMax + percent.
@@ -688,12 +688,12 @@ namespace SysaVo.ChartFX
 			{
 				// for line galleries the marker of a clipped point is suppressed too
 				if (m_nClipped != Outside.None || (i%nStep) != 0)
-					m_attributesThis.m_nMarkerShape = MarkerShape.Nothing;
+					m_attributesThis.m_nMarkerShape = MarkerShape.None;
 			}
 			else
 			{
 				if (((i + 1)%nStep) != 0)
-					m_attributesThis.m_nMarkerShape = MarkerShape.Nothing;
+					m_attributesThis.m_nMarkerShape = MarkerShape.None;
 			}
 
 			bHidden = OwnerChart.ot.IsEmptyPoint(m_nIndex);	// whether the point is hidden or not
@@ -844,7 +844,7 @@ namespace SysaVo.ChartFX
 		{
 			if ((m_nClipped == Outside.None) &&
 				!(m_bDetecting) &&
-				(IsType(ChartType.Labels)))
+				(IsType(ChartType.PointLabels)))
 			{
 				int xOffset, yOffset;
 
@@ -1127,12 +1127,12 @@ namespace SysaVo.ChartFX
 
 			// NearBack galleries are drawn flat. The 3D view is parked in m_px3DSaved and restored
 			// by EndFlatView, so the two calls must come in pairs.
-			if ((m_dwTypeProp & GalleryProp.NearBack) != 0 && IsType(ChartType.Draw3D))
+			if ((m_dwTypeProp & GalleryProp.NearBack) != 0 && IsType(ChartType.Chart3D))
 			{
 				// it needs a clean 3d-style for 2d proyection
 				m_px3DSaved = m_px3D;
 				m_px3D = View3D.GetInstance();
-				m_attributesThis.m_dwTypeMask &= ~ChartType.Draw3D;
+				m_attributesThis.m_dwTypeMask &= ~ChartType.Chart3D;
 			}
 		}
 
@@ -1141,7 +1141,7 @@ namespace SysaVo.ChartFX
 			if (m_px3DSaved != null)
 			{
 				// restore the 3d view
-				m_attributesThis.m_dwTypeMask |= ChartType.Draw3D;
+				m_attributesThis.m_dwTypeMask |= ChartType.Chart3D;
 				m_px3D = m_px3DSaved;
 			}			
 		}
@@ -1171,7 +1171,7 @@ namespace SysaVo.ChartFX
 
 						Point pPrint;
 
-						if (!IsType(ChartType.Map))
+						if (!IsType(ChartType.DirectionY))
 						{
 							cy = SetClusterBounds(nRows, i2, m_attributesThis.m_nVolume);
 							BeginFlatView();
@@ -1270,7 +1270,7 @@ namespace SysaVo.ChartFX
 				yShift = 0;
 			}
 
-			if (IsType(ChartType.Draw3D))
+			if (IsType(ChartType.Chart3D))
 			{
 				if (m_px3D.Show3DView)
 				{
@@ -1313,7 +1313,7 @@ namespace SysaVo.ChartFX
 			// this is used just to know how many labels are there
 			percInfo.m_pLabel = axSec.GetILabelList(out percInfo.m_nLabelCount);
 
-			if (IsType(ChartType.Labels))
+			if (IsType(ChartType.PointLabels))
 			{
 				// remove all clutter and just print the normal label and let it
 				// return the position for the hash
@@ -1337,7 +1337,7 @@ namespace SysaVo.ChartFX
 			sb.Length = 0;
 			sb.Append(percLabel.m_pLabel[m_nCurVal]);
 
-			if (IsType(ChartType.Labels))
+			if (IsType(ChartType.PointLabels))
 			{
 				if (sb.Length != 0)
 					sb.Append(": ");
@@ -1421,7 +1421,7 @@ namespace SysaVo.ChartFX
 
 			// the gallery does not support markers
 			if ((m_dwTypeProp & GalleryProp.Marker) == 0)
-				m_attributesThis.m_nMarkerShape = MarkerShape.Nothing;
+				m_attributesThis.m_nMarkerShape = MarkerShape.None;
 			else if (!IsMulti(MultiFlag.Marker))
 				m_attributesThis.m_nMarkerShape = OwnerChart.qh.m_nMarkerShape;
 
@@ -1468,7 +1468,7 @@ namespace SysaVo.ChartFX
 				if (OwnerChart.qk.AM(nSeries, nPoint, m_attributesThis))
 				{
 					// the border settings have changed so reset the pen
-					if (((m_attributesThis.m_dwTypeMask ^ ActiveAttributes.m_dwTypeMask) & (ChartType.NoBorder | ChartType.Visibility)) != 0)
+					if (((m_attributesThis.m_dwTypeMask ^ ActiveAttributes.m_dwTypeMask) & (ChartType.NoBorder | ChartType.TransparentPointsOff)) != 0)
 						m_dwMultiMask |= MultiFlag.Border;
 				}
 				PrepareLabels(false);
@@ -1482,7 +1482,7 @@ namespace SysaVo.ChartFX
 			m_attributesThis.m_clrLabel = (IsTypeEx(ChartTypeEx.Minimal)) ? Color.Black : m_scaleInfo.GetElementColor(ElementColor.AxisLabel, m_attributesThis.m_clrLabel);
 
 			// create the font for the labels
-			if (bForce || IsType(ChartType.Labels))
+			if (bForce || IsType(ChartType.PointLabels))
 			{
 				// The font and layout are rebuilt only the first time, or when the label font,
 				// angle or alignment vary per series or point.
@@ -1656,7 +1656,7 @@ namespace SysaVo.ChartFX
 
 			if (bTransparentBorder || m_bBorders)
 			{
-				m_penBorder = CreateFramePen(ref m_attributesThis.m_Border, bTransparentBorder && IsType(ChartType.Visibility));
+				m_penBorder = CreateFramePen(ref m_attributesThis.m_Border, bTransparentBorder && IsType(ChartType.TransparentPointsOff));
 			}
 			else
 				m_penBorder = new Pen(Color.Transparent);
@@ -1735,7 +1735,7 @@ namespace SysaVo.ChartFX
 					if (bInflate)
 					{
 						rect.Inflate(1, 1);
-						if (IsType(ChartType.Draw3D) && !m_b3DViewVal)
+						if (IsType(ChartType.Chart3D) && !m_b3DViewVal)
 						{
 							Point3D place;
 							Point ptScr;
@@ -1897,7 +1897,7 @@ namespace SysaVo.ChartFX
 
 			switch (nShape)
 			{
-				case MarkerShape.Nothing:
+				case MarkerShape.None:
 					break;
 
 				case MarkerShape.Square:
@@ -1921,7 +1921,7 @@ namespace SysaVo.ChartFX
 					gx.DrawEllipse(pnBorderShadow, nStartX, nStartY, d, d);
 					// Jumping to Nothing just leaves the switch.
 					if (pnBorderShadow == pnBorderLight)
-						goto case MarkerShape.Nothing;
+						goto case MarkerShape.None;
 					else
 						gx.DrawArc(pnBorderLight, nStartX + 1, nStartY + 1, d - 2, d - 2, -45, -180);
 					break;
@@ -1937,7 +1937,7 @@ namespace SysaVo.ChartFX
 					gx.FillPolygon(brush, py);
 					gx.DrawPolygon(pnBorderShadow, py);
 					if (pnBorderShadow == pnBorderLight)
-						goto case MarkerShape.Nothing;
+						goto case MarkerShape.None;
 					else
 						gx.DrawLine(pnBorderLight, py[0].X, py[0].Y, py[1].X, py[1].Y);
 					break;
@@ -1955,7 +1955,7 @@ namespace SysaVo.ChartFX
 					gx.FillPolygon(brush, py);
 					gx.DrawPolygon(pnBorderShadow, py);
 					if (pnBorderShadow == pnBorderLight)
-						goto case MarkerShape.Nothing;
+						goto case MarkerShape.None;
 					else
 						gx.DrawLine(pnBorderLight, py[0].X, py[0].Y + 1, py[3].X + 1, py[3].Y);
 					break;
@@ -2013,7 +2013,7 @@ namespace SysaVo.ChartFX
 					gx.FillPolygon(brush, py);
 					gx.DrawPolygon(pnBorderShadow, py);
 					if (pnBorderShadow == pnBorderLight)
-						goto case MarkerShape.Nothing;
+						goto case MarkerShape.None;
 					else
 						gx.DrawLine(pnBorderLight, nStartX + 1, nStartY + 1, py[2].X - 1, nStartY + 1);
 					break;
@@ -2062,12 +2062,12 @@ namespace SysaVo.ChartFX
 
 		public override void DrawMarker(int x, int y, int z, int nRadius)
 		{
-			if (m_attributesThis.m_nMarkerShape == MarkerShape.Nothing)
+			if (m_attributesThis.m_nMarkerShape == MarkerShape.None)
 				return;
 
 			Point ptScr;
 			Point3D place1, place2;
-			bool b3D = IsType(ChartType.Draw3D);
+			bool b3D = IsType(ChartType.Chart3D);
 			// When the view reports the depth as visible, the marker moves to the front face of
 			// the bar.
 			if (m_px3D.IsVisible(0, 0, 100, out place2))
@@ -2095,7 +2095,7 @@ namespace SysaVo.ChartFX
 			// per-point totals and percentage, and exploded galleries add per-series totals.
 			m_nAccumulate = ((m_dwTypeProp & (GalleryProp.Stacking | GalleryProp.AbsoluteAccumulate)) != 0) ? ACCUMFLAG.Accumulate : ACCUMFLAG.None;
 
-			if ((m_attributesThis != null && m_attributesThis.m_nStacked == Stacked.Accumulated) || m_nStackedVal == Stacked.Accumulated)
+			if ((m_attributesThis != null && m_attributesThis.m_nStacked == Stacked.Stacked100) || m_nStackedVal == Stacked.Stacked100)
 				m_nAccumulate |= (ACCUMFLAG.ReCalcTotalValue | ACCUMFLAG.Percentage);
 
 			if ((m_dwTypeProp & GalleryProp.Exploded) != 0)
@@ -2106,7 +2106,7 @@ namespace SysaVo.ChartFX
 		{
 			MarkerShape nShape;
 
-			if ((m_dwTypeProp & GalleryProp.Marker) != 0 && !IsType(ChartType.Draw3D))
+			if ((m_dwTypeProp & GalleryProp.Marker) != 0 && !IsType(ChartType.Chart3D))
 				nShape = GetMarkerShape(m_nCurSer, m_attributesThis.m_nMarkerShape);
 			else
 				// dot for multi families
@@ -2115,7 +2115,7 @@ namespace SysaVo.ChartFX
 			bool bMarker = !((m_dwTypeProp & GalleryProp.Marker) == 0);
 
 			DrawMarkerLine(m_gx, nShape, x, y, r, 0, 
-				((m_dwTypeProp & GalleryProp.BorderTransparent) != 0 && !IsType(ChartType.Draw3D)) ? m_penBorder : null,
+				((m_dwTypeProp & GalleryProp.BorderTransparent) != 0 && !IsType(ChartType.Chart3D)) ? m_penBorder : null,
 				(m_brushFill != null) ? m_brushFill : Brushes.Transparent,
 				(bMarker) ? m_penMarker : m_penBorder,
 				(bMarker) ? m_penMarkerLeft : m_penBorder,
@@ -2139,7 +2139,7 @@ namespace SysaVo.ChartFX
 					gx.DrawLine(penBorder, x - nRadius - 1, y, x + nRadius + 1, y);
 					nRadius /= 2;
 				}
-				if (nShape != MarkerShape.Nothing)
+				if (nShape != MarkerShape.None)
 					DrawMarkerShape(gx, x, y, nRadius, nShape, brsFill, penMarker, penMarkerLeft, bMinimal, fontMarker, image);
 			}
 		}
@@ -2252,7 +2252,7 @@ namespace SysaVo.ChartFX
 				Color clrInsideColor = OwnerChart.InsideColor;
 
 				// the condition
-				if (bOnChart && (!IsType(ChartType.Draw3D)))
+				if (bOnChart && (!IsType(ChartType.Chart3D)))
 				{
 					// With an opaque inside colour, only four strips around the chart are filled
 					// with the canvas colour, leaving the chart area for the chart fill. The +1 on
@@ -2334,7 +2334,7 @@ namespace SysaVo.ChartFX
 					(adornment!=null))
 					)
 				{
-					if (!m_scaleInfo.m_bPrint || ((m_scaleInfo.m_wPaint & ChartPaint.Area) != 0))
+					if (!m_scaleInfo.m_bPrint || ((m_scaleInfo.m_wPaint & PaintBar.Background) != 0))
 					{
 						if (!IsTypeEx(ChartTypeEx.Minimal))
 						{

@@ -241,10 +241,10 @@ namespace SysaVo.ChartFX {
 						break;
 
 					case AttributeCode.Stacked:
-						attributesBase.m_nStacked = (bool)oV ? Stacked.Stacked_Y : Stacked.NoStack;
+						attributesBase.m_nStacked = (bool)oV ? Stacked.Normal : Stacked.NoStack;
 						break;
 
-					case AttributeCode.Axis:
+					case AttributeCode.AxisYIndex:
 						// Axis is stored as a short index and resolved through the owner chart, so
 						// GlobalAttributes must be set before this call.
 						attributesBase.m_axis = GlobalAttributes.OwnerChart.AxisList.GetAxis(
@@ -264,7 +264,7 @@ namespace SysaVo.ChartFX {
 						break;
 
 					case AttributeCode.BorderEnable:
-						attributesBase.SetTypeFlag(ChartType.Noborder, !(bool)oV);
+						attributesBase.SetTypeFlag(ChartType.NoBorder, !(bool)oV);
 						break;
 
 					case AttributeCode.PointLabelsVisible:
@@ -521,7 +521,7 @@ namespace SysaVo.ChartFX {
 				object oV = OverRideValue(AttributeCode.BorderEnable);
 
 				if (oV == null) {
-					return !GlobalAttributes.IsType(ChartType.Noborder);
+					return !GlobalAttributes.IsType(ChartType.NoBorder);
 				} else
 					return (bool)oV;
 			}
@@ -529,7 +529,7 @@ namespace SysaVo.ChartFX {
 			set {
 				SetAttribute(AttributeCode.BorderEnable, value);
 
-				Invalidate(SetPropFlag.SERIES | SetPropFlag.CHART_AXES | SetPropFlag.REDRAW);
+				Invalidate(SetPropFlag.SERIES | SetPropFlag.CHART_AXES | SetPropFlag.LPROP_REDRAW);
 			}
 		} // Border
 
@@ -550,7 +550,7 @@ namespace SysaVo.ChartFX {
 
 			set {
 				SetAttribute(AttributeCode.BorderColor, value);
-				Invalidate(SetPropFlag.SERIES | SetPropFlag.CHART_AXES | SetPropFlag.REDRAW);
+				Invalidate(SetPropFlag.SERIES | SetPropFlag.CHART_AXES | SetPropFlag.LPROP_REDRAW);
 			}
 		} // BorderColor
 
@@ -571,7 +571,7 @@ namespace SysaVo.ChartFX {
 			set {
 				SetAttribute(AttributeCode.BorderWidth, value);
 
-				Invalidate(SetPropFlag.SERIES | SetPropFlag.CHART_AXES | SetPropFlag.REDRAW);
+				Invalidate(SetPropFlag.SERIES | SetPropFlag.CHART_AXES | SetPropFlag.LPROP_REDRAW);
 			}
 		} // LineWidth
 
@@ -591,7 +591,7 @@ namespace SysaVo.ChartFX {
 
 			set {
 				SetAttribute(AttributeCode.LineStyle, value);
-				Invalidate(SetPropFlag.SERIES | SetPropFlag.CHART_AXES | SetPropFlag.REDRAW);
+				Invalidate(SetPropFlag.SERIES | SetPropFlag.CHART_AXES | SetPropFlag.LPROP_REDRAW);
 			}
 		} // LineStyle
 
@@ -613,7 +613,7 @@ namespace SysaVo.ChartFX {
 
 			set {
 				SetAttribute(AttributeCode.LineStartCap, value);
-				Invalidate(SetPropFlag.SERIES | SetPropFlag.CHART_AXES | SetPropFlag.REDRAW);
+				Invalidate(SetPropFlag.SERIES | SetPropFlag.CHART_AXES | SetPropFlag.LPROP_REDRAW);
 			}
 		} // LineStartCap
 
@@ -635,7 +635,7 @@ namespace SysaVo.ChartFX {
 
 			set {
 				SetAttribute(AttributeCode.LineEndCap, value);
-				Invalidate(SetPropFlag.SERIES | SetPropFlag.CHART_AXES | SetPropFlag.REDRAW);
+				Invalidate(SetPropFlag.SERIES | SetPropFlag.CHART_AXES | SetPropFlag.LPROP_REDRAW);
 			}
 		} // LineEndCap
 
@@ -655,7 +655,7 @@ namespace SysaVo.ChartFX {
 
 			set {
 				SetAttribute(AttributeCode.MarkerShape, value);
-				Invalidate(SetPropFlag.SERIES | SetPropFlag.CHART_AXES | SetPropFlag.REDRAW);
+				Invalidate(SetPropFlag.SERIES | SetPropFlag.CHART_AXES | SetPropFlag.LPROP_REDRAW);
 			}
 		} // MarkerShape
 
@@ -675,7 +675,7 @@ namespace SysaVo.ChartFX {
 
 			set {
 				SetAttribute(AttributeCode.Scheme, value);
-				Invalidate(SetPropFlag.SERIES | SetPropFlag.CHART_AXES | SetPropFlag.REDRAW);
+				Invalidate(SetPropFlag.SERIES | SetPropFlag.CHART_AXES | SetPropFlag.LPROP_REDRAW);
 			}
 		} // Scheme
 
@@ -837,7 +837,7 @@ namespace SysaVo.ChartFX {
 
 			set {
 				SetAttribute(AttributeCode.Picture, value);
-				Invalidate(SetPropFlag.SERIES | SetPropFlag.CHART_AXES | SetPropFlag.REDRAW);
+				Invalidate(SetPropFlag.SERIES | SetPropFlag.CHART_AXES | SetPropFlag.LPROP_REDRAW);
 			} // set
 		} // Picture
 
@@ -859,7 +859,7 @@ namespace SysaVo.ChartFX {
 				// Color.Empty removes the override, so the getter goes back to the series palette
 				// color.
 				SetAttribute(AttributeCode.Color, (value != Color.Empty) ? (object)value : null);
-				Invalidate(SetPropFlag.SERIES | SetPropFlag.CHART_AXES | SetPropFlag.REDRAW);
+				Invalidate(SetPropFlag.SERIES | SetPropFlag.CHART_AXES | SetPropFlag.LPROP_REDRAW);
 			}
 		} // Color
 
@@ -882,7 +882,7 @@ namespace SysaVo.ChartFX {
 
 			set {
 				SetAttribute(AttributeCode.AlternateColor, (value != Color.Empty) ? (object)value : null);
-				Invalidate(SetPropFlag.SERIES | SetPropFlag.CHART_AXES | SetPropFlag.REDRAW);
+				Invalidate(SetPropFlag.SERIES | SetPropFlag.CHART_AXES | SetPropFlag.LPROP_REDRAW);
 			}
 		} // AlternateColor
 
@@ -905,7 +905,7 @@ namespace SysaVo.ChartFX {
 
 			set {
 				SetAttribute(AttributeCode.Pattern, (short)value);
-				Invalidate(SetPropFlag.SERIES | SetPropFlag.CHART_AXES | SetPropFlag.REDRAW);
+				Invalidate(SetPropFlag.SERIES | SetPropFlag.CHART_AXES | SetPropFlag.LPROP_REDRAW);
 			}
 		} // Pattern
 
@@ -927,7 +927,7 @@ namespace SysaVo.ChartFX {
 				SetAttribute(AttributeCode.BorderEffect, value);
 				// A border effect also changes palette-derived colors, so PALCOLORS is raised as
 				// well.
-				Invalidate(SetPropFlag.SERIES | SetPropFlag.CHART_AXES | SetPropFlag.REDRAW | SetPropFlag.PALCOLORS);
+				Invalidate(SetPropFlag.SERIES | SetPropFlag.CHART_AXES | SetPropFlag.LPROP_REDRAW | SetPropFlag.PALCOLORS);
 			}
 		} // BorderEffect
 

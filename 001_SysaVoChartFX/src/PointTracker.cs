@@ -16,7 +16,7 @@ namespace SysaVo.ChartFX
 		private Axis valueAxis;
         internal int seriesIndex;
         internal int pointIndex;
-        internal HitType hitType;
+        internal SysaVo.ChartFX.Base.HitType hitType;
         internal Rectangle dragRegion;
         internal SysaVo.ChartFX.Base.GalleryProp galleryProp;
         internal int galleryValue;
@@ -26,7 +26,7 @@ namespace SysaVo.ChartFX
             scaleInfo = chart.m_pScaleInfo;
             seriesIndex = nSeries;
             pointIndex = nPoint;
-            hitType = HitType.HitPoint;
+            hitType = SysaVo.ChartFX.Base.HitType.HitPoint;
             // Lookup order is point-in-series, then the point across all series (series -1), then
             // the legend-box set; GetAttribute returns the first non-null value. Slots left null
             // are skipped.
@@ -68,7 +68,7 @@ namespace SysaVo.ChartFX
 				case SysaVo.ChartFX.Base.AttributeCode.URL: return chart.CurrProps.m_sURL;
 				// In legend-box mode colours are indexed by point rather than by series.
 				case SysaVo.ChartFX.Base.AttributeCode.Color: return scaleInfo.GetSeriesColor(chart.CurrProps.IsLegendBox() ? pointIndex : seriesIndex);
-				case SysaVo.ChartFX.Base.AttributeCode.Post_Back: return chart.CurrProps.m_bPostback;
+				case SysaVo.ChartFX.Base.AttributeCode.PostBack: return chart.CurrProps.m_bPostback;
 			}
 
 			return null;
@@ -110,7 +110,7 @@ namespace SysaVo.ChartFX
             {
                 case SysaVo.ChartFX.Base.UIString.Name:
                     {
-                        PointMarkPainter pm = new PointMarkPainter(chart, true, true);
+                        PaintMarkPainter pm = new PaintMarkPainter(chart, true, true);
                         return scaleInfo.GetInfoString(pm, chart.m_nUnit, hitType, seriesIndex, pointIndex, 0);
                     }
                 case SysaVo.ChartFX.Base.UIString.URL:
@@ -135,16 +135,16 @@ namespace SysaVo.ChartFX
             bar.GetCommandFromPos(30).Enabled = chart.GetStyle(ChartStyle.AllowEdit);
             return 36;
         }
-		public HitType HitType
+		public SysaVo.ChartFX.Base.HitType HitType
 		{
 			get { return hitType; }
 		}
         void SysaVo.ChartFX.Base.IUIObject.OnCommandEvent(object objSource,SysaVo.ChartFX.Base.CommandsEventArgs evt)
 		{
 			ChartDesigner cd;
-			switch((CommandID)evt.nID) 
+			switch((SysaVo.ChartFX.Base.CommandID)evt.nID) 
 			{
-				case CommandID.ChangePropMarker:
+				case SysaVo.ChartFX.Base.CommandID.ChangePropMarker:
 					if(evt.nNotify == SysaVo.ChartFX.Base.CommandEventNotify.Normal)
 					{
 						chart.FindPropMarker(seriesIndex, evt.nID2);
@@ -152,29 +152,29 @@ namespace SysaVo.ChartFX
 					}
 					// Non-normal notifications fall through to the empty ChangePropMarkerColor
 					// case and do nothing.
-					goto case CommandID.ChangePropMarkerColor;
-				case CommandID.LMChangePropMarker:
-					chart.FindPropMarker(seriesIndex, (int)CommandID.LMChangePropMarker + evt.nID2);
+					goto case SysaVo.ChartFX.Base.CommandID.ChangePropMarkerColor;
+				case SysaVo.ChartFX.Base.CommandID.LMChangePropMarker:
+					chart.FindPropMarker(seriesIndex, (int)SysaVo.ChartFX.Base.CommandID.LMChangePropMarker + evt.nID2);
 					break;
-				case CommandID.ChangeFont:	
+				case SysaVo.ChartFX.Base.CommandID.ChangeFont:	
 						{
-							Font font = (Font)GetAttribute(SysaVo.ChartFX.Base.AttributeCode.Font);
+							Font font = (Font)GetAttribute(SysaVo.ChartFX.Base.AttributeCode.PointLabelFont);
 							Font newfont = GraphicsUtil.ShowFontDialog(font);
 							// The same Font instance back means the dialog made no change, so
 							// nothing is applied.
-							if (font == newfont) goto case CommandID.ChangePropMarkerColor;
-							ApplyAttribute(SysaVo.ChartFX.Base.AttributeCode.Font, newfont);
+							if (font == newfont) goto case SysaVo.ChartFX.Base.CommandID.ChangePropMarkerColor;
+							ApplyAttribute(SysaVo.ChartFX.Base.AttributeCode.PointLabelFont, newfont);
 						}
 					break;
-				case CommandID.PointMarkerColor:
+				case SysaVo.ChartFX.Base.CommandID.PointMarkerColor:
 					// nID2 indexes the palette and must be within its colour range.
 					ApplyAttribute(SysaVo.ChartFX.Base.AttributeCode.Color, chart.Palette.colors[evt.nID2]);
 					break;
-				case CommandID.TranslateGalleryProperties:	
+				case SysaVo.ChartFX.Base.CommandID.TranslateGalleryProperties:	
 					cd = chart.ShowDesigner("UI.PropertyFrame", typeof(SysaVo.ChartFX.UI.PeerDesigner));
 					SysaVo.ChartFX.UI.PropertyFrame.ShowObject(chart.Control,chart,this,cd,1);
 					break;
-				case CommandID.ChangePropMarkerColor:
+				case SysaVo.ChartFX.Base.CommandID.ChangePropMarkerColor:
 					break;
 			}
         }
@@ -210,7 +210,7 @@ namespace SysaVo.ChartFX
             // horizontal when the chart is horizontal, vertical otherwise.
             if (!scaleInfo.m_bUseXData)
                 return scaleInfo.m_bHorizontal ? SysaVo.ChartFX.Base.UITrackDirection.Horizontal : SysaVo.ChartFX.Base.UITrackDirection.Vertical;
-            return SysaVo.ChartFX.Base.UITrackDirection.All;
+            return SysaVo.ChartFX.Base.UITrackDirection.Both;
         }
 		void SysaVo.ChartFX.Base.IUIObjectTrack.MouseTracking(int x, int y)
         {            

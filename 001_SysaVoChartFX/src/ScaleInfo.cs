@@ -72,7 +72,7 @@ namespace SysaVo.ChartFX
 			  // for axes which don't have X values which are created automatically
 			  // enlarge the visible range by .5 at either end
 
-			  if ((x.Style2 & SwapParamValues.DataMinIsZero) != 0)
+			  if ((x.Style2 & AxisStyle.DataMinIsZero) != 0)
 			    x.ScaleMin = 1;
 			  else
 			    x.ScaleMin = x.DataMin;	// Else just use data min
@@ -83,7 +83,7 @@ namespace SysaVo.ChartFX
 
 			  // The swap must come after the range is built, or the PointCount offset would be
 			  // added to the wrong end.
-			  if ((x.Style2 & SwapParamValues.ReverseValues) != 0) // now that we have modified the
+			  if ((x.Style2 & AxisStyle.Inverted) != 0) // now that we have modified the
 			    GraphicsUtil.SwapDoubles(ref x.ScaleMin, ref x.ScaleMax); // visible range, reverse it if necessary
 
 			} else {
@@ -97,7 +97,7 @@ namespace SysaVo.ChartFX
 		{
 		  // && binds tighter than ||, so SWAP alone is enough. A horizontal gallery counts only
 		  // when the chart is not multi-type.
-		  m_bHorizontal = OwnerChart.myType.IsType(ChartType.SWAP) || ((OwnerChart.myType.m_dwTypeProp & ChartTypeEx.HORIZONTAL_GALLERY) != 0) && (!OwnerChart.IsMultiType(null, MultiFlag.WALK_CHART));
+		  m_bHorizontal = OwnerChart.myType.IsType(ChartType.SWAP) || ((OwnerChart.myType.m_dwTypeProp & GalleryProp.HORIZONTAL_GALLERY) != 0) && (!OwnerChart.IsMultiType(null, MultiFlag.NoMulti));
 		} // UpdateHorizontalFlag
 
 		internal void DrawWatermark(IGraphicsEx g, float zoomFactor) 
@@ -110,7 +110,7 @@ namespace SysaVo.ChartFX
 
 		  if (theImage != null) {
 		    Rectangle r = (Rectangle)m_rcChart;
-		    GraphicsUtil.DrawImageMode(g, ref r, theImage, ImageMode.SEMI_TRANS, OwnerChart.InsideColor, zoomFactor);
+		    GraphicsUtil.DrawImageMode(g, ref r, theImage, ImageMode.Backdrop, OwnerChart.InsideColor, zoomFactor);
 		  }
 		} // DrawWatermark()
 
@@ -159,7 +159,7 @@ namespace SysaVo.ChartFX
 			Rectangle sMax = new Rectangle(0, 0, 0, 0);		// preset
 			int	nVal;
 
-			bool bPolar = (this.OwnerChart.myType.m_dwTypeProp & ChartTypeEx.POLAR) != 0;
+			bool bPolar = (this.OwnerChart.myType.m_dwTypeProp & GalleryProp.POLAR) != 0;
 
 			if (bPolar) {
 				foreach (Axis a in OwnerChart.axes) {
@@ -287,7 +287,7 @@ namespace SysaVo.ChartFX
 		/// Picks the drawing order for painter's-algorithm rendering: back-to-front along x-y and
 		/// along z. It fills first/last series and value indices accordingly.
 		/// </summary>
-		private void ComputeSeriesDraw(PointMarkPainter bar, int nPrim, int nLast)		// enumeration order
+		private void ComputeSeriesDraw(PaintMarkPainter bar, int nPrim, int nLast)		// enumeration order
 		{
 			m_xyIncre = m_zIncre = 1;
 
@@ -333,7 +333,7 @@ namespace SysaVo.ChartFX
 			}
 
 			// handle xy axis drawing
-			if ((OwnerChart.axisX.Style2 & SwapParamValues.ReverseValues) != 0)
+			if ((OwnerChart.axisX.Style2 & AxisStyle.Inverted) != 0)
 				m_xyIncre = -m_xyIncre;					// indicates values in reverse order
 			
 			// When m_nNumMark is 0, the first or last value index ends up as -1.
@@ -367,7 +367,7 @@ namespace SysaVo.ChartFX
 			Axis axisY = OwnerChart.FindAxis(pms, nHitSerie);
 			ValueFormat fmtY = axisY.GetFormat(true);
 
-			SeriesAttributes serie = OwnerChart.GetSerie(pms, nHitSerie, MultiFlag.WALK_CHART);
+			SeriesAttributes serie = OwnerChart.GetSerie(pms, nHitSerie, MultiFlag.NoMulti);
 			Gallery tbGal = serie.Gallery;
 			GalleryProp	galprop = serie.GalleryProperties;
 			nReqSeries = serie.GetRequiredSeries();
@@ -379,9 +379,9 @@ namespace SysaVo.ChartFX
 			ChartDataStore plot = OwnerChart.dataStore;
 
 			int lenPoints = plot.PointCount;
-			bool hasIniVals = (plot.InitialValues != null && ((galprop & GalleryProp.INIVALUES) != 0));
-			bool bHasX = ((pms != null) ? ((pms.m_flags & GetInfoStringFlag.HASX) != 0) : m_bUseXData);
-			bool bMultiType = OwnerChart.IsMultiType(pms, MultiFlag.WALK_CHART);
+			bool hasIniVals = (plot.InitialValues != null && ((galprop & GalleryProp.UseInitialValues) != 0));
+			bool bHasX = ((pms != null) ? ((pms.m_flags & PaintMarkFlags.UseXValue) != 0) : m_bUseXData);
+			bool bMultiType = OwnerChart.IsMultiType(pms, MultiFlag.NoMulti);
 
 			// Percentages use the Y axis decimal places. For example, 2 gives the format "N2".
 			String fDecimals = "N" + fmtY.DecimalPlaces.ToString();
@@ -400,15 +400,15 @@ namespace SysaVo.ChartFX
 
 			    if ((galprop & GalleryProp.PERCENT) != 0)
 			      mask = "Mask.Percentage";
-			    else if ((tbGal == Gallery.HIGHLOW) || (tbGal == Gallery.BOXPLOT))
+			    else if ((tbGal == Gallery.OpenHighLowClose) || (tbGal == Gallery.Candlestick))
 			      mask = "Mask.OHLC";
-			    else if (tbGal == Gallery.HILOW)
+			    else if (tbGal == Gallery.HiLow)
 			      mask = "Mask.HLC";
 			    else if (hasIniVals)
 			      mask = "Mask.Ini";
 			    else if (bHasX)
 			      mask = "Mask.XY";
-			    else if (nHitType == HitType.LINE)
+			    else if (nHitType == HitType.Line)
 				mask = "Mask.Between";
 			    else
 				mask = "Mask.Default";
@@ -509,7 +509,7 @@ namespace SysaVo.ChartFX
 				  if (nFirstSerie == -1) {
 					if (bMultiType) {
 						// walk back to the first series of the same gallery
-						for (nFirstSerie = nHitSerie; nFirstSerie > 0 && (OwnerChart.GetSerie(pms, nFirstSerie - 1, MultiFlag.WALK_CHART).Gallery == tbGal); --nFirstSerie) {
+						for (nFirstSerie = nHitSerie; nFirstSerie > 0 && (OwnerChart.GetSerie(pms, nFirstSerie - 1, MultiFlag.NoMulti).Gallery == tbGal); --nFirstSerie) {
 						}
 					} else nFirstSerie = nHitSerie / nReqSeries * nReqSeries;
 				  }

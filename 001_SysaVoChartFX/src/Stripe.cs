@@ -59,7 +59,7 @@ namespace SysaVo.ChartFX
 		/// Stripes are drawn in collection order, so a later stripe paints over an earlier one
 		/// where they overlap.
 		/// </summary>
-		internal void DrawStripes(PointMarkPainter painter, IGraphicsEx g)
+		internal void DrawStripes(PaintMarkPainter painter, IGraphicsEx g)
 		{
 			foreach (Stripe stripe in List)
 				stripe.DrawStripe(painter, g);
@@ -69,7 +69,7 @@ namespace SysaVo.ChartFX
 		/// stripe that reports a hit is returned, so earlier stripes win over later ones, and null
 		/// means no stripe was hit.
 		/// </summary>
-		internal IUIObject HitTestStripes(PointMarkPainter painter, IGraphicsEx g)
+		internal IUIObject HitTestStripes(PaintMarkPainter painter, IGraphicsEx g)
 		{
 			foreach (Stripe stripe in List)
 			{
@@ -217,7 +217,7 @@ namespace SysaVo.ChartFX
 		}
 		#endregion
 		#region Implementation
-		internal void DrawStripe(PointMarkPainter dpx, IGraphicsEx g)
+		internal void DrawStripe(PaintMarkPainter dpx, IGraphicsEx g)
 		{
 			Point3D[]  pt2d = new Point3D[4], 
 				pt3d = new Point3D[4];

@@ -38,7 +38,7 @@ namespace SysaVo.ChartFX
 			FlagsValue=(TitleFlag)pb.Serialize("Flags", FlagsValue, TitleFlag.Inset);
 			pb.Serialize("Postback", ref m_fPostBack, false);
 
-			if((pb.Flags & PersistFlag.Analysis)!=0)
+			if((pb.Flags & PersFlags.Analysis)!=0)
 			{
 				// Analysis persistence stores the Inset bit separately under "DrawingArea",
 				// overriding that bit as read from Flags.
@@ -60,7 +60,7 @@ namespace SysaVo.ChartFX
 			{
 				case UIString.Name:
 					return TextValue;
-				case UIString.DataLabels_URL:
+				case UIString.URL:
 					return UrlValue;
 			}
 			return null;
@@ -209,7 +209,7 @@ namespace SysaVo.ChartFX
 		#region internal methods
 
 		#region DrawTitle
-		internal void DrawTitle(PointMarkPainter detector, IGraphicsEx ge, Rectangle[] rcBorders, ref Rectangle drawingarea, bool bWithoutDrawingArea)
+		internal void DrawTitle(PaintMarkPainter detector, IGraphicsEx ge, Rectangle[] rcBorders, ref Rectangle drawingarea, bool bWithoutDrawingArea)
 		{
 			// A full drawing (bWithoutDrawingArea false) also skips titles marked HiddenWithDA;
 			// otherwise only Hidden ones are skipped.
@@ -307,7 +307,7 @@ namespace SysaVo.ChartFX
 				if(bVert)		// vertical text is drawn as rotated horz text
 					GraphicsUtil.RotateRectangle(ref rc);
 
-				DrawText dt=new DrawText(cr, AlignmentValue, StringAlignment.Center, DT.NoWrap, nAngle, nAngle, true);
+				DrawText dt=new DrawText(cr, AlignmentValue, StringAlignment.Center, DT.SingleLine, nAngle, nAngle, true);
 				dt.DrawString(ge, ResolvedFont, TextValue, ref rc);
 				dt.Dispose();
 			}
@@ -691,7 +691,7 @@ namespace SysaVo.ChartFX
 		#region internal methods
 
 		#region DrawTitles
-		internal void DrawTitles(PointMarkPainter detector, IGraphicsEx ge, Rectangle[] rcBorders)
+		internal void DrawTitles(PaintMarkPainter detector, IGraphicsEx ge, Rectangle[] rcBorders)
 		{
 			// A zero-size drawing area makes every title lay itself out within its border slot.
 			if(Count==0)
@@ -731,7 +731,7 @@ namespace SysaVo.ChartFX
 			return null;
 		}
 
-		internal IUIObject HitTestTitle(PointMarkPainter detector, IGraphicsEx ge, Rectangle[] rcBorders)
+		internal IUIObject HitTestTitle(PaintMarkPainter detector, IGraphicsEx ge, Rectangle[] rcBorders)
 		{
 			if(Count==0)
 				return null;

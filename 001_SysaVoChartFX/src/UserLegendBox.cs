@@ -35,7 +35,7 @@ namespace SysaVo.ChartFX
 		/// </summary>
 		internal UserLegendBoxItem()
 		{
-			_markershape = MarkerShape.Box;
+			_markershape = MarkerShape.Square;
 			_bordereffect = BorderEffect.Shadow;
 			_border = new Line();
 		}
@@ -75,7 +75,7 @@ namespace SysaVo.ChartFX
 				_border = (Line)pb.Serialize( "Border", _border, "Line", ObjFlags.None );
 				_bordereffect = (BorderEffect)pb.Serialize( "BorderEffect", _bordereffect, BorderEffect.Shadow );
 			}
-			_markershape = (MarkerShape)pb.Serialize( "MarkerShape", _markershape, MarkerShape.Box );
+			_markershape = (MarkerShape)pb.Serialize( "MarkerShape", _markershape, MarkerShape.Square );
 
 			// The picture is saved with the item, while the label text is saved by the owning
 			// legend in its label lists.
@@ -293,43 +293,43 @@ namespace SysaVo.ChartFX
 			return _showmarkers;
 		}
 
-		internal override PointMarkPainter Preprocess( IGraphicsEx gr )
+		internal override PaintMarkPainter BeginPaintSession( IGraphicsEx gr )
 		{
 			_gr = gr;
 			return null;
 		}
-		internal override void EndPaintSession( PointMarkPainter ss )
+		internal override void EndPaintSession( PaintMarkPainter ss )
 		{
 		}
 
-		internal override bool IsReversed( PointMarkPainter ss )
+		internal override bool IsReversed( PaintMarkPainter ss )
 		{
-			return ( (legendFlags & LegendState.Static) != 0 );
+			return ( (legendFlags & LegendBoxFlag.Fixed) != 0 );
 		}
 
 		/// <summary>
 		/// When labels are shown, entries with empty text are skipped, so gaps left by auto-grown
 		/// items are not drawn.
 		/// </summary>
-		internal override bool ShouldSkipEntry( PointMarkPainter ss, int i, string str )
+		internal override bool ShouldSkipEntry( PaintMarkPainter ss, int i, string str )
 		{
-			return (((legendFlags & LegendState.ShowLabels) != 0) && str.Length==0 );
+			return (((legendFlags & LegendBoxFlag.NoEmptyLabels) != 0) && str.Length==0 );
 		}
 
 		/// <summary>
 		/// Stores the entry index that the next DrawMarker call will draw.
 		/// </summary>
-		internal override void SelectEntry( PointMarkPainter ss, int i )
+		internal override void SelectEntry( PaintMarkPainter ss, int i )
 		{
 			_nPos = i;
 		}
 		
 
 		/// <summary>
-		/// Uses the graphics saved by Preprocess and the index from SelectEntry, so both must run
+		/// Uses the graphics saved by BeginPaintSession and the index from SelectEntry, so both must run
 		/// before this.
 		/// </summary>
-		internal override void DrawMarker( PointMarkPainter ss, int x, int y, int cy )
+		internal override void DrawMarker( PaintMarkPainter ss, int x, int y, int cy )
 		{
 			Pen pen, penWhite;
 			Brush brush;
@@ -355,7 +355,7 @@ namespace SysaVo.ChartFX
 			penWhite = (be == BorderEffect.Emboss)? Pens.White : pen;
 			// In continuous mode the marker is stretched to the entry height cy, so neighbouring
 			// colour bands touch.
-			PointMarkPainter.DrawMarkerLine( _gr, ms, x, y, MarkerSize, (_continuous)? cy : 0, null, brush, pen, penWhite, null, false, item.picture );
+			PaintMarkPainter.DrawMarkerLine( _gr, ms, x, y, MarkerSize, (_continuous)? cy : 0, null, brush, pen, penWhite, null, false, item.picture );
 
 			pen.Dispose();
 			brush.Dispose();
@@ -388,7 +388,7 @@ namespace SysaVo.ChartFX
 		/// <summary>
 		/// Every item counts as overhead.
 		/// </summary>
-		internal override int MaxItems( out int iOverhead )
+		internal override int GetItemCount( out int iOverhead )
 		{
 			return iOverhead = _items.Count;
 		}

@@ -174,7 +174,7 @@ namespace SysaVo.ChartFX
 		{
 			switch (FormatType)
 			{
-				case AxisFormat.Percent:
+				case AxisFormat.Percentage:
 					// Percent values are stored as fractions: 0.25 is shown as "25.00%" with the
 					// default 2 decimals.
 					d*=100;
@@ -240,7 +240,7 @@ namespace SysaVo.ChartFX
 					DateTime dt=DateTime.Parse(s,Culture);
 					return dt.ToOADate();
 				}
-				case AxisFormat.Percent:
+				case AxisFormat.Percentage:
 					// The reverse of FormatNumber's scaling: "25" parses to 0.25.
 					return Double.Parse(s,Culture)/100;
 				default:
@@ -267,7 +267,7 @@ namespace SysaVo.ChartFX
 						CustomFormatString="C" + DecimalPlaces.ToString(); break;
 					case AxisFormat.Scientific: 
 						CustomFormatString="E" + DecimalPlaces.ToString(); break;
-					case AxisFormat.Percent:    
+					case AxisFormat.Percentage:    
 						CustomFormatString="f"+ DecimalPlaces.ToString(); break;
 					case AxisFormat.ShortDate:   
 						CustomFormatString="d"; break;

@@ -718,7 +718,7 @@ namespace SysaVo.ChartFX {
 			}
 			if(brush!=null) {
 				gx.FillPolygon(brush,points);
-				if(penSmooth!=null && (gx.Smooth&Smooth.Polygon)!=0) {
+				if(penSmooth!=null && (gx.Smooth&SmoothFlags.Figures)!=0) {
 					DrawOutline(gx,points,nPoints,penSmooth);
 				}
 			}

@@ -184,7 +184,7 @@ namespace SysaVo.ChartFX
 				pi.adornmentInfo.host = host;
 				// When the adornment reports it handled the fill, the plain color fill is skipped.
 				if ((adornment.Draw(AdornmentItem.BackgroundFill, gx, ref r, ref pi.adornmentInfo, ref pi) &
-					(AdornmentFlags)Adornment.HandledFlags.ADORNMENT_HANDLED) != 0)
+					AdornmentFlags.Handled) != 0)
 					return;
 			}
 			Brush b = new SolidBrush(c);
@@ -202,7 +202,7 @@ namespace SysaVo.ChartFX
 			// adornment stays visible to the caller.
 			if (adornment != null)
 				if ((adornment.Draw(AdornmentItem.BackgroundFill, pi.gx, ref r, ref pi.adornmentInfo, ref pi) &
-					(AdornmentFlags)Adornment.HandledFlags.ADORNMENT_HANDLED) != 0)
+					AdornmentFlags.Handled) != 0)
 					return;
 			Brush b = new SolidBrush(c);
 			pi.gx.FillRectangle(b, r);
@@ -670,11 +670,11 @@ namespace SysaVo.ChartFX
 			{
 				// Left and Top move the rectangle's origin while Right and Bottom grow its size;
 				// combined flags change nothing.
-				case SetPropFlag.Left: r.X += nPixels; break;
-				case SetPropFlag.Top: r.Y += nPixels; break;
-				case SetPropFlag.Right: r.Width += nPixels; break;
-				case SetPropFlag.Bottom: r.Height += nPixels; break;
-				case SetPropFlag.Left | SetPropFlag.Top: break;
+				case SetPropFlag.LPROP_MARGIN_LEFT: r.X += nPixels; break;
+				case SetPropFlag.LPROP_MARGIN_TOP: r.Y += nPixels; break;
+				case SetPropFlag.LPROP_MARGIN_RIGHT: r.Width += nPixels; break;
+				case SetPropFlag.LPROP_MARGIN_BOTTOM: r.Height += nPixels; break;
+				case SetPropFlag.LPROP_MARGIN_LEFT | SetPropFlag.LPROP_MARGIN_TOP: break;
 			}
 		}
 

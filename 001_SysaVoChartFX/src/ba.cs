@@ -185,7 +185,7 @@ namespace SysaVo.ChartFX
 			// and Doughnut. Any unlisted gallery falls back to Bar.
 			switch (gallery)
 			{
-				case Gallery.Line:
+				case Gallery.Lines:
 				case Gallery.Step: galleryType = new GalleryObj.Line(); break;
 				case Gallery.Area: galleryType = new GalleryObj.Area(); break;
 				case Gallery.Scatter: galleryType = new GalleryObj.Scatter(); break;

@@ -14,6 +14,7 @@ using Microsoft.Win32;
 using System.IO.IsolatedStorage;
 
 using SysaVo.ChartFX.Base;
+using CommandID = SysaVo.ChartFX.Base.CommandID;
 
 namespace SysaVo.ChartFX
 {
@@ -764,7 +765,7 @@ internal	partial class ChartCommandController
 internal sealed class TextPersistWriter : IPersistBase
 {
 TextWriter _ss;
-PersFlags _flags = PersFlags.ReadOnly;
+PersFlags _flags = PersFlags.OnlySerialized;
 uint maskFile = 0;
 string m_strSigName;
 StringBuilder m_sbMain;
@@ -774,7 +775,7 @@ int nFileVersion;
 public TextPersistWriter(Stream stream)
 {
 	_ss = new StreamWriter(stream, System.Text.Encoding.UTF8);
-	_flags = PersFlags.ReadOnly;
+	_flags = PersFlags.OnlySerialized;
 	m_sbMain = new System.Text.StringBuilder (256);
 }
 
@@ -974,7 +975,7 @@ public object SerializeObject (
 	// Signature-embedded and as-property objects get no wrapper tag; their members are written
 	// with the signature prefix or inline instead, so bChanged stays false and no close tag is
 	// emitted.
-	if (sName != null && (flags & (ObjFlags .EmbedSignature|ObjFlags .AsProperty)) == 0)
+	if (sName != null && (flags & (ObjFlags .PersistInline|ObjFlags .PersistAsChild)) == 0)
 	{
     m_sbMain .Append ('\t', m_nIndentation++);
 		if (sType == null)
@@ -1000,7 +1001,7 @@ public object SerializeObject (
 	string strOldSigName;
 	if (ip != null)
 	{
-		if ((flags & ObjFlags .EmbedSignature) != 0)
+		if ((flags & ObjFlags .PersistInline) != 0)
 			{
 			// The prefix is saved and restored around the nested call so that signatures stack for
 			// deeper levels and do not leak into siblings written afterwards.
@@ -1014,7 +1015,7 @@ public object SerializeObject (
 		else
 			strOldSigName = null;
 		ip .Serialize (true, this);
-		if ((flags & ObjFlags .EmbedSignature) != 0)
+		if ((flags & ObjFlags .PersistInline) != 0)
 			m_strSigName = strOldSigName;
 	}
 

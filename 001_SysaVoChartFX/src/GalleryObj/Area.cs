@@ -21,8 +21,8 @@ public sealed partial class Area : IGalleryType
 	}
 	GalleryProp IGalleryType.GetProperties(int nIndex)
 	{
-		return GalleryProp.Values | GalleryProp.Zero | GalleryProp.Points |
-			GalleryProp.Negative | GalleryProp.Indexing | GalleryProp.Markers;
+		return GalleryProp.Stacking | GalleryProp.Zero | GalleryProp.Connected |
+			GalleryProp.Negative | GalleryProp.Indexing | GalleryProp.Marker;
 	}
 
 	object IGalleryType.GetAttr(int nIndex, GalleryAttribute enumAttribute, int nSerIndex, PaintMarkBase pmb)

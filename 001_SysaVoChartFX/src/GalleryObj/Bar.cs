@@ -23,11 +23,11 @@ public sealed class Bar : IGalleryType
 		switch (nIndex)
 		{
 			case 2: // MultiPie
-				return GalleryProp.Values | GalleryProp.Names;
+				return GalleryProp.Stacking | GalleryProp.Names;
 			case 12: // Funnel
-				return GalleryProp.Values | GalleryProp.Indexing;
+				return GalleryProp.Stacking | GalleryProp.Indexing;
 			case 20: // Transparent
-				return GalleryProp.Values | GalleryProp.Zero | GalleryProp.NegX | GalleryProp.NegY | GalleryProp.Fix;
+				return GalleryProp.Stacking | GalleryProp.Zero | GalleryProp.NegX | GalleryProp.NegY | GalleryProp.Fix;
 			}
 		return 0;
 	}
@@ -65,7 +65,7 @@ public sealed class Bar : IGalleryType
 		if (pmb.m_bPaint)
 		{
 			Face f;
-			if (pmb.m_attributesThis.m_nStacked != StackingType.None && pmb.IsType(ChartType.Bar))
+			if (pmb.m_attributesThis.m_nStacked != Stacked.NoStack && pmb.IsType(ChartType.Bar))
 			{
 				f = Face.Front | Face.Back | Face.Left | Face.Right;
 				// In stacked bars only the first series closes both ends; the others close the end
@@ -94,7 +94,7 @@ public sealed class Bar : IGalleryType
 		pmb.GetPointPos();
 		// The offsets pick the axis along which the label sits, depending on chart type and
 		// stacking.
-		if ((pmb.IsType(ChartType.Candle) || !pmb.IsType(ChartType.Bar)) && pmb.m_attributesThis.m_nStacked == StackingType.None
+		if ((pmb.IsType(ChartType.Candle) || !pmb.IsType(ChartType.Bar)) && pmb.m_attributesThis.m_nStacked == Stacked.NoStack
 			&& !pmb.m_scaleInfo.m_bMultiStacked)
 		{
 			xOfs = 0;

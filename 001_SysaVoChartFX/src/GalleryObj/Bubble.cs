@@ -29,8 +29,8 @@ public sealed class Bubble : IGalleryType, IRequiresDisplayInfo, IPersistable
 	}
 	GalleryProp IGalleryType.GetProperties(int nIndex)
 	{
-		return GalleryProp.Points | GalleryProp.Negative |
-			(showMarkers? GalleryProp.Markers: 0) |
+		return GalleryProp.Connected | GalleryProp.Negative |
+			(showMarkers? GalleryProp.Marker: 0) |
 			GalleryProp.Multi;
 	}
 

@@ -33,9 +33,9 @@ public sealed partial class Curve : IGalleryType
 	GalleryProp IGalleryType.GetProperties(int nIndex)
 	{
 		if (nIndex==6) // Radar Curve
-			return GalleryProp.SortX | GalleryProp.Cyclic | GalleryProp.NegY | GalleryProp.Points | GalleryProp.Indexing;
+			return GalleryProp.SortX | GalleryProp.Cyclic | GalleryProp.NegY | GalleryProp.Connected | GalleryProp.Indexing;
 		else
-			return GalleryProp.SortX | GalleryProp.NegY | GalleryProp.Points | GalleryProp.Indexing;
+			return GalleryProp.SortX | GalleryProp.NegY | GalleryProp.Connected | GalleryProp.Indexing;
 	}
 
 	object IGalleryType.GetAttr(int nIndex, GalleryAttribute enumAttribute, int nSerIndex, PaintMarkBase pmb)

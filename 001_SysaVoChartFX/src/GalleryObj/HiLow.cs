@@ -23,7 +23,7 @@ sealed class HiLow : IGalleryType {
   GalleryProp nProp = 0;
   nProp = GalleryProp.NoCluster
    | GalleryProp.NoLine
-   | GalleryProp.MarkerOnly
+   | GalleryProp.Marker
    | GalleryProp.NoMaxMultiple
    ;
 
@@ -57,12 +57,12 @@ sealed class HiLow : IGalleryType {
     IData zData;
     double[] dArr;
 
-    if (nPropGallery == (int)Gallery.HiLowOpen) {
+    if (nPropGallery == (int)Gallery.HiLow) {
      nSer = nBaseSer;
     }else{
      zData = pm.m_data;
      dArr = zData.Buffer;
-     if (pm.IsMulti(MultiFlag.Inverted)){
+     if (pm.IsMulti(MultiFlag.NoMulti)){
       // A cluster is skipped when its series would run past the series count. Outside inverted
       // mode it is also skipped unless the base series is a multiple of the cluster size.
       bSkip = nBaseSer + nHiLowGallery > pm.m_nSerie;
@@ -154,7 +154,7 @@ sealed class HiLow : IGalleryType {
    nIndexMin = zData.GetDataIndex(2+nBaseSer,pm.m_nCurVal);
    // HiLowOpen has only three series, so the index slots shift down by one. Position 2 is remapped
    // to 3 so the switch below treats it as Open.
-   if (pm.m_attributesThis.m_nGallery == Gallery.HiLowOpen) {
+   if (pm.m_attributesThis.m_nGallery == Gallery.HiLow) {
     nIndex = nIndexMin;
     nIndexMin = nIndexMax;
     if (nSer == 2) {
@@ -164,7 +164,7 @@ sealed class HiLow : IGalleryType {
     nIndex = zData.GetDataIndex(3+nBaseSer,pm.m_nCurVal);
    }
 
-   bLowFirst = pm.m_attributesThis.m_nGallery == Gallery.HiLowOpen ||
+   bLowFirst = pm.m_attributesThis.m_nGallery == Gallery.HiLow ||
     (!bBackwards && nSer % 2 != 0) ||
     (bBackwards && (nSer & 0x0001) == 0);
    int nWidth;
@@ -178,7 +178,7 @@ sealed class HiLow : IGalleryType {
     : ((pm.m_scaleInfo.m_xyDist - pm.m_xyWidth + nWidth+1)/2 + nWidth*pm.m_nSide));
    // Splits the width and the 3D depth into thirds and pushes this series one third deeper. The
    // stroke then sits between the tick bars.
-   if (bLowFirst || pm.m_attributesThis.m_nGallery != Gallery.HiLowOpenClose) {
+   if (bLowFirst || pm.m_attributesThis.m_nGallery != Gallery.Candlestick) {
     nWidth /= 3;
     refZ3 /= 3;
     z3 += refZ3;
@@ -248,7 +248,7 @@ sealed class HiLow : IGalleryType {
      #region Macro
      xyBegin = xBegin - pm.m_scaleInfo.m_iXsig * nWidth/2;
      xyBar = Math.Max(nWidth,(int)pm.m_attributesThis.m_nMarkerSize);
-     if (!bPrevClipped && !bLowFirst && pm.m_attributesThis.m_nGallery == Gallery.HiLowClose) {
+     if (!bPrevClipped && !bLowFirst && pm.m_attributesThis.m_nGallery == Gallery.OpenHighLowClose) {
         int yMax;
         yMax = pm.m_bBorders ? yPrev : yPrev-1;
         Bar.PaintBar(pm, bAscending ? xyBegin - xyBar : xyBegin + nWidth,
@@ -256,8 +256,8 @@ sealed class HiLow : IGalleryType {
      }
      Bar.PaintBar(pm,xyBegin,xyValue,nWidth,yPrev,pm.m_p3DMarker.z+z3,refZ3,Face.BackInside,double.MaxValue);
      if (!bClipped) {
-      if (!bLowFirst && pm.m_attributesThis.m_nGallery == Gallery.HiLowClose ||
-       (pm.m_attributesThis.m_nGallery == Gallery.HiLowOpen && nSer == 1)) {
+      if (!bLowFirst && pm.m_attributesThis.m_nGallery == Gallery.OpenHighLowClose ||
+       (pm.m_attributesThis.m_nGallery == Gallery.HiLow && nSer == 1)) {
        int yMax;
        yMax = pm.m_bBorders ? xyValue : xyValue+1;
        Bar.PaintBar(pm,bAscending ? xyBegin+nWidth : xyBegin - xyBar,xyValue,xyBar,yMax,pm.m_p3DMarker.z+z3,refZ3,Face.BackOutside,double.MaxValue);
@@ -270,7 +270,7 @@ sealed class HiLow : IGalleryType {
    yPrev = xyValue;
    bPrevClipped = bClipped;
   }
-  if (pm.m_attributesThis.m_nGallery == Gallery.HiLowOpen) {
+  if (pm.m_attributesThis.m_nGallery == Gallery.HiLow) {
    pm.m_nIndex = nIndex;
   }
   nSer = pm.m_nCurSer;
@@ -302,7 +302,7 @@ sealed class HiLow : IGalleryType {
  /// HiLowOpen uses three series per cluster; all other high-low galleries use four.
  /// </summary>
  private int GetNumber(int nGallery) {
-  if (nGallery == (int)Gallery.HiLowOpen) {
+  if (nGallery == (int)Gallery.HiLow) {
    return 3;
   }else{
    return 4;

@@ -17,23 +17,23 @@ sealed class Line : IGalleryType {
   GalleryProp nProp = 0;
   switch ((Gallery)nGallery) {
    case Gallery.Area:
-    nProp = GalleryProp.MarkerAfter
-     | GalleryProp.MarkerOnly
+    nProp = GalleryProp.Connected
+     | GalleryProp.Marker
      | GalleryProp.NoClusterPaint
      | GalleryProp.NoMaxMultiple
      | GalleryProp.NoSideBySide;
     break;
    case Gallery.Zone:
-    nProp = GalleryProp.MarkerAfter
-     | GalleryProp.MarkerOnly
+    nProp = GalleryProp.Connected
+     | GalleryProp.Marker
      | GalleryProp.NoClusterPaint
      | GalleryProp.NoMaxMultiple
      | GalleryProp.NoSideBySide
      | GalleryProp.Zone;
     break;
    default:
-    nProp = GalleryProp.MarkerAfter
-     | GalleryProp.MarkerOnly
+    nProp = GalleryProp.Connected
+     | GalleryProp.Marker
      | GalleryProp.NoClusterPaint
      | GalleryProp.NoMaxMultiple
      | GalleryProp.NoSideBySide;

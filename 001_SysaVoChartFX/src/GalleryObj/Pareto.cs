@@ -11,9 +11,9 @@ sealed class Pareto : IGalleryType {
  }
  GalleryProp IGalleryType.GetProperties(int nGallery) {
   GalleryProp nProp = 0;
-  nProp = GalleryProp.ClusterTotal
-   | GalleryProp.MarkerAfter
-   | GalleryProp.MarkerOnly
+  nProp = GalleryProp.Exploded
+   | GalleryProp.Connected
+   | GalleryProp.Marker
    | GalleryProp.NoClustering
    | GalleryProp.NoLine
    | GalleryProp.NoMaxMultiple

@@ -30,7 +30,7 @@ namespace SysaVo.ChartFX.GalleryObj
 
 		GalleryProp	IGalleryType.GetProperties(int nSeries)
 		{
-			return GalleryProp.ProhibitMulti | GalleryProp.RequireSorted | GalleryProp.Size | GalleryProp.MultiApplicable | GalleryProp.UpdateMulti;
+			return GalleryProp.ProhibitMulti | GalleryProp.RequireSorted | GalleryProp.Size | GalleryProp.Compound | GalleryProp.UpdateMulti;
 		}
 
 		object	IGalleryType.GetAttr(int nSeries, GalleryAttribute nAttr, int idxValue, PaintMarkBase paintMark)
@@ -50,7 +50,7 @@ namespace SysaVo.ChartFX.GalleryObj
 		/// </summary>
 		void	IPersistable.Serialize(bool bSaveAndClear, IPersistBase dataHandler)
 		{
-			if ((dataHandler.Flags & IOFlags.Legacy) != 0)
+			if ((dataHandler.Flags & PersFlags.Legacy) != 0)
 			{	//legacy pies (V2.X)
 				uint nFlags = (uint)m_nFlags;
 
@@ -151,7 +151,7 @@ namespace SysaVo.ChartFX.GalleryObj
 			}
 
 			nArcH = 0;
-			if(paintMark.IsType(ChartType.Pie3D))
+			if(paintMark.IsType(ChartType.Chart3D))
 			{
 				// Folds the view angle into the 0..85 range so that tilts beyond 90 or 180 degrees
 				// give the same wall height as their mirror tilt.
@@ -187,7 +187,7 @@ namespace SysaVo.ChartFX.GalleryObj
 			plabelInfo = paintMark.InitPercentageLabel();
 			bDecrFromLabel = false;
 			rcLabels = rcPie;
-			if(paintMark.IsType(ChartType.Labels))
+			if(paintMark.IsType(ChartType.PointLabels))
 			{
 				int		nDecrX=plabelInfo.m_szSizeLabel.Width + MIN_PIE_BORDER_DISTANCE;
 				int		nDecrY=plabelInfo.m_szSizeLabel.Height + MIN_PIE_BORDER_DISTANCE;
@@ -214,7 +214,7 @@ namespace SysaVo.ChartFX.GalleryObj
 				rcPie.Y += nDecrY;
 			}
 
-			GraphicsUtil.GetSquareCenter(ref rcPie, paintMark.IsType(ChartType.Pie3D), out pcx, out pcy, out prx, out pry, (m_nFlags & PieOptions.Square2) != 0);
+			GraphicsUtil.GetSquareCenter(ref rcPie, paintMark.IsType(ChartType.Chart3D), out pcx, out pcy, out prx, out pry, (m_nFlags & PieOptions.Square2) != 0);
 			PiePaintSeparated(paintMark, ref rcPie, out pnArcH, ref pcx, ref pcy, ref prx, ref pry);
 
 			return	rcPie;
@@ -262,7 +262,7 @@ namespace SysaVo.ChartFX.GalleryObj
 			// Exploded pies ask PieSlice to compute label geometry before drawing.
 			bCalcLabelBefore = paintMark.m_attributesThis.m_nSeparateSlice != 0 || paintMark.IsMulti(MultiFlag.ExplodedSlice) || m_enumExplodingMode != ExplodingMode.None;
 
-			paintMark.IsType(ChartType.Pie3D);
+			paintMark.IsType(ChartType.Chart3D);
 			rcChart = AdjustChartPosition(paintMark, out percLabelInfo, out cx, out cy, out rx, out ry, out rcLabels, out bDecrFromLabel, out nArcH);
 			if(rx == 0 || ry == 0)
 				return;
@@ -409,13 +409,13 @@ namespace SysaVo.ChartFX.GalleryObj
 					}
 
 					bool	bCylinder3D = false;
-					if(paintMark.m_attributesThis.m_nScheme==Scheme.None || paintMark.m_attributesThis.m_nScheme==Scheme.Gradient0)
+					if(paintMark.m_attributesThis.m_nScheme==Scheme.Solid || paintMark.m_attributesThis.m_nScheme==Scheme.GradFill)
 						bCylinder3D = (m_nFlags & PieOptions.Shadows2) != 0;
 					paintMark.m_px3D.PieSlice(paintMark.m_gx, ref rcSlice, nMapStart, nMapSweep, 
 											 paintMark.m_brushFill, paintMark.m_penBorder, 
 											 bShow3D, nArcH, ref rcAux, bCalcLabelBefore, bCylinder3D);
 
-					if(paintMark.IsType(ChartType.Labels))
+					if(paintMark.IsType(ChartType.PointLabels))
 					{
 						string	strLabel = paintMark.GetPercentageLabel(percLabelInfo, percentage);
 						if(paintMark.m_attributesThis.m_axis.GetPointLabel(ref strLabel, paintMark.m_nCurSer, paintMark.m_nCurVal))
@@ -678,7 +678,7 @@ namespace SysaVo.ChartFX.GalleryObj
 		/// </summary>
 		bool	IGalleryTypeDetect.HitTest(int nGallery, PaintMarkBase paintMark, int x, int y)
 		{
-			bool	bShow3D = paintMark.IsType(ChartType.Pie3D);
+			bool	bShow3D = paintMark.IsType(ChartType.Chart3D);
 			bool	bDecrLabel;
 			int		rx, ry, nArcH, cx, cy, dx, dy, radius;
 			int		nAngle;

@@ -23,7 +23,7 @@ namespace SysaVo.ChartFX.GalleryObj
 
 		GalleryProp		IGalleryType.GetProperties(int nSeries)
 		{
-			return GalleryProp.ProhibitMulti | GalleryProp.RequireSorted | GalleryProp.MultiApplicable | GalleryProp.SizeVariant | GalleryProp.UpdateMulti | GalleryProp.Size | GalleryProp.ValueVariant;
+			return GalleryProp.ProhibitMulti | GalleryProp.RequireSorted | GalleryProp.Compound | GalleryProp.SizeVariant | GalleryProp.UpdateMulti | GalleryProp.Size | GalleryProp.ValueVariant;
 		}
 
 		object	IGalleryType.GetAttr(int nSeries, GalleryAttribute nAttr, int idxValue, PaintMarkBase paintMark)
@@ -49,7 +49,7 @@ namespace SysaVo.ChartFX.GalleryObj
 			nExtraSeries = 0;
 
 			PercLabelInfo plInfo = paintMark.InitPercentageLabel();
-			bool	labels = paintMark.IsType(ChartType.Labels) || plInfo.m_nLabelCount != 0;
+			bool	labels = paintMark.IsType(ChartType.PointLabels) || plInfo.m_nLabelCount != 0;
 
 			IData	data = paintMark.m_data;
 			int nValues = data.Points;
@@ -57,7 +57,7 @@ namespace SysaVo.ChartFX.GalleryObj
 
 			// A 0.7071 (cos 45) part of the depth is reserved for the flat oblique projection when
 			// the 3D view is off.
-			int	cMargin = paintMark.IsType(ChartType.Pie3D) && !paintMark.m_px3D.Show3DView ? (int)(paintMark.m_scaleInfo.m_zMax * 0.7071) : 0;
+			int	cMargin = paintMark.IsType(ChartType.Chart3D) && !paintMark.m_px3D.Show3DView ? (int)(paintMark.m_scaleInfo.m_zMax * 0.7071) : 0;
 			Rectangle	rcTemp = paintMark.m_rcChart;
 			rcTemp.Width -= cMargin;
 			rcTemp.Y     += cMargin;

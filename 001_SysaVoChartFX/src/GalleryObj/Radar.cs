@@ -30,7 +30,7 @@ namespace SysaVo.ChartFX.GalleryObj
     {
       // When bit 2 of the persist flags is set, the two flags are written as separate boolean
       // properties instead of one enum value.
-      if ((d.Flags & 2U) != 0U)
+      if (((uint)d.Flags & 2U) != 0U)
       {
         uint flag = (uint) this.flags;
         uint uFlags = GraphicsUtil.SerializeFlag(d, "ShowLines", flag, 1U, true, true);
@@ -165,7 +165,7 @@ namespace SysaVo.ChartFX.GalleryObj
       bool shade;
       // Shading only happens for opaque, non-monochrome areas with shadow on. Each slice darkens
       // by an even step until halfway, then lightens; R 200 with 4 points gives a step of 40.
-      if (view3D.Shadow != ShadowType.Off && areaColor.A == (byte) 255 && !monochrome)
+      if (view3D.Shadow != Shadow.None && areaColor.A == (byte) 255 && !monochrome)
       {
         stepR = (int) areaColor.R / (points + 1);
         stepG = (int) areaColor.G / (points + 1);

@@ -22,15 +22,15 @@ internal sealed class RandomGalleryDesign : SysaVo.ChartFX.Base.IGalleryDesign {
   int nClose;
   int nOpen;
   switch (nGallery) {
-   case Gallery.HiLowOpen:
+   case Gallery.HiLow:
     nLow = 0;
     nHigh = 2;
     nClose = 1;
     // -1 marks that this gallery has no open value to fill.
     nOpen = -1;
     break;
-   case Gallery.HiLowClose:
-   case Gallery.HiLowOpenClose:
+   case Gallery.OpenHighLowClose:
+   case Gallery.Candlestick:
     nLow = 0;
     nHigh = 3;
     nClose = 2;

@@ -410,9 +410,9 @@ namespace SysaVo.ChartFX.UI
 		/// </summary>
 		private void CheckAttributesChange1()
 		{
-			cbPattern.Enabled = seriesIndex >= 0 && (currentScheme == Scheme.Monochrome || currentScheme == Scheme.GrayScale) && !fastMode;
-			cbFillColor.Enabled = seriesIndex >= 0 && currentScheme != Scheme.Monochrome && !fastMode;
-			cbAlternateColor.Enabled = seriesIndex >= 0 && (currentScheme == Scheme.GrayScale || currentScheme == Scheme.Standalone) && !fastMode;
+			cbPattern.Enabled = seriesIndex >= 0 && (currentScheme == Scheme.HatchPatterned || currentScheme == Scheme.ImageFill) && !fastMode;
+			cbFillColor.Enabled = seriesIndex >= 0 && currentScheme != Scheme.HatchPatterned && !fastMode;
+			cbAlternateColor.Enabled = seriesIndex >= 0 && (currentScheme == Scheme.ImageFill || currentScheme == Scheme.GradFill) && !fastMode;
 		}
 
 		/// <summary>
@@ -454,8 +454,8 @@ namespace SysaVo.ChartFX.UI
 				// Monochrome previews are always drawn in black on white, whatever colours are
 				// staged.
 				Brush brush = new HatchBrush(hs,
-					currentScheme == Scheme.Monochrome ? Color.Black : currentColor,
-					currentScheme == Scheme.Monochrome ? Color.White : currentAlternateColor);
+					currentScheme == Scheme.HatchPatterned ? Color.Black : currentColor,
+					currentScheme == Scheme.HatchPatterned ? Color.White : currentAlternateColor);
 				Rectangle rect = e.Bounds;
 				rect.Inflate(-3, -3);
 				e.Graphics.FillRectangle(brush, rect);
@@ -512,7 +512,7 @@ namespace SysaVo.ChartFX.UI
 
 			Brush brush = new SolidBrush(currentColor);
 			Pen pen = CreatePen(1, DashStyle.Solid);
-			PointMarkPainter.DrawMarkerShape(new GraphicsEx(e.Graphics), e.Bounds.X + e.Bounds.Width / 2,
+			PaintMarkPainter.DrawMarkerShape(new GraphicsEx(e.Graphics), e.Bounds.X + e.Bounds.Width / 2,
 				e.Bounds.Y + e.Bounds.Height / 2, e.Bounds.Height / 2 - 2, (MarkerShape)e.Index, brush, pen, pen, false, null, null);
 			pen.Dispose();
 			brush.Dispose();
