@@ -144,7 +144,7 @@ namespace SysaVo.ChartFX
      if ((Style2 & AxisStyle.Notify) != 0)
        {
         AxisLabelEventArgs gl = new AxisLabelEventArgs (this, sLabel);
-        Scale.aca.OnGetAxisLabel (gl);
+        Scale.OwnerChart.OnGetAxisLabel (gl);
         // The label is replaced only if a handler assigned one. An empty assigned string still
         // replaces it.
         if (gl.LabelAssigned) sLabel = gl.label;
@@ -156,7 +156,7 @@ namespace SysaVo.ChartFX
      if ((Style2 & AxisStyle.Notify) != 0)
        {
         PointLabelEventArgs gl = new PointLabelEventArgs (sLabel, nSeries, nPoint, this);
-        Scale.aca.OnGetPointLabel (gl);
+        Scale.OwnerChart.OnGetPointLabel (gl);
         if (gl.LabelAssigned) sLabel = gl.label;
        // Returning false tells the caller the handler took care of this point label itself.
        if (gl.handled) return false;
@@ -531,8 +531,8 @@ namespace SysaVo.ChartFX
       if (DataMin != double.MaxValue && ((value && DataMin < DataMax) || (!value && DataMin > DataMax))) SwapMinMaxPairs();
       SetStyle (AxisStyle.Inverted, value, true);
       // Inverting changes the whole chart layout, not just this axis.
-      Scale.aca.D6 (SetPropFlag.Chart | SetPropFlag.ChartGallery | SetPropFlag.ChartLayout | SetPropFlag.ChartSize);
-      if (Scale.aca.ahr) Scale.aca.ot.RequestRefresh (AnchorSide.This);
+      Scale.OwnerChart.SetPropChanged (SetPropFlag.Chart | SetPropFlag.ChartGallery | SetPropFlag.ChartLayout | SetPropFlag.ChartSize);
+      if (Scale.OwnerChart.ahr) Scale.OwnerChart.dataStore.RequestRefresh (AnchorSide.This);
      }
     }
 
@@ -774,7 +774,7 @@ namespace SysaVo.ChartFX
      if (nPos != FirstTickIndex)
        {
         FirstTickIndex = nPos; UpdateViewRange (); AxisEventArgs zp = new AxisEventArgs (this);
-        Scale.aca.OnUserScroll (zp); Scale.J2 (SetPropFlag.Axis);
+        Scale.OwnerChart.OnUserScroll (zp); Scale.J2 (SetPropFlag.Axis);
        }
     }
 
@@ -785,7 +785,7 @@ namespace SysaVo.ChartFX
         case UIString.PropSheetTitle:
          // The title text is preferred. The localized axis name is used only when there is no
          // title.
-         if (AxisTitle != null) return AxisTitle.TextValue; return Scale.aca.DO (IsYAxis ? "YAxis" : "XAxis");
+         if (AxisTitle != null) return AxisTitle.TextValue; return Scale.OwnerChart.ResourceString (IsYAxis ? "YAxis" : "XAxis");
         case UIString.PropSheetDescription:
          if (AxisTitle != null) return AxisTitle.UrlValue; return null;
         default:
@@ -808,14 +808,14 @@ namespace SysaVo.ChartFX
         case CommandID.Offset: Staggered = !Staggered; break;
         case CommandID.Font: Font = GraphicsUtil.ShowFontDialog (Font); break;
         // nID2 indexes the command's color table.
-        case CommandID.TextColor: TextColor = Scale.aca.pi.aia[ns.nID2]; break;
-        case CommandID.ShowForm: PropertyFrame.kt (Scale.aca.qp, Scale.aca, this, Scale.aca.DM ("UI.PropertyFrame", typeof (ab)), 2); break;
+        case CommandID.TextColor: TextColor = Scale.OwnerChart.ColorManager.Colors[ns.nID2]; break;
+        case CommandID.ShowForm: PropertyFrame.kt (Scale.OwnerChart.PlotArea, Scale.OwnerChart, this, Scale.OwnerChart.GetResourceSet ("UI.PropertyFrame", typeof (ab)), 2); break;
        }
     }
 
    int IUIObject.GetCommandMenu (object oSource, int x, int y)
     {
-     ICommandBar cy = Scale.aca.Commands;
+     ICommandBar cy = Scale.OwnerChart.Commands;
      // The check marks are refreshed from the current state every time the menu is built.
      cy.GetCommandFromPos (86).Checked = Gridlines;
      cy.GetCommandFromPos (91).Checked = Staggered;

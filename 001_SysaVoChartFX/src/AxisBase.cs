@@ -440,7 +440,7 @@ namespace SysaVo.ChartFX {
 			get {
 				if (CustomFont!=null)
 					return CustomFont;
-				return Scale.OwnerChart.qs;
+				return Scale.OwnerChart.Font;
 			}
 		}
 
@@ -537,7 +537,7 @@ namespace SysaVo.ChartFX {
 			else
 				PendingFlags=bHorz ? SetPropFlag.LPROP_MARGIN_TOP : SetPropFlag.LPROP_MARGIN_RIGHT;
 			if (b)
-				Scale.OwnerChart.qg.CS();
+				Scale.OwnerChart.Axis.UpdateScaleFlags();
 		}
 
 		internal void NotifyScaleChanged(bool b) {
@@ -688,7 +688,7 @@ namespace SysaVo.ChartFX {
 		internal Size MeasureLabels(IGraphicsEx gr,Font font,bool bAlternate) {
 			Size sz=new Size(),sz1;
 
-			GlobalAttributes attr=Scale.OwnerChart.qh;
+			GlobalAttributes attr=Scale.OwnerChart.Attributes;
 			// A gallery extension may supply the label size itself and skip the measuring below.
 			if (attr.m_pGalleryTypeEx!=null && attr.m_pGalleryTypeEx.GetAxisLabelSize(attr.m_nGalleryIndex,this,gr,ref sz))
 				return sz;
@@ -915,7 +915,7 @@ namespace SysaVo.ChartFX {
 			// Far puts the axis on the opposite side. A visible crossing axis that is reversed
 			// flips it again.
 			bool b=Position2==AxisPosition.Far;
-			pAxis=IsYAxis ? Scale.OwnerChart.qf : Scale.OwnerChart.qe;
+			pAxis=IsYAxis ? Scale.OwnerChart.AxisX : Scale.OwnerChart.AxisY;
 			if ((pAxis.Style2&AxisStyle.Hide)==0 && pAxis.ScaleMin>pAxis.ScaleMax)
 				b=!b;
 			return b;
@@ -1059,7 +1059,7 @@ namespace SysaVo.ChartFX {
 
 			// The near-edge flags allow ticks right at the plot edges. They are set when there are
 			// no axes, or when another axis has already drawn on that side.
-			bNearEdge=chart.pj==AxesStyle.None || b3D && chart.pj==AxesStyle.Math;
+			bNearEdge=chart.AxesStyle==AxesStyle.None || b3D && chart.AxesStyle==AxesStyle.Math;
 			if (bHorz) {
 				dtFormat|=bNear ? dtBottom : dtTop;
 				if (!bFlat) {
@@ -1093,7 +1093,7 @@ namespace SysaVo.ChartFX {
 				xPos=info.Right;
 				nOffsetX=info.Left;
 			}
-			bFarEdge=bNearEdge || chart.pj==AxesStyle.Math;
+			bFarEdge=bNearEdge || chart.AxesStyle==AxesStyle.Math;
 
 			AxisFormat nFormat=DefaultFormat.FormatType;
 			pLabels=BarMeasure(b.m_gx,false,out szLabel,out nLabelCount);
@@ -1106,10 +1106,10 @@ namespace SysaVo.ChartFX {
 				szCell=new Size();
 				if (bHorz) {
 					szCell.Width=nCellSize;
-					szCell.Height=bNear ? chart.ov.top : chart.ov.bottom;
+					szCell.Height=bNear ? chart.offsets.top : chart.offsets.bottom;
 				} else {
 					szCell.Height=nCellSize;
-					szCell.Width=bNear ? chart.ov.right : chart.ov.left;
+					szCell.Width=bNear ? chart.offsets.right : chart.offsets.left;
 				}
 				GraphicsUtil.RotateSize(ref szCell,PaddingPixels);
 			} else
@@ -1222,8 +1222,8 @@ namespace SysaVo.ChartFX {
 				nLastLabel=-1;
 				flLabelOffset=flDataOffset=0;
 				if (bXData) {
-					nDataOffset=chart.ot.DataOffset;
-					nLabelOffset=chart.ot.LabelOffset;
+					nDataOffset=chart.dataStore.DataOffset;
+					nLabelOffset=chart.dataStore.LabelOffset;
 					if (nDataOffset!=nLabelOffset && flStep!=0)
 						flLabelOffset=flDataOffset=nDataOffset-nLabelOffset-Math.Floor((nDataOffset-nLabelOffset)/flStep)*flStep;
 					flShift=flHalf;
@@ -1251,7 +1251,7 @@ namespace SysaVo.ChartFX {
 					nTickLength=Math.Abs(nTickLength);
 				flValue=bZeroStart ? 0 : flMin;
 
-				GlobalAttributes attr=chart.qh;
+				GlobalAttributes attr=chart.Attributes;
 				if (attr.m_pGalleryTypeEx!=null)
 					attr.m_pGalleryTypeEx.GetAxisStep(attr.m_nGalleryIndex,this,g,bMajor,ref flStep,ref flLabelOffset,ref flLabelValue,ref tag,ref sLabel);
 
@@ -1657,8 +1657,8 @@ namespace SysaVo.ChartFX {
 					Style2|=AxisStyle.AutoScale;
 				}
 				if (Scale.OwnerChart.ahr)
-					Scale.OwnerChart.ot.RequestRefresh(AnchorSide.Range);
-				AxisBase pAxis=IsYAxis ? Scale.OwnerChart.qf : Scale.OwnerChart.qe;
+					Scale.OwnerChart.dataStore.RequestRefresh(AnchorSide.Range);
+				AxisBase pAxis=IsYAxis ? Scale.OwnerChart.AxisX : Scale.OwnerChart.AxisY;
 				pAxis.UpdateSetPropFlags(false);
 				Scale.ApplyProperties(PendingFlags | pAxis.PendingFlags | SetPropFlag.eInterval | SetPropFlag.eLegendVal);
 			}
@@ -1689,8 +1689,8 @@ namespace SysaVo.ChartFX {
 					Style2|=AxisStyle.AutoScale;
 				}
 				if (Scale.OwnerChart.ahr)
-					Scale.OwnerChart.ot.RequestRefresh(AnchorSide.Range);
-				AxisBase pAxis=IsYAxis ? Scale.OwnerChart.qf : Scale.OwnerChart.qe;
+					Scale.OwnerChart.dataStore.RequestRefresh(AnchorSide.Range);
+				AxisBase pAxis=IsYAxis ? Scale.OwnerChart.AxisX : Scale.OwnerChart.AxisY;
 				pAxis.UpdateSetPropFlags(false);
 				Scale.ApplyProperties(PendingFlags | pAxis.PendingFlags | SetPropFlag.eInterval | SetPropFlag.eLegendVal);
 			}

@@ -34,7 +34,7 @@ namespace SysaVo.ChartFX
                 }
                 case ChartType.LegendBox:
                 {
-                    client = chart._legendBox = new LegendBox(true);
+                    client = chart.qv = new LegendBox(true);
                     break;
                 }
                 case ChartType.ToolBar:
@@ -49,7 +49,7 @@ namespace SysaVo.ChartFX
                 }
                 case ChartType.DataEditor:
                 {
-                    client = chart._dataEditor = new DataEditor();
+                    client = chart.qy = new DataEditor();
                     break;
                 }
                 case ChartType.UserLegend:
@@ -76,9 +76,9 @@ namespace SysaVo.ChartFX
             IBar element,
             bool legend)
         {
-            chart._barCollection.Add(element, legend, chart._iBarCounter);
+            chart.qz.Add(element, legend, chart.ahr);
             // While the chart is loading, bars are not initialised here.
-            if ((chart._typeImpl & ChartTypeEx.Loading) == 0)
+            if ((chart.TypeEx & ChartTypeEx.Loading) == 0)
             {
                 ((IBarClient) element).BarEvent(BarEvent.Initialize, false);
             }
@@ -124,18 +124,18 @@ namespace SysaVo.ChartFX
                 }
                 bar = null;
                 // Removing clears the type bit but only hides the bar.
-                chart._globalAttributes.m_dwTypeMask &= ~type;
+                chart.Attributes.m_dwTypeMask &= ~type;
             }
             if (bShow)
             {
-                chart._globalAttributes.m_dwTypeMask |= type;
+                chart.Attributes.m_dwTypeMask |= type;
                 if (bAddRemove)
                 {
                     // Only a bar created by this call is post-added, and only when it is shown.
-                    chart._barCollection.PostAdd(bar);
+                    chart.qz.PostAdd(bar);
                 }
             }
-            chart._changeState.ApplyProperties(SetPropFlag.PropertiesUpdated);
+            chart.Scale.ApplyProperties(SetPropFlag.PropertiesUpdated);
             return bar;
         }
 
@@ -184,23 +184,23 @@ namespace SysaVo.ChartFX
             CommandBar commandBar;
             // When nothing forces a rebuild and the bar exists, the cached command bar is returned
             // unchanged.
-            if ((bCreate == true) || (chart._toolbarCmds == null))
+            if ((bCreate == true) || (chart.ra == null))
             {
                 EnsureCommandUI();
                 ResourceSet resources = chart.GetResourceSet("Tools.Commands", null);
-                if (chart._toolbarCmds == null)
+                if (chart.ra == null)
                 {
-                    chart._toolbarCmds = new CommandBar();
+                    chart.ra = new CommandBar();
                 }
-                commandBar = chart._toolbarCmds;
-                if (chart._commandListner == null)
+                commandBar = chart.ra;
+                if (chart.qq == null)
                 {
-                    chart._commandListner = new ChartCommandController(chart);
+                    chart.qq = new ChartCommandController(chart);
                 }
                 ((ICommandBar) commandBar).Init(resources, 16, 29440, 30207, 29952);
-                chart._commandListner.UpdateCommandStates(SetPropFlag.PropertiesUpdated | SetPropFlag.Gallery | SetPropFlag.PALCOLORS | SetPropFlag.Style | SetPropFlag.SERIES);
+                chart.qq.UpdateCommandStates(SetPropFlag.PropertiesUpdated | SetPropFlag.Gallery | SetPropFlag.PALCOLORS | SetPropFlag.Style | SetPropFlag.SERIES);
             }
-            return chart._toolbarCmds;
+            return chart.ra;
         }
 
         /// <summary>
@@ -211,7 +211,7 @@ namespace SysaVo.ChartFX
         /// <param name="typeElement"></param>
         private static void InitToolBarElements(Chart chart, Base.ToolBar toolBar, ChartType typeElement)
         {
-            // Makes sure chart._toolbarCmds exists before it is assigned below.
+            // Makes sure chart.ra exists before it is assigned below.
             GetCommandBar(chart, false);
             int[] ids;
             switch (typeElement)
@@ -238,7 +238,7 @@ namespace SysaVo.ChartFX
                         break;
                     }
             }
-            toolBar.Commands = chart._toolbarCmds;
+            toolBar.Commands = chart.ra;
             ((IToolBar) toolBar).Init(ids);
         }
 
@@ -274,7 +274,7 @@ namespace SysaVo.ChartFX
                 command.Picture = picture++;
                 command.Text = names[i];
                 galleryCommand.SubCommandID[pos++] = id;
-                chart._galleryCommands.Add(id, galleryType, i);
+                chart.qo.SetGallery(id, galleryType, i);
             }
             cBar.IgnoreDirty = ignoreDirty;
         }

@@ -79,9 +79,9 @@ namespace SysaVo.ChartFX
 				// Y data extends the series' own axis; other data always extends the primary Y
 				// axis.
 				if (isYAxis)	// is the user setting the Y axis data?
-					ax = this.chart.GetCurrentY(null, nSeries);
+					ax = this.chart.GetSeriesAxis(null, nSeries);
 				else
-					ax = this.chart.m_aiPrimaryYAxis;
+					ax = this.chart.AxisY;
 
 				// keep track of min & max during assignment
 				ax.ExtendRange(value);

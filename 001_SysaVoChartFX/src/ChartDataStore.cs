@@ -20,7 +20,7 @@ namespace SysaVo.ChartFX
     /// The low four bits pick the buffer (Values, XValues, InitialValues). The higher bits are
     /// option flags that are tested on the unmasked value.
     /// </summary>
-    internal const ChartDataOptions DataCommandMask = (ChartDataOptions)0x000F;
+    internal const COD DataCommandMask = (COD)0x000F;
 
     private const ObjFlags ExportIdFlag = (ObjFlags)32;
     private const MultiFlag VisibleSeriesFlag = (MultiFlag)4194304u;
@@ -247,7 +247,7 @@ namespace SysaVo.ChartFX
       // BufferLength 10, HeadIndex 7 and point 5, the slot is (5+7)%10 = 2 inside the series. When
       // UseLoop is set the head is ignored, so points stay in place and the write position moves
       // instead.
-      if (BufferLength != 0 && (StyleMode & RealTimeStyle.UseLoop) == 0)
+      if (BufferLength != 0 && (StyleMode & RealTimeStyle.LoopPos) == 0)
         return (SeriesStride) * nSeries + ((nValue + HeadIndex) % (BufferLength));
 
       return (SeriesStride) * nSeries + nValue;
@@ -336,7 +336,7 @@ namespace SysaVo.ChartFX
       // skipping the per-point scan and the range update bracket.
       if (((int)Scale.m_dwTypeProp & TotalScaleTypeProp) != 0)
       {
-        ax = Owner.MainAxisY;
+        ax = Owner.AxisY;
         ax.ScaleMin = ax.DataMin = 0;
         ax.ScaleMax 
           = ax.DataMax = GetMaxAbsoluteSum(-1);
@@ -347,7 +347,7 @@ namespace SysaVo.ChartFX
 
       if (Owner.Attributes.m_nStacked == Stacked.Stacked100)
       {
-        ax = Owner.MainAxisY;
+        ax = Owner.AxisY;
         ax.ScaleMin = ax.DataMin = 0;
         ax.ScaleMax = ax.DataMax
           = (ax.LabelsFormat.Format == AxisFormat.Percentage) ? 1 : 100;
@@ -358,8 +358,8 @@ namespace SysaVo.ChartFX
 
       // Every axis change below must stay between BeginRangeUpdate and EndRangeUpdate, so the
       // early returns above come before Begin.
-      Owner.AxisManager.BeginRangeUpdate(XValues != null);
-      Axis axX = Owner.MainAxisX;
+      Owner.Axis.ResetScales(XValues != null);
+      Axis axX = Owner.AxisX;
 
       for (v = 0; v < (PointCount); v++)
       {
@@ -410,12 +410,12 @@ namespace SysaVo.ChartFX
           if (XValues != null)
           {
             dTemp = XValues[index];
-            if (dTemp < Owner.MainAxisX.DataMin)
+            if (dTemp < Owner.AxisX.DataMin)
             {
               axX.ScaleMin = axX.DataMin = dTemp;
               axX.RangeMin = dTemp;
             }
-            if (dTemp > Owner.MainAxisX.DataMax)
+            if (dTemp > Owner.AxisX.DataMax)
             {
               axX.ScaleMax = axX.DataMax = dTemp;
               axX.RangeMax = dTemp;
@@ -423,7 +423,7 @@ namespace SysaVo.ChartFX
           }
         }
       }
-      Owner.AxisManager.EndRangeUpdate(true, XValues != null);
+      Owner.Axis.UpdateScales(true, XValues != null);
     }
 
     /// <summary>
@@ -534,17 +534,17 @@ namespace SysaVo.ChartFX
     /// <param name="id">Identifies the buffer to be set.</param>
     /// <param name="nSeries">Number of series.</param>
     /// <param name="nPoints">Number of points in each series.</param>
-    internal void SetupData(ChartDataOptions id, int nSeries, int nPoints)
+    internal void SetupData(COD id, int nSeries, int nPoints)
     {
       int iSeries = 0, iPoint = 0;
       int nRealPoints = 0;
       double[] buffer = null;
 
-      if ((id & ChartDataOptions.InitEmpty) != 0 )
+      if ((id & COD.AllocHidden) != 0 )
         Flags = Flags | DrawFlags.InitEmpty;
 
-      bool bReset = (id & ChartDataOptions.Reset) != 0;
-      ChartDataOptions options = id;
+      bool bReset = (id & COD.Remove) != 0;
+      COD options = id;
       id = id & DataCommandMask;
 
       // check first if any of nSeries or nPoints is not
@@ -585,17 +585,17 @@ namespace SysaVo.ChartFX
         || iPoint != (PointCount));
       switch (id)
       {
-        case ChartDataOptions.Values:
+        case COD.Values:
           if (bReset)
             Values = null;
           buffer = Values;
           break;
-        case ChartDataOptions.XValues:
+        case COD.XValues:
           if (bReset)
             XValues = null;
           buffer = XValues;
           break;
-        case ChartDataOptions.InitialValues:
+        case COD.InitialValues:
           if (bReset)
             InitialValues = null;
           buffer = InitialValues;
@@ -605,7 +605,7 @@ namespace SysaVo.ChartFX
       }
       if ((this.Flags & (DrawFlags.AutoScale | DrawFlags.Cleared))
         == 0)
-        Owner.MainAxisY.ResetScale();
+        Owner.AxisY.ResetScale();
 
       // In ring mode each buffer always has BufferLength slots per series, and PointCount holds
       // the number of valid points, capped at BufferLength below.
@@ -627,11 +627,11 @@ namespace SysaVo.ChartFX
         MaxPoint = PointCount; // save current points
         nRealPoints = iPoint;
 
-        if ((options & (ChartDataOptions.InsertPoints | ChartDataOptions.AppendPoints)) != 0)
+        if ((options & (COD.InsertPoints | COD.AddPoints)) != 0)
         { // added points
           AddedPoints = iPoint;
           nRealPoints += PointCount; // allocate enough space
-          Flags |= ((options & ChartDataOptions.InsertPoints) == 0) ? DrawFlags.PointsAppended : DrawFlags.PointsInserted;
+          Flags |= ((options & COD.InsertPoints) == 0) ? DrawFlags.PointsAppended : DrawFlags.PointsInserted;
         }
 
         // Points beyond the capacity overwrite the oldest ones, so Looped tells ApplyDataChanges
@@ -641,7 +641,7 @@ namespace SysaVo.ChartFX
 
         iPoint = BufferLength;
       }
-      else if ((options & (ChartDataOptions.InsertPoints | ChartDataOptions.AppendPoints)) != 0)
+      else if ((options & (COD.InsertPoints | COD.AddPoints)) != 0)
       {// added points
         AddedPoints = iPoint;
         iSeries = SeriesCount;
@@ -652,7 +652,7 @@ namespace SysaVo.ChartFX
         iPoint = PointCount + nPoints;
       }
 
-      if ((options & ChartDataOptions.SetupOnly) == 0)
+      if ((options & COD.SetupOnly) == 0)
       {
         // An existing ring buffer is never resized here. Its size was fixed when it was allocated.
         if (buffer == null || BufferLength == 0)
@@ -665,7 +665,7 @@ namespace SysaVo.ChartFX
         }
         switch (id)
         {
-          case ChartDataOptions.Values:
+          case COD.Values:
             if (Values == null)
             {
               AllocateBuffer(ref Values, iSeries, iPoint);
@@ -674,7 +674,7 @@ namespace SysaVo.ChartFX
             Flags |= DrawFlags.HasData | DrawFlags.AutoScale;
             ValuesObject.values = Values;
             break;
-          case ChartDataOptions.XValues:
+          case COD.XValues:
             if (XValues == null)
             {
               AllocateBuffer(ref XValues, iSeries, iPoint);
@@ -683,7 +683,7 @@ namespace SysaVo.ChartFX
               XValuesObject = new ChartDataObj(Owner, this, false);
             XValuesObject.values = XValues;
             break;
-          case ChartDataOptions.InitialValues:
+          case COD.InitialValues:
             if (InitialValues == null)
             {
               AllocateBuffer(ref InitialValues, iSeries, iPoint);
@@ -708,21 +708,21 @@ namespace SysaVo.ChartFX
       Owner.OnDataFlagsChanged(Flags);
     }
 
-    internal void ApplyDataChanges(ChartDataOptions id)
+    internal void ApplyDataChanges(COD id)
     {
 
       // InitEmpty only applies to allocations made during one setup call, so it is cleared on
       // every apply.
       Flags &= ~DrawFlags.InitEmpty;
 
-      if ((id & ChartDataOptions.SetupOnly) != 0)
+      if ((id & COD.SetupOnly) != 0)
         return;
 
-      bool bDataChange = (id & ChartDataOptions.NoRefresh) == 0;
-      bool bDataType = (id & ChartDataOptions.ShiftLabels) != 0;
+      bool bDataChange = (id & COD.NoRefresh) == 0;
+      bool bDataType = (id & COD.ScrollLegend) != 0;
       bool rangeflag;
 
-      ChartDataOptions options = id;
+      COD options = id;
       id &= DataCommandMask;
       ScaleFlag flagPrev = Scale.m_dwFlags;
       // Reads the flags before the per-call change bits are cleared, because everything below uses
@@ -743,14 +743,14 @@ namespace SysaVo.ChartFX
 
       switch (id)
       {
-        case ChartDataOptions.Values:
+        case COD.Values:
           if ((flags & DrawFlags.VariablePoints) != 0)
             Resize(SeriesCount, MaxPoint);
           Owner.OnDataFlagsChanged(flags);
           ConvertGalleryData(id);
           break;
-        case ChartDataOptions.InitialValues:
-        case ChartDataOptions.XValues:
+        case COD.InitialValues:
+        case COD.XValues:
           if ((flags & DrawFlags.VariablePoints) != 0)
             Resize(SeriesCount, MaxPoint);
           ConvertGalleryData(id);
@@ -759,7 +759,7 @@ namespace SysaVo.ChartFX
           return;
       }
 
-      if (id == ChartDataOptions.Values)
+      if (id == COD.Values)
       {
         // handle real-time
         int nLastHeadVal = HeadIndex;
@@ -781,9 +781,9 @@ namespace SysaVo.ChartFX
           }
         }
 
-        Axis ax = Owner.MainAxisX;
+        Axis ax = Owner.AxisX;
 
-        if ((options & ChartDataOptions.Scroll) != 0)
+        if ((options & COD.RealTime) != 0)
         {
           if (ax.TickCount != 0 || bloop)
           {
@@ -798,12 +798,12 @@ namespace SysaVo.ChartFX
               rangeflag = false;
             }
 
-            if (((StyleMode & RealTimeStyle.UseLoop) != 0) && bloop)
+            if (((StyleMode & RealTimeStyle.LoopPos) != 0) && bloop)
             {
               if (nLastHeadVal + 1 < ax.ViewMin || nLastHeadVal + 1 > ax.ViewMax)
               {
-                if ((options & (ChartDataOptions.Scroll | ChartDataOptions.ScrollToEnd))
-                  == (ChartDataOptions.Scroll | ChartDataOptions.ScrollToEnd))
+                if ((options & (COD.RealTime | COD.ScrollToEnd))
+                  == (COD.RealTime | COD.ScrollToEnd))
                 {
                   ax.FirstTickIndex = (int)(nLastHeadVal / System.Math.Abs(ax.MinorStep2));
                   ax.UpdateViewRange();
@@ -818,7 +818,7 @@ namespace SysaVo.ChartFX
                 nMarkerExt = Owner.Attributes.m_nMarkerSize
                   + (Owner.LoopPosLine == null ? 1 : Owner.LoopPosLine.Width);
               }
-              Owner.PlotArea.ScrollToPoint(nLastHeadVal,
+              Owner.PlotArea.InvalidateMarker(nLastHeadVal,
                 Scale.m_dwTypeProp, true, bDataType, nMarkerExt);
             }
             else if (bloop) // scroll points left/right
@@ -827,13 +827,13 @@ namespace SysaVo.ChartFX
               {
                 // DataOffset counts shifts, so labels can keep pace when ShiftLabels is set.
                 DataOffset++;
-                Owner.PlotArea.ShiftPoints(2, AddedPoints,
+                Owner.PlotArea.ScrollAxis(2, AddedPoints,
                   bDataType, false);
               }
               else if (bAdd)
               {
                 DataOffset++;
-                Owner.PlotArea.ShiftPoints(2, -AddedPoints,
+                Owner.PlotArea.ScrollAxis(2, -AddedPoints,
                   bDataType, false);
               }
 
@@ -841,12 +841,12 @@ namespace SysaVo.ChartFX
                 LabelOffset = DataOffset;
 
             }
-            else if ((options & (ChartDataOptions.Scroll | ChartDataOptions.ScrollToEnd))
-              == (ChartDataOptions.Scroll | ChartDataOptions.ScrollToEnd))
+            else if ((options & (COD.RealTime | COD.ScrollToEnd))
+              == (COD.RealTime | COD.ScrollToEnd))
             {
               ax.FirstTickIndex = ax.ScrollSize;
               ax.UpdateViewRange();
-              bDataChange = (StyleMode & RealTimeStyle.UseLoop) != 0;
+              bDataChange = (StyleMode & RealTimeStyle.LoopPos) != 0;
             }
           }
         }
@@ -856,7 +856,7 @@ namespace SysaVo.ChartFX
       // full refresh and range recalculation is forced.
       if ((flagPrev & ScaleChangedFlag) != 0)
       {
-        Owner.AxisManager.EndRangeUpdate(true, true);
+        Owner.Axis.UpdateScales(true, true);
         bDataChange = rangeflag = true;
       }
 
@@ -880,14 +880,14 @@ namespace SysaVo.ChartFX
     internal void ClearData(ClearDataFlag id)
     {
       Flags |= DrawFlags.Cleared;
-      if ((id & ClearDataFlag.Plot) != 0)
+      if ((id & ClearDataFlag.Value) != 0)
       {
         ValuesObject.values = Values = null;
         SeriesCount = PointCount = SeriesStride = BufferLength = 0;
         HeadIndex = DataOffset = LabelOffset = 0;
         Flags &= ~(DrawFlags.HasData | DrawFlags.AutoScale | DrawFlags.Looped);
       }
-      if ((id & ClearDataFlag.XPrefetch) != 0)
+      if ((id & ClearDataFlag.XValue) != 0)
       {
         XValues = null;
         XValuesObject = null;
@@ -899,7 +899,7 @@ namespace SysaVo.ChartFX
       }
     }
 
-    private bool ConvertGalleryData(ChartDataOptions id)
+    private bool ConvertGalleryData(COD id)
     {
       GlobalAttributes g = Owner.Attributes;
       return g.m_pGalleryTypeEx != null
@@ -977,7 +977,7 @@ namespace SysaVo.ChartFX
         else
           ran = new System.Random();
 
-      Axis axis = Owner.MainAxisY;
+      Axis axis = Owner.AxisY;
       oldMin = dv2 = axis.Min;
       oldMax = axis.Max;
       double maxRange = oldMax;
@@ -1056,7 +1056,7 @@ namespace SysaVo.ChartFX
         if (bRandom)
           Flags |= DrawFlags.AutoScale;
 
-        this.SetupData( ChartDataOptions.Values, nSerieCount, nPointCount );
+        this.SetupData( COD.Values, nSerieCount, nPointCount );
 
         values = Owner.Value;
         // assumes sets are independent
@@ -1118,10 +1118,10 @@ namespace SysaVo.ChartFX
       }
 
       {
-        ChartDataOptions 
-          flags = ChartDataOptions.Values;
+        COD 
+          flags = COD.Values;
           if ((mask & AnchorSide.Refresh) == 0)
-            flags |= ChartDataOptions.NoRefresh;
+            flags |= COD.NoRefresh;
           this.ApplyDataChanges(flags);
           if (bRandom)
           {
@@ -1131,8 +1131,8 @@ namespace SysaVo.ChartFX
               Flags &= ~DrawFlags.AutoScale;
             if ((mask & AnchorSide.KeepRange) == 0)
             {
-              Owner.MainAxisY.Min = oldMin;
-              Owner.MainAxisY.Max = oldMax;
+              Owner.AxisY.Min = oldMin;
+              Owner.AxisY.Max = oldMax;
             }
           }
           else if ((Owner.Attributes.m_nStacked != 0)

@@ -296,13 +296,13 @@ namespace SysaVo.ChartFX
 		{
 			if(document!=null)return;
 			this.document=new System.Drawing.Printing.PrintDocument();
-			if(chart.qn!=null && chart.qn[0]!=null)
+			if(chart.legend!=null && chart.legend[0]!=null)
 			{
-				document.DocumentName=this.chart.qn[0].Text;
+				document.DocumentName=this.chart.legend[0].Text;
 			}
 			else
 			{
-				document.DocumentName=chart.DO("Chart");
+				document.DocumentName=chart.ResourceString("Chart");
 			}
 			if(orientation!=PageOrientation.Default)
 			{
@@ -447,11 +447,11 @@ namespace SysaVo.ChartFX
 			copies=document.PrinterSettings.Copies;
 			// Chart type, style and each axis's first tick are saved here because printing changes
 			// them; OnEndPrint restores them in the same axis order.
-			savedChartType=this.chart.oy;
+			savedChartType=this.chart.TypeEx;
 			savedStyle=chart.oz;
-			savedFirstTicks=new int[chart.qg.Count];
+			savedFirstTicks=new int[chart.Axis.Count];
 			int index=0;
-			foreach(Axis axis in chart.qg)
+			foreach(Axis axis in chart.Axis)
 			{
 				if(axis!=null)
 					savedFirstTicks[index++]=axis.FirstTickIndex;
@@ -464,29 +464,29 @@ namespace SysaVo.ChartFX
 			// set.
 			if(!document.PrinterSettings.SupportsColor && !forceColors)
 			{
-				chart.oy|=ChartTypeEx.MonoColored;
+				chart.TypeEx|=ChartTypeEx.BlackAndWhite;
 			}
 			if(this.usePrinterResolution)
 			{
-				this.chart.qb.m_nLogX=document.DefaultPageSettings.
+				this.chart.Scale.m_nLogX=document.DefaultPageSettings.
 					PrinterResolution.X;
-				this.chart.qb.m_nLogY=document.DefaultPageSettings.
+				this.chart.Scale.m_nLogY=document.DefaultPageSettings.
 					PrinterResolution.Y;
 			}
 			else
 			{
-				this.chart.qb.m_nLogX=this.chart.qb.m_nLogY=0;
+				this.chart.Scale.m_nLogX=this.chart.Scale.m_nLogY=0;
 			}
 			firstPage=true;
 		}
 
 		private void OnEndPrint(object sender,System.Drawing.Printing.PrintEventArgs e)
 		{
-			chart.qb.m_nLogX=chart.qb.m_nLogY=0;
-			chart.oy=this.savedChartType;
+			chart.Scale.m_nLogX=chart.Scale.m_nLogY=0;
+			chart.TypeEx=this.savedChartType;
 			chart.oz=this.savedStyle;
 			int index=0;
-			foreach(Axis axis in chart.qg)
+			foreach(Axis axis in chart.Axis)
 			{
 				if(axis!=null)
 				{
@@ -494,7 +494,7 @@ namespace SysaVo.ChartFX
 					axis.UpdateViewRange();
 				}
 			}
-			chart.D6(SetPropFlag.RecalcAll);
+			chart.SetPropChanged(SetPropFlag.RecalcAll);
 		}
 		private int currentPage,currentCopy,copies;
 		private bool firstPage,printAll;
@@ -508,21 +508,21 @@ namespace SysaVo.ChartFX
 				Rectangle marginBounds=bounds;
 				// Margin bounds come in hundredths of an inch; scaling by printer DPI/100 turns
 				// them into device pixels, so 100 at 600 DPI becomes 600.
-				bounds.X=GraphicsUtil.MulDiv(marginBounds.X,chart.qb.m_nLogX,100);
-				bounds.Width=GraphicsUtil.MulDiv(marginBounds.Width,chart.qb.m_nLogX,100);
-				bounds.Y=GraphicsUtil.MulDiv(marginBounds.Y,chart.qb.m_nLogY,100);
-				bounds.Height=GraphicsUtil.MulDiv(marginBounds.Height,chart.qb.m_nLogY,100);
+				bounds.X=GraphicsUtil.MulDiv(marginBounds.X,chart.Scale.m_nLogX,100);
+				bounds.Width=GraphicsUtil.MulDiv(marginBounds.Width,chart.Scale.m_nLogX,100);
+				bounds.Y=GraphicsUtil.MulDiv(marginBounds.Y,chart.Scale.m_nLogY,100);
+				bounds.Height=GraphicsUtil.MulDiv(marginBounds.Height,chart.Scale.m_nLogY,100);
 			}
 			IGraphicsEx graphics=new GraphicsEx(e.Graphics);
 			if(firstPage)
 			{
 				firstPage=false;
-				chart.D6(SetPropFlag.RecalcAll);
+				chart.SetPropChanged(SetPropFlag.RecalcAll);
 				chart.D5(graphics,true,ref bounds);
 				// Pages needed to show every tick with m_nNumMark ticks per page, plus one; for
 				// example 25 ticks at 10 per page gives 3 + 1 = 4.
-				int pageCount=(chart.qf.TickCount+chart.qb.m_nNumMark-1)/
-					chart.qb.m_nNumMark+1;
+				int pageCount=(chart.AxisX.TickCount+chart.Scale.m_nNumMark-1)/
+					chart.Scale.m_nNumMark+1;
 				if(this.toPage<=0 || this.toPage>pageCount)
 					this.toPage=pageCount;
 				// A start page past the end is clamped to the last page, so at least one page
@@ -533,10 +533,10 @@ namespace SysaVo.ChartFX
 			if(!this.printAll)
 			{
 				// Each page scrolls the X axis so that it starts at the first tick of that page.
-				chart.qf.FirstTickIndex=(this.currentPage-1)*chart.qb.m_nNumMark;
-				chart.qf.UpdateViewRange();
+				chart.AxisX.FirstTickIndex=(this.currentPage-1)*chart.Scale.m_nNumMark;
+				chart.AxisX.UpdateViewRange();
 			}
-			this.chart.qz.fj(graphics,ref bounds,PaintBar.O1|PaintBar.Title|PaintBar.AxisX);
+			this.chart.qz.LayoutAndPaint(graphics,ref bounds,PaintBar.O1|PaintBar.Title|PaintBar.AxisX);
 			// Collated output prints all pages for each copy in turn; uncollated output prints
 			// every copy of a page before going on to the next page.
 			if(document.PrinterSettings.Collate)

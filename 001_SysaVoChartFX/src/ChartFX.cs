@@ -43,7 +43,7 @@ namespace SysaVo.ChartFX{
 				}
 				value = GetAttribute(Base.AttributeCode.AxisYIndex);
 				if (value != null) {
-					Axis axis = GlobalAttributes.OwnerChart.AxisList.FindAxis((short)value);
+					Axis axis = GlobalAttributes.OwnerChart.Axis.GetAxis((short)value);
 					if (axis != null) {
 						// A series loaded with its own axis counts toward that axis's
 						// LayoutOffset, matching the count the YAxis setter keeps.
@@ -180,12 +180,12 @@ namespace SysaVo.ChartFX{
 					Axis axis;
 					object current = GetAttribute(Base.AttributeCode.AxisYIndex);
 					if (current != null) {
-						axis = GlobalAttributes.OwnerChart.AxisList.FindAxis((short)current);
+						axis = GlobalAttributes.OwnerChart.Axis.GetAxis((short)current);
 						if (axis != null) {
 							axis.LayoutOffset--;
 						}
 					}
-					axis = GlobalAttributes.OwnerChart.AxisList.FindAxis((short)(int)value);
+					axis = GlobalAttributes.OwnerChart.Axis.GetAxis((short)(int)value);
 					if (axis != null) {
 						axis.LayoutOffset++;
 					}
@@ -406,7 +406,7 @@ namespace SysaVo.ChartFX.UI{
 					GlobalAttributes.m_nStacked = (bool)value ? ChartFX.Stacked.Normal : ChartFX.Stacked.NoStack;
 					break;
 				case Base.AttributeCode.AxisYIndex:
-					GlobalAttributes.m_axis = GlobalAttributes.OwnerChart.AxisList.FindAxis((short)value);
+					GlobalAttributes.m_axis = GlobalAttributes.OwnerChart.Axis.GetAxis((short)value);
 					break;
 				case Base.AttributeCode.Gallery:
 					GlobalAttributes.ApplyGalleryType(-1, (Gallery)value, null, true, false);

@@ -50,7 +50,7 @@ namespace SysaVo.ChartFX
 		public ChartSurface(Chart chart)
 		{
 			this.OwnerChart = chart;
-			this.Scale = this.OwnerChart.qb;
+			this.Scale = this.OwnerChart.Scale;
 			this.Tooltips = new ToolTipHelper(this);
 			// Tips stay up for 30 seconds.
 			this.Tooltips.toolTip.AutoPopDelay = 30000;
@@ -105,7 +105,7 @@ namespace SysaVo.ChartFX
 
 			IGraphicsEx gx   = new GraphicsEx(e.Graphics);
 
-			PaintBar nBar    = OwnerChart.qz.fe (gx,ref rcClient,PaintBar.barsAll);
+			PaintBar nBar    = OwnerChart.qz.PaintFrame (gx,ref rcClient,PaintBar.barsAll);
 
 			Scale.UpdateLayout (gx,false,ref rcClient,0);
 
@@ -113,7 +113,7 @@ namespace SysaVo.ChartFX
 
 			if (overlay != null)
 			{
-				OwnerChart.qb.DrawWatermark (gx, 0.4f);
+				OwnerChart.Scale.DrawWatermark (gx, 0.4f);
 				overlay.GD (e.Graphics);				
 			}
 		}
@@ -166,7 +166,7 @@ namespace SysaVo.ChartFX
 		{
 			if (!bTrack)
 				return this;
-			int nMaxType = this.OwnerChart.ot.ui;
+			int nMaxType = this.OwnerChart.dataStore.SeriesCount;
 			
 			int TimeX ;
 			int WidthY ;
@@ -207,7 +207,7 @@ namespace SysaVo.ChartFX
 					// many series as the series type requires, so multi-series types use one cell.
 					while (nSerIdx < nMaxType)
 					{
-						sa = OwnerChart.DB (b,nSerIdx,MultiFlag.series);
+						sa = OwnerChart.GetSerie (b,nSerIdx,MultiFlag.series);
 
 						if ((sa.TypeMask & ChartType.DirectionY) == 0)
 						{
@@ -439,7 +439,7 @@ namespace SysaVo.ChartFX
 
 			if (bCnnglix && !b.IsTypeEx (ChartTypeEx.scatter))
 			{
-				co = OwnerChart.qg.CU (b,gx,arcl,-1,-1);
+				co = OwnerChart.Axis.HitTestAxes (b,gx,arcl,-1,-1);
 
 				if (co != null)
 					return co;
@@ -448,22 +448,22 @@ namespace SysaVo.ChartFX
 				{
 					if (OwnerChart.ql != null)
 					{
-						co = OwnerChart.ql.JX (b,gx);
+						co = OwnerChart.ql.HitTestStripes (b,gx);
 						if (co != null)
 							return co;
 					}
 					if (OwnerChart.qm != null)
 					{
-						co = OwnerChart.qm.F3 (b,gx,true);
+						co = OwnerChart.qm.HitTestAll (b,gx,true);
 						if (co != null)
 							return co;
 					}
 				}
 			}
 
-			if (!bOnlyVisibles && OwnerChart.qn != null)
+			if (!bOnlyVisibles && OwnerChart.legend != null)
 			{
-				co = OwnerChart.qn.K8 (b,gx,arcl);
+				co = OwnerChart.legend.HitTestTitle (b,gx,arcl);
 				if (co != null)
 					return co;
 			}
@@ -479,7 +479,7 @@ namespace SysaVo.ChartFX
 				{
 					IUIObject co;
 
-					co = OwnerChart.qm.F3 (b,gx,false);
+					co = OwnerChart.qm.HitTestAll (b,gx,false);
 
 					if (co != null)
 						return co;
@@ -536,7 +536,7 @@ namespace SysaVo.ChartFX
 			{
 				// The border pen is at least 3 pixels wide so thin outlines still register a hit
 				// near the cursor.
-				b.m_penBorder = new Pen(Color.Black,(float)Math.Max(3, OwnerChart.qh.m_Border.m_nWidth));
+				b.m_penBorder = new Pen(Color.Black,(float)Math.Max(3, OwnerChart.Attributes.m_Border.m_nWidth));
 
 				b.m_brushFill = Brushes.Black;
 				b.m_penMarker = Pens.Black;
@@ -571,14 +571,14 @@ namespace SysaVo.ChartFX
 				this.overlay.Dispose ();
 				// Closing the overlay restores double buffering to bit 2 of oy. Opening it needs
 				// Ctrl+Shift double-click, forces buffering, and consumes the click.
-				SetStyle (ControlStyles.DoubleBuffer,((int) OwnerChart.oy & 2) != 0);
+				SetStyle (ControlStyles.DoubleBuffer,((int) OwnerChart.TypeEx & 2) != 0);
 				overlay = null;
 				Refresh();
 			}
 			else if (e.Clicks==2 && ((ModifierKeys & (Keys.Shift | Keys.Control)) == (Keys.Shift | Keys.Control)))
 			{
 				SetStyle (ControlStyles.DoubleBuffer,true);
-				overlay = new ZoomOverlay(this,OwnerChart.pi,0x00000002);
+				overlay = new ZoomOverlay(this,OwnerChart.ColorManager,0x00000002);
 				return false;
 			}
 
@@ -591,9 +591,9 @@ namespace SysaVo.ChartFX
 			PropertyPage [] ppa = new PropertyPage[3];
 
 			OwnerChart.DN ();
-			ppa[0] = new GeneralPropertyPage (OwnerChart.DM ("UI.GeneralPage",typeof (ab)));
-			ppa[1] = new SeriesPropertyPage (OwnerChart.DM ("UI.SeriesPage",typeof (ab)));
-			ppa[2] = new AxisPropertyPage (OwnerChart.DM ("UI.AxisPage",typeof (ab)));
+			ppa[0] = new GeneralPropertyPage (OwnerChart.GetResourceSet ("UI.GeneralPage",typeof (ab)));
+			ppa[1] = new SeriesPropertyPage (OwnerChart.GetResourceSet ("UI.SeriesPage",typeof (ab)));
+			ppa[2] = new AxisPropertyPage (OwnerChart.GetResourceSet ("UI.AxisPage",typeof (ab)));
 
 			return ppa;
 		}
@@ -637,10 +637,10 @@ namespace SysaVo.ChartFX
 				if (bAll)
 				{
 					b.m_nCurVal = Scale.m_nNumMark + Scale.m_nScrollPos -1;
-					OwnerChart.qp.ComputeMarkerRect (b,new Point (0,0),true,out dr,bCubes);
+					OwnerChart.PlotArea.ComputeMarkerRect (b,new Point (0,0),true,out dr,bCubes);
 					if (add != 0)
 						dr.Inflate (add,add);
-					OwnerChart.qp.Invalidate (dr);
+					OwnerChart.PlotArea.Invalidate (dr);
 				}
 			}
 
@@ -763,7 +763,7 @@ namespace SysaVo.ChartFX
 
 				TrackTarget = null;
 			}
-			else if ((OwnerChart.po & RenderFlags.HasUrls) != 0)
+			else if ((OwnerChart.PendingRender & RenderFlags.HasUrls) != 0)
 			{
 				string strURL = MouseTarget.GetString (UrlStringKey);
 				if (strURL != null)
@@ -798,7 +798,7 @@ namespace SysaVo.ChartFX
 
 			if (TrackTarget != null)
 				TrackTarget.MouseTracking (e.X,e.Y);
-			else if ((OwnerChart.po & RenderFlags.HasUrls) == 0)
+			else if ((OwnerChart.PendingRender & RenderFlags.HasUrls) == 0)
 				return;
 			else
 			{
@@ -861,7 +861,7 @@ namespace SysaVo.ChartFX
 			if ((this.Scale.m_bHorizontal && y<ye ) || (!this.Scale.m_bHorizontal && y>ye))  {	
 				GraphicsUtil.SwapInts (ref y,ref ye);
 			}
-			enm = ((IEnumerable) OwnerChart.qg).GetEnumerator ();
+			enm = ((IEnumerable) OwnerChart.Axis).GetEnumerator ();
 			while (enm.MoveNext ()) 
 			{
 				kk = (Axis)enm.Current;
@@ -933,7 +933,7 @@ namespace SysaVo.ChartFX
 			ICommandBar unk = this.Scale.OwnerChart.Commands;
 			// Command 30 is enabled only when the chart allows copying; menu 37 is the surface's
 			// menu.
-			unk.GetCommandFromPos (30).Enabled =OwnerChart.D8 (ChartStyle.hasCopyCommand);
+			unk.GetCommandFromPos (30).Enabled =OwnerChart.GetStyle (ChartStyle.hasCopyCommand);
 			return 37;
 		}
 
@@ -991,7 +991,7 @@ namespace SysaVo.ChartFX
 			if (nDelta == 0)
 				return;
 
-			Axis axis = OwnerChart.qg[nAxis];
+			Axis axis = OwnerChart.Axis[nAxis];
 			double dblStep = bUseStep ? Math.Abs (axis.MinorStep2) : 1.0;
 
 			if (nAxis == 2)
@@ -1003,7 +1003,7 @@ namespace SysaVo.ChartFX
 
 				// Pixel scrolling is used only for the X axis when fast scroll is on, the chart is
 				// flat and X data is not used. Otherwise the surface repaints fully.
-				if ((OwnerChart.qh.m_dwTypeMask & ChartType.fastScroll) == 0 || OwnerChart.Chart3D || Scale.m_bUseXData)
+				if ((OwnerChart.Attributes.m_dwTypeMask & ChartType.fastScroll) == 0 || OwnerChart.Chart3D || Scale.m_bUseXData)
 				{
 					Invalidate ();
 					return;
@@ -1063,7 +1063,7 @@ namespace SysaVo.ChartFX
 					Rectangle rcInvalid = new Rectangle (rcScroll.Left,rcScroll.Top,rcScroll.Right - rcScroll.Left,rcScroll.Bottom - rcScroll.Top);
 
 					// Repaint the markers cut at the scrolled edges
-					int nMarker = ((Scale.m_dwTypeProp & GalleryProp.marks) != 0) ? OwnerChart.qh.m_nMarkerSize : 0;
+					int nMarker = ((Scale.m_dwTypeProp & GalleryProp.marks) != 0) ? OwnerChart.Attributes.m_nMarkerSize : 0;
 					if (nMarker != 0)
 					{
 						rcInvalid.X = rcScroll.Left - nMarker;

@@ -60,7 +60,7 @@ namespace SysaVo.ChartFX
 			m_siScale = (ScaleInfo)b;
 			// The axis is resolved by the stored index, so a loaded or default axis number must
 			// already be valid in the chart's available axes.
-			m_axis = m_siScale.OwnerChart.m_availAxes[m_nAxis];
+			m_axis = m_siScale.OwnerChart.Axis[m_nAxis];
 			SetDisplayInfo(b);
 			colorSlot = ElementColor.ConstantLine;
 		}
@@ -116,10 +116,10 @@ namespace SysaVo.ChartFX
 				return;
 			case CommandID.FillColor:
 				// The menu's colour table is indexed by the secondary command id.
-				Color = m_siScale.OwnerChart.m_commandMenu.m_colors[e.nID2];
+				Color = m_siScale.OwnerChart.ColorManager.Colors[e.nID2];
 				return;
 			case CommandID.BorderColor:
-				TextColor = m_siScale.OwnerChart.m_commandMenu.m_colors[e.nID2];
+				TextColor = m_siScale.OwnerChart.ColorManager.Colors[e.nID2];
 				return;
 			}
 		}
@@ -271,7 +271,7 @@ namespace SysaVo.ChartFX
 		/// If the chosen axis does not exist in the chart, the line keeps drawing against its current axis.
 		/// </para>
 		/// </value>
-		[DefaultValue(AxisItem.Value0)]
+		[DefaultValue(AxisItem.Y)]
 		public AxisItem Axis
 		{
 			set
@@ -281,7 +281,7 @@ namespace SysaVo.ChartFX
 				{
 					// An axis missing from the chart leaves m_axis unchanged, yet the index is
 					// still stored and is used on the next attach.
-					Axis ax = m_siScale.OwnerChart.m_availAxes.AxisFromItem((int)value);
+					Axis ax = m_siScale.OwnerChart.Axis.GetAxis((int)value);
 					if (ax != null)
 					{
 						m_axis = ax;
@@ -369,7 +369,7 @@ namespace SysaVo.ChartFX
 					return m_font;
 				// With no chart attached a new default font is created on each read; the caller
 				// cannot tell whether it owns it.
-				return m_siScale == null ? GraphicsUtil.CreateDefaultFont() : m_siScale.OwnerChart.m_fontChart;
+				return m_siScale == null ? GraphicsUtil.CreateDefaultFont() : m_siScale.OwnerChart.Font;
 			}
 		}
 	
@@ -440,7 +440,7 @@ namespace SysaVo.ChartFX
 				// Setting a URL turns on object handling for the whole chart and does not turn it
 				// off when cleared; no repaint is requested.
 				if (m_siScale != null)
-					m_siScale.OwnerChart.m_availFlags |= RenderFlags.HandleObjects;
+					m_siScale.OwnerChart.PendingRender |= RenderFlags.HandleObjects;
 				m_strURL = value;
 			}
 			get {

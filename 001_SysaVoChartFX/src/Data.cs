@@ -261,7 +261,7 @@ namespace SysaVo.ChartFX
             case TypeCode.Char:
             case TypeCode.DateTime:
             case TypeCode.String:
-               return SysaVo.ChartFX.DataType.Label;
+               return SysaVo.ChartFX.DataType.String;
 
             default:
                return SysaVo.ChartFX.DataType.Ignore;
@@ -312,7 +312,7 @@ namespace SysaVo.ChartFX
                   {
                      if ((l & 1) == 0)
                      {
-                           dataType = SysaVo.ChartFX.DataType.LegendX;
+                           dataType = SysaVo.ChartFX.DataType.XValue;
                      }
                   }
                   else if ((m_dataStyle & DataStyle.ColumnLabels) != 0)
@@ -493,7 +493,7 @@ namespace SysaVo.ChartFX
             
             // The DataLoading flag and the Refreshing flag are cleared only if Load returns
             // normally; an exception leaves both set.
-            m_chart.po |= RenderFlags.DataLoading;
+            m_chart.PendingRender |= RenderFlags.DataLoading;
 
             m_dataChangeFlags |= DataSourceFlags.Refreshing;
 
@@ -501,8 +501,8 @@ namespace SysaVo.ChartFX
 
             m_dataChangeFlags &= ~DataSourceFlags.Refreshing;
 
-            m_chart.po &= ~RenderFlags.DataLoading;
-            m_chart.D6(SetPropFlag.DataInit);
+            m_chart.PendingRender &= ~RenderFlags.DataLoading;
+            m_chart.SetPropChanged(SetPropFlag.DataInit);
          }
 
       /// <summary>
@@ -524,7 +524,7 @@ namespace SysaVo.ChartFX
             DataProviderFlags flags = dataProvider.Flags;
             // Clearing comes before reading properties, so even an empty source leaves the chart
             // empty.
-            m_chart.ot.FO(ClearDataFlag.Value | ClearDataFlag.XValue | ClearDataFlag.LabelsAndLegends);
+            m_chart.ClearData(ClearDataFlag.Value | ClearDataFlag.XValue | ClearDataFlag.LabelsAndLegends);
 
             PropertyDescriptorCollection props = dataProvider.GetItemProperties();
 
@@ -561,10 +561,10 @@ namespace SysaVo.ChartFX
                return;
             //
             bool bLegendsAs3rdAxis = (m_dataStyle & DataStyle.LegendsAs3rdAxis) != 0;
-            ChartDataOptions closeDataFlags = ChartDataOptions.NoClear;
+            COD closeDataFlags = COD.NoClear;
             if ((m_dataStyle & DataStyle.FirstRowAsLabels) != 0 || (flags & DataProviderFlags.NullAsEmpty) != 0)
             {
-               closeDataFlags |= ChartDataOptions.NoTypeCheck;
+               closeDataFlags |= COD.NoTypeCheck;
             }
             // NonIndexable providers do not advance the series and point indexes per column, so
             // every value in a row lands in the same cell unless Ref1 or Ref2 columns place it.
@@ -578,13 +578,13 @@ namespace SysaVo.ChartFX
             {
                switch (dataTypes[z])
                {
-                  case SysaVo.ChartFX.DataType.LegendX:
+                  case SysaVo.ChartFX.DataType.XValue:
                      ++xValueRef; 
                      break;
                   case SysaVo.ChartFX.DataType.Numeric:
                      ++valueRef; 
                      break;
-                  case SysaVo.ChartFX.DataType.Label:
+                  case SysaVo.ChartFX.DataType.String:
                      ++labelCount;
                      break;
                   case SysaVo.ChartFX.DataType.LegendY:
@@ -605,7 +605,7 @@ namespace SysaVo.ChartFX
             
             if ((m_dataStyle & DataStyle.NoAxes) == 0)
             {
-               m_chart.qg.CN(xValueRef != 0);
+               m_chart.Axis.ResetScales(xValueRef != 0);
             }
 
 
@@ -617,7 +617,7 @@ namespace SysaVo.ChartFX
             Axis axis;
             if (labelCount > 0 || legendCount > 0)
             {
-               axis = m_chart.qf;
+               axis = m_chart.AxisX;
                labels = bLegendsAs3rdAxis ? m_chart.SerLeg : m_chart.Legend;
                groupLegends = bLegendsAs3rdAxis ? m_chart.SerKey : m_chart.KeyLeg;
             }
@@ -642,11 +642,11 @@ namespace SysaVo.ChartFX
                yCount = -1;
             }
          
-            m_chart.OpenData(ChartDataOptions.Values | closeDataFlags, valueRef, yCount);
+            m_chart.OpenData(COD.Values | closeDataFlags, valueRef, yCount);
             ChartDataObj xValue;
             if (xValueRef > 0)
             {
-               m_chart.OpenData(ChartDataOptions.XValues | closeDataFlags, valueRef, yCount);
+               m_chart.OpenData(COD.XValues | closeDataFlags, valueRef, yCount);
                xValue = m_chart.XValue;
             }
             else
@@ -656,7 +656,7 @@ namespace SysaVo.ChartFX
             ChartDataObj iniValue;
             if (iniValueRef > 0)
             {
-               m_chart.OpenData(ChartDataOptions.IniValues | closeDataFlags, valueRef, yCount);
+               m_chart.OpenData(COD.InitialValues | closeDataFlags, valueRef, yCount);
                iniValue = m_chart.IniValue;
             }
             else
@@ -712,7 +712,7 @@ namespace SysaVo.ChartFX
                         iniValue[i, x] = bIsValueTypeNull ? 0 : GetNumericValue(types[z], dataController);
                         break;
 
-                     case SysaVo.ChartFX.DataType.LegendX:   // XValue
+                     case SysaVo.ChartFX.DataType.XValue:   // XValue
                         if (xValueRef == 1 && valueRef > 1)
                         {
                            for (y = 0; y < valueRef ; y++) 
@@ -732,7 +732,7 @@ namespace SysaVo.ChartFX
                         }
                         break;
 
-                     case SysaVo.ChartFX.DataType.Label:      // Label
+                     case SysaVo.ChartFX.DataType.String:      // Label
                         if (!bIsValueTypeNull)
                         {
                            // The whole row shares a single label slot x. With more than one label
@@ -772,11 +772,11 @@ namespace SysaVo.ChartFX
                      // Ref columns give explicit indexes. Ref2 sets the series (i, y) and Ref1 the
                      // point (x, j) for the columns after it in the same row; a non-int cell
                      // throws.
-                     case SysaVo.ChartFX.DataType.Ref2:
+                     case SysaVo.ChartFX.DataType.Series:
                         i = y = (int)dataController;
                         break;
 
-                     case SysaVo.ChartFX.DataType.Ref1:
+                     case SysaVo.ChartFX.DataType.Point:
                         x = j = (int)dataController;
                         break;
                   }// switch (dataTypes[z])
@@ -844,10 +844,10 @@ namespace SysaVo.ChartFX
                }
             }
             // Initial values are opened above but not closed here.
-            m_chart.CloseData(ChartDataOptions.Values | closeDataFlags);
+            m_chart.CloseData(COD.Values | closeDataFlags);
             if (xValueRef > 0)
             {
-               m_chart.CloseData(ChartDataOptions.XValues | closeDataFlags);
+               m_chart.CloseData(COD.XValues | closeDataFlags);
             }
          }
    }

@@ -94,7 +94,7 @@ namespace SysaVo.ChartFX
 		void IRequiresDisplayInfo.SetDisplayInfo(IDisplayInfo dispInfo)
 		{
 			Scale = (ScaleInfo)dispInfo;
-			Calculator = Scale.OwnerChart.ot;
+			Calculator = Scale.OwnerChart.dataStore;
 		}
 
 		// IPersistable
@@ -501,7 +501,7 @@ namespace SysaVo.ChartFX
 				return false;
 			}
 
-			if (!Scale.OwnerChart.D7(ChartTypeEx.Table))
+			if (!Scale.OwnerChart.HasExtType(ChartTypeEx.Table))
 			{
 				if (m_nMouseX == 0 && m_labTitlesY.Count == 0 || m_nMouseY == 0 && m_labTitlesX.Count == 0)
 				{
@@ -593,17 +593,17 @@ namespace SysaVo.ChartFX
 				}
 
 				int nLabelIndex = Math.Max(nRowMarker, nColMarker);
-				LabelList labels = (nRowMarker == -1 ? (Scale.OwnerChart.qf.CustomLabels != null ? Scale.OwnerChart.qf.KeyLabel : Scale.OwnerChart.qf.Label) : (Scale.OwnerChart.qu != null ? Scale.OwnerChart.SerKey : Scale.OwnerChart.SerLeg));
+				LabelList labels = (nRowMarker == -1 ? (Scale.OwnerChart.AxisX.CustomLabels != null ? Scale.OwnerChart.AxisX.KeyLabel : Scale.OwnerChart.AxisX.Label) : (Scale.OwnerChart.qu != null ? Scale.OwnerChart.SerKey : Scale.OwnerChart.SerLeg));
 
-				ChartTypeEx here = Scale.OwnerChart.oy;
+				ChartTypeEx here = Scale.OwnerChart.TypeEx;
 				Chart chart = Scale.OwnerChart;
 				// The notify flag is turned off while the label is written, so setting it does not
 				// send a change notification, and the original flags are restored afterwards.
-				chart.oy &= ~ChartTypeEx.Notify;
+				chart.TypeEx &= ~ChartTypeEx.Notify;
 
 				labels[-(nLabelIndex + 1)] = eventArgs.label;
 
-				Scale.OwnerChart.oy = here;
+				Scale.OwnerChart.TypeEx = here;
 
 				m_bInvalidate = true;
 				Invalidate();
@@ -652,19 +652,19 @@ namespace SysaVo.ChartFX
 			{
 				// store the data
 
-				Calculator.SetupData(ChartDataOptions.Y, 0, 0);
+				Calculator.SetupData(COD.Values, 0, 0);
 				Calculator.SetRawValue(nRowMarker, nColMarker, dNewValue);
 
 				// When the chart is not stacked, a new value only needs to widen its axis. Stacked
 				// charts need a full rescale, because totals change.
-				if (Scale.OwnerChart.qh.m_nStacked == 0)
+				if (Scale.OwnerChart.Attributes.m_nStacked == 0)
 				{
 					axis.ExtendRange(dNewValue);
-					Calculator.ApplyDataChanges(ChartDataOptions.Y);
+					Calculator.ApplyDataChanges(COD.Values);
 				}
 				else
 				{
-					Calculator.ApplyDataChanges(ChartDataOptions.Y);
+					Calculator.ApplyDataChanges(COD.Values);
 					Scale.OwnerChart.RecalcScale();
 				}
 			}
@@ -672,10 +672,10 @@ namespace SysaVo.ChartFX
 			{
 				// store the data
 
-				Calculator.SetupData(ChartDataOptions.X, 0, 0);
+				Calculator.SetupData(COD.XValues, 0, 0);
 				Calculator.SetXValue(nRowMarker, nColMarker, dNewValue);
 				axis.ExtendRange(dNewValue);
-				Calculator.ApplyDataChanges(ChartDataOptions.X);
+				Calculator.ApplyDataChanges(COD.XValues);
 			}
 		}
 
@@ -1001,7 +1001,7 @@ namespace SysaVo.ChartFX
 
 			IGraphicsEx gx = pi.gx;
 
-			GraphicsUtil.ApplySmoothing(gx, (SmoothFlags)Scale.OwnerChart.qh.m_nSmoothFlags & SmoothFlags.Text);
+			GraphicsUtil.ApplySmoothing(gx, (SmoothFlags)Scale.OwnerChart.Attributes.m_nSmoothFlags & SmoothFlags.Text);
 
 			Rectangle r = pi.rClient;
 
@@ -1029,7 +1029,7 @@ namespace SysaVo.ChartFX
 
 			Chart chart = Scale.OwnerChart;
 			Font ft = pvtGetScaleFont();
-			bool bPointChart = chart.D7(ChartTypeEx.Point);
+			bool bPointChart = chart.HasExtType(ChartTypeEx.Point);
 
 			Rectangle stRect = pi.rClient;
 
@@ -1118,9 +1118,9 @@ namespace SysaVo.ChartFX
 
 				// Hidden series are skipped here the same way GetValue skips them, so titles stay
 				// in line with values.
-				if (!m_bShowHiddenSeries && !m_bUserControlsOrientation && chart.DA(null, MultiFlag.Visibility))
+				if (!m_bShowHiddenSeries && !m_bUserControlsOrientation && chart.AnySeriesHas(null, MultiFlag.Visibility))
 				{
-					while (!chart.DB(null, nMarker, MultiFlag.Visibility).Visible)
+					while (!chart.GetSerie(null, nMarker, MultiFlag.Visibility).Visible)
 					{
 						nMarker++;
 					}
@@ -1227,9 +1227,9 @@ namespace SysaVo.ChartFX
 			{
 				rc6.Width = m_rcValues.X + GraphicsUtil.MulDiv(i - m_nStartX + 1, nDX, m_nVisibleMarkers) - rc6.X;
 
-				if (!m_bShowHiddenSeries && m_bUserControlsOrientation && chart.DA(null, MultiFlag.Visibility))
+				if (!m_bShowHiddenSeries && m_bUserControlsOrientation && chart.AnySeriesHas(null, MultiFlag.Visibility))
 				{
-					while (!chart.DB(null, nMarker, MultiFlag.Visibility).Visible)
+					while (!chart.GetSerie(null, nMarker, MultiFlag.Visibility).Visible)
 					{
 						nMarker++;
 					}
@@ -1456,7 +1456,7 @@ namespace SysaVo.ChartFX
 
 		private void DrawMouseMarker(PaintMarkPainter dvlRow, int nLabelIndex, ref Rectangle rc, int nWidth, int nOffY)
 		{
-			if (((int)Scale.m_dwTypeProp & (int)ChartTypeEx.Pie) != 0 || Scale.OwnerChart.qh.IsType(ChartType.User))
+			if (((int)Scale.m_dwTypeProp & (int)ChartTypeEx.Pie) != 0 || Scale.OwnerChart.Attributes.IsType(ChartType.User))
 			{
 				dvlRow.m_nCurVal = nLabelIndex;
 				dvlRow.SelectPoint(0, nLabelIndex);
@@ -1504,11 +1504,11 @@ namespace SysaVo.ChartFX
 
 			// Hidden series are skipped: the index grows by one for each invisible series up to
 			// it, so display row n maps to the n-th visible series.
-			if (!m_bShowHiddenSeries && Scale.OwnerChart.DA(null, MultiFlag.Visibility))
+			if (!m_bShowHiddenSeries && Scale.OwnerChart.AnySeriesHas(null, MultiFlag.Visibility))
 			{
 				for (nInc = 0; nInc <= nPRow; nInc++)
 				{
-					if (!(Scale.OwnerChart.DB(null, nInc, MultiFlag.Visibility).Visible))
+					if (!(Scale.OwnerChart.GetSerie(null, nInc, MultiFlag.Visibility).Visible))
 					{
 						nPRow++;
 					}
@@ -1517,11 +1517,11 @@ namespace SysaVo.ChartFX
 
 			if (m_bXData && bXOnPass)
 			{
-				axis = Scale.OwnerChart.qf;
+				axis = Scale.OwnerChart.AxisX;
 				return Calculator.GetXValue(nPRow, nPCol);
 			}
 
-			axis = Scale.OwnerChart.qg[(int)Scale.OwnerChart.DB(null, nPRow, MultiFlag.SeriesAbility).YAxis];
+			axis = Scale.OwnerChart.Axis[(int)Scale.OwnerChart.GetSerie(null, nPRow, MultiFlag.SeriesAbility).YAxis];
 			return Calculator.GetRawValue(nPRow, nPCol);
 		}
 
@@ -1573,7 +1573,7 @@ namespace SysaVo.ChartFX
 				bOwnGraphics = false;
 			}
 
-			int nSeries = m_bShowHiddenSeries ? chart.ot.SeriesCount : Scale.m_nVisibleSeries;
+			int nSeries = m_bShowHiddenSeries ? chart.dataStore.SeriesCount : Scale.m_nVisibleSeries;
 			m_nVisibleMarkerCount = Calculator.PointCount;
 			m_bXData = Scale.m_bUseXData;
 			m_bUserControlsOrientation = ((int)dwDock & (int)Docked.Vertical) != 0;
@@ -1618,7 +1618,7 @@ namespace SysaVo.ChartFX
 
 			if (m_bShowMarkers)
 			{
-				bBool = ((int)Scale.m_dwTypeProp & (int)ChartTypeEx.Pie) != 0 || chart.qh.IsType(ChartType.User);
+				bBool = ((int)Scale.m_dwTypeProp & (int)ChartTypeEx.Pie) != 0 || chart.Attributes.IsType(ChartType.User);
 				m_nRowMarkerWidth = (!bBool ? m_nH + nOffY : 0);
 				m_nMarkerWP = (bBool ? m_nH + nOffY : 0);
 			}
@@ -1628,8 +1628,8 @@ namespace SysaVo.ChartFX
 			}
 
 			// compute column titles
-			m_labTitlesX = (chart.qf.CustomLabels != null && chart.qf.CustomLabels.Count > 0 ? chart.qf.CustomLabels : chart.qf.ValueLabels);
-			m_labTitlesY = (chart.qu != null && chart.qu.Count > 0 ? chart.qu : chart.qt);
+			m_labTitlesX = (chart.AxisX.CustomLabels != null && chart.AxisX.CustomLabels.Count > 0 ? chart.AxisX.CustomLabels : chart.AxisX.ValueLabels);
+			m_labTitlesY = (chart.qu != null && chart.qu.Count > 0 ? chart.qu : chart.serieLabels);
 
 			if (m_labTitlesY == null)
 			{
@@ -1720,7 +1720,7 @@ namespace SysaVo.ChartFX
 				else
 				{
 					m_nDX2 = Scale.m_nRemainder;
-					m_nW = chart.ov.left + 1;
+					m_nW = chart.offsets.left + 1;
 					m_nMarkerW = Scale.m_xyDist;
 				}
 			}
@@ -1832,7 +1832,7 @@ namespace SysaVo.ChartFX
 
 			if (Scale != null)
 			{
-				return Scale.OwnerChart.qs;
+				return Scale.OwnerChart.Font;
 			}
 
 			return GraphicsUtil.CreateDefaultFont();

@@ -152,7 +152,7 @@ namespace SysaVo.ChartFX
 				if (UsesDataValues)
 				{
 					Chart chart = DisplayInfo.OwnerChart;
-					ChartDataStore data = chart.ot;
+					ChartDataStore data = chart.dataStore;
 					i = data.GetDataIndex(0, i);
 				}
 
@@ -169,14 +169,14 @@ namespace SysaVo.ChartFX
 					i = -(i+1);
 					if (UsesDataValues)
 					{
-						ChartDataStore data = DisplayInfo.OwnerChart.ot;
+						ChartDataStore data = DisplayInfo.OwnerChart.dataStore;
 						i = data.GetDataIndex(0, i);
 					}
 				}
 				else if (UsesDataValues)
 				{
 					Chart chart = DisplayInfo.OwnerChart;
-					ChartDataStore data = chart.ot;
+					ChartDataStore data = chart.dataStore;
 					i = data.ComputeDataIndex(0, data.MapPointIndex(i));
 				}
 
@@ -196,7 +196,7 @@ namespace SysaVo.ChartFX
 					bChange = SetLabelText(i, value, null);
 				}
 
-				if (!DisplayInfo.OwnerChart.D7(ChartTypeEx.NoLabels))
+				if (!DisplayInfo.OwnerChart.HasExtType(ChartTypeEx.NoLabels))
 				{
 					SetPropFlag fl = (SetPropFlag)992;
 					if (bChange)
@@ -205,7 +205,7 @@ namespace SysaVo.ChartFX
 						if (bFirst)
 							fl |= (SetPropFlag)16384;
 					}
-					DisplayInfo.OwnerChart.D6(fl);
+					DisplayInfo.OwnerChart.SetPropChanged(fl);
 				}
 			}
 		}

@@ -205,7 +205,7 @@ namespace SysaVo.ChartFX {
 			if(RowCount==0 && ColumnCount==0)
 				return true;
 
-			GraphicsUtil.ApplySmoothing(gxPaint,scaleInfo.OwnerChart.qh.m_nSmoothFlags);
+			GraphicsUtil.ApplySmoothing(gxPaint,scaleInfo.OwnerChart.Attributes.m_nSmoothFlags);
 
 			// Right-to-left cultures always use the fixed layout, which right-aligns the label and
 			// places the marker or number after it.
@@ -277,7 +277,7 @@ namespace SysaVo.ChartFX {
 				nStep=1;
 
 			nRow=nCol=0;
-			Color colText=scaleInfo.OwnerChart.D7(ChartTypeEx.BlackAndWhite) ? Color.Black : TextColor;
+			Color colText=scaleInfo.OwnerChart.HasExtType(ChartTypeEx.BlackAndWhite) ? Color.Black : TextColor;
 			DrawText dtxt=DrawText.FromDT(colText,dt);
 			DrawText dtxtNumber=new DrawText(colText,StringAlignment.Near,StringAlignment.Near);
 			// nItem counts only drawn entries. Skipped entries advance nIndex but not nItem, so
@@ -467,7 +467,7 @@ namespace SysaVo.ChartFX {
 			// markers it is one font height, and the marker is drawn at half that size.
 			if(!fMarker) {
 				if(labelSeries.Count==0)
-					st=String.Format("{0}:",scaleInfo.OwnerChart.ot.uh);
+					st=String.Format("{0}:",scaleInfo.OwnerChart.dataStore.uh);
 				else
 					st=":";
 				szText=gx.MeasureString(st,fnt).ToSize();
@@ -779,7 +779,7 @@ namespace SysaVo.ChartFX {
 				if(font!=null)
 					return font;
 				if(scaleInfo!=null)
-					return scaleInfo.OwnerChart.qs;
+					return scaleInfo.OwnerChart.Font;
 				return GraphicsUtil.CreateDefaultFont();
 			}
 		}
@@ -927,13 +927,13 @@ namespace SysaVo.ChartFX {
 			return scaleInfo.m_nScrollPos;
 		}
 		internal override String GetMaskName() {
-			return scaleInfo.OwnerChart.DO(useValues ? "LegMask.Values" : "LegMask.Series");
+			return scaleInfo.OwnerChart.ResourceString(useValues ? "LegMask.Values" : "LegMask.Series");
 		}
 		internal override Boolean HasMarkerOverlay() {
 			// Markers are shown for series legends, or for value legends on chart types whose
 			// property bit 0x1 is set, and for bubble charts. NoMarkers turns them off in every
 			// case.
-			return (!useValues || ((int)scaleInfo.m_dwTypeProp&0x1)!=0 || scaleInfo.OwnerChart.qh.IsType(ChartType.Bubble)) && (legendFlags&LegendBoxFlag.NoMarkers)==0;
+			return (!useValues || ((int)scaleInfo.m_dwTypeProp&0x1)!=0 || scaleInfo.OwnerChart.Attributes.IsType(ChartType.Bubble)) && (legendFlags&LegendBoxFlag.NoMarkers)==0;
 		}
 		internal override PaintMarkPainter BeginPaintSession(IGraphicsEx gx) {
 			PaintMarkPainter painter=new PaintMarkPainter(scaleInfo.OwnerChart,false,true);
@@ -955,7 +955,7 @@ namespace SysaVo.ChartFX {
 		internal override Boolean ShouldSkipEntry(PaintMarkPainter painter,Int32 index,String label) {
 			// Series flagged NoLegend are skipped, and so are empty labels when NoEmptyLabels is
 			// set.
-			return !useValues && painter.IsMulti(MultiFlag.Visibility) && !scaleInfo.OwnerChart.DC(index,MultiFlag.Visibility).Visible || (legendFlags&LegendBoxFlag.NoEmptyLabels)!=0 && label.Length==0;
+			return !useValues && painter.IsMulti(MultiFlag.Visibility) && !scaleInfo.OwnerChart.GetSeriesAttr(index,MultiFlag.Visibility).Visible || (legendFlags&LegendBoxFlag.NoEmptyLabels)!=0 && label.Length==0;
 		}
 		internal override void SelectEntry(PaintMarkPainter painter,Int32 index) {
 			if(!useValues) {
@@ -975,11 +975,11 @@ namespace SysaVo.ChartFX {
 		
 		internal override void LoadLabels() {
 			if(useValues) {
-				labelValues=scaleInfo.OwnerChart.qf.nn;
-				labelSeries=scaleInfo.OwnerChart.qf.nr;
+				labelValues=scaleInfo.OwnerChart.AxisX.nn;
+				labelSeries=scaleInfo.OwnerChart.AxisX.nr;
 			}
 			else {
-				labelValues=scaleInfo.OwnerChart.qt;
+				labelValues=scaleInfo.OwnerChart.serieLabels;
 				labelSeries=scaleInfo.OwnerChart.qu;
 			}
 			if(labelValues==null)
@@ -997,14 +997,14 @@ namespace SysaVo.ChartFX {
 					nCount=scaleInfo.m_nNumMark;
 			}
 			else if(nCount==0)
-				nCount=scaleInfo.OwnerChart.ot.ui;
+				nCount=scaleInfo.OwnerChart.dataStore.SeriesCount;
 			if((legendFlags&LegendBoxFlag.NoEmptyLabels)!=0)
 				visibleCount=Math.Min(nCount,labelValues.NonEmptyLabelCount);
 			else
 				visibleCount=nCount;
 			// When some series are hidden from the legend, the visible count is capped at the
 			// number of visible series, while the total stays at the full count.
-			if(!useValues && scaleInfo.OwnerChart.DA(null,MultiFlag.Visibility))
+			if(!useValues && scaleInfo.OwnerChart.AnySeriesHas(null,MultiFlag.Visibility))
 				visibleCount=Math.Min(visibleCount,scaleInfo.m_nVisibleSeries);
 			return nCount;
 		}

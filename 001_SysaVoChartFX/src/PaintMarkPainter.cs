@@ -24,8 +24,8 @@ namespace SysaVo.ChartFX
 		internal PaintMarkPainter(Chart chart, bool bIsDetecting, bool bPrepare3D)
 		{
 			OwnerChart = chart;
-			m_scaleInfo = chart.qb;
-			m_palette = chart.pi;
+			m_scaleInfo = chart.Scale;
+			m_palette = chart.ColorManager;
 			m_bDetecting = bIsDetecting;
 			m_px3D = chart.pe;
 
@@ -38,15 +38,15 @@ namespace SysaVo.ChartFX
 			if (++m_nValidated > 1)
 				return;
 
-			m_nStackedVal = OwnerChart.qh.m_nStacked;
-			m_nDepthVal = OwnerChart.ox;
+			m_nStackedVal = OwnerChart.Attributes.m_nStacked;
+			m_nDepthVal = OwnerChart.View3DDepth;
 			m_b3DViewVal = m_px3D.Show3DView;
-			m_dwTypeExVal = OwnerChart.oy;
-			m_dwMultiMask = OwnerChart.qh.aae;
+			m_dwTypeExVal = OwnerChart.TypeEx;
+			m_dwMultiMask = OwnerChart.Attributes.MultiFlags;
 
             // The type-mask edits that follow go to BaseAttributes. BaseAttributes is the GetClone
             // result, not the chart's own attribute object.
-            BaseAttributes = OwnerChart.qh.GetClone();
+            BaseAttributes = OwnerChart.Attributes.GetClone();
 
 			// attributes info
 			ActiveAttributes = BaseAttributes;
@@ -57,18 +57,18 @@ namespace SysaVo.ChartFX
 			m_attributesThis.m_nMarkerSize = (short)XScrToPrn(m_attributesThis.m_nMarkerSize);
 
 			// data info
-            ChartDataStore data = OwnerChart.ot;
+            ChartDataStore data = OwnerChart.dataStore;
 
 			m_data = data;
 			m_axis = m_attributesThis.m_axis;
-			m_axisX = OwnerChart.qf;
+			m_axisX = OwnerChart.AxisX;
 			m_nSerie = data.SeriesCount;
 			m_nPoint = data.PointCount;
 
 			// preserve the old settings for some of these options
-			SavedAxisStyle = OwnerChart.qe.Style2;
+			SavedAxisStyle = OwnerChart.AxisY.Style2;
 
-			SetGalleryProperties(OwnerChart.qh.m_dwTypeProp);
+			SetGalleryProperties(OwnerChart.Attributes.m_dwTypeProp);
 
 			// the gallery doesn't allow labels below the values
 			if ((m_dwTypeProp & GalleryProp.AllowLabelBelow) == 0)
@@ -103,7 +103,7 @@ namespace SysaVo.ChartFX
 				if ((m_dwTypeProp & GalleryProp.HasLabelBelow) != 0)
 					BaseAttributes.m_dwTypeMask |= ChartType.LabelBelow;
 
-				if (OwnerChart.qh.m_nGallery == Gallery.Contour)
+				if (OwnerChart.Attributes.m_nGallery == Gallery.Contour)
 				{
 					m_px3D = (IView3D)m_px3D.Clone();
 
@@ -117,7 +117,7 @@ namespace SysaVo.ChartFX
 					// control gives MulDiv(100, 800, 400) = 200.
 					m_nDepthVal = GraphicsUtil.MulDiv(100, m_scaleInfo.m_rcControl.Width, m_scaleInfo.m_rcControl.Height);
 
-					Axis axis = OwnerChart.qe;
+					Axis axis = OwnerChart.AxisY;
 					// This writes to the chart's own axis. Restore puts back SavedAxisStyle, so
 					// Restore must follow a paint that took this path.
 					axis.Style2 |= AxisStyle.ValuesUseHorizontally;
@@ -157,7 +157,7 @@ namespace SysaVo.ChartFX
 
 		public override void Restore()
 		{
-			OwnerChart.qe.Style2 = SavedAxisStyle;
+			OwnerChart.AxisY.Style2 = SavedAxisStyle;
 		}
 
 		internal void Apply3DLayout()
@@ -195,7 +195,7 @@ namespace SysaVo.ChartFX
 
 			// Only the marks that remain after the scroll position are painted. For example, 10
 			// marks, 25 points and scroll 20 give Math.Min(10, 5) = 5.
-			nNumMarks = Math.Min(m_scaleInfo.m_nNumMark, OwnerChart.ot.PointCount - m_scaleInfo.m_nScrollPos);
+			nNumMarks = Math.Min(m_scaleInfo.m_nNumMark, OwnerChart.dataStore.PointCount - m_scaleInfo.m_nScrollPos);
 
 			// get real boundaries
 			m_nFirstSer = m_scaleInfo.m_nFirstSer;
@@ -205,7 +205,7 @@ namespace SysaVo.ChartFX
 			m_nFirstVal = Math.Min(m_scaleInfo.m_nFirstVal, nNumMarks - 1) + m_scaleInfo.m_nScrollPos;
 			m_nLastVal = Math.Min(m_scaleInfo.m_nLastVal, nNumMarks - 1) + m_scaleInfo.m_nScrollPos;
 
-			if (OwnerChart.qf.Inverted)
+			if (OwnerChart.AxisX.Inverted)
 			{
 				// With an inverted X axis, the window is moved to the end of the data by the
 				// number of points not shown.
@@ -236,13 +236,13 @@ namespace SysaVo.ChartFX
 			// one going backward.
 			m_nCluster = (m_zIncre > 0) ? 0 : m_scaleInfo.m_nDepth - 1;
 			m_nSide = (m_zIncre > 0) ? 0 : m_scaleInfo.m_nSideBySide - 1;
-			m_nThisCluster = OwnerChart.DB(this, m_nFirstSer, MultiFlag.NoMulti).GetRequiredSeries();
+			m_nThisCluster = OwnerChart.GetSerie(this, m_nFirstSer, MultiFlag.NoMulti).GetRequiredSeries();
 
 			m_nCurSer = m_nFirstSer;
 			m_nCurVal = m_nFirstVal;
 
 			// begin painting at the first visible serie
-			while (!OwnerChart.DB(this, m_nCurSer, MultiFlag.Visibility).Visible)
+			while (!OwnerChart.GetSerie(this, m_nCurSer, MultiFlag.Visibility).Visible)
 			{
 				if (m_nCurSer == m_nLastSer)
 					return false;
@@ -257,7 +257,7 @@ namespace SysaVo.ChartFX
 			m_nValues = nNumMarks * m_scaleInfo.m_nVisibleSeries;
 
 			// get minimum and maximum values for DateTime axis
-			OwnerChart.qf.GetMinMax(out m_dxMin, out m_dxMax);
+			OwnerChart.AxisX.GetMinMax(out m_dxMin, out m_dxMax);
 
 			m_clrLastFore = Color.Empty;
 			m_clrLastBack = Color.Empty;
@@ -291,7 +291,7 @@ namespace SysaVo.ChartFX
 
 		public override void BeginLoop()
 		{
-			m_dwMultiMask = OwnerChart.qh.aae;
+			m_dwMultiMask = OwnerChart.Attributes.MultiFlags;
 			int nSeries, n;
 			double d;
 
@@ -329,7 +329,7 @@ namespace SysaVo.ChartFX
 					if ((m_nAccumulate & ACCUMFLAG.ReCalcTotalSeries) != 0)
 					{
 						m_dAcumMin = m_dAcumMax = 0;
-						m_dTotalSeries = OwnerChart.ot.GetMaxAbsoluteSum(m_nCurSer);
+						m_dTotalSeries = OwnerChart.dataStore.GetMaxAbsoluteSum(m_nCurSer);
 					}
 				}
 			}
@@ -339,7 +339,7 @@ namespace SysaVo.ChartFX
 
 				if ((m_nAccumulate & ACCUMFLAG.ReCalcTotalSeries) != 0)
 				{
-					m_dTotalSeries = OwnerChart.ot.GetMaxAbsoluteSum(m_nCurSer);
+					m_dTotalSeries = OwnerChart.dataStore.GetMaxAbsoluteSum(m_nCurSer);
 				}
 			}
 
@@ -350,7 +350,7 @@ namespace SysaVo.ChartFX
 				SelectPoint(nSeries, m_bConnected ? m_nOldVal : m_nCurVal);
 
 			// get the index of the current mark
-			m_nIndex = OwnerChart.ot.GetDataIndex(m_nCurSer, m_nCurVal);
+			m_nIndex = OwnerChart.dataStore.GetDataIndex(m_nCurSer, m_nCurVal);
 
 			m_bPaint = true;
 
@@ -367,7 +367,7 @@ namespace SysaVo.ChartFX
 
 			m_xyDist = m_scaleInfo.m_xyDist;
 			// add one to avoid gaps between markers
-			if (m_scaleInfo.m_nRemainder != 0 && (int)(m_nCurVal*OwnerChart.qf.PixelFactor) + m_scaleInfo.m_xyDist != (int)((m_nCurVal + 1)*OwnerChart.qf.PixelFactor + 0.5))
+			if (m_scaleInfo.m_nRemainder != 0 && (int)(m_nCurVal*OwnerChart.AxisX.PixelFactor) + m_scaleInfo.m_xyDist != (int)((m_nCurVal + 1)*OwnerChart.AxisX.PixelFactor + 0.5))
 				m_xyDist ++;
 
 			// The width is an integer percentage of the slot. For example, dist 11 and volume 60
@@ -383,16 +383,16 @@ namespace SysaVo.ChartFX
 					// The total is divided by 100 so that the Percentage division in
 					// ComputeMarkerValue yields percent. For example, 25 of a total of 200 gives
 					// 25 / 2 = 12.5. DateTime labels skip this scaling.
-					m_dTotalValue = OwnerChart.ot.GetAbsoluteSum(m_nCurVal);
-					if (OwnerChart.qe.LabelsFormat.Format != AxisFormat.DateTime)
+					m_dTotalValue = OwnerChart.dataStore.GetAbsoluteSum(m_nCurVal);
+					if (OwnerChart.AxisY.LabelsFormat.Format != AxisFormat.DateTime)
 						m_dTotalValue /= 100;
 				}
 			}
 
 			// get the effective value for this marker
-			if (OwnerChart.ot.InitialValues != null && (m_dwTypeProp & GalleryProp.UseInitialValues) != 0)
-				d = OwnerChart.ot.InitialValues[m_nIndex];
-			else if (OwnerChart.ot.Values[m_nIndex] >= 0)
+			if (OwnerChart.dataStore.InitialValues != null && (m_dwTypeProp & GalleryProp.UseInitialValues) != 0)
+				d = OwnerChart.dataStore.InitialValues[m_nIndex];
+			else if (OwnerChart.dataStore.Values[m_nIndex] >= 0)
 			{
 				// The base of a stacked marker is the top of the stack on its own sign side. An
 				// empty stack falls back to m_fZero; on the negative side, m_fZero - 0 is also
@@ -427,7 +427,7 @@ namespace SysaVo.ChartFX
 				m_nHidden--;
 
 			// compute clipping for this marker
-			if (OwnerChart.ot.IsEmptyPoint(m_nIndex))	// the value has the NaN associated so it is hidden
+			if (OwnerChart.dataStore.IsEmptyPoint(m_nIndex))	// the value has the NaN associated so it is hidden
 			{
 				m_xyValue = m_scaleInfo.m_xyMin;	// get just about the limit
 				// For a connected gallery, an empty point sets the counter to 2. That point is not
@@ -480,7 +480,7 @@ namespace SysaVo.ChartFX
 
 							m_nCluster = (m_zIncre > 0) ? 0 : m_scaleInfo.m_nDepth - 1;
 							m_nSide = (m_zIncre > 0) ? 0 : m_scaleInfo.m_nSideBySide - 1;
-							m_nThisCluster = OwnerChart.DB(this, m_nCurSer, MultiFlag.NoMulti).GetRequiredSeries();
+							m_nThisCluster = OwnerChart.GetSerie(this, m_nCurSer, MultiFlag.NoMulti).GetRequiredSeries();
 						}
 					}
 					else
@@ -490,8 +490,8 @@ namespace SysaVo.ChartFX
 					}
 
 					bool bVisible;
-					bVisible = OwnerChart.DB(this, m_nCurSer, MultiFlag.Visibility).Visible;
-					galNext = OwnerChart.DB(this, m_nCurSer, MultiFlag.NoMulti).Gallery;
+					bVisible = OwnerChart.GetSerie(this, m_nCurSer, MultiFlag.Visibility).Visible;
+					galNext = OwnerChart.GetSerie(this, m_nCurSer, MultiFlag.NoMulti).Gallery;
 					if ((IsMulti(MultiFlag.Visibility)))
 					{
 						if (!bVisible)
@@ -532,7 +532,7 @@ namespace SysaVo.ChartFX
 						{
 							m_nCurSer += m_zIncre;
 						}
-						while (m_nCurSer != m_nLastSer && (IsMulti(MultiFlag.Visibility) && !OwnerChart.DB(this, m_nCurSer, MultiFlag.Visibility).Visible));
+						while (m_nCurSer != m_nLastSer && (IsMulti(MultiFlag.Visibility) && !OwnerChart.GetSerie(this, m_nCurSer, MultiFlag.Visibility).Visible));
 						AdvanceCluster();
 					}
 				}
@@ -558,12 +558,12 @@ namespace SysaVo.ChartFX
 			// nLastSer is the series just left, one step back in the walk direction.
 			int nLastSer = m_nCurSer - m_zIncre;
 
-			SeriesAttributes propLast = OwnerChart.DB(this, nLastSer, MultiFlag.NoMulti);
+			SeriesAttributes propLast = OwnerChart.GetSerie(this, nLastSer, MultiFlag.NoMulti);
 			Gallery galLast = propLast.Gallery;
 			GalleryProp gpLast = propLast.GalleryProperties;
 
 
-			prop = OwnerChart.DB(this, m_nCurSer, MultiFlag.NoMulti);
+			prop = OwnerChart.GetSerie(this, m_nCurSer, MultiFlag.NoMulti);
 			Gallery gallery = prop.Gallery;
 			GalleryProp gp = prop.GalleryProperties;
 
@@ -575,14 +575,14 @@ namespace SysaVo.ChartFX
 			{
 				// the serie we moved to is a serie that has multimulti and adds to the
 				// existing stacked values
-				bLastSer = OwnerChart.DB(this, m_nCurSer, MultiFlag.MultiMultiStacked).Stacked
+				bLastSer = OwnerChart.GetSerie(this, m_nCurSer, MultiFlag.MultiMultiStacked).Stacked
 					&& (gp & GalleryProp.Stacking) != 0;
 
 				if (m_zIncre < 0)
 				{
 					// backwards, check if the serie on which we started had something
 					// stacked on it
-					bValuesChanged = OwnerChart.DB(this, nLastSer, MultiFlag.MultiMultiStacked).Stacked
+					bValuesChanged = OwnerChart.GetSerie(this, nLastSer, MultiFlag.MultiMultiStacked).Stacked
 						&& (gpLast & GalleryProp.Stacking) != 0;
 					// Going backwards, the accumulation continues only when the series left was
 					// stacked, the new series stacks, and both use the same gallery.
@@ -696,7 +696,7 @@ namespace SysaVo.ChartFX
 					m_attributesThis.m_nMarkerShape = MarkerShape.None;
 			}
 
-			bHidden = OwnerChart.ot.IsEmptyPoint(m_nIndex);	// whether the point is hidden or not
+			bHidden = OwnerChart.dataStore.IsEmptyPoint(m_nIndex);	// whether the point is hidden or not
 
 			// compute clipping region (only for valid points)
 			if (!bHidden)
@@ -713,14 +713,14 @@ namespace SysaVo.ChartFX
 
 				if (m_scaleInfo.m_bUseXData)
 				{
-					x = OwnerChart.ot.XValues[m_nIndex];
+					x = OwnerChart.dataStore.XValues[m_nIndex];
 					dMin = m_dxMin;
 					dMax = m_dxMax;
 
 					if (x < dMin)
-						nOut |= (OwnerChart.qf.PixelFactor < 0) ? Outside.MaxX : Outside.MinX;
+						nOut |= (OwnerChart.AxisX.PixelFactor < 0) ? Outside.MaxX : Outside.MinX;
 					if (x > dMax)
-						nOut |= (OwnerChart.qf.PixelFactor < 0) ? Outside.MinX : Outside.MaxX;
+						nOut |= (OwnerChart.AxisX.PixelFactor < 0) ? Outside.MinX : Outside.MaxX;
 				}
 
 				// compute where the segment to this point crosses the clipping rectangle
@@ -863,7 +863,7 @@ namespace SysaVo.ChartFX
 				// and restored on every exit below.
 				if (bDelayedLabel)
 				{
-					nIndex = OwnerChart.ot.GetDataIndex(m_nCurSer,m_nOldVal);
+					nIndex = OwnerChart.dataStore.GetDataIndex(m_nCurSer,m_nOldVal);
 					m_nCurVal = m_nOldVal;
 
 				}
@@ -871,7 +871,7 @@ namespace SysaVo.ChartFX
 				{
 					nIndex = m_nIndex;
 				}
-				dValue = OwnerChart.ot.Values[nIndex];
+				dValue = OwnerChart.dataStore.Values[nIndex];
 				
 				// A value equal to 1e108 gets no label.
 				if (dValue == 1e108)
@@ -950,12 +950,12 @@ namespace SysaVo.ChartFX
 		public override void GetMarkerPos()
 		{
 			double d;
-			Axis axis = OwnerChart.qf;
+			Axis axis = OwnerChart.AxisX;
 
 			// special case for x-y plots
 			if ((m_flags & PaintMarkFlags.UseXValue) != 0)
 			{
-				m_dXValue = OwnerChart.ot.XValues[m_nIndex];
+				m_dXValue = OwnerChart.dataStore.XValues[m_nIndex];
 
 				// get the index of the marker on the screen
 				m_xyIndex = axis.ValueToPixel(m_dXValue);
@@ -1097,11 +1097,11 @@ namespace SysaVo.ChartFX
 			// Without accumulation the raw value is used, and m_dMarkerValue is left untouched.
 			if (m_nAccumulate == ACCUMFLAG.None)
 			{
-				m_dValue = OwnerChart.ot.Values[m_nIndex];
+				m_dValue = OwnerChart.dataStore.Values[m_nIndex];
 				return;
 			}
 
-			m_dMarkerValue = OwnerChart.ot.GetValue(m_nIndex);
+			m_dMarkerValue = OwnerChart.dataStore.GetValue(m_nIndex);
 			if ((m_dwTypeProp & GalleryProp.AbsoluteAccumulate) != 0)
 				m_dMarkerValue = Math.Abs(m_dMarkerValue);
 
@@ -1120,7 +1120,7 @@ namespace SysaVo.ChartFX
 		{
 			m_px3DSaved = null;
 
-			if (OwnerChart.ot.XValues != null && (m_dwTypeProp & GalleryProp.XYValue) != 0)
+			if (OwnerChart.dataStore.XValues != null && (m_dwTypeProp & GalleryProp.XYValue) != 0)
 				m_flags |= PaintMarkFlags.UseXValue;
 			else
 				m_flags &= ~PaintMarkFlags.UseXValue;
@@ -1308,7 +1308,7 @@ namespace SysaVo.ChartFX
 			// The number of decimals comes from the value axis format, so "f2" gives two decimals.
 			percInfo.m_sFormat = "f" + m_axis.GetValueFormat(true).Decimals;
 
-			IAxisBase axSec = OwnerChart.qf;
+			IAxisBase axSec = OwnerChart.AxisX;
 
 			// this is used just to know how many labels are there
 			percInfo.m_pLabel = axSec.GetILabelList(out percInfo.m_nLabelCount);
@@ -1359,13 +1359,13 @@ namespace SysaVo.ChartFX
 
 		internal void ApplyPointAttributes(int nSeries)
 		{
-			if (OwnerChart.qj != null)
+			if (OwnerChart.serieTags != null)
 			{
 				ActiveAttributes = BaseAttributes.GetClone();
 
 				// The clone is used only when H8 returns true. Otherwise the previous
 				// m_attributesThis stays in use.
-				if (OwnerChart.qj.H8(nSeries, ActiveAttributes))
+				if (OwnerChart.serieTags.ApplyAttributesAt(nSeries, ActiveAttributes))
 				{
 					m_attributesThis = ActiveAttributes;
 					SetGalleryProperties(m_attributesThis.m_dwTypeProp);
@@ -1375,20 +1375,20 @@ namespace SysaVo.ChartFX
 			if ((m_nAccumulate & ACCUMFLAG.ReCalcTotalSeries) != 0)
 			{
 				m_dAcumMin = m_dAcumMax = 0;
-				m_dTotalSeries = OwnerChart.ot.GetMaxAbsoluteSum(m_nCurSer);
+				m_dTotalSeries = OwnerChart.dataStore.GetMaxAbsoluteSum(m_nCurSer);
 			}
 		}
 
 		internal void LoadSeriesAttributes(int nSeries)
 		{
-			if (OwnerChart.qj != null)
+			if (OwnerChart.serieTags != null)
 			{
 				ActiveAttributes = BaseAttributes.GetClone();
 				// Polar charts colour by point, in SelectPoint, instead of by series.
 				if (!IsType(ChartType.Polar))
 					ApplySeriesColors(nSeries);
 
-				OwnerChart.qj.H8(nSeries, ActiveAttributes);
+				OwnerChart.serieTags.ApplyAttributesAt(nSeries, ActiveAttributes);
 				// The marker size from H8 is in screen units and is converted here.
 				ActiveAttributes.m_nMarkerSize = (short)XScrToPrn(ActiveAttributes.m_nMarkerSize);
 			}
@@ -1423,7 +1423,7 @@ namespace SysaVo.ChartFX
 			if ((m_dwTypeProp & GalleryProp.Marker) == 0)
 				m_attributesThis.m_nMarkerShape = MarkerShape.None;
 			else if (!IsMulti(MultiFlag.Marker))
-				m_attributesThis.m_nMarkerShape = OwnerChart.qh.m_nMarkerShape;
+				m_attributesThis.m_nMarkerShape = OwnerChart.Attributes.m_nMarkerShape;
 
 			// force the first clip point
 			if (IsMulti(MultiFlag.NoMulti))
@@ -1440,7 +1440,7 @@ namespace SysaVo.ChartFX
 			bool bCompoundAndItsSerieName = ((m_dwTypeProp & GalleryProp.Compound) != 0);
 
 			// the labels are prepared per point when there are point attributes
-			if (OwnerChart.qk == null || bCompoundAndItsSerieName)
+			if (OwnerChart.pointTags == null || bCompoundAndItsSerieName)
 				PrepareLabels(bCompoundAndItsSerieName);
 		}
 
@@ -1461,11 +1461,11 @@ namespace SysaVo.ChartFX
 				m_dwMultiMask |= (MultiFlag.ForeColor | MultiFlag.Border);
 			}
 
-			if (OwnerChart.qk != null)
+			if (OwnerChart.pointTags != null)
 			{
 				m_attributesThis = ActiveAttributes.GetClone();
 
-				if (OwnerChart.qk.AM(nSeries, nPoint, m_attributesThis))
+				if (OwnerChart.pointTags.HasAttributeSet(nSeries, nPoint, m_attributesThis))
 				{
 					// the border settings have changed so reset the pen
 					if (((m_attributesThis.m_dwTypeMask ^ ActiveAttributes.m_dwTypeMask) & (ChartType.NoBorder | ChartType.TransparentPointsOff)) != 0)
@@ -1843,14 +1843,14 @@ namespace SysaVo.ChartFX
 
 		public override IAxisBase MultiAxis(PaintMarkBase pms, int i)
 		{
-			return OwnerChart.DD(pms, i);
+			return OwnerChart.GetSeriesAxis(pms, i);
 		}
 
 		public override Color BackColor
 		{
 			get
 			{
-				return (IsTypeEx(ChartTypeEx.Minimal)) ? Color.White : OwnerChart.ahs;
+				return (IsTypeEx(ChartTypeEx.Minimal)) ? Color.White : OwnerChart.BackColor;
 			}
 		}
 
@@ -2151,11 +2151,11 @@ namespace SysaVo.ChartFX
 			{
 				Axis ax;
 
-				ax = OwnerChart.qe;	// primary axis Y or X
+				ax = OwnerChart.AxisY;	// primary axis Y or X
 				if (ax.CrossesZero())
 					DrawLimitLine(bLayer, 0, ax, m_scaleInfo.m_bHorizontal, ax.GridLine, ElementColor.Frame, true);
 
-				ax = OwnerChart.qf;	// primary axis X or Y
+				ax = OwnerChart.AxisX;	// primary axis X or Y
 				if (m_scaleInfo.m_bUseXData && ax.CrossesZero())
 					DrawLimitLine(bLayer, 0, ax, !m_scaleInfo.m_bHorizontal, ax.GridLine, ElementColor.Frame, true);
 			}
@@ -2207,7 +2207,7 @@ namespace SysaVo.ChartFX
 
 		public override int GetReqSeries(int nSeries)
 		{
-			return (OwnerChart.DB(this, nSeries, MultiFlag.NoMulti).GetRequiredSeries());
+			return (OwnerChart.GetSerie(this, nSeries, MultiFlag.NoMulti).GetRequiredSeries());
 		}
 
 		//==========================================================================
@@ -2242,7 +2242,7 @@ namespace SysaVo.ChartFX
 				!m_scaleInfo.m_rcChart.IsEmpty() &&
                 adornment == null;
 
-			Color clrCanvas = OwnerChart.ahs;
+			Color clrCanvas = OwnerChart.BackColor;
 			if (clrCanvas != Color.Transparent)
 			{
 				Brush brs;
@@ -2325,7 +2325,7 @@ namespace SysaVo.ChartFX
 			{
 				// fill also the rectange with the color
 				Color clrInsideColor = OwnerChart.InsideColor;
-				Color clrCanvas = OwnerChart.ahs;
+				Color clrCanvas = OwnerChart.BackColor;
 				
 				// The inside is filled only when it differs from the canvas or when an adornment
 				// is given. Printing fills it only when the Area part is requested.
@@ -2394,7 +2394,7 @@ namespace SysaVo.ChartFX
 					Axis ax;
 
 					// axis Y border
-					ax = OwnerChart.qe;
+					ax = OwnerChart.AxisY;
 					pn = CreateLinePen(ax.AxisLine, ElementColor.Frame);
 
 					if (bLeft)
@@ -2416,7 +2416,7 @@ namespace SysaVo.ChartFX
 					pn.Dispose();
 
 					// axis X border
-					ax = OwnerChart.qf;
+					ax = OwnerChart.AxisX;
 					pn = CreateLinePen(ax.AxisLine, ElementColor.Frame);
 					if (bTop)
 					{
@@ -2501,7 +2501,7 @@ namespace SysaVo.ChartFX
 
 				case AxesStyle.Frame:
 
-					pn = CreateLinePen(OwnerChart.qf.AxisLine, ElementColor.Frame);
+					pn = CreateLinePen(OwnerChart.AxisX.AxisLine, ElementColor.Frame);
 					m_px3D.DrawLine(gx, pn,
 						m_scaleInfo.m_xWall,
 						m_scaleInfo.m_rcChart.top - 1,
@@ -2511,7 +2511,7 @@ namespace SysaVo.ChartFX
 						0);
 					pn.Dispose();
 
-					pn = CreateLinePen(OwnerChart.qe.AxisLine, ElementColor.Frame);
+					pn = CreateLinePen(OwnerChart.AxisY.AxisLine, ElementColor.Frame);
 					m_px3D.DrawLine(gx, pn,
 						m_scaleInfo.m_rcChart.left,
 						m_scaleInfo.m_rcChart.bottom,

@@ -47,7 +47,7 @@ namespace SysaVo.ChartFX {
 		/// <summary>
 		/// Initializes a new instance of the <see cref="PointAttributes"/> class.
 		/// </summary>
-		public PointAttributes(Chart chart) : this(chart.Chart_Attribs) {
+		public PointAttributes(Chart chart) : this(chart.Attributes) {
 		}		
 
 		internal PointAttributes(GlobalAttributes globalAttributes) {
@@ -71,7 +71,7 @@ namespace SysaVo.ChartFX {
 		internal void ApplyDisplayInfo(IDisplayInfo sz) {
 			// Display info is assumed to be a ScaleInfo; any other implementation throws an
 			// invalid cast here.
-			GlobalAttributes = ((ScaleInfo)sz).OwnerChart.Chart_Attribs;
+			GlobalAttributes = ((ScaleInfo)sz).OwnerChart.Attributes;
 
 			if (AttributeValues != null) {
 				// retrieve MultFlags
@@ -247,7 +247,7 @@ namespace SysaVo.ChartFX {
 					case AttributeCode.AxisYIndex:
 						// Axis is stored as a short index and resolved through the owner chart, so
 						// GlobalAttributes must be set before this call.
-						attributesBase.m_axis = GlobalAttributes.OwnerChart.AxisList.GetAxis(
+						attributesBase.m_axis = GlobalAttributes.OwnerChart.Axis.GetAxis(
 							(short)oV);
 						break;
 
@@ -948,7 +948,7 @@ namespace SysaVo.ChartFX {
 			set {
 				// URL changes raise no redraw; they only mark the chart as having URLs.
 				if (GlobalAttributes != null)
-					GlobalAttributes.OwnerChart.Extra_Flags |= RenderFlags.HasUrls;
+					GlobalAttributes.OwnerChart.PendingRender |= RenderFlags.HasUrls;
 
 				SetAttribute(AttributeCode.URL, value);
 			}
@@ -992,7 +992,7 @@ namespace SysaVo.ChartFX {
 		internal void Invalidate(SetPropFlag eFlag) {
 			// Changes made while detached are stored but do not redraw anything.
 			if (GlobalAttributes != null)
-				GlobalAttributes.OwnerChart.SetChartPropertyChanged(eFlag);
+				GlobalAttributes.OwnerChart.SetPropChanged(eFlag);
 		} // Invalidate
 
 		[EditorBrowsable(EditorBrowsableState.Never)]

@@ -36,7 +36,7 @@ namespace SysaVo.ChartFX
 		
 		void IRequiresDisplayInfo.SetDisplayInfo(IDisplayInfo bounds)
 		{
-			Globals = ((ScaleInfo)bounds).OwnerChart.qh;
+			Globals = ((ScaleInfo)bounds).OwnerChart.Attributes;
 			foreach(DictionaryEntry e in m_AttrMap)
 			{
 				((IRequiresDisplayInfo)e.Value).SetDisplayInfo(bounds);

@@ -23,24 +23,24 @@ namespace SysaVo.ChartFX
         public PointTracker(Chart chart,int nSeries,int nPoint)
 		{
             this.chart = chart;
-            scaleInfo = chart.m_pScaleInfo;
+            scaleInfo = chart.Scale;
             seriesIndex = nSeries;
             pointIndex = nPoint;
             hitType = SysaVo.ChartFX.Base.HitType.HitPoint;
             // Lookup order is point-in-series, then the point across all series (series -1), then
             // the legend-box set; GetAttribute returns the first non-null value. Slots left null
             // are skipped.
-            if (this.chart.ChartAttributes != null || this.chart.LegendBoxAttributes != null)
+            if (this.chart.pointTags != null || this.chart.serieTags != null)
             {
                 int i = 0;
                 attributeSets = new PointAttributes[4];
-                if (this.chart.ChartAttributes != null)
+                if (this.chart.pointTags != null)
                 {
-                    attributeSets[i++] = this.chart.ChartAttributes.GetAt(nSeries, nPoint);
-                    attributeSets[i++] = this.chart.ChartAttributes.GetAt(-1, nPoint);
+                    attributeSets[i++] = this.chart.pointTags.GetExactPointAttributes(nSeries, nPoint);
+                    attributeSets[i++] = this.chart.pointTags.GetExactPointAttributes(-1, nPoint);
                 }
-                if (this.chart.LegendBoxAttributes != null)
-                    attributeSets[i++] = this.chart.LegendBoxAttributes.GetPointAttributes(nSeries);
+                if (this.chart.serieTags != null)
+                    attributeSets[i++] = this.chart.serieTags.TryGetSeries(nSeries);
             }
         }
         /// <summary>
@@ -65,10 +65,10 @@ namespace SysaVo.ChartFX
 
 			switch (nAttr)
 			{
-				case SysaVo.ChartFX.Base.AttributeCode.URL: return chart.CurrProps.m_sURL;
+				case SysaVo.ChartFX.Base.AttributeCode.URL: return chart.Attributes.m_sURL;
 				// In legend-box mode colours are indexed by point rather than by series.
-				case SysaVo.ChartFX.Base.AttributeCode.Color: return scaleInfo.GetSeriesColor(chart.CurrProps.IsLegendBox() ? pointIndex : seriesIndex);
-				case SysaVo.ChartFX.Base.AttributeCode.PostBack: return chart.CurrProps.m_bPostback;
+				case SysaVo.ChartFX.Base.AttributeCode.Color: return scaleInfo.GetSeriesColor(chart.Attributes.IsSingleColored() ? pointIndex : seriesIndex);
+				case SysaVo.ChartFX.Base.AttributeCode.PostBack: return chart.Attributes.m_bPostback;
 			}
 
 			return null;
@@ -89,7 +89,7 @@ namespace SysaVo.ChartFX
                         object val = w.Get(nAttr);
                         if (val != null)
                         {
-                            w.SetAttribute(nAttr, nValue); chart.PaintInvalidate(SysaVo.ChartFX.Base.SetPropFlag.All);
+                            w.SetAttribute(nAttr, nValue); chart.SetPropChanged(SysaVo.ChartFX.Base.SetPropFlag.All);
                             return;
                         }
                     }
@@ -98,7 +98,7 @@ namespace SysaVo.ChartFX
             switch (nAttr)
             {
                 case SysaVo.ChartFX.Base.AttributeCode.Color:
-                    if (chart.CurrProps.IsLegendBox())
+                    if (chart.Attributes.IsSingleColored())
                         chart.Point[pointIndex].Color = (Color)nValue;
                     else chart.Series[seriesIndex].Color = (Color)nValue;
                     break;
@@ -168,11 +168,11 @@ namespace SysaVo.ChartFX
 					break;
 				case SysaVo.ChartFX.Base.CommandID.PointMarkerColor:
 					// nID2 indexes the palette and must be within its colour range.
-					ApplyAttribute(SysaVo.ChartFX.Base.AttributeCode.Color, chart.Palette.colors[evt.nID2]);
+					ApplyAttribute(SysaVo.ChartFX.Base.AttributeCode.Color, chart.ColorManager.Colors[evt.nID2]);
 					break;
 				case SysaVo.ChartFX.Base.CommandID.TranslateGalleryProperties:	
 					cd = chart.ShowDesigner("UI.PropertyFrame", typeof(SysaVo.ChartFX.UI.PeerDesigner));
-					SysaVo.ChartFX.UI.PropertyFrame.ShowObject(chart.Control,chart,this,cd,1);
+					SysaVo.ChartFX.UI.PropertyFrame.ShowObject(chart.PlotArea,chart,this,cd,1);
 					break;
 				case SysaVo.ChartFX.Base.CommandID.ChangePropMarkerColor:
 					break;
@@ -198,13 +198,13 @@ namespace SysaVo.ChartFX
 			// A per-point axis index is honoured when any attribute set defines one; otherwise the
 			// drag is measured against the first axis.
 			object oIndex = GetAttribute(SysaVo.ChartFX.Base.AttributeCode.AxisYIndex);
-			valueAxis = chart.Axes[oIndex!=null ? (int)oIndex : 0];
+			valueAxis = chart.Axis[oIndex!=null ? (int)oIndex : 0];
             m_daYStart = valueAxis.PixelToValue(y);
 
             // Keeps the gap between where the press landed and the stored value, so the point
             // moves by the drag distance instead of snapping its value to the cursor.
-            yOffset = m_daYStart - chart.DataValues.GetYValue(seriesIndex, pointIndex);
-			if (scaleInfo.m_bUseXData) xOffset = m_daXStart - chart.DataValues.GetXValue(seriesIndex, pointIndex);
+            yOffset = m_daYStart - chart.dataStore.GetRawValue(seriesIndex, pointIndex);
+			if (scaleInfo.m_bUseXData) xOffset = m_daXStart - chart.dataStore.GetXValue(seriesIndex, pointIndex);
            
             // Without X data only the value can change, so the drag is limited to one direction:
             // horizontal when the chart is horizontal, vertical otherwise.
@@ -229,17 +229,17 @@ namespace SysaVo.ChartFX
 			chart.OnDataChangedByUser(evt);
 			if (!evt.handled) 
 			{
-				chart.DataValues.SetYValue(seriesIndex,pointIndex,OldYValue);
+				chart.dataStore.SetRawValue(seriesIndex,pointIndex,OldYValue);
 				bValChanged = true;
 			}
 
 			if (scaleInfo.m_bUseXData) 
 			{
-				evt = new PointLabelEventArgs(OldXValue.ToString(),seriesIndex,pointIndex,chart.xValZAxis);
+				evt = new PointLabelEventArgs(OldXValue.ToString(),seriesIndex,pointIndex,chart.AxisX);
 				chart.OnDataChangedByUser(evt);
 				if (!evt.handled) 
 				{
-					chart.DataValues.SetXValue(seriesIndex,pointIndex,OldXValue);
+					chart.dataStore.SetXValue(seriesIndex,pointIndex,OldXValue);
 					bValChanged = true;
 				}
 			}
@@ -250,29 +250,29 @@ namespace SysaVo.ChartFX
 			{
 				string strLabel;
 				if (scaleInfo.m_bUseXData)
-					strLabel = string.Format("{0},{1}",chart.xValZAxis.GetFormat(true).FormatNumber(OldXValue),valueAxis.GetFormat(true).FormatNumber(OldYValue));
+					strLabel = string.Format("{0},{1}",chart.AxisX.GetFormat(true).FormatNumber(OldXValue),valueAxis.GetFormat(true).FormatNumber(OldYValue));
 				else strLabel = valueAxis.GetFormat(true).FormatNumber(OldYValue);
-				chart.Control.m_ToolTip.SetToolTip(strLabel);
+				chart.PlotArea.Tooltips.SetToolTipText(strLabel);
 			}
 			// With X data the point can move sideways, so the whole control is repainted rather
 			// than scrolled to the point.
 			if (scaleInfo.m_bUseXData)
             {
-                chart.Control.Invalidate();
+                chart.PlotArea.Invalidate();
                 return;
             }
             
-            chart.Control.ScrollIntoview(pointIndex, galleryProp, (((int)galleryProp & 4) != 0) &&
+            chart.PlotArea.InvalidateMarker(pointIndex, galleryProp, (((int)galleryProp & 4) != 0) &&
                 !(pointIndex == scaleInfo.m_nScrollPos), false, (((int)galleryProp & 64) != 0) ? galleryValue : 0);
             if (chart.DataEditor)
-			    chart.DES.Invalidate();
+			    chart.qy.Invalidate();
         }
         void SysaVo.ChartFX.Base.IUIObjectTrack.EndMouseTrack(int x,int y)
         {
             // Clearing the region stops MouseTrack from reporting a hit until a new region is set.
             dragRegion = Rectangle.Empty;
 			if(chart.ShowTips)
-				chart.Control.m_ToolTip.SetToolTip(string.Empty);
+				chart.PlotArea.Tooltips.SetToolTipText(string.Empty);
         }
     };
 }

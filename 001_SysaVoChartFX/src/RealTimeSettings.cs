@@ -30,7 +30,7 @@ namespace SysaVo.ChartFX
       // lost and has to be set up again.
       set
       {
-        m_data.ClearData(ClearDataFlag.Plot | ClearDataFlag.XPrefetch | ClearDataFlag.IniData);
+        m_data.ClearData(ClearDataFlag.Value | ClearDataFlag.XValue | ClearDataFlag.IniData);
         m_data.Owner.SetPropChanged(ChartDataStore.AllDataProps);
         m_data.BufferLength = value;
       }

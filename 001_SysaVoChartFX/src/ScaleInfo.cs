@@ -66,7 +66,7 @@ namespace SysaVo.ChartFX
 		/// </summary>
 		internal void ComputeAxisBounds() // resets ScaleMin/Max
 		{
-			Axis x = OwnerChart.axisX;
+			Axis x = OwnerChart.AxisX;
 
 			if (!m_bUseXData) {
 			  // for axes which don't have X values which are created automatically
@@ -97,7 +97,7 @@ namespace SysaVo.ChartFX
 		{
 		  // && binds tighter than ||, so SWAP alone is enough. A horizontal gallery counts only
 		  // when the chart is not multi-type.
-		  m_bHorizontal = OwnerChart.myType.IsType(ChartType.SWAP) || ((OwnerChart.myType.m_dwTypeProp & GalleryProp.HORIZONTAL_GALLERY) != 0) && (!OwnerChart.IsMultiType(null, MultiFlag.NoMulti));
+		  m_bHorizontal = OwnerChart.Attributes.IsType(ChartType.SWAP) || ((OwnerChart.Attributes.m_dwTypeProp & GalleryProp.HORIZONTAL_GALLERY) != 0) && (!OwnerChart.AnySeriesHas(null, MultiFlag.NoMulti));
 		} // UpdateHorizontalFlag
 
 		internal void DrawWatermark(IGraphicsEx g, float zoomFactor) 
@@ -159,10 +159,10 @@ namespace SysaVo.ChartFX
 			Rectangle sMax = new Rectangle(0, 0, 0, 0);		// preset
 			int	nVal;
 
-			bool bPolar = (this.OwnerChart.myType.m_dwTypeProp & GalleryProp.POLAR) != 0;
+			bool bPolar = (this.OwnerChart.Attributes.m_dwTypeProp & GalleryProp.POLAR) != 0;
 
 			if (bPolar) {
-				foreach (Axis a in OwnerChart.axes) {
+				foreach (Axis a in OwnerChart.Axis) {
 					if (a != null) {
 						a.UpdateSetPropFlags(false);
 						if ((a.PendingFlags & this.PendingProps) != 0)
@@ -175,7 +175,7 @@ namespace SysaVo.ChartFX
 						// Automatic 3D bounds computation
 						if (OwnerChart.Chart3D)
 						{
-							int n = OwnerChart.depth3D;
+							int n = OwnerChart.View3DDepth;
 							// The depth is split onto the two diagonal sides. For example, depth3D
 							// 20 gives n 20 and n2 14.
 							int n2 = (int) (n * 0.7071); //sqrt(0.5)
@@ -191,9 +191,9 @@ namespace SysaVo.ChartFX
 			}
 
 			if (null != this.OwnerChart.legend)
-				OwnerChart.legend.AdjustMargins(PendingProps, ref sMax, g);
+				OwnerChart.legend.ApplyMargins(PendingProps, ref sMax, g);
 
-			RECT sMargin = OwnerChart.axisY.Margin;
+			RECT sMargin = OwnerChart.AxisY.Margin;
 			RECT sSuggestedMargins;
 
 			if (bPolar)
@@ -275,12 +275,12 @@ namespace SysaVo.ChartFX
 		
 		internal bool IsChartType(ChartType t)
 		{
-			return OwnerChart.myType.IsType(t);
+			return OwnerChart.Attributes.IsType(t);
 		}
 
 		internal void ApplyProperties(SetPropFlag sp)
 		{
-		  OwnerChart.Repaint(sp);
+		  OwnerChart.SetPropChanged(sp);
 		}
 
 		/// <summary>
@@ -333,7 +333,7 @@ namespace SysaVo.ChartFX
 			}
 
 			// handle xy axis drawing
-			if ((OwnerChart.axisX.Style2 & AxisStyle.Inverted) != 0)
+			if ((OwnerChart.AxisX.Style2 & AxisStyle.Inverted) != 0)
 				m_xyIncre = -m_xyIncre;					// indicates values in reverse order
 			
 			// When m_nNumMark is 0, the first or last value index ends up as -1.
@@ -364,7 +364,7 @@ namespace SysaVo.ChartFX
 			int	nSerie, nReqSeries;
 			string sText;
 
-			Axis axisY = OwnerChart.FindAxis(pms, nHitSerie);
+			Axis axisY = OwnerChart.GetSeriesAxis(pms, nHitSerie);
 			ValueFormat fmtY = axisY.GetFormat(true);
 
 			SeriesAttributes serie = OwnerChart.GetSerie(pms, nHitSerie, MultiFlag.NoMulti);
@@ -381,7 +381,7 @@ namespace SysaVo.ChartFX
 			int lenPoints = plot.PointCount;
 			bool hasIniVals = (plot.InitialValues != null && ((galprop & GalleryProp.UseInitialValues) != 0));
 			bool bHasX = ((pms != null) ? ((pms.m_flags & PaintMarkFlags.UseXValue) != 0) : m_bUseXData);
-			bool bMultiType = OwnerChart.IsMultiType(pms, MultiFlag.NoMulti);
+			bool bMultiType = OwnerChart.AnySeriesHas(pms, MultiFlag.NoMulti);
 
 			// Percentages use the Y axis decimal places. For example, 2 gives the format "N2".
 			String fDecimals = "N" + fmtY.DecimalPlaces.ToString();
@@ -453,9 +453,9 @@ namespace SysaVo.ChartFX
 
 			      // Point legend
 			      case 'l':
-				if (OwnerChart.axisX.ValueLabels != null) {
+				if (OwnerChart.AxisX.ValueLabels != null) {
 				  // Example: nHitPoint 9 on the second %l with 10 points gives index (9+1)%10 = 0.
-				  sText = OwnerChart.axisX.ValueLabels[(nHitPoint + lPnt) % lenPoints];
+				  sText = OwnerChart.AxisX.ValueLabels[(nHitPoint + lPnt) % lenPoints];
 
 				  if (sText == String.Empty)
 				    zeroLength = true;
@@ -468,8 +468,8 @@ namespace SysaVo.ChartFX
 
 			      // X-axis
 			      case 'k':
-				if (OwnerChart.axisX.CustomLabels != null) {
-				  sText = OwnerChart.axisX.CustomLabels[(nHitPoint + xLblPnt) % lenPoints];
+				if (OwnerChart.AxisX.CustomLabels != null) {
+				  sText = OwnerChart.AxisX.CustomLabels[(nHitPoint + xLblPnt) % lenPoints];
 
 				  if (sText == String.Empty)
 				    zeroLength = true;
@@ -482,7 +482,7 @@ namespace SysaVo.ChartFX
 			      // X value
 			      case 'x':
 				if (bHasX) {
-				  sb.Append(OwnerChart.axisX.GetFormat(true).FormatNumber(plot.XValues[plot.GetDataIndex(nHitSerie, (nHitPoint + xPnt) % lenPoints)]));
+				  sb.Append(OwnerChart.AxisX.GetFormat(true).FormatNumber(plot.XValues[plot.GetDataIndex(nHitSerie, (nHitPoint + xPnt) % lenPoints)]));
 				  ++xPnt;
 				}
 				break;
@@ -577,18 +577,18 @@ namespace SysaVo.ChartFX
 				  Object userTag = null;
 
 				  if (OwnerChart.pointTags != null) {
-				    PointAttributes pointAttrs = OwnerChart.pointTags.Get(nHitSerie, nHitPoint);
+				    PointAttributes pointAttrs = OwnerChart.pointTags.GetExactPointAttributes(nHitSerie, nHitPoint);
 				    // A per-series tag wins. Otherwise the tag for the same point in the
 				    // all-series container is used (index -1), then the series tag.
 				    if (pointAttrs == null)
-				      pointAttrs = OwnerChart.pointTags.Get(-1, nHitPoint); // The same point index in the all-series tag container
+				      pointAttrs = OwnerChart.pointTags.GetExactPointAttributes(-1, nHitPoint); // The same point index in the all-series tag container
 
 				    if (pointAttrs != null)
 				      userTag = pointAttrs.Tag;
 				  }
 
 				  if (userTag == null && (OwnerChart.serieTags != null)) {
-				    SeriesAttributes serieAttrs = OwnerChart.serieTags.Get(nHitSerie);
+				    SeriesAttributes serieAttrs = OwnerChart.serieTags.TryGetSeries(nHitSerie);
 				    if (serieAttrs != null)
 				      userTag = serieAttrs.Tag;
 				  }
@@ -619,18 +619,18 @@ namespace SysaVo.ChartFX
 
 		public override Color GetSeriesColor(int nSeries)
 		{
-			return OwnerChart.plotting.GetColor(nSeries);
+			return OwnerChart.ColorManager.GetSeriesColor(nSeries);
 		}
 
 		public override Color GetElementColor(ElementColor elem, System.Drawing.Color color)
 		{
 			if (OwnerChart.HasExtType(ChartTypeEx.POLAR))
 				return Color.Black;
-			return OwnerChart.plotting.GetElementColor(elem, color);
+			return OwnerChart.ColorManager.ResolveColor(elem, color);
 		}
 
 		// IDisplayInfo
-		Font IDisplayInfo.Font { get { return OwnerChart.font; } }
+		Font IDisplayInfo.Font { get { return OwnerChart.Font; } }
 		Object IDisplayInfo.FontInfo { get { return null; } }
 		void IDisplayInfo.Repaint()
 		{
@@ -655,7 +655,7 @@ namespace SysaVo.ChartFX
 
 		Color IDisplayInfo.GetElementColor(ElementColor elem, System.Drawing.Color color)
 		{
-			return OwnerChart.plotting.GetElementColor(elem, color);
+			return OwnerChart.ColorManager.ResolveColor(elem, color);
 		}
 		// IDisplayInfo
 
@@ -680,10 +680,10 @@ namespace SysaVo.ChartFX
 			m_nScrollPos = m_bUseXData ? 0 : nPos;
 			if (nPos < 0)
 			  nPos = -nPos;
-			if ((OwnerChart.HScrollBar != null) && OwnerChart.HScrollBar.Active)
-				OwnerChart.HScrollBar.ScrollPosition = nPos;
-			if (OwnerChart.scrollPane != null)
-				OwnerChart.scrollPane.Invalidate();
+			if ((OwnerChart.qy != null) && OwnerChart.qy.Visible)
+				OwnerChart.qy.ScrollPosition = nPos;
+			if (OwnerChart.PlotArea != null)
+				OwnerChart.PlotArea.Invalidate();
 		} // Scroll
 
 		internal static int DpiX = 0;

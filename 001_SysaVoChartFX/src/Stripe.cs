@@ -105,7 +105,7 @@ namespace SysaVo.ChartFX
 		// internal
 		internal AxisBase		AxisObject;
 		/// <summary>
-		/// Holds the index into OwnerChart.axesY until SetDisplayInfo or the Axis setter turns it
+		/// Holds the index into OwnerChart.Axis until SetDisplayInfo or the Axis setter turns it
 		/// into AxisObject.
 		/// </summary>
 		internal int			AxisIndex = 0;		// temp. for deserialization
@@ -129,13 +129,13 @@ namespace SysaVo.ChartFX
 		#endregion
 		#region IRequiresDisplayInfo implementation
 		/// <summary>
-		/// AxisIndex must already be a valid index into OwnerChart.axesY here, because AxisObject
+		/// AxisIndex must already be a valid index into OwnerChart.Axis here, because AxisObject
 		/// is read straight from that collection.
 		/// </summary>
 		void IRequiresDisplayInfo.SetDisplayInfo(IDisplayInfo pdi)
 		{
 			ChartScale = (ScaleInfo)pdi;
-			AxisObject = ChartScale.OwnerChart.axesY[AxisIndex];
+			AxisObject = ChartScale.OwnerChart.Axis[AxisIndex];
 		}
 		#endregion
 		#region IDisposable Members
@@ -193,7 +193,7 @@ namespace SysaVo.ChartFX
 			switch (cnt)
 			{
 				case CommandID.ContextStripeColor:
-					Color = ChartScale.OwnerChart.palette.colors[e.nID2];
+					Color = ChartScale.OwnerChart.ColorManager.Colors[e.nID2];
 					break;
 				default:
 					break;
@@ -230,9 +230,9 @@ namespace SysaVo.ChartFX
 			g.CurrentObject = this;
 
 			// Bezier3d charts always draw stripes in light gray, whatever Color holds.
-			Brush  brush = new SolidBrush(dpx.IsTypeEx(ChartTypeEx.Bezier3d) ? Color.LightGray : Color);
+			Brush  brush = new SolidBrush(dpx.IsTypeEx(ChartTypeEx.BlackAndWhite) ? Color.LightGray : Color);
 
-			dpx.m_px3D.SelectColor(g, brush, dpx.IsTypeEx(ChartTypeEx.Bezier3d) ? Color.LightGray : Color, BorderEffect.None);
+			dpx.m_px3D.SelectColor(g, brush, dpx.IsTypeEx(ChartTypeEx.BlackAndWhite) ? Color.LightGray : Color, BorderEffect.None);
 
 			// The floor projection is only drawn for bar charts. On a horizontal axis,
 			// ChartScale.m_bFloor must also be set.
@@ -358,7 +358,7 @@ namespace SysaVo.ChartFX
 		/// <summary>
 		/// Specifies the <see cref="SysaVo.ChartFX.AxisItem" /> against which the stripe is plotted.
 		/// </summary>
-		[DefaultValue(AxisItem.YPrimary)]
+		[DefaultValue(AxisItem.Y)]
 		public AxisItem Axis
 		{
 			get
@@ -372,7 +372,7 @@ namespace SysaVo.ChartFX
 				AxisIndex = (int)value;
 				if( ChartScale == null )
 					return;
-				Axis	axis = ChartScale.OwnerChart.axesY.Extend((int)value);
+				Axis	axis = ChartScale.OwnerChart.Axis.GetAxis((int)value);
 				if (axis != null)
 				{
 					AxisObject = axis;
@@ -395,7 +395,7 @@ namespace SysaVo.ChartFX
 				// Setting a URL on an attached stripe marks the chart as needing HTML output. A
 				// URL set while detached does not set this flag.
 				if (ChartScale != null)
-					ChartScale.OwnerChart.m_flags |= RenderFlags.HtmlRequired;
+					ChartScale.OwnerChart.PendingRender |= RenderFlags.HtmlRequired;
 				this.m_sURL = value;
 			}
 		}

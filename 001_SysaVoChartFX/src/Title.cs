@@ -84,7 +84,7 @@ namespace SysaVo.ChartFX
 				break;
 
 				case CommandID.TitleColor:
-					TextColor=si.OwnerChart.Palette.Colors[cea.nID2];
+					TextColor=si.OwnerChart.ColorManager.Colors[cea.nID2];
 				break;
 
 				case CommandID.EditTitle:
@@ -120,7 +120,7 @@ namespace SysaVo.ChartFX
 					}
 					tboxEdit.Font=Font;
 
-					tboxEdit.Parent=si.OwnerChart.m_ctrlParent;
+					tboxEdit.Parent=si.OwnerChart.PlotArea;
 					tboxEdit.Show();
 					try
 					{
@@ -514,7 +514,7 @@ namespace SysaVo.ChartFX
 				// Setting a URL marks the owner chart for posting output so the link gets
 				// rendered.
 				if(DisplayInfo is ScaleInfo)
-					((ScaleInfo)DisplayInfo).OwnerChart.m_po|=RenderFlags.Posting;
+					((ScaleInfo)DisplayInfo).OwnerChart.PendingRender|=RenderFlags.Posting;
 				UrlValue=value;
 			}
 		}		

@@ -375,14 +375,14 @@ namespace SysaVo.ChartFX
 			}
 
 			// autogenerate labels
-			if ( _autoLabels && Math.Abs(scaleInfo.OwnerChart._axisSecondary.Step2)!=stepSize )
+			if ( _autoLabels && Math.Abs(scaleInfo.OwnerChart.AxisY.Step2)!=stepSize )
 			{
-				ChartTypeEx ct = scaleInfo.OwnerChart._typeImpl;
+				ChartTypeEx ct = scaleInfo.OwnerChart.TypeEx;
 				// The chart type is flagged only for the duration of AutoLabels and then set back
 				// to its earlier value.
-				scaleInfo.OwnerChart._typeImpl = ct | ChartTypeEx.CalledFromUserLegendBox;
+				scaleInfo.OwnerChart.TypeEx = ct | ChartTypeEx.CalledFromUserLegendBox;
 				AutoLabels();
-				scaleInfo.OwnerChart._typeImpl = ct;
+				scaleInfo.OwnerChart.TypeEx = ct;
 			}
 		}
 		/// <summary>
@@ -503,7 +503,7 @@ namespace SysaVo.ChartFX
 			SeriesAttributes sa;
 			Color clrLight, clrDark;
 
-			Axis axis = scaleInfo.OwnerChart._axisValue;
+			Axis axis = scaleInfo.OwnerChart.AxisY;
 			_items.Clear();
 			labelValues.Clear();
 			labelSeries.Clear();
@@ -528,7 +528,7 @@ namespace SysaVo.ChartFX
 			iCount = (int)Math.Ceiling((axis.ScaleMax-axis.ScaleMin)/inc);
 
 			//determine colors
-			sa = scaleInfo.OwnerChart.GetAttributes( 0, MultiFlag.Normal );
+			sa = scaleInfo.OwnerChart.GetSeriesAttr( 0, MultiFlag.Normal );
 			clrLight = sa.Color;
 			clrDark = sa.AlternateColor;
 			if (clrDark == Color.Empty )

@@ -155,7 +155,7 @@ namespace SysaVo.ChartFX
 				{
 					// With no culture set, the axis scale supplies one, so this needs Axis to be
 					// non-null.
-					return Axis.Scale.aca.pw;
+					return Axis.Scale.OwnerChart.Culture;
 				}
 				return culture;
 			}

@@ -1037,7 +1037,7 @@ namespace SysaVo.ChartFX
 			// menu with the current dock checked.
 			if (!rArea.Contains(p))
 			{
-				IUIObject cp = c.qp;
+				IUIObject cp = c.PlotArea;
 				int nCenter = cp.GetCommandMenu(null, p.X, p.Y);
 				cb.ShowCommandMenu(null, nCenter, i.Control, p, null, true, cp);
 			}
@@ -1096,7 +1096,7 @@ namespace SysaVo.ChartFX
 		static internal void FillComboWithFormat(ComboBox cb, Chart c, string strFormat, int nNumItems)
 		{
 			for (int i = 0; i < nNumItems; i++)
-				cb.Items.Add(c.DO(String.Format(strFormat, i)));
+				cb.Items.Add(c.ResourceString(String.Format(strFormat, i)));
 			cb.MaxDropDownItems = nNumItems;
 		}
 	}

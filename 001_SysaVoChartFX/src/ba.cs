@@ -27,7 +27,7 @@ namespace SysaVo.ChartFX
 			SetGallery(Gallery.Bar, 2, null, null);
 			this.DefaultSeries = new SeriesAttributes(this, -1);
 
-			this.m_axis = chart.qe;
+			this.m_axis = chart.AxisY;
 		}
 
 		void IDisposable.Dispose()
@@ -150,7 +150,7 @@ namespace SysaVo.ChartFX
 			{
 				OwnerChart.qi = new IGalleryType[20];
 			}
-			GraphicsUtil.SetDisplayInfoRecursive(galleryType, OwnerChart.qb);
+			GraphicsUtil.SetDisplayInfoRecursive(galleryType, OwnerChart.Scale);
 
 			OwnerChart.qi[(int)gallery - 1] = galleryType;
 			if (makeCurrent)
@@ -227,10 +227,10 @@ namespace SysaVo.ChartFX
 			if ((int)gallery <= 20)
 				nNewGalleryIndex = (int)gallery;
 			else
-				OwnerChart.qo.GT((int)gallery, out nNewGalleryIndex);
+				OwnerChart.qo.GetGallery((int)gallery, out nNewGalleryIndex);
 
 			nSeries = 1;
-			attr = OwnerChart.DC(series, (MultiFlag)0);
+			attr = OwnerChart.GetSeriesAttr(series, (MultiFlag)0);
 			if (galleryType == null)
 				CreateGalleryType(gallery, out galleryType, out old);
 			else
@@ -246,9 +246,9 @@ namespace SysaVo.ChartFX
 					return false;
 
 				if (m_pGalleryTypeEx != null && series == -1)
-					attr.GalleryTypeEx.GetRealData((int)attr.Gallery, ref nSeries, ref nStart, ref nPoints, ChartDataOptions.XValues, 0);
+					attr.GalleryTypeEx.GetRealData((int)attr.Gallery, ref nSeries, ref nStart, ref nPoints, COD.XValues, 0);
 				else
-					nSeries = OwnerChart.ot.SeriesCount;
+					nSeries = OwnerChart.dataStore.SeriesCount;
 
 				// The new gallery needs at least newN series. A chart-wide change also needs the
 				// series count to be a whole multiple of newN. For example, 6 series work with
@@ -301,7 +301,7 @@ namespace SysaVo.ChartFX
 				// spans, so the whole group is replaced together.
 				for (i = 1; i < oldSeries; ++i)
 				{
-					if (i > series || OwnerChart.DC(series - i, (MultiFlag)1048576).Gallery != newG)
+					if (i > series || OwnerChart.GetSeriesAttr(series - i, (MultiFlag)1048576).Gallery != newG)
 						break;
 
 					--sAttr2;
@@ -315,7 +315,7 @@ namespace SysaVo.ChartFX
 				{
 					for (i = 0, nSeries = sAttr2; i < newN; ++i, ++nSeries)
 					{
-						if (OwnerChart.qj.GetSeriesOrDefault(nSeries).Gallery != newG)
+						if (OwnerChart.serieTags.GetSeriesOrDefault(nSeries).Gallery != newG)
 							return false;
 					}
 				}
@@ -324,14 +324,14 @@ namespace SysaVo.ChartFX
 
 				for (i = 0; i < newN; ++i)
 				{
-					OwnerChart.DC(sAttr2, (MultiFlag)1048576).ApplyGallery(gallery, nNewGalleryIndex, galleryType, old, null);
+					OwnerChart.GetSeriesAttr(sAttr2, (MultiFlag)1048576).ApplyGallery(gallery, nNewGalleryIndex, galleryType, old, null);
 					++sAttr2;
 				}
 				// Series in the old group that the new gallery does not cover are reset to a plain
 				// Bar.
 				for (; i < oldSeries; ++i)
 				{
-					OwnerChart.DC(sAttr2, (MultiFlag)1048576).ApplyGallery(Gallery.Bar, 2, null, null, null);
+					OwnerChart.GetSeriesAttr(sAttr2, (MultiFlag)1048576).ApplyGallery(Gallery.Bar, 2, null, null, null);
 					++sAttr2;
 				}
 			}
@@ -350,15 +350,15 @@ namespace SysaVo.ChartFX
 			if (old != null)
 				old.Activate((int)gallery, true, series);
 
-			if (bConjugate && OwnerChart.ot.XValues != null && (newProp & (GalleryProp)512) == 0
+			if (bConjugate && OwnerChart.dataStore.XValues != null && (newProp & (GalleryProp)512) == 0
 				&& (m_dwTypeProp & (GalleryProp)512) != 0)
 				SetGallery(gallery, nNewGalleryIndex, galleryType, old);
 
 			// A gallery change can flip the chart between horizontal and vertical, which needs an
 			// extra update of its own.
-			bool oldH = OwnerChart.qb.m_bHorizontal;
-			OwnerChart.qb.UpdateHorizontalFlag();
-			if (oldH != OwnerChart.qb.m_bHorizontal && OwnerChart.qq != null)
+			bool oldH = OwnerChart.Scale.m_bHorizontal;
+			OwnerChart.Scale.UpdateHorizontalFlag();
+			if (oldH != OwnerChart.Scale.m_bHorizontal && OwnerChart.qq != null)
 				OwnerChart.qq.hm((SetPropFlag)393216);
 
 			// After a chart-wide change, per-series gallery overrides (code 20) are cleared so
@@ -366,17 +366,17 @@ namespace SysaVo.ChartFX
 			if (series == -1)
 			{
 				MultiFlags &= ~(MultiFlag)1048576;
-				if (OwnerChart.qj != null)
-					OwnerChart.qj.ClearAttributeForAll((AttributeCode)20);
+				if (OwnerChart.serieTags != null)
+					OwnerChart.serieTags.ClearAttributeForAll((AttributeCode)20);
 			}
 
 			if (bNoRedraw && OwnerChart.ahr)
 				gsp &= ~(SetPropFlag)508896;
 
 			if (bLayoutChanged)
-				OwnerChart.qg.CT();
+				OwnerChart.Axis.RefreshLabels();
 
-			OwnerChart.D6(gsp);
+			OwnerChart.SetPropChanged(gsp);
 
 			return true;
 		}
@@ -392,7 +392,7 @@ namespace SysaVo.ChartFX
 
 		internal Color GetSeriesColor(int series, int point)
 		{
-			return OwnerChart.pi.IK(IsSingleColored() ? point : series);
+			return OwnerChart.ColorManager.GetSeriesColor(IsSingleColored() ? point : series);
 		}
 	}
 
@@ -417,7 +417,7 @@ namespace SysaVo.ChartFX
 
 		void IRequiresDisplayInfo.SetDisplayInfo(IDisplayInfo displayInfo)
 		{
-			GlobalAttributes = ((ScaleInfo)displayInfo).OwnerChart.qh;
+			GlobalAttributes = ((ScaleInfo)displayInfo).OwnerChart.Attributes;
 		}
 
 		/// <summary>
@@ -460,7 +460,7 @@ namespace SysaVo.ChartFX
 			int n;
 
 			if (GlobalAttributes != null)
-				n = Math.Max(GlobalAttributes.OwnerChart.ot.SeriesCount, index + 1);
+				n = Math.Max(GlobalAttributes.OwnerChart.dataStore.SeriesCount, index + 1);
 			else
 				n = index + 1;
 
@@ -559,7 +559,7 @@ namespace SysaVo.ChartFX
 		{
 			series.SeriesIndex = (index != -1) ? index : Count;
 			if (GlobalAttributes != null)
-				GraphicsUtil.SetDisplayInfoRecursive(series, GlobalAttributes.OwnerChart.qb);
+				GraphicsUtil.SetDisplayInfoRecursive(series, GlobalAttributes.OwnerChart.Scale);
 		}
 
 		public void Add(SeriesAttributes series)

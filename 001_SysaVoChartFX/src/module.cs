@@ -282,19 +282,19 @@ internal	partial class ChartCommandController
 		CommandID nID;
 		if (bVertical)
 			{
-			axis = m_chart .qe;
+			axis = m_chart.AxisY;
 			nID = CommandID .ScreenMarksVertical;
 			}
 		else
 			{
-			axis = m_chart .qf;
+			axis = m_chart.AxisX;
 			nID = CommandID .ScreenMarksHorizontal;
 			}
 		// Menu positions are command IDs counted from Separator, so the six axis commands must
 		// stay consecutive in the CommandID order.
 		Command command = bar .GetCommandFromPos ((int)nID - (int)CommandID .Separator);
 		command .Checked = axis .GridlinesEnabled;
-		command .Enabled = m_chart .D8 (ChartStyle .ScreenMarks);
+		command .Enabled = m_chart.GetStyle (ChartStyle .ScreenMarks);
 		nID++;
 		command = bar .GetCommandFromPos ((int)nID - (int)CommandID .Separator);
 		command .Checked = axis .Interlaced;
@@ -332,36 +332,36 @@ internal	partial class ChartCommandController
 		if ((nFlags & SetPropFlag .Gallery3D) != 0)
 			{
 			Command command;
-			Gallery n3D = m_chart .qh .m_nGallery;
+			Gallery n3D = m_chart.Attributes .m_nGallery;
 			// Galleries up to 20 have fixed menu entries; higher values are looked up by ID and
 			// may not be present.
 			if ((int)n3D <= 20)
 				command = ChartBarHelper .GetGalleryCommand (bar, n3D);
 			else
 				{
-				int nPos = bar .GetCommandPosFromID ((int)m_chart .qh .m_nGallery);
+				int nPos = bar .GetCommandPosFromID ((int)m_chart.Attributes .m_nGallery);
 				command = nPos != -1 ? bar .GetCommandFromPos (nPos) : null;
 				}
 			if (command != null)
 				command .Checked = true;
 			}
-		bool bView3D = (m_chart .qh .m_dwTypeMask & (uint)ChartDataFlags .View3D) != 0;
+		bool bView3D = (m_chart.Attributes .m_dwTypeMask & (uint)ChartDataFlags .View3D) != 0;
 		if ((nFlags & SetPropFlag .InitialSettings) != 0)
 			{
 			Command command = bar .GetCommandFromPos (
 				(int)CommandID .View3DToggle - (int)CommandID .Separator);
-			command .Enabled = m_chart .D8 (ChartStyle .View3DToggle);
-			bool yesNo = m_chart .D8 (ChartStyle .Permit);
+			command .Enabled = m_chart.GetStyle (ChartStyle .View3DToggle);
+			bool yesNo = m_chart.GetStyle (ChartStyle .Permit);
 			command = bar .GetCommandFromPos (
 				(int)CommandID .Permitted - (int)CommandID .Separator);
 			command .Enabled = yesNo;
-			yesNo = m_chart .D8 (ChartStyle .DropShadow);
+			yesNo = m_chart.GetStyle (ChartStyle .DropShadow);
 			command = bar .GetCommandFromPos ((int)CommandID .DropShadow - (int)CommandID .Separator);
 			command .Enabled = yesNo;
-			yesNo = m_chart .D8 (ChartStyle .Graduate);
+			yesNo = m_chart.GetStyle (ChartStyle .Graduate);
 			command = bar .GetCommandFromPos ((int)CommandID .Graduate - (int)CommandID .Separator);
 			command .Enabled = yesNo;
-			yesNo = m_chart .D8 (ChartStyle .Rotate);
+			yesNo = m_chart.GetStyle (ChartStyle .Rotate);
 			command = bar .GetCommandFromPos ((int)CommandID .Rotate - (int)CommandID .Separator);
 			command .Enabled = yesNo;
 			command = bar .GetCommandFromPos (
@@ -370,20 +370,20 @@ internal	partial class ChartCommandController
 			command = bar .GetCommandFromPos ((int)CommandID .Outline - (int)CommandID .Separator);
 			command .Enabled = yesNo;
 			command = bar .GetCommandFromPos ((int)CommandID .Stacked - (int)CommandID .Separator);
-			command .Checked = (m_chart .qh .m_dwTypeMask & (uint)ChartDataFlags .Stacked) != 0;
-			command .Enabled = (m_chart .qh .m_dwTypeProp & (uint)ChartProperties .NoStacked) == 0;
+			command .Checked = (m_chart.Attributes .m_dwTypeMask & (uint)ChartDataFlags .Stacked) != 0;
+			command .Enabled = (m_chart.Attributes .m_dwTypeProp & (uint)ChartProperties .NoStacked) == 0;
 			// Pick one radio entry out of a group by adding the current value to the first ID of
 			// the group; this relies on each enum lining up with its menu group.
 			command = bar .GetCommandFromPos ((int)CommandID .StackedNone + (int)m_chart .Stacked - (int)CommandID .Separator);
 			command .Checked = true;
-			command = bar .GetCommandFromPos ((int)CommandID .View3DPerspective + (int)m_chart .pj - (int)CommandID .Separator);
+			command = bar .GetCommandFromPos ((int)CommandID .View3DPerspective + (int)m_chart.AxesStyle - (int)CommandID .Separator);
 			command .Checked = true;
-			command = bar .GetCommandFromPos ((int)CommandID .Scheme + (int)m_chart .qh .m_nScheme - (int)CommandID .Separator);
+			command = bar .GetCommandFromPos ((int)CommandID .Scheme + (int)m_chart.Attributes .m_nScheme - (int)CommandID .Separator);
 			command .Checked = true;
 			command = bar .GetCommandFromPos ((int)CommandID .Smooth - (int)CommandID .Separator);
-			command .Checked = m_chart .qh .m_nSmoothFlags != SmoothFlags .None;
+			command .Checked = m_chart.Attributes .m_nSmoothFlags != SmoothFlags .None;
 			command = bar .GetCommandFromPos ((int)CommandID .Legend - (int)CommandID .Separator);
-			command .Enabled = (m_chart .qh .m_dwTypeProp & (uint)ChartProperties .AllowLegend) != 0;
+			command .Enabled = (m_chart.Attributes .m_dwTypeProp & (uint)ChartProperties .AllowLegend) != 0;
 			command .Checked = m_chart .pb;
 			bool bColorChecked;
 			bool bTeeBoxChecked;
@@ -408,12 +408,12 @@ internal	partial class ChartCommandController
 				bool temp;
 				if (UsesLabelListSource ())
 					{
-					ll = m_chart .qf .ValueLabels;
+					ll = m_chart.AxisX .ValueLabels;
 					temp = bTeeBoxChecked;
 					}
 				else
 					{
-					ll = m_chart .qt;
+					ll = m_chart.serieLabels;
 					temp = bColorChecked;
 					}
 				command .Enabled = ll != null && ll .Count != 0;
@@ -423,7 +423,7 @@ internal	partial class ChartCommandController
 			command = bar .GetCommandFromPos ((int)CommandID .Serial - (int)CommandID .Separator);
 			command .Enabled = templateStream != null;
 			command = bar .GetCommandFromPos ((int)CommandID .PrintPreview - (int)CommandID .Separator);
-			command .Enabled = m_chart .D8 (ChartStyle .Printable);
+			command .Enabled = m_chart.GetStyle (ChartStyle .Printable);
 			command = bar .GetCommandFromPos ((int)CommandID .Undo - (int)CommandID .Separator);
 			command .State = CommandState .Enabled | CommandState .Chart;
 			command = bar .GetCommandFromPos ((int)CommandID .Redo - (int)CommandID .Separator);
@@ -444,11 +444,11 @@ internal	partial class ChartCommandController
 			{
 			Command command;
 			command = bar .GetCommandFromPos ((int)CommandID .View3D - (int)CommandID .Separator);
-			command .Enabled = (m_chart .qh .m_dwTypeProp & (uint)ChartProperties .No3D) == 0
-				&& m_chart .D8 (ChartStyle .View3D);
+			command .Enabled = (m_chart.Attributes .m_dwTypeProp & (uint)ChartProperties .No3D) == 0
+				&& m_chart.GetStyle (ChartStyle .View3D);
 			command .Checked = bView3D;
 
-			bool bLight = bView3D && m_chart .D8 (ChartStyle .Light3D);
+			bool bLight = bView3D && m_chart.GetStyle (ChartStyle .Light3D);
 			command = bar .GetCommandFromPos ((int)CommandID .Light3DToggle - (int)CommandID .Separator);
 			command .Enabled = bLight;
 			command .Checked = m_chart .View3D;
@@ -466,14 +466,14 @@ internal	partial class ChartCommandController
 	internal bool UsesLabelListSource ()
 		{
 		return
-			(m_chart .qb .m_dwTypeProp & (int)ChartProperties .Pie) != 0 
-			|| m_chart .qh .IsType (ChartType .Bar);
+			(m_chart.Scale .m_dwTypeProp & (int)ChartProperties .Pie) != 0 
+			|| m_chart.Attributes .IsType (ChartType .Bar);
 		}
 
 	internal void ImportFromFile()
 		{
 		OpenFileDialog ofd = new OpenFileDialog();
-		ofd.Filter = m_chart.DO("ImportFilter");
+		ofd.Filter = m_chart.ResourceString("ImportFilter");
 		if (ofd.ShowDialog() == DialogResult.OK)
 			{
 			FileFormat[] arFF = {FileFormat.Binary, FileFormat.Text,FileFormat.XML};
@@ -486,7 +486,7 @@ internal	partial class ChartCommandController
 	internal void ExportToFile()
 		{
 		SaveFileDialog sfd = new SaveFileDialog();
-		sfd.Filter = m_chart.DO("ExportFilter");
+		sfd.Filter = m_chart.ResourceString("ExportFilter");
 		if (sfd.ShowDialog() == DialogResult.OK)
 			{
 			FileFormat[] arFF = {FileFormat.Binary, FileFormat.Text, FileFormat.XML,
@@ -540,9 +540,9 @@ internal	partial class ChartCommandController
 		int nSubIndex = e .SubIndex;
 		// A negative SubIndex means the edit area rather than a list entry, so palette slot 0
 		// stands in until the ComboBoxEdit branch below.
-		Color nColor = m_chart .pi .aia [(nSubIndex < 0) ? 0 : nSubIndex];
-		IUIObject ioColors = m_chart .qp .vv != null
-			? m_chart .qp .vv : m_chart .qp;
+		Color nColor = m_chart.ColorManager.Colors [(nSubIndex < 0) ? 0 : nSubIndex];
+		IUIObject ioColors = m_chart.PlotArea .vv != null
+			? m_chart.PlotArea .vv : m_chart.PlotArea;
 		// Only the border colour swatch uses the full width; the others are drawn as squares.
 		if (id != CommandID .BorderColor)
 			r. Width = r. Height;
@@ -623,9 +623,9 @@ internal	partial class ChartCommandController
 		{
 		// The InChartChanged flag keeps repeated changes from raising ChangedByUser more than once
 		// until ApplyTemplateStream clears it.
-		if ((m_chart .po & RenderFlags .InChartChanged) == 0)
+		if ((m_chart.PendingRender & RenderFlags .InChartChanged) == 0)
 			{
-			m_chart .po |= RenderFlags .InChartChanged;
+			m_chart.PendingRender |= RenderFlags .InChartChanged;
 			NotifyChanged (true);
 			}
 		}
@@ -646,7 +646,7 @@ internal	partial class ChartCommandController
 			// no import or buffer was not created
 			templateStream = new MemoryStream ();
 			m_chart. Export (FileFormat .BinaryTemplate, templateStream);
-			m_chart .D6 (SetPropFlag .InitialSettings);		// automatic design
+			m_chart.SetPropChanged (SetPropFlag .InitialSettings);		// automatic design
 			}
 		}
 
@@ -724,7 +724,7 @@ internal	partial class ChartCommandController
 					{
 					chart .qq .MarkModified ();
 					}
-				chart .D6 (SetPropFlag .InitialSettings);		// automatic design
+				chart.SetPropChanged (SetPropFlag .InitialSettings);		// automatic design
 				}
 
 			// Importing the template would overwrite the personalization flags, so they are saved
@@ -751,7 +751,7 @@ internal	partial class ChartCommandController
 			m_chart .Import (FileFormat .Binary, templateStream);
 
 			// Clears the modified flag so that the next change takes a new template.
-			m_chart .po &= ~RenderFlags .InChartChanged;
+			m_chart.PendingRender &= ~RenderFlags .InChartChanged;
 			templateStream .Close ();
 			templateStream = null;
 			}

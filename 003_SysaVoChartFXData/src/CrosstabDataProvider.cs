@@ -451,20 +451,20 @@ namespace SysaVo.ChartFX.Data
 		{
 			if (_crosstabAxis == null)
 				_crosstabAxis = new DataType[_bIniValueSpecified?5:4];
-			_crosstabAxis[0] = SysaVo.ChartFX.Data.DataType.Series;
-			_crosstabAxis[1] = SysaVo.ChartFX.Data.DataType.Point;
-			_crosstabAxis[2] = SysaVo.ChartFX.Data.DataType.Value;
+			_crosstabAxis[0] = SysaVo.ChartFX.DataType.Series;
+			_crosstabAxis[1] = SysaVo.ChartFX.DataType.Point;
+			_crosstabAxis[2] = SysaVo.ChartFX.DataType.Value;
 			if (_xValue && _isMultipleKey == false)
 			{
-				_crosstabAxis[3]  = SysaVo.ChartFX.Data.DataType.XValue;
+				_crosstabAxis[3]  = SysaVo.ChartFX.DataType.XValue;
 			}
 			else
 			{
-				_crosstabAxis[3]  = SysaVo.ChartFX.Data.DataType.Label;
+				_crosstabAxis[3]  = SysaVo.ChartFX.DataType.String;
 			}
 			if (_bIniValueSpecified)
 			{
-				_crosstabAxis[4] = SysaVo.ChartFX.Data.DataType.IniValue;
+				_crosstabAxis[4] = SysaVo.ChartFX.DataType.IniValue;
 			}
 
 			return _crosstabAxis;
@@ -725,7 +725,7 @@ namespace SysaVo.ChartFX.Data
 					break;
 				case "Label" :
 				case "XValue" :
-					dtType = DataType.Label;
+					dtType = DataType.String;
 					break;
 			}
 		}
@@ -754,7 +754,7 @@ namespace SysaVo.ChartFX.Data
 						return null;
 					}
 					return accessor.iniValueNumber;
-				case DataType.Label:
+				case DataType.String:
 					return accessor.labelValue;
 				default:
 					throw (new Exception("Invalid Crosstab datatype"));

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using SysaVo.ChartFX;
 using SysaVo.ChartFX.Data;
-using SysaVo.ChartFX.Windows;
 
 namespace VeldeVan.Dradevo.Statistics
 {

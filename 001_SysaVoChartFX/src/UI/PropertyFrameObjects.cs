@@ -47,8 +47,8 @@ namespace SysaVo.ChartFX.UI {
   if (hitAxis != null)
    axis = hitAxis;
   else
-   axis = chart.qe;
-  Text = chart.DO((axis.IsYAxis) ? "YAxis" : "XAxis");
+   axis = chart.AxisY;
+  Text = chart.ResourceString((axis.IsYAxis) ? "YAxis" : "XAxis");
   }
 
  public override bool CanApply() {
@@ -141,7 +141,7 @@ namespace SysaVo.ChartFX.UI {
   iColor = comboInterlacedColor.SelectedId;
   // A negative id means a colour outside the palette, held as ARGB in ParamId. Otherwise the id
   // indexes the chart palette.
-  color = (iColor < 0) ? Color.FromArgb(comboInterlacedColor.ParamId) : chart.pi.Colors[iColor];
+  color = (iColor < 0) ? Color.FromArgb(comboInterlacedColor.ParamId) : chart.ColorManager.Colors[iColor];
   if (color != axis.AlternateColor)
    axis.AlternateColor = color;
   axis.TickMark = (TickMark)comboTickmark.SelectedIndex;
@@ -157,7 +157,7 @@ namespace SysaVo.ChartFX.UI {
   // formats does not need undoing here.
   fmatAxis.Format = (AxisFormat)comboFormat.Items[comboFormat.SelectedIndex];
   string str;
-  string sAuto = chart.DO("Auto").ToLower();
+  string sAuto = chart.ResourceString("Auto").ToLower();
   try {
    str = textStep.Text;
    // Empty text or the localised "Auto" word leaves Step unchanged. Parse errors are swallowed.
@@ -190,7 +190,7 @@ namespace SysaVo.ChartFX.UI {
   // 0 or 90 on index 2, applying without a change turns such an angle into 45°, for example 30°
   // becomes 45°.
   axis.LabelAngle = (short)((index == 1) ? 90 : ((index == 0) ? 0 : 45));
-  chart.D6((SetPropFlag)512992);
+  chart.SetPropChanged((SetPropFlag)512992);
   }
 
  void LoadValues() {
@@ -221,11 +221,11 @@ namespace SysaVo.ChartFX.UI {
   int angle = axis.LabelAngle;
   // Any angle other than 0 or 90 lands on the third entry. Apply maps that entry back to 45.
   comboLabelAngle.SelectedIndex = (angle == 90) ? 1 : ((angle == 0) ? 0 : 2);
-  bool bEnabled = chart.D8(ChartStyle.CS_CAN_CHANGE_AXES);
+  bool bEnabled = chart.GetStyle(ChartStyle.CS_CAN_CHANGE_AXES);
   checkGridlines.Enabled = bEnabled;
   checkInterlaced.Enabled = bEnabled;
-  textStep.Enabled = chart.D8(ChartStyle.CS_CAN_CHANGE_AXES_LEGENDS);
-  bEnabled = chart.D8(ChartStyle.CS_CAN_CHANGE_AXES_AUTOSCALING);
+  textStep.Enabled = chart.GetStyle(ChartStyle.CS_CAN_CHANGE_AXES_LEGENDS);
+  bEnabled = chart.GetStyle(ChartStyle.CS_CAN_CHANGE_AXES_AUTOSCALING);
   textMin.Enabled = bEnabled;
   textMax.Enabled = bEnabled;
   UpdateInterlacedState();
@@ -237,7 +237,7 @@ namespace SysaVo.ChartFX.UI {
 
  string FormatAxisValue(double d, bool bAuto, ValueFormat fmat) {
   // Shown values are divided by UnitDivisor. Auto values show the localised "Auto" word instead.
-  return (!bAuto) ? fmat.FormatWithCulture(d / axis.UnitDivisor) : chart.DO("Auto");
+  return (!bAuto) ? fmat.FormatWithCulture(d / axis.UnitDivisor) : chart.ResourceString("Auto");
   }
 
  void DrawItemBackground(object s, DrawItemEventArgs e) {
@@ -267,7 +267,7 @@ namespace SysaVo.ChartFX.UI {
 
  void OnGridColorChanged(object sender, System.EventArgs e) {
   int iColor = comboGridColor.SelectedId;
-  gridColor = (iColor < 0) ? Color.FromArgb(comboGridColor.ParamId) : chart.pi.Colors[iColor];
+  gridColor = (iColor < 0) ? Color.FromArgb(comboGridColor.ParamId) : chart.ColorManager.Colors[iColor];
   // Both previews are drawn in gridColor, so they are repainted when it changes.
   comboGridWeight.Invalidate();
   comboGridStyle.Invalidate();
@@ -277,7 +277,7 @@ namespace SysaVo.ChartFX.UI {
   DrawItemBackground(s, e);
   StringFormat strFormat = new StringFormat();
   strFormat.LineAlignment = StringAlignment.Center;
-  e.Graphics.DrawString(chart.DO(((AxisFormat)comboFormat.Items[e.Index]).ToString()), e.Font, SystemBrushes.WindowText, e.Bounds, strFormat);
+  e.Graphics.DrawString(chart.ResourceString(((AxisFormat)comboFormat.Items[e.Index]).ToString()), e.Font, SystemBrushes.WindowText, e.Bounds, strFormat);
   }
 
  void OnDrawLabelAngle(object s, DrawItemEventArgs e) {
@@ -291,7 +291,7 @@ namespace SysaVo.ChartFX.UI {
   DrawItemBackground(s, e);
   StringFormat strFormat = new StringFormat();
   strFormat.LineAlignment = StringAlignment.Center;
-  e.Graphics.DrawString(chart.DO(comboTickmark.Items[e.Index].ToString()), e.Font, SystemBrushes.WindowText, e.Bounds, strFormat);
+  e.Graphics.DrawString(chart.ResourceString(comboTickmark.Items[e.Index].ToString()), e.Font, SystemBrushes.WindowText, e.Bounds, strFormat);
   }
 
  void OnInterlacedChanged(object sender, System.EventArgs e) {
@@ -340,7 +340,7 @@ namespace SysaVo.ChartFX.UI {
 
  public override void SetPageInfo(object obj, IUIObject objHit, PropertyFrame frame) {
   chart = (Chart)obj;
-  Text = chart.DO("General");
+  Text = chart.ResourceString("General");
   }
 
  public override bool CanApply() {
@@ -414,7 +414,7 @@ namespace SysaVo.ChartFX.UI {
   }
 
  public override void Apply() {
-  colorPalette = chart.pi;
+  colorPalette = chart.ColorManager;
   int index;
 
   bool bTmp = check3D.Checked;
@@ -435,11 +435,11 @@ namespace SysaVo.ChartFX.UI {
   // An id of -1 means no palette entry was picked, so the chart colour is left alone. Custom
   // colours are not applied here.
   if (index != -1)
-   chart.pf = chart.pi.Colors[index];
+   chart.BackColor = chart.ColorManager.Colors[index];
   index = comboInsideColor.SelectedId;
   if (index != -1)
-   chart.pg = chart.pi.Colors[index];
-  chart.D6((SetPropFlag)508896);
+   chart.InsideColor = chart.ColorManager.Colors[index];
+  chart.SetPropChanged((SetPropFlag)508896);
   }
 
  void LoadValues() {
@@ -489,8 +489,8 @@ namespace SysaVo.ChartFX.UI {
  void UpdateEnabledState() {
   bool bEnabled, bTmp;
   bool b3D = check3D.Checked;
-  check3D.Enabled = chart.D8(ChartStyle.CS_CAN_CHANGE_3D);
-  bEnabled = chart.D8(ChartStyle.CS_CAN_CHANGE_VIEW3D);
+  check3D.Enabled = chart.GetStyle(ChartStyle.CS_CAN_CHANGE_3D);
+  bEnabled = chart.GetStyle(ChartStyle.CS_CAN_CHANGE_VIEW3D);
   // Rotation is only editable when 3D is on and the chart style allows it.
   checkRotated.Enabled = (b3D) ? bEnabled : false;
   bTmp = (b3D && bEnabled) ? checkRotated.Checked : false;

@@ -74,19 +74,19 @@ namespace SysaVo.ChartFX.UI
 		public override void SetPageInfo(object obj, IUIObject objHit, PropertyFrame frame)
 		{
 			chart = (Chart)obj;
-			Text = chart.DO("Series");
+			Text = chart.ResourceString("Series");
 
 			PointTracker hit = objHit as PointTracker;
 			if(hit != null)
 			{
 				// Without per-series attributes on the chart, a new SeriesAttributes is built for
 				// the hit index instead of reading an entry.
-				seriesAttributes = chart.qj == null ? new SeriesAttributes(chart.qh, hit.seriesIndex) : chart.qj[hit.seriesIndex];
+				seriesAttributes = chart.serieTags == null ? new SeriesAttributes(chart.Attributes, hit.seriesIndex) : chart.serieTags[hit.seriesIndex];
 				seriesIndex = hit.seriesIndex;
 			}
 			else
 			{
-				seriesAttributes = new UiSeriesAttributes(chart.qh);
+				seriesAttributes = new UiSeriesAttributes(chart.Attributes);
 				seriesIndex = -1;
 			}
 		}
@@ -281,7 +281,7 @@ namespace SysaVo.ChartFX.UI
 			{
 				AttributeCode a;
 				AttributeCode s_AllAttributesMask = (AttributeCode)(Enum.GetValues(typeof(AttributeCode)).Length - 1);
-				UiSeriesAttributes ar = new UiSeriesAttributes(chart.qh);
+				UiSeriesAttributes ar = new UiSeriesAttributes(chart.Attributes);
 				for(a = 0; a <= s_AllAttributesMask; a++)
 				{
 					object o1 = ar.__ncee395525784664ea30df50c(a);
@@ -296,7 +296,7 @@ namespace SysaVo.ChartFX.UI
 				}
 				chart.E0(AttributeCode.TypeMask);
 			}
-			chart.D6(SetPropFlag.kcj);
+			chart.SetPropChanged(SetPropFlag.kcj);
 
 		}
 
@@ -312,7 +312,7 @@ namespace SysaVo.ChartFX.UI
 			}
 			else
 			{
-				lbSeries.Text = chart.DO("AllSeries");
+				lbSeries.Text = chart.ResourceString("AllSeries");
 			}
 
 			currentScheme = seriesAttributes.Scheme;
@@ -369,7 +369,7 @@ namespace SysaVo.ChartFX.UI
 				radioCylinder.Checked = true; // cylinder
 			}
 
-			cbGallery.Enabled = chart.D8(seriesIndex == -1 ? ChartStyle.Gallery : ChartStyle.Series);
+			cbGallery.Enabled = chart.GetStyle(seriesIndex == -1 ? ChartStyle.Gallery : ChartStyle.Series);
 
 			CheckAttributesChange0();
 			CheckAttributesChange1();
@@ -388,12 +388,12 @@ namespace SysaVo.ChartFX.UI
 			int id1;
 			if(currentGallery <= Gallery.TStock)
 			{
-				chart.qh.CreateGalleryType(currentGallery, out g, out g2);
+				chart.Attributes.CreateGalleryType(currentGallery, out g, out g2);
 				id1 = (int)currentGallery;
 			}
 			else
 			{
-				g = chart.qo.GT((int)currentGallery, out id1);
+				g = chart.qo.GetGallery((int)currentGallery, out id1);
 			}
 			GalleryProp gProp = g.GetProperties(id1);
 			bool bMarkerVisible = (gProp & GalleryProp.CoordInY) != 0;
@@ -440,7 +440,7 @@ namespace SysaVo.ChartFX.UI
 			PaintItem(sender, e);
 			StringFormat sf = new StringFormat();
 			sf.LineAlignment = StringAlignment.Center;
-			e.Graphics.DrawString(chart.DO(cbBorderEffect.Items[e.Index].ToString()), e.Font, SystemBrushes.WindowText, e.Bounds, sf);
+			e.Graphics.DrawString(chart.ResourceString(cbBorderEffect.Items[e.Index].ToString()), e.Font, SystemBrushes.WindowText, e.Bounds, sf);
 		}
 
 		private void PaintItemHatch(object sender, DrawItemEventArgs e)
@@ -559,7 +559,7 @@ namespace SysaVo.ChartFX.UI
 			int index = cbFillColor.SelectedId;
 			// A negative id means a custom colour carried as ARGB in ParamId. Any other id indexes
 			// the chart palette.
-			currentColor = (index < 0 ? Color.FromArgb(cbFillColor.ParamId) : chart.pi.aia[index]);
+			currentColor = (index < 0 ? Color.FromArgb(cbFillColor.ParamId) : chart.ColorManager.Colors[index]);
 			cbPattern.Invalidate();
 			cbMarkerShape.Invalidate();
 			cbBorderWeight.Invalidate();
@@ -569,14 +569,14 @@ namespace SysaVo.ChartFX.UI
 		private void OnAlternateColorChanged(object sender, EventArgs e)
 		{
 			int index2 = cbAlternateColor.SelectedId;
-			currentAlternateColor = (index2 < 0 ? Color.FromArgb(cbAlternateColor.ParamId) : chart.pi.aia[index2]);
+			currentAlternateColor = (index2 < 0 ? Color.FromArgb(cbAlternateColor.ParamId) : chart.ColorManager.Colors[index2]);
 			cbPattern.Invalidate();
 		}
 
 		private void OnBorderColorChanged(object sender, EventArgs e)
 		{
 			int index1 = cbBorderColor.SelectedId;
-			currentBorderColor = (index1 < 0 ? Color.FromArgb(cbBorderColor.ParamId) : chart.pi.aia[index1]);
+			currentBorderColor = (index1 < 0 ? Color.FromArgb(cbBorderColor.ParamId) : chart.ColorManager.Colors[index1]);
 			cbMarkerShape.Invalidate();
 			cbBorderWeight.Invalidate();
 			cbBorderStyle.Invalidate();
