@@ -232,6 +232,16 @@ namespace SysaVo.ChartFX
 		}
 
 		/// <summary>
+		/// The axes take their range from the whole data again, as stacked totals need after a
+		/// value changed.
+		/// </summary>
+		internal void RecalcScale()
+		{
+			dataStore.UpdateAxisRanges();
+			SetPropChanged(ChartDataStore.RangeProps | ChartDataStore.RefreshProps);
+		}
+
+		/// <summary>
 		/// Replaces a chart without data by random data of NSeries by NValues, as the data store
 		/// does for a chart nothing was set on; a cleared chart stays empty.
 		/// </summary>

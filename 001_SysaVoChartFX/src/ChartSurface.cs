@@ -915,7 +915,7 @@ namespace SysaVo.ChartFX
 			if (e.objExtra == this)
 				return;
 
-			if (!OwnerChart.qq.hq (e))
+			if (!OwnerChart.qq.HandleCommand (e))
 				return;
 
 			if (e.nNotify == CommandEventNotify.afterSelect)

@@ -884,7 +884,7 @@ namespace SysaVo.ChartFX
 		/// </summary>
 		private void OnMenuCommand(object o, CommandsEventArgs e)
 		{
-			if (!Scale.OwnerChart.qq.hq(e))
+			if (!Scale.OwnerChart.qq.HandleCommand(e))
 			{
 				return;
 			}

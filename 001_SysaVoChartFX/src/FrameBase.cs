@@ -20,6 +20,13 @@ namespace SysaVo.ChartFX
 		private int ignoreLayout = 0;
 		private Title pendingTitle;
 
+		// The client (the chart) lays out and paints the middle, and hosts the adornments when it can.
+		protected FrameBase(IFrameClient client)
+		{
+			Client = client;
+			AdornmentHost = client as IAdornmentHost;
+		}
+
 		public abstract void Add(IBar bar, bool bKnown, bool bDesignMode);
 		public abstract void PostAdd(IBar bar);
 		protected abstract IEnumerable Bars

@@ -163,7 +163,7 @@ namespace SysaVo.ChartFX {
 		}
 
 		void OnCommand(object sender,CommandsEventArgs e) {
-			if(!scaleInfo.OwnerChart.qq.hq(e))
+			if(!scaleInfo.OwnerChart.qq.HandleCommand(e))
 				return;
 			switch((CommandID)e.nID) {
 			case CommandID.Dock:
@@ -467,7 +467,7 @@ namespace SysaVo.ChartFX {
 			// markers it is one font height, and the marker is drawn at half that size.
 			if(!fMarker) {
 				if(labelSeries.Count==0)
-					st=String.Format("{0}:",scaleInfo.OwnerChart.dataStore.uh);
+					st=String.Format("{0}:",scaleInfo.OwnerChart.dataStore.PointCount);
 				else
 					st=":";
 				szText=gx.MeasureString(st,fnt).ToSize();
@@ -975,8 +975,8 @@ namespace SysaVo.ChartFX {
 		
 		internal override void LoadLabels() {
 			if(useValues) {
-				labelValues=scaleInfo.OwnerChart.AxisX.nn;
-				labelSeries=scaleInfo.OwnerChart.AxisX.nr;
+				labelValues=scaleInfo.OwnerChart.AxisX.ValueLabels;
+				labelSeries=scaleInfo.OwnerChart.AxisX.CustomLabels;
 			}
 			else {
 				labelValues=scaleInfo.OwnerChart.serieLabels;

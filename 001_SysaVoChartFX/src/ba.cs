@@ -359,7 +359,7 @@ namespace SysaVo.ChartFX
 			bool oldH = OwnerChart.Scale.m_bHorizontal;
 			OwnerChart.Scale.UpdateHorizontalFlag();
 			if (oldH != OwnerChart.Scale.m_bHorizontal && OwnerChart.qq != null)
-				OwnerChart.qq.hm((SetPropFlag)393216);
+				OwnerChart.qq.UpdateCommandStates((SetPropFlag)393216);
 
 			// After a chart-wide change, per-series gallery overrides (code 20) are cleared so
 			// that every series follows the new gallery.
