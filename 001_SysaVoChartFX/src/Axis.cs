@@ -176,7 +176,7 @@ namespace SysaVo.ChartFX
     {if (bOn) Style2 |= uS; else Style2 &= ~uS;
      // The change is only announced when bNotify is true. AutoScale and ForceZero pass false, so
      // setting them triggers no update from here.
-     if (bNotify) Scale.J2 (SetPropFlag.Axis);}
+     if (bNotify) Scale.ApplyProperties (SetPropFlag.Axis);}
 
    // Properties --------------------------------------------------
 
@@ -209,7 +209,7 @@ namespace SysaVo.ChartFX
     {
     get {return UnitDivisor;}
     // Any pending flags are sent together with the axis and scale flags.
-    set {UnitDivisor = value; Scale.J2 (PendingFlags | SetPropFlag.Axis | SetPropFlag.AxisScale);}
+    set {UnitDivisor = value; Scale.ApplyProperties (PendingFlags | SetPropFlag.Axis | SetPropFlag.AxisScale);}
     }
 
    /// <summary>
@@ -232,7 +232,7 @@ namespace SysaVo.ChartFX
    [NotifyParentProperty (true)]
    [DefaultValue (0.0)]
    public double Step
-    {get {return (Step2 > 0.0) ? Step2 : 0.0;} set {Step2 = value; Scale.J2 (SetPropFlag.AxisScale | SetPropFlag.Axis);}}
+    {get {return (Step2 > 0.0) ? Step2 : 0.0;} set {Step2 = value; Scale.ApplyProperties (SetPropFlag.AxisScale | SetPropFlag.Axis);}}
 
    /// <summary>
    /// Returns or sets the step between minor gridlines,
@@ -242,7 +242,7 @@ namespace SysaVo.ChartFX
    [EldevexDescription ("Axis.MinorStep")]
    [DefaultValue (0.0)]
    public double MinorStep
-    {get {return (MinorStep2 > 0.0) ? MinorStep2 : 0.0;} set {MinorStep2 = value; Scale.J2 (SetPropFlag.AxisScale | SetPropFlag.Axis);}}
+    {get {return (MinorStep2 > 0.0) ? MinorStep2 : 0.0;} set {MinorStep2 = value; Scale.ApplyProperties (SetPropFlag.AxisScale | SetPropFlag.Axis);}}
 
    /// <summary>
    /// If 0, normal axis, if > 0, then log scale, base is LogBase.
@@ -254,14 +254,14 @@ namespace SysaVo.ChartFX
    public double LogBase
     {get {return LogBase2;}
     // Changing the log base also requires the minor scale to be rebuilt.
-    set {LogBase2 = value; Scale.J2 (PendingFlags | SetPropFlag.Axis | SetPropFlag.AxisScale | SetPropFlag.AxisMinorScale);}}
+    set {LogBase2 = value; Scale.ApplyProperties (PendingFlags | SetPropFlag.Axis | SetPropFlag.AxisScale | SetPropFlag.AxisMinorScale);}}
 
    /// <summary>
    /// Returns or sets the font for labels.
    /// </summary>
    [EldevexDescription ("Axis.Font")]
    public System.Drawing.Font Font
-    {get {return ahp;} set {CustomFont = value; Scale.J2 (PendingFlags | SetPropFlag.Axis);}}
+    {get {return MyFont;} set {CustomFont = value; Scale.ApplyProperties (PendingFlags | SetPropFlag.Axis);}}
 
    /// <summary>
    /// Returns or sets type of axis and other styles. On normal axis only.
@@ -281,7 +281,7 @@ namespace SysaVo.ChartFX
    public AxisStyle Style
     {
     get {return Style2;}
-    set {Style2 = value; Scale.J2 (PendingFlags | SetPropFlag.Axis | SetPropFlag.AxisScale | SetPropFlag.Perimeter | SetPropFlag.Markers);}
+    set {Style2 = value; Scale.ApplyProperties (PendingFlags | SetPropFlag.Axis | SetPropFlag.AxisScale | SetPropFlag.Perimeter | SetPropFlag.Markers);}
     }
 
    /// <summary>
@@ -291,7 +291,7 @@ namespace SysaVo.ChartFX
    [NotifyParentProperty (true)]
    [DefaultValue (TickMark.Inside)]
    public TickMark TickMark
-    {get {return MajorTickMark;} set {MajorTickMark = value; Scale.J2 (SetPropFlag.Axis);}}
+    {get {return MajorTickMark;} set {MajorTickMark = value; Scale.ApplyProperties (SetPropFlag.Axis);}}
 
    /// <summary>
    /// Returns or sets resolution of the axis, which can be inferred from TimeScale and ValueFormat, or
@@ -300,7 +300,7 @@ namespace SysaVo.ChartFX
    [Browsable (false)]
    [DesignerSerializationVisibility (DesignerSerializationVisibility.Hidden)]
    public double PixPerUnit
-    {get {return PixelSpacing;} set {PixelSpacing = value; Scale.J2 (SetPropFlag.AxisScale | SetPropFlag.Axis);}}
+    {get {return PixelSpacing;} set {PixelSpacing = value; Scale.ApplyProperties (SetPropFlag.AxisScale | SetPropFlag.Axis);}}
 
    /// <summary>
    /// Sets span of axis. Normally, you leave it at 0. On numeric axis, if non-zero,
@@ -315,7 +315,7 @@ namespace SysaVo.ChartFX
    [NotifyParentProperty (true)]
    [DefaultValue (1.0)]
    public double LabelValue
-    {get {return LabelStep;} set {LabelStep = value; Scale.J2 (SetPropFlag.Axis);}}
+    {get {return LabelStep;} set {LabelStep = value; Scale.ApplyProperties (SetPropFlag.Axis);}}
 
    /// <summary>
    /// <para>
@@ -388,7 +388,7 @@ namespace SysaVo.ChartFX
    [DefaultValue (TickMark.Outside)]
    [NotifyParentProperty (true)]
    public TickMark MinorTickMark
-    {get {return MinorTickMark2;} set {MinorTickMark2 = value; Scale.J2 (SetPropFlag.Axis);}}
+    {get {return MinorTickMark2;} set {MinorTickMark2 = value; Scale.ApplyProperties (SetPropFlag.Axis);}}
 
    /// <summary>
    /// Returns the Line object used to draw minor gridlines. On normal axis only.
@@ -420,7 +420,7 @@ namespace SysaVo.ChartFX
      {
       PaddingPixels = value;
       while (PaddingPixels < 0) PaddingPixels += 360;
-      Scale.J2 (PendingFlags | SetPropFlag.Axis | SetPropFlag.Perimeter | SetPropFlag.Markers);
+      Scale.ApplyProperties (PendingFlags | SetPropFlag.Axis | SetPropFlag.Perimeter | SetPropFlag.Markers);
      }
     }
 
@@ -431,7 +431,7 @@ namespace SysaVo.ChartFX
    [NotifyParentProperty (true)]
    [DefaultValue (false)]
    public bool MinorGridlines
-    {get {return MinorGridlinesEnabled;} set {MinorGridlinesEnabled = value; Scale.J2 (SetPropFlag.Axis);}}
+    {get {return MinorGridlinesEnabled;} set {MinorGridlinesEnabled = value; Scale.ApplyProperties (SetPropFlag.Axis);}}
 
    /// <summary>
    /// If <see langword="true"/>, scales the axis automatically. When set to <see langword="false"/>, <c>ScrollMin</c> and
@@ -461,7 +461,7 @@ namespace SysaVo.ChartFX
    [NotifyParentProperty (true)]
    [EldevexDescription ("Axis.FirstLabel")]
    public int FirstLabel
-    {get {return FirstLabelIndex;} set {FirstLabelIndex = value; Scale.J2 (SetPropFlag.Axis);}}
+    {get {return FirstLabelIndex;} set {FirstLabelIndex = value; Scale.ApplyProperties (SetPropFlag.Axis);}}
 
    /// <summary>
    /// If <see langword="true"/>, then, if Min and Max are both positive, 0.0 will be included.
@@ -489,7 +489,7 @@ namespace SysaVo.ChartFX
     set 
      {
       SetStyle (AxisStyle.Staggered, value, true); 
-      Scale.J2 (PendingFlags | SetPropFlag.Axis | SetPropFlag.AxisScale | SetPropFlag.Perimeter | SetPropFlag.Markers);
+      Scale.ApplyProperties (PendingFlags | SetPropFlag.Axis | SetPropFlag.AxisScale | SetPropFlag.Perimeter | SetPropFlag.Markers);
      }
     }
 
@@ -506,7 +506,7 @@ namespace SysaVo.ChartFX
     set 
      {
       SetStyle (AxisStyle.Interlaced, value, false); 
-      Scale.J2 (SetPropFlag.Axis | SetPropFlag.Perimeter | SetPropFlag.Markers);
+      Scale.ApplyProperties (SetPropFlag.Axis | SetPropFlag.Perimeter | SetPropFlag.Markers);
      }
     }
 
@@ -567,7 +567,7 @@ namespace SysaVo.ChartFX
       // axis.
       if (AxisTitle != null) ConfigureTitle();
       UpdateSetPropFlags (true);
-      Scale.J2 (SetPropFlag.Axis | u1 | PendingFlags);
+      Scale.ApplyProperties (SetPropFlag.Axis | u1 | PendingFlags);
      }
     }
 
@@ -578,7 +578,7 @@ namespace SysaVo.ChartFX
    [DesignerSerializationVisibility (DesignerSerializationVisibility.Hidden)]
    [Browsable (false)]
    public int Separation
-    {get {return LayoutIndex;} set {LayoutIndex = value; Scale.J2 (PendingFlags | SetPropFlag.Axis);}}
+    {get {return LayoutIndex;} set {LayoutIndex = value; Scale.ApplyProperties (PendingFlags | SetPropFlag.Axis);}}
 
    /// <summary>
    /// Returns the Line object used to draw axis line. On normal axis only.
@@ -604,7 +604,7 @@ namespace SysaVo.ChartFX
    [DesignerSerializationVisibility (DesignerSerializationVisibility.Hidden)]
    [Browsable (false)]
    public bool YAxis
-    {get {return IsYAxis;} set {IsYAxis = value; Scale.J2 (SetPropFlag.Chart | SetPropFlag.ChartGallery | SetPropFlag.ChartLayout | SetPropFlag.ChartSize | SetPropFlag.Axis);}}
+    {get {return IsYAxis;} set {IsYAxis = value; Scale.ApplyProperties (SetPropFlag.Chart | SetPropFlag.ChartGallery | SetPropFlag.ChartLayout | SetPropFlag.ChartSize | SetPropFlag.Axis);}}
 
    /// <summary>
    /// Returns or sets the current axis scroll position.
@@ -625,7 +625,7 @@ namespace SysaVo.ChartFX
       // Scrolling here is not clamped. ScrollToPosition is the clamped path used by the UI.
       FirstTickIndex = value; 
       UpdateViewRange(); 
-      Scale.J2 (SetPropFlag.Axis);
+      Scale.ApplyProperties (SetPropFlag.Axis);
      }
     }
 
@@ -654,7 +654,7 @@ namespace SysaVo.ChartFX
    public double[] CustomSteps
     {
     get {return CustomSteps2;}
-    set {CustomSteps2 = value; Scale.J2 (SetPropFlag.Axis);}
+    set {CustomSteps2 = value; Scale.ApplyProperties (SetPropFlag.Axis);}
     }
 
    [EditorBrowsable (EditorBrowsableState.Never)]
@@ -700,7 +700,7 @@ namespace SysaVo.ChartFX
     {
      // On an X axis driven by data, the scale is refreshed first so the clamping below uses
      // current limits.
-     if (IsXAxisWithData()) Scale.IU();
+     if (IsXAxisWithData()) Scale.ComputeAxisBounds();
 
      // On a category X axis, each point occupies ±0.5 around its index. A request for 2..5 becomes
      // 1.5..5.5.
@@ -729,7 +729,7 @@ namespace SysaVo.ChartFX
      UseFixedRange = true; AlignScrollRange(); SetPropFlag zf = SetPropFlag.Axis | SetPropFlag.AxisScale | SetPropFlag.AxisMinorScale |
       SetPropFlag.AxisLabels | SetPropFlag.AxisView | SetPropFlag.ScrollBar;
      if (IsXAxisWithData()) zf |= SetPropFlag.ChartData;
-     Scale.J2 (zf);
+     Scale.ApplyProperties (zf);
     }
 
    /// <summary>
@@ -761,7 +761,7 @@ namespace SysaVo.ChartFX
      SetPropFlag zf = SetPropFlag.Axis | SetPropFlag.AxisScale | SetPropFlag.AxisMinorScale |
       SetPropFlag.AxisLabels | SetPropFlag.AxisView | SetPropFlag.ScrollBar;
      if (IsXAxisWithData()) zf |= SetPropFlag.ChartData;
-     Scale.J2 (zf);
+     Scale.ApplyProperties (zf);
     }
 
    //#.6 UI/MOUSE CODE --------------------------------------------
@@ -774,7 +774,7 @@ namespace SysaVo.ChartFX
      if (nPos != FirstTickIndex)
        {
         FirstTickIndex = nPos; UpdateViewRange (); AxisEventArgs zp = new AxisEventArgs (this);
-        Scale.OwnerChart.OnUserScroll (zp); Scale.J2 (SetPropFlag.Axis);
+        Scale.OwnerChart.OnUserScroll (zp); Scale.ApplyProperties (SetPropFlag.Axis);
        }
     }
 
@@ -834,7 +834,7 @@ namespace SysaVo.ChartFX
     {
      // The drag direction follows the axis orientation, so only movement along the axis scrolls
      // it.
-     StripePainter.LY (x, y);
+     StripePainter.OnMouseDown (x, y);
      return IsHorizontal() ? UITrackDirection.Horizontal : UITrackDirection.Vertical;
     }
 
@@ -842,11 +842,11 @@ namespace SysaVo.ChartFX
    /// The axis scrolls only when the painter reports a new position. ScrollToPosition then clamps
    /// it.
    /// </summary>
-   void IUIObjectTrack.MouseTracking (int x, int y) {if (StripePainter.LZ (x, y)) ScrollToPosition (StripePainter.ags);}
+   void IUIObjectTrack.MouseTracking (int x, int y) {if (StripePainter.UpdateValueFromMouse (x, y)) ScrollToPosition (StripePainter.Value);}
    /// <summary>
    /// Tracking is cleared when the drag ends, so hit-testing returns to Frame.
    /// </summary>
-   void IUIObjectTrack.EndMouseTrack (int x, int y) {StripePainter.M0(); isTracking = false;}
+   void IUIObjectTrack.EndMouseTrack (int x, int y) {StripePainter.EndDrag(); isTracking = false;}
 
    //#.7 GLOBAL MEMBER DATA ---------------------------------------
 

@@ -1517,7 +1517,7 @@ namespace SysaVo.ChartFX {
 			Color clr=AxisLine==null ? Scale.GetElementColor(ElementColor.Axis,Color.Empty) : AxisLine.Color;
 			// The thumb size is the visible share of the scale. For example, a view of 25 out of
 			// 100 gives 0.25.
-			StripePainter.M1(g,IsHorizontal(),!b.m_bDetecting,Scale.OwnerChart.InsideColor,clr,ref rcBar,(ViewMax-ViewMin)/(ScaleMax-ScaleMin),FirstTickIndex,TickCount);
+			StripePainter.Setup(g,IsHorizontal(),!b.m_bDetecting,Scale.OwnerChart.InsideColor,clr,ref rcBar,(ViewMax-ViewMin)/(ScaleMax-ScaleMin),FirstTickIndex,TickCount);
 		}
 
 		private void DrawVerticalTick3D(PaintMarkPainter b,IGraphicsEx g,Pen pen,int yPos,int nLength,bool bGrid,int nAxisPos,bool bNear)

@@ -58,8 +58,8 @@ namespace SysaVo.ChartFX
       if (Axes [n] == null)
       {
         Axis a = new Axis ();
-        a.mc = n;
-        a.na = AxisPosition.Far;
+        a.AxisIndex = n;
+        a.Position2 = AxisPosition.Far;
         GraphicsUtil.SetDisplayInfoRecursive (a, Scale);
         Axes [n] = a;
       }

@@ -35,13 +35,13 @@ namespace SysaVo.ChartFX{
 					Legend = (string)value;
 					AttributeValues.Remove(Base.AttributeCode.Legend);
 				}
-				value = GetAttribute(Base.AttributeCode.Gallery);
+				value = OverRideValue(Base.AttributeCode.Gallery);
 				if (value != null) {
 					// The Gallery value is passed as both the gallery and its index, and a null
 					// type makes ApplyGallery create the gallery type from the shared attributes.
 					ApplyGallery((Gallery)value, (int)value, null, null, this);
 				}
-				value = GetAttribute(Base.AttributeCode.AxisYIndex);
+				value = OverRideValue(Base.AttributeCode.AxisYIndex);
 				if (value != null) {
 					Axis axis = GlobalAttributes.OwnerChart.Axis.GetAxis((short)value);
 					if (axis != null) {
@@ -130,7 +130,7 @@ namespace SysaVo.ChartFX{
 		[NotifyParentProperty(true)]
 		public Gallery Gallery {
 			get {
-				object value = GetAttribute(Base.AttributeCode.Gallery);
+				object value = OverRideValue(Base.AttributeCode.Gallery);
 				if (value == null) {
 					return GlobalAttributes.m_nGallery;
 				}
@@ -166,7 +166,7 @@ namespace SysaVo.ChartFX{
 		[DefaultValue(YAxis.Main)]
 		public YAxis YAxis {
 			get {
-				object value = GetAttribute(Base.AttributeCode.AxisYIndex);
+				object value = OverRideValue(Base.AttributeCode.AxisYIndex);
 				if (value == null) {
 					return (YAxis)GlobalAttributes.m_axis.AxisPos;
 				}
@@ -178,7 +178,7 @@ namespace SysaVo.ChartFX{
 				// attached to a chart.
 				if (GlobalAttributes != null) {
 					Axis axis;
-					object current = GetAttribute(Base.AttributeCode.AxisYIndex);
+					object current = OverRideValue(Base.AttributeCode.AxisYIndex);
 					if (current != null) {
 						axis = GlobalAttributes.OwnerChart.Axis.GetAxis((short)current);
 						if (axis != null) {
@@ -218,7 +218,7 @@ namespace SysaVo.ChartFX{
 		[NotifyParentProperty(true)]
 		public bool Stacked {
 			get {
-				object value = GetAttribute(Base.AttributeCode.Stacked);
+				object value = OverRideValue(Base.AttributeCode.Stacked);
 				if (value == null) {
 					// Any stacked mode other than No counts as stacked for this series.
 					return GlobalAttributes.m_nStacked != ChartFX.Stacked.NoStack;
@@ -234,7 +234,7 @@ namespace SysaVo.ChartFX{
 		[NotifyParentProperty(true)]
 		public short MarkerStep {
 			get {
-				object value = GetAttribute(Base.AttributeCode.MarkerStep);
+				object value = OverRideValue(Base.AttributeCode.MarkerStep);
 				if (value == null) {
 					return GlobalAttributes.m_nMarkerStep;
 				}
@@ -250,7 +250,7 @@ namespace SysaVo.ChartFX{
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public SmoothFlags SmoothFlags {
 			get {
-				object value = GetAttribute(Base.AttributeCode.SmoothingMode);
+				object value = OverRideValue(Base.AttributeCode.SmoothingMode);
 				if (value == null) {
 					return GlobalAttributes.m_nSmoothFlags;
 				}
@@ -266,7 +266,7 @@ namespace SysaVo.ChartFX{
 		[DefaultValue(true)]
 		public bool Visible {
 			get {
-				object value = GetAttribute(Base.AttributeCode.MarkerVisible);
+				object value = OverRideValue(Base.AttributeCode.MarkerVisible);
 				if (value == null) {
 					// With no override, visibility follows the shared Hidden type flag.
 					return !GlobalAttributes.IsType(ChartType.Hidden);
@@ -284,7 +284,7 @@ namespace SysaVo.ChartFX{
 		[NotifyParentProperty(true)]
 		public override Color Color {
 			get {
-				object value = GetAttribute(Base.AttributeCode.Color);
+				object value = OverRideValue(Base.AttributeCode.Color);
 				if (value == null) {
 					// With no override, the colour is taken from the chart's colour manager by
 					// series index.
@@ -305,22 +305,22 @@ namespace SysaVo.ChartFX{
 		/// </summary>
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeSmoothFlags() {
-			return GetAttribute(Base.AttributeCode.SmoothingMode) != null;
+			return OverRideValue(Base.AttributeCode.SmoothingMode) != null;
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeGallery() {
-			return GetAttribute(Base.AttributeCode.Gallery) != null;
+			return OverRideValue(Base.AttributeCode.Gallery) != null;
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeMarkerStep() {
-			return GetAttribute(Base.AttributeCode.MarkerStep) != null;
+			return OverRideValue(Base.AttributeCode.MarkerStep) != null;
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeStacked() {
-			return GetAttribute(Base.AttributeCode.Stacked) != null;
+			return OverRideValue(Base.AttributeCode.Stacked) != null;
 		}
 		}
 }
@@ -341,7 +341,7 @@ namespace SysaVo.ChartFX.UI{
 			}
 			// An unchanged value is dropped before any shared field is written, so re-applying the
 			// same setting from the dialog has no side effects.
-			if (value.Equals(GetAttribute(code))) {
+			if (value.Equals(OverRideValue(code))) {
 				return false;
 			}
 			switch(code) {
@@ -447,7 +447,7 @@ namespace SysaVo.ChartFX.UI{
 			return false;
 		}
 
-		override internal object GetAttribute(Base.AttributeCode code) {
+		override internal object OverRideValue(Base.AttributeCode code) {
 			switch(code) {
 				case Base.AttributeCode.TypeMask:
 					return GlobalAttributes.m_dwTypeMask;

@@ -328,7 +328,7 @@ namespace SysaVo.ChartFX
 					return string.Empty;
 				}
 
-				return axis.GetFormat(true).Format(d / axis.UnitDivisor);
+				return axis.GetFormat(true).FormatWithCulture(d / axis.UnitDivisor);
 			}
 		}
 
@@ -526,7 +526,7 @@ namespace SysaVo.ChartFX
 			{
 				tb.ForeColor = TextColorData;
 				GraphicsUtil.GetDarkShades(BackColorData, out cr1, out cr2);
-				tb.RightToLeft = (m_nMouseX > 0 && axis.GetFormat(true).RightAlign ? RightToLeft.Yes : RightToLeft.Inherit);
+				tb.RightToLeft = (m_nMouseX > 0 && axis.GetFormat(true).IsNumeric ? RightToLeft.Yes : RightToLeft.Inherit);
 			}
 
 			tb.BackColor = cr1;
@@ -633,7 +633,7 @@ namespace SysaVo.ChartFX
 			{
 				try
 				{
-					dNewValue = axis.GetFormat(true).FromString(szNewValue);
+					dNewValue = axis.GetFormat(true).ParseValue(szNewValue);
 
 					if (dNewValue == dOldValue)
 					{

@@ -56,7 +56,7 @@ namespace SysaVo.ChartFX
 				{
 					if (w != null)
 					{
-						val = w.Get(nAttr);
+						val = w.OverRideValue(nAttr);
 						if (val != null)
 							return val;
 					}
@@ -86,7 +86,7 @@ namespace SysaVo.ChartFX
                 {
                     if (w != null)
                     {
-                        object val = w.Get(nAttr);
+                        object val = w.OverRideValue(nAttr);
                         if (val != null)
                         {
                             w.SetAttribute(nAttr, nValue); chart.SetPropChanged(SysaVo.ChartFX.Base.SetPropFlag.All);

@@ -700,7 +700,7 @@ namespace SysaVo.ChartFX
 			b.right = b.left + boundary.Width;
 			b.bottom = b.top + boundary.Height;
 
-			return LB(ref rc, ref b, nArea);
+			return ComputeBorderRegion(ref rc, ref b, nArea);
 		}
 
 		// ==================================================================
@@ -1167,7 +1167,7 @@ namespace SysaVo.ChartFX
 	}
 
 	// ==========================================================================
-	internal class SliderTracker
+	internal partial class SliderTracker
 	{
 		Rectangle trackBox;
 		Rectangle thumbBox;

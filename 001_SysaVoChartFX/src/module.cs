@@ -541,8 +541,8 @@ internal	partial class ChartCommandController
 		// A negative SubIndex means the edit area rather than a list entry, so palette slot 0
 		// stands in until the ComboBoxEdit branch below.
 		Color nColor = m_chart.ColorManager.Colors [(nSubIndex < 0) ? 0 : nSubIndex];
-		IUIObject ioColors = m_chart.PlotArea .vv != null
-			? m_chart.PlotArea .vv : m_chart.PlotArea;
+		IUIObject ioColors = m_chart.PlotArea .MouseTarget != null
+			? m_chart.PlotArea .MouseTarget : m_chart.PlotArea;
 		// Only the border colour swatch uses the full width; the others are drawn as squares.
 		if (id != CommandID .BorderColor)
 			r. Width = r. Height;

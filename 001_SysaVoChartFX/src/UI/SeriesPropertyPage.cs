@@ -284,8 +284,8 @@ namespace SysaVo.ChartFX.UI
 				UiSeriesAttributes ar = new UiSeriesAttributes(chart.Attributes);
 				for(a = 0; a <= s_AllAttributesMask; a++)
 				{
-					object o1 = ar.__ncee395525784664ea30df50c(a);
-					object o2 = target.__ncee395525784664ea30df50c(a);
+					object o1 = ar.OverRideValue(a);
+					object o2 = target.OverRideValue(a);
 					if(o2 != null)
 					{
 						if(o1 == null || o1.Equals(o2))

@@ -1,0 +1,127 @@
+using SysaVo.ChartFX.Base;
+using System;
+using System.Drawing;
+
+namespace SysaVo.ChartFX
+{
+	internal partial struct BarState
+	{
+		/// <summary>
+		/// Docks the bar in the room the frame has left (args.m_rect): a top or bottom bar takes
+		/// the full width and its height, a left or right bar the full height and its width, and
+		/// the room left for the next bars shrinks by that much; a floating bar keeps its place.
+		/// An auto-sized bar whose size is pending asks its client for the best size first.
+		/// Returns whether the bar's size changed from size.
+		/// </summary>
+		public bool RecalcLayout(IBarClient client, BarLayoutEventArgs args, Size size)
+		{
+			Rectangle avail = args.m_rect;
+			Size want = size;
+
+			if (AutoSize && ((Flags & (BarFlags.DockSizeDefer | BarFlags.DefaultDockSizeDefer)) != 0 || want.IsEmpty))
+			{
+				Size best = AskBestSize(client, BarEvent.BEST_SIZE, ref avail);
+				if (best.IsEmpty)
+					best = AskBestSize(client, BarEvent.InflateSize, ref avail);
+				if (!best.IsEmpty)
+					want = best + GetTotalMargin();
+				Flags &= ~(BarFlags.DockSizeDefer | BarFlags.DefaultDockSizeDefer);
+			}
+
+			Rectangle rect;
+			if ((Dock & Docked.Top) != 0)
+			{
+				rect = new Rectangle(avail.X, avail.Y, avail.Width, Math.Min(want.Height, avail.Height));
+				avail.Y += rect.Height;
+				avail.Height -= rect.Height;
+			}
+			else if ((Dock & Docked.Bottom) != 0)
+			{
+				int nHeight = Math.Min(want.Height, avail.Height);
+				rect = new Rectangle(avail.X, avail.Bottom - nHeight, avail.Width, nHeight);
+				avail.Height -= nHeight;
+			}
+			else if ((Dock & Docked.Left) != 0)
+			{
+				rect = new Rectangle(avail.X, avail.Y, Math.Min(want.Width, avail.Width), avail.Height);
+				avail.X += rect.Width;
+				avail.Width -= rect.Width;
+			}
+			else if ((Dock & Docked.Right) != 0)
+			{
+				int nWidth = Math.Min(want.Width, avail.Width);
+				rect = new Rectangle(avail.Right - nWidth, avail.Y, nWidth, avail.Height);
+				avail.Width -= nWidth;
+			}
+			else
+				rect = new Rectangle(Bounds.Location, want);
+
+			bool bResized = rect.Size != size;
+			Bounds = rect;
+			Flags |= BarFlags.RegionDefer;
+			eu();
+
+			args.m_rectLastBar = rect;
+			args.m_rectLastBarClient = rect;
+			args.m_rect = avail;
+			Flags &= ~BarFlags.RecalcLayout;
+			return bResized;
+		}
+
+		/// <summary>
+		/// The size the client would like when docked at Dock in the room avail, or an empty size
+		/// when it does not answer this event.
+		/// </summary>
+		private Size AskBestSize(IBarClient client, BarEvent barEvent, ref Rectangle avail)
+		{
+			BarBestSize bbs = new BarBestSize();
+			bbs.nDockPos = Dock;
+			bbs.nCurrDockPos = Dock;
+			bbs.sizeAvail = avail.Size;
+			bbs.rTotal = avail;
+			object box = bbs;
+			client.BarEvent(barEvent, box);
+			return ((BarBestSize)box).size;
+		}
+
+		/// <summary>
+		/// Deferred titles: the titles docked in the bar pad its inside by their thickness on
+		/// their side, and a border adornment keeps its own width outside them.
+		/// </summary>
+		private void ew(IAdornment adornment, IBarClient client)
+		{
+			InnerPadding = new RECT(0, 0, 0, 0);
+			if (Titles != null && Titles.Count != 0)
+			{
+				IGraphicsEx gx = GraphicsUtil.GetControlGraphics(null);
+				Rectangle margin = Rectangle.Empty;
+				Titles.ApplyMargins(SetPropFlag.LPROP_MARGIN_ALL, ref margin, gx);
+				gx.Dispose();
+				InnerPadding = new RECT(margin.X, margin.Y, margin.Width, margin.Height);
+			}
+
+			OuterMargins = new RECT(0, 0, 0, 0);
+			if (adornment != null && Border != ToolBorder.None && !Bounds.IsEmpty)
+			{
+				Rectangle outer = Bounds, inner = Bounds;
+				adornment.RecalcLayout(AdornmentItem.Border, ref outer, ref inner, 0);
+				OuterMargins = new RECT(inner.Left - outer.Left, inner.Top - outer.Top, outer.Right - inner.Right, outer.Bottom - inner.Bottom);
+			}
+
+			Flags &= ~BarFlags.TitlesDefer;
+			Flags |= BarFlags.RegionDefer;
+		}
+
+		/// <summary>
+		/// Deferred region: the client part of the bar is its bounds less the border margins
+		/// and the title padding.
+		/// </summary>
+		private void eu()
+		{
+			Rectangle rect = Bounds;
+			DeflateBounds(ref rect, true);
+			ClientBounds = rect;
+			Flags &= ~BarFlags.RegionDefer;
+		}
+	}
+}

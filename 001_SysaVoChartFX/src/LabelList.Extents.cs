@@ -1,0 +1,56 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using SysaVo.ChartFX.Base;
+
+namespace SysaVo.ChartFX
+{
+	public sealed partial class LabelList
+	{
+		public LabelList()
+		{
+		}
+
+		/// <summary>
+		/// Measures every label with font and keeps the largest width and height with the labels
+		/// that have them. Without a surface to measure on, a one-pixel bitmap lends one.
+		/// </summary>
+		internal void HJ(IGraphicsEx gx, Font font)
+		{
+			Bitmap bmp = null;
+			IGraphicsEx g = gx;
+			if (g == null)
+			{
+				bmp = new Bitmap(1, 1);
+				g = new GraphicsEx(Graphics.FromImage(bmp));
+			}
+
+			ArrayList list = InnerList;
+			MaxExtent = Size.Empty;
+			WidestLabelIndex = TallestLabelIndex = 0;
+			for (int i = 0; i < list.Count; i++)
+			{
+				string s = list[i] as string;
+				if (s == null || s.Length == 0)
+					continue;
+				Size size = g.MeasureString(s, font).ToSize();
+				if (size.Width > MaxExtent.Width)
+				{
+					MaxExtent.Width = size.Width;
+					WidestLabelIndex = i;
+				}
+				if (size.Height > MaxExtent.Height)
+				{
+					MaxExtent.Height = size.Height;
+					TallestLabelIndex = i;
+				}
+			}
+
+			if (bmp != null)
+			{
+				g.Dispose();
+				bmp.Dispose();
+			}
+		}
+	}
+}
