@@ -683,6 +683,20 @@ namespace SysaVo.ChartFX.Base
 		Right = 0x12,
 	}
 
+	/// <summary>
+	/// The kind of a border, as border data names it.
+	/// </summary>
+	public enum BorderType
+	{
+	}
+
+	/// <summary>
+	/// The part of a border picture an element is, as border data numbers it.
+	/// </summary>
+	public enum AdornmentElement
+	{
+	}
+
 	[Flags]
 	public enum TitleFlag
 	{

@@ -108,36 +108,4 @@ namespace SysaVo.ChartFX.Base
 		public int ItemHeight { get { return m_nItemHeight; } set { m_nItemHeight = value; } }
 	}
 	#endregion
-
-	#region BarLayoutEventArgs
-	/// <summary>
-	/// One layout pass of a frame over its bars: the rectangle still free (m_rect), the
-	/// background and drawing rectangles, and where the last bar went.
-	/// </summary>
-	public class BarLayoutEventArgs : EventArgs
-	{
-		public IAdornment m_adornment;
-		public IAdornmentHost m_host;
-		public IGraphicsEx m_gx;
-		public LayoutFlag m_flags;
-		public Rectangle m_rect;
-		public Rectangle m_rectBack;
-		public Rectangle m_rectDraw;
-		public Rectangle m_rectLastBar;
-		public Rectangle m_rectLastBarClient;
-		public bool m_bCalcDraw;
-		public bool m_bFixDraw;
-
-		public BarLayoutEventArgs(IAdornment adornment, IAdornmentHost host, ref Rectangle rect, IGraphicsEx gx, LayoutFlag flags)
-		{
-			m_adornment = adornment;
-			m_host = host;
-			m_rect = rect;
-			m_rectDraw = rect;
-			m_gx = gx;
-			m_flags = flags;
-			m_bFixDraw = true;
-		}
-	}
-	#endregion
 }
