@@ -536,7 +536,7 @@ public void ResetColor()
 			Rectangle[] rects = m_painter.ComputeElementRects(m_rep.GradientAnchors, rectFull);
 			if (rects != null)
 				{
-				Color clrLeft = m_painter.FrameAmbient.GetElementColor(ElementColor.LayerMask, m_painter.BaseColor);
+				Color clrLeft = m_painter.FrameAmbient.GetElementColor(ElementColor.Frame, m_painter.BaseColor);
 				Color clrRight = m_painter.FrameAmbient.GetElementColor(m_rep.FillSource, Color.Empty);
 				
 				Brush brush = new LinearGradientBrush(rectFull, clrLeft, clrRight, m_rep.GradientMode);

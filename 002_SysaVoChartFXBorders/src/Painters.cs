@@ -616,7 +616,7 @@ namespace SysaVo.ChartFX.Borders
 			}
 			else
 			{
-				newColor = FrameAmbient.GetElementColor(ElementColor.FrameColor, BaseColor);
+				newColor = FrameAmbient.GetElementColor(ElementColor.Frame, BaseColor);
 			}
 			// Rebuilds the cached attributes only when the color changes or after the Color setter
 			// has cleared them.
@@ -655,7 +655,7 @@ namespace SysaVo.ChartFX.Borders
 			{
 				if (FrameAmbient != null)
 				{
-					return FrameAmbient.GetElementColor(ElementColor.FrameColor, BaseColor);
+					return FrameAmbient.GetElementColor(ElementColor.Frame, BaseColor);
 				}
 				return BaseColor;
 			}
