@@ -99,7 +99,7 @@ namespace SysaVo.ChartFX.Borders
             
             // Adornments may paint the back and report Handled, which skips the fill. ForcedBorder
             // always uses the plain fill.
-            if (decorations != null && border != ToolBorder.ForcedBorder && (decorations.Draw(AdornmentItem.Back, pi.g, ref outer, ref pi.adornmentInfo, ref pi) & AdornmentFlags.Handled) != 0)
+            if (decorations != null && border != ToolBorder.ForcedBorder && (decorations.Draw(AdornmentItem.Back, pi.gx, ref outer, ref pi.adornmentInfo, ref pi) & AdornmentFlags.Handled) != 0)
             {
                 return;
             }
@@ -114,7 +114,7 @@ namespace SysaVo.ChartFX.Borders
             // The brush is disposed after one fill. If FillRectangle throws, it is left for the
             // finalizer.
             Brush brush = new SolidBrush(back);
-            pi.g.FillRectangle(brush, outer);
+            pi.gx.FillRectangle(brush, outer);
             brush.Dispose();
         }
         #endregion Internal Methods

@@ -27,7 +27,6 @@ namespace SysaVo.ChartFX.Base
 	/// </summary>
 	public struct PaintInfo
 	{
-		public Graphics g;
 		public IGraphicsEx gx;
 		public Rectangle r;
 		public Rectangle rAll;
