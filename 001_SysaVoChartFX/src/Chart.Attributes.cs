@@ -20,6 +20,15 @@ namespace SysaVo.ChartFX
 		}
 
 		/// <summary>
+		/// Changes the gallery of series nSeries, with the series its gallery groups, to the
+		/// gallery nGallery: a built-in one, or one an extension registered under a command id.
+		/// </summary>
+		internal void FindPropMarker(int nSeries, int nGallery)
+		{
+			Attributes.ApplyGalleryType(nSeries, (Gallery)nGallery, null, true, false);
+		}
+
+		/// <summary>
 		/// Type flags of the chart (3-D, clustered, multiple colours, bars, ...).
 		/// </summary>
 		[Browsable(false)]

@@ -9,6 +9,8 @@ namespace SysaVo.ChartFX
 	{
 		public LabelList()
 		{
+			// Nothing is measured yet: the first GetTextExtent measures and keeps the font.
+			ExtentsDirty = true;
 		}
 
 		/// <summary>

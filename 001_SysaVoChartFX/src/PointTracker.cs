@@ -141,7 +141,7 @@ namespace SysaVo.ChartFX
 		}
         void SysaVo.ChartFX.Base.IUIObject.OnCommandEvent(object objSource,SysaVo.ChartFX.Base.CommandsEventArgs evt)
 		{
-			ChartDesigner cd;
+			System.Resources.ResourceSet cd;
 			switch((SysaVo.ChartFX.Base.CommandID)evt.nID) 
 			{
 				case SysaVo.ChartFX.Base.CommandID.ChangePropMarker:
@@ -171,7 +171,7 @@ namespace SysaVo.ChartFX
 					ApplyAttribute(SysaVo.ChartFX.Base.AttributeCode.Color, chart.ColorManager.Colors[evt.nID2]);
 					break;
 				case SysaVo.ChartFX.Base.CommandID.TranslateGalleryProperties:	
-					cd = chart.ShowDesigner("UI.PropertyFrame", typeof(SysaVo.ChartFX.UI.PeerDesigner));
+					cd = chart.GetResourceSet("UI.PropertyFrame", typeof(ab));
 					SysaVo.ChartFX.UI.PropertyFrame.ShowObject(chart.PlotArea,chart,this,cd,1);
 					break;
 				case SysaVo.ChartFX.Base.CommandID.ChangePropMarkerColor:

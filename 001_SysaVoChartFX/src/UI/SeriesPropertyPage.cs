@@ -226,7 +226,7 @@ namespace SysaVo.ChartFX.UI
 			}
 			if(target.Gallery != currentGallery)
 			{
-				chart.DG(seriesIndex, (int)currentGallery);
+				chart.FindPropMarker(seriesIndex, (int)currentGallery);
 			}
 			if(target.Color != currentColor)
 			{
