@@ -65,8 +65,12 @@ namespace SysaVo.ChartFX
 		internal LegendBox qv;
 		/// <summary>The data editor, when shown; it scrolls with the X axis.</summary>
 		internal DataEditor qy;
-		/// <summary>Tool bar, when shown.</summary>
-		internal IBarClient toolbar;
+		/// <summary>The series legend, when shown.</summary>
+		internal LegendBox qw;
+		/// <summary>The user's legend, when shown.</summary>
+		internal UserLegendBox qx;
+		/// <summary>The tool bar, when shown.</summary>
+		internal Base.ToolBar toolbar;
 		private DataSourceSettings m_dataSourceSettings;
 		#endregion
 

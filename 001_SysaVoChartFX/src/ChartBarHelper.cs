@@ -29,7 +29,7 @@ namespace SysaVo.ChartFX
                 {
                     // The series legend and the normal legend are both LegendBox, told apart by
                     // the constructor flag.
-                    client = chart._serLegBox = new LegendBox(false);
+                    client = chart.qw = new LegendBox(false);
                     break;
                 }
                 case ChartType.LegendBox:
@@ -39,7 +39,7 @@ namespace SysaVo.ChartFX
                 }
                 case ChartType.ToolBar:
                 {
-                    client = toolbar = chart._toolbar = new Base.ToolBar();
+                    client = toolbar = chart.toolbar = new Base.ToolBar();
                     break;
                 }
                 case ChartType.ToolBarRight:
@@ -54,7 +54,7 @@ namespace SysaVo.ChartFX
                 }
                 case ChartType.UserLegend:
                 {
-                    client = chart._userLegendBox = new UserLegendBox();
+                    client = chart.qx = new UserLegendBox();
                     break;
                 }
                 default:
