@@ -13,8 +13,9 @@ namespace SysaVo.ChartFX
 		/// line sits on the plot edge, moved outward by the room the axes already painted on that
 		/// side have taken from the slot (PaintTicks trims the slot after each axis). The cell
 		/// tells where the line is (Right), where the gridlines end (Bottom), how long the ticks
-		/// are and how far the labels sit from the line (Top and Left, signed outward), the depth
-		/// of the line in 3D (Index), the side (Visible is the near side) and the title size.
+		/// are and how far the label anchors sit from the line (Top and Left, signed outward), the
+		/// depth of the line in 3D (Index), the side (Visible is the near side), the title size,
+		/// and what the thickness must take back (Tag).
 		/// </summary>
 		internal void ComputeCellInfo(IGraphicsEx g, bool b3D, bool bHorz, Rectangle[] rcs, out CellInfo info)
 		{
@@ -61,6 +62,17 @@ namespace SysaVo.ChartFX
 			int nOutward = bNear ? 1 : -1;
 			info.Top = nOutward * nTick;
 			info.Left = nOutward * ((bOutsideTicks ? nTick : 0) + nGap);
+			if (bHorz)
+			{
+				// PaintTicks anchors the labels of a bottom axis at their lower edge and those of
+				// a top axis at their upper edge, so the anchor moves one label height further out;
+				// Tag gives that height back to the thickness, which counts the labels once.
+				Size szLabel;
+				int nCount;
+				BarMeasure(g, false, out szLabel, out nCount);
+				info.Left += nOutward * szLabel.Height;
+				info.Tag = -szLabel.Height;
+			}
 
 			info.Extent = Size.Empty;
 			if (AxisTitle != null && (AxisTitle.FlagsValue & TitleFlag.Hidden) == 0
