@@ -10,7 +10,7 @@ namespace SysaVo.ChartFX
 	{
 		#region Changes
 		/// <summary>
-		/// Records a change: the margins flags names are computed again, the layout is redone
+		/// Records a change: the margins named in flags are computed again, the layout is redone
 		/// and the chart repaints, except while a data source is loading.
 		/// </summary>
 		internal void SetPropChanged(SetPropFlag flags)

@@ -250,7 +250,6 @@ namespace SysaVo.ChartFX
 				SetPropChanged(SetPropFlag.LPROP_MARGIN_ALL | SetPropFlag.LPROP_REDRAW);
 			}
 		}
-
 		#endregion
 
 		#region Titles, constant lines, stripes
