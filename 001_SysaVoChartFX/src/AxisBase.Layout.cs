@@ -6,6 +6,12 @@ namespace SysaVo.ChartFX
 {
 	public abstract partial class AxisBase
 	{
+		/// <summary>
+		/// Room kept around the plot on top of what the axes and titles need, per side; a zero
+		/// side takes the suggested margin (ScaleInfo.ComputeMargin).
+		/// </summary>
+		internal RECT Margin;
+
 		#region Layout of the axis cell
 		/// <summary>
 		/// Places the axis in its border slot of rcs (ComputeBorderRegion: 0 left, 1 top, 2 right,
