@@ -24,7 +24,7 @@ namespace SysaVo.ChartFX
 
     void IPersistable.Serialize (bool bLoad, IPersistBase pb)
     {
-     // The style is kept before it is reassigned, so the Visible bit can be put back if the data
+     // The style is kept before it is reassigned, so the Hide bit can be put back if the data
      // range is not written.
      AxisStyle CStyle = Style2;
      // The default is the style mask used when nothing was stored. Only bits that differ from this

@@ -509,7 +509,7 @@ namespace SysaVo.ChartFX.UI{
 				case Base.AttributeCode.PointLabelFont:
 					return GlobalAttributes.m_fontLabel;
 				case Base.AttributeCode.Tag:
-					// ToolTip has no shared field, so it reads as an empty string and a write to
+					// Tag has no shared field, so it reads as an empty string and a write to
 					// it is ignored.
 					return string.Empty;
 				case Base.AttributeCode.PostBack:

@@ -124,7 +124,7 @@ namespace SysaVo.ChartFX
 				}
 			}
 
-			// Without Draw3D, every later projection uses the default View3D instance and the
+			// Without Chart3D, every later projection uses the default View3D instance and the
 			// rotated view is off. This holds even if a contour setup above turned it on.
 			if ((BaseAttributes.m_dwTypeMask & ChartType.Chart3D) == 0)
 			{
@@ -1919,7 +1919,7 @@ namespace SysaVo.ChartFX
 				case MarkerShape.Ellipse:
 					gx.FillEllipse(brush, nStartX, nStartY, d, d);
 					gx.DrawEllipse(pnBorderShadow, nStartX, nStartY, d, d);
-					// Jumping to Nothing just leaves the switch.
+					// Jumping to None just leaves the switch.
 					if (pnBorderShadow == pnBorderLight)
 						goto case MarkerShape.None;
 					else

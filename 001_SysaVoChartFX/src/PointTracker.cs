@@ -44,7 +44,7 @@ namespace SysaVo.ChartFX
             }
         }
         /// <summary>
-        /// Falls back to chart-wide values only for URL, Color and Post_Back; any other attribute
+        /// Falls back to chart-wide values only for URL, Color and PostBack; any other attribute
         /// absent from every set returns null.
         /// </summary>
         private object GetAttribute(SysaVo.ChartFX.Base.AttributeCode nAttr)

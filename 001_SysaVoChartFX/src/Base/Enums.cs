@@ -251,14 +251,16 @@ namespace SysaVo.ChartFX.Base
 	}
 
 	/// <summary>
-	/// The series of a high-low cluster, in the order the design data fills them.
+	/// The steps of a high-low cluster in series order: the painter walks from the top of the
+	/// body (High) to the higher (Close) and lower (Low) extreme and back to the bottom of the body
+	/// (Open); a three-series cluster takes its last series as Open.
 	/// </summary>
 	public enum OHLC
 	{
-		Low = 0,
-		Open = 1,
-		Close = 2,
-		High = 3,
+		High = 0,
+		Close = 1,
+		Low = 2,
+		Open = 3,
 	}
 
 	[Flags]

@@ -152,7 +152,7 @@ sealed class HiLow : IGalleryType {
    nIndexFirst = zData.GetDataIndex(nBaseSer,pm.m_nCurVal);
    nIndexMax = zData.GetDataIndex(1+nBaseSer,pm.m_nCurVal);
    nIndexMin = zData.GetDataIndex(2+nBaseSer,pm.m_nCurVal);
-   // HiLowOpen has only three series, so the index slots shift down by one. Position 2 is remapped
+   // HiLow has only three series, so the index slots shift down by one. Position 2 is remapped
    // to 3 so the switch below treats it as Open.
    if (pm.m_attributesThis.m_nGallery == Gallery.HiLow) {
     nIndex = nIndexMin;
@@ -299,7 +299,7 @@ sealed class HiLow : IGalleryType {
  }
 
  /// <summary>
- /// HiLowOpen uses three series per cluster; all other high-low galleries use four.
+ /// HiLow uses three series per cluster; all other high-low galleries use four.
  /// </summary>
  private int GetNumber(int nGallery) {
   if (nGallery == (int)Gallery.HiLow) {
