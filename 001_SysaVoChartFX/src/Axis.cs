@@ -24,7 +24,7 @@ namespace SysaVo.ChartFX
 
     void IPersistable.Serialize (bool bLoad, IPersistBase pb)
     {
-     // The style is kept before it is reassigned, so the Visible bit can be put back if the data
+     // The style is kept before it is reassigned, so the Hide bit can be put back if the data
      // range is not written.
      AxisStyle CStyle = Style2;
      // The default is the style mask used when nothing was stored. Only bits that differ from this
@@ -35,17 +35,17 @@ namespace SysaVo.ChartFX
      // When flag 2 is set, AutoScale, Notify, Visible and ForceZero are each also handled as their
      // own named entry. This is done on the combined bits, and the result is written back to
      // Style2.
-     if ((pb.Flags & 2) != 0)
+     if (((int)pb.Flags & 2) != 0)
        {
         uint uS = (uint)Style2;
         uS = GraphicsUtil.SerializeFlag (pb, "AutoScale", uS, (uint)AxisStyle.AutoScale, true, true);
         uS = GraphicsUtil.SerializeFlag (pb, "Notify", uS, (uint)AxisStyle.Notify, false, true);
-        uS = GraphicsUtil.SerializeFlag (pb, "Visible", uS, (uint)AxisStyle.Visible, true, false);
+        uS = GraphicsUtil.SerializeFlag (pb, "Visible", uS, (uint)AxisStyle.Hide, true, false);
         uS = GraphicsUtil.SerializeFlag (pb, "ForceZero", uS, (uint)AxisStyle.ForceZero, true, true);
         Style2 = (AxisStyle)uS;
        }
 
-     FileMask fm = pb.FileMask;
+     FileMask fm = (FileMask)pb.FileMask;
 
      if ((fm & FileMask.DynamicValues) != 0)
        {
@@ -73,8 +73,8 @@ namespace SysaVo.ChartFX
 
      if ((fm & FileMask.Ticks) != 0)
        {
-        ValueLabels = (LabelList)pb.Serialize ("LabelList", ValueLabels, "LabelList", ObjFlags.ObjExist);
-        CustomLabels = (LabelList)pb.Serialize ("KeyList", CustomLabels, "LabelList", ObjFlags.ObjExist);
+        ValueLabels = (LabelList)pb.Serialize ("LabelList", ValueLabels, "LabelList", ObjFlags.Existing);
+        CustomLabels = (LabelList)pb.Serialize ("KeyList", CustomLabels, "LabelList", ObjFlags.Existing);
         // On save, both label lists are told whether this is an X axis driven by data values,
         // matching how the getters create them.
         if (!bLoad) { if (ValueLabels != null) ValueLabels.UsesDataValues = IsXAxisWithData(); if (CustomLabels != null) CustomLabels.UsesDataValues = IsXAxisWithData(); }
@@ -117,7 +117,7 @@ namespace SysaVo.ChartFX
         if (pb.FileVersion >= 7)
           {
            // On save with flag 2, a null array becomes empty so the entry is still written.
-           if (!bLoad && CustomSteps2 == null && (pb.Flags & 2) != 0) CustomSteps2 = new double[0];
+           if (!bLoad && CustomSteps2 == null && ((int)pb.Flags & 2) != 0) CustomSteps2 = new double[0];
            CustomSteps2 = (double[])pb.Serialize ("CustomSteps", CustomSteps2, string.Empty, ObjFlags.NonCollectible);
            // An empty array always ends as null, so callers only ever see null or a non-empty
            // array.
@@ -128,8 +128,8 @@ namespace SysaVo.ChartFX
        {
         // If the data range was not saved, the Visible bit goes back to its value from before this
         // call. The other style bits keep what the serializer returned.
-        Style2 &= (~AxisStyle.Visible);
-        Style2 |= (CStyle & AxisStyle.Visible);
+        Style2 &= (~AxisStyle.Hide);
+        Style2 |= (CStyle & AxisStyle.Hide);
        }
 
      if ((fm & FileMask.TitleInfo) != 0)
@@ -144,7 +144,7 @@ namespace SysaVo.ChartFX
      if ((Style2 & AxisStyle.Notify) != 0)
        {
         AxisLabelEventArgs gl = new AxisLabelEventArgs (this, sLabel);
-        Scale.aca.OnGetAxisLabel (gl);
+        Scale.OwnerChart.OnGetAxisLabel (gl);
         // The label is replaced only if a handler assigned one. An empty assigned string still
         // replaces it.
         if (gl.LabelAssigned) sLabel = gl.label;
@@ -156,7 +156,7 @@ namespace SysaVo.ChartFX
      if ((Style2 & AxisStyle.Notify) != 0)
        {
         PointLabelEventArgs gl = new PointLabelEventArgs (sLabel, nSeries, nPoint, this);
-        Scale.aca.OnGetPointLabel (gl);
+        Scale.OwnerChart.OnGetPointLabel (gl);
         if (gl.LabelAssigned) sLabel = gl.label;
        // Returning false tells the caller the handler took care of this point label itself.
        if (gl.handled) return false;
@@ -176,7 +176,7 @@ namespace SysaVo.ChartFX
     {if (bOn) Style2 |= uS; else Style2 &= ~uS;
      // The change is only announced when bNotify is true. AutoScale and ForceZero pass false, so
      // setting them triggers no update from here.
-     if (bNotify) Scale.J2 (SetPropFlag.Axis);}
+     if (bNotify) Scale.ApplyProperties (SetPropFlag.Axis);}
 
    // Properties --------------------------------------------------
 
@@ -209,7 +209,7 @@ namespace SysaVo.ChartFX
     {
     get {return UnitDivisor;}
     // Any pending flags are sent together with the axis and scale flags.
-    set {UnitDivisor = value; Scale.J2 (PendingFlags | SetPropFlag.Axis | SetPropFlag.AxisScale);}
+    set {UnitDivisor = value; Scale.ApplyProperties (PendingFlags | SetPropFlag.Axis | SetPropFlag.AxisScale);}
     }
 
    /// <summary>
@@ -232,7 +232,7 @@ namespace SysaVo.ChartFX
    [NotifyParentProperty (true)]
    [DefaultValue (0.0)]
    public double Step
-    {get {return (Step2 > 0.0) ? Step2 : 0.0;} set {Step2 = value; Scale.J2 (SetPropFlag.AxisScale | SetPropFlag.Axis);}}
+    {get {return (Step2 > 0.0) ? Step2 : 0.0;} set {Step2 = value; Scale.ApplyProperties (SetPropFlag.AxisScale | SetPropFlag.Axis);}}
 
    /// <summary>
    /// Returns or sets the step between minor gridlines,
@@ -242,7 +242,7 @@ namespace SysaVo.ChartFX
    [EldevexDescription ("Axis.MinorStep")]
    [DefaultValue (0.0)]
    public double MinorStep
-    {get {return (MinorStep2 > 0.0) ? MinorStep2 : 0.0;} set {MinorStep2 = value; Scale.J2 (SetPropFlag.AxisScale | SetPropFlag.Axis);}}
+    {get {return (MinorStep2 > 0.0) ? MinorStep2 : 0.0;} set {MinorStep2 = value; Scale.ApplyProperties (SetPropFlag.AxisScale | SetPropFlag.Axis);}}
 
    /// <summary>
    /// If 0, normal axis, if > 0, then log scale, base is LogBase.
@@ -254,14 +254,14 @@ namespace SysaVo.ChartFX
    public double LogBase
     {get {return LogBase2;}
     // Changing the log base also requires the minor scale to be rebuilt.
-    set {LogBase2 = value; Scale.J2 (PendingFlags | SetPropFlag.Axis | SetPropFlag.AxisScale | SetPropFlag.AxisMinorScale);}}
+    set {LogBase2 = value; Scale.ApplyProperties (PendingFlags | SetPropFlag.Axis | SetPropFlag.AxisScale | SetPropFlag.AxisMinorScale);}}
 
    /// <summary>
    /// Returns or sets the font for labels.
    /// </summary>
    [EldevexDescription ("Axis.Font")]
    public System.Drawing.Font Font
-    {get {return ahp;} set {CustomFont = value; Scale.J2 (PendingFlags | SetPropFlag.Axis);}}
+    {get {return MyFont;} set {CustomFont = value; Scale.ApplyProperties (PendingFlags | SetPropFlag.Axis);}}
 
    /// <summary>
    /// Returns or sets type of axis and other styles. On normal axis only.
@@ -281,7 +281,7 @@ namespace SysaVo.ChartFX
    public AxisStyle Style
     {
     get {return Style2;}
-    set {Style2 = value; Scale.J2 (PendingFlags | SetPropFlag.Axis | SetPropFlag.AxisScale | SetPropFlag.Perimeter | SetPropFlag.Markers);}
+    set {Style2 = value; Scale.ApplyProperties (PendingFlags | SetPropFlag.Axis | SetPropFlag.AxisScale | SetPropFlag.Perimeter | SetPropFlag.Markers);}
     }
 
    /// <summary>
@@ -291,7 +291,7 @@ namespace SysaVo.ChartFX
    [NotifyParentProperty (true)]
    [DefaultValue (TickMark.Inside)]
    public TickMark TickMark
-    {get {return MajorTickMark;} set {MajorTickMark = value; Scale.J2 (SetPropFlag.Axis);}}
+    {get {return MajorTickMark;} set {MajorTickMark = value; Scale.ApplyProperties (SetPropFlag.Axis);}}
 
    /// <summary>
    /// Returns or sets resolution of the axis, which can be inferred from TimeScale and ValueFormat, or
@@ -300,7 +300,7 @@ namespace SysaVo.ChartFX
    [Browsable (false)]
    [DesignerSerializationVisibility (DesignerSerializationVisibility.Hidden)]
    public double PixPerUnit
-    {get {return PixelSpacing;} set {PixelSpacing = value; Scale.J2 (SetPropFlag.AxisScale | SetPropFlag.Axis);}}
+    {get {return PixelSpacing;} set {PixelSpacing = value; Scale.ApplyProperties (SetPropFlag.AxisScale | SetPropFlag.Axis);}}
 
    /// <summary>
    /// Sets span of axis. Normally, you leave it at 0. On numeric axis, if non-zero,
@@ -315,7 +315,7 @@ namespace SysaVo.ChartFX
    [NotifyParentProperty (true)]
    [DefaultValue (1.0)]
    public double LabelValue
-    {get {return LabelStep;} set {LabelStep = value; Scale.J2 (SetPropFlag.Axis);}}
+    {get {return LabelStep;} set {LabelStep = value; Scale.ApplyProperties (SetPropFlag.Axis);}}
 
    /// <summary>
    /// <para>
@@ -388,7 +388,7 @@ namespace SysaVo.ChartFX
    [DefaultValue (TickMark.Outside)]
    [NotifyParentProperty (true)]
    public TickMark MinorTickMark
-    {get {return MinorTickMark2;} set {MinorTickMark2 = value; Scale.J2 (SetPropFlag.Axis);}}
+    {get {return MinorTickMark2;} set {MinorTickMark2 = value; Scale.ApplyProperties (SetPropFlag.Axis);}}
 
    /// <summary>
    /// Returns the Line object used to draw minor gridlines. On normal axis only.
@@ -420,7 +420,7 @@ namespace SysaVo.ChartFX
      {
       PaddingPixels = value;
       while (PaddingPixels < 0) PaddingPixels += 360;
-      Scale.J2 (PendingFlags | SetPropFlag.Axis | SetPropFlag.Perimeter | SetPropFlag.Markers);
+      Scale.ApplyProperties (PendingFlags | SetPropFlag.Axis | SetPropFlag.Perimeter | SetPropFlag.Markers);
      }
     }
 
@@ -431,7 +431,7 @@ namespace SysaVo.ChartFX
    [NotifyParentProperty (true)]
    [DefaultValue (false)]
    public bool MinorGridlines
-    {get {return MinorGridlinesEnabled;} set {MinorGridlinesEnabled = value; Scale.J2 (SetPropFlag.Axis);}}
+    {get {return MinorGridlinesEnabled;} set {MinorGridlinesEnabled = value; Scale.ApplyProperties (SetPropFlag.Axis);}}
 
    /// <summary>
    /// If <see langword="true"/>, scales the axis automatically. When set to <see langword="false"/>, <c>ScrollMin</c> and
@@ -461,7 +461,7 @@ namespace SysaVo.ChartFX
    [NotifyParentProperty (true)]
    [EldevexDescription ("Axis.FirstLabel")]
    public int FirstLabel
-    {get {return FirstLabelIndex;} set {FirstLabelIndex = value; Scale.J2 (SetPropFlag.Axis);}}
+    {get {return FirstLabelIndex;} set {FirstLabelIndex = value; Scale.ApplyProperties (SetPropFlag.Axis);}}
 
    /// <summary>
    /// If <see langword="true"/>, then, if Min and Max are both positive, 0.0 will be included.
@@ -489,7 +489,7 @@ namespace SysaVo.ChartFX
     set 
      {
       SetStyle (AxisStyle.Staggered, value, true); 
-      Scale.J2 (PendingFlags | SetPropFlag.Axis | SetPropFlag.AxisScale | SetPropFlag.Perimeter | SetPropFlag.Markers);
+      Scale.ApplyProperties (PendingFlags | SetPropFlag.Axis | SetPropFlag.AxisScale | SetPropFlag.Perimeter | SetPropFlag.Markers);
      }
     }
 
@@ -506,7 +506,7 @@ namespace SysaVo.ChartFX
     set 
      {
       SetStyle (AxisStyle.Interlaced, value, false); 
-      Scale.J2 (SetPropFlag.Axis | SetPropFlag.Perimeter | SetPropFlag.Markers);
+      Scale.ApplyProperties (SetPropFlag.Axis | SetPropFlag.Perimeter | SetPropFlag.Markers);
      }
     }
 
@@ -531,8 +531,8 @@ namespace SysaVo.ChartFX
       if (DataMin != double.MaxValue && ((value && DataMin < DataMax) || (!value && DataMin > DataMax))) SwapMinMaxPairs();
       SetStyle (AxisStyle.Inverted, value, true);
       // Inverting changes the whole chart layout, not just this axis.
-      Scale.aca.D6 (SetPropFlag.Chart | SetPropFlag.ChartGallery | SetPropFlag.ChartLayout | SetPropFlag.ChartSize);
-      if (Scale.aca.ahr) Scale.aca.ot.FR (AnchorSide.This);
+      Scale.OwnerChart.SetPropChanged (SetPropFlag.Chart | SetPropFlag.ChartGallery | SetPropFlag.ChartLayout | SetPropFlag.ChartSize);
+      if (Scale.OwnerChart.ahr) Scale.OwnerChart.dataStore.RequestRefresh (AnchorSide.This);
      }
     }
 
@@ -567,7 +567,7 @@ namespace SysaVo.ChartFX
       // axis.
       if (AxisTitle != null) ConfigureTitle();
       UpdateSetPropFlags (true);
-      Scale.J2 (SetPropFlag.Axis | u1 | PendingFlags);
+      Scale.ApplyProperties (SetPropFlag.Axis | u1 | PendingFlags);
      }
     }
 
@@ -578,7 +578,7 @@ namespace SysaVo.ChartFX
    [DesignerSerializationVisibility (DesignerSerializationVisibility.Hidden)]
    [Browsable (false)]
    public int Separation
-    {get {return LayoutIndex;} set {LayoutIndex = value; Scale.J2 (PendingFlags | SetPropFlag.Axis);}}
+    {get {return LayoutIndex;} set {LayoutIndex = value; Scale.ApplyProperties (PendingFlags | SetPropFlag.Axis);}}
 
    /// <summary>
    /// Returns the Line object used to draw axis line. On normal axis only.
@@ -604,7 +604,7 @@ namespace SysaVo.ChartFX
    [DesignerSerializationVisibility (DesignerSerializationVisibility.Hidden)]
    [Browsable (false)]
    public bool YAxis
-    {get {return IsYAxis;} set {IsYAxis = value; Scale.J2 (SetPropFlag.Chart | SetPropFlag.ChartGallery | SetPropFlag.ChartLayout | SetPropFlag.ChartSize | SetPropFlag.Axis);}}
+    {get {return IsYAxis;} set {IsYAxis = value; Scale.ApplyProperties (SetPropFlag.Chart | SetPropFlag.ChartGallery | SetPropFlag.ChartLayout | SetPropFlag.ChartSize | SetPropFlag.Axis);}}
 
    /// <summary>
    /// Returns or sets the current axis scroll position.
@@ -625,7 +625,7 @@ namespace SysaVo.ChartFX
       // Scrolling here is not clamped. ScrollToPosition is the clamped path used by the UI.
       FirstTickIndex = value; 
       UpdateViewRange(); 
-      Scale.J2 (SetPropFlag.Axis);
+      Scale.ApplyProperties (SetPropFlag.Axis);
      }
     }
 
@@ -654,7 +654,7 @@ namespace SysaVo.ChartFX
    public double[] CustomSteps
     {
     get {return CustomSteps2;}
-    set {CustomSteps2 = value; Scale.J2 (SetPropFlag.Axis);}
+    set {CustomSteps2 = value; Scale.ApplyProperties (SetPropFlag.Axis);}
     }
 
    [EditorBrowsable (EditorBrowsableState.Never)]
@@ -700,7 +700,7 @@ namespace SysaVo.ChartFX
     {
      // On an X axis driven by data, the scale is refreshed first so the clamping below uses
      // current limits.
-     if (IsXAxisWithData()) Scale.IU();
+     if (IsXAxisWithData()) Scale.ComputeAxisBounds();
 
      // On a category X axis, each point occupies ±0.5 around its index. A request for 2..5 becomes
      // 1.5..5.5.
@@ -729,7 +729,7 @@ namespace SysaVo.ChartFX
      UseFixedRange = true; AlignScrollRange(); SetPropFlag zf = SetPropFlag.Axis | SetPropFlag.AxisScale | SetPropFlag.AxisMinorScale |
       SetPropFlag.AxisLabels | SetPropFlag.AxisView | SetPropFlag.ScrollBar;
      if (IsXAxisWithData()) zf |= SetPropFlag.ChartData;
-     Scale.J2 (zf);
+     Scale.ApplyProperties (zf);
     }
 
    /// <summary>
@@ -761,7 +761,7 @@ namespace SysaVo.ChartFX
      SetPropFlag zf = SetPropFlag.Axis | SetPropFlag.AxisScale | SetPropFlag.AxisMinorScale |
       SetPropFlag.AxisLabels | SetPropFlag.AxisView | SetPropFlag.ScrollBar;
      if (IsXAxisWithData()) zf |= SetPropFlag.ChartData;
-     Scale.J2 (zf);
+     Scale.ApplyProperties (zf);
     }
 
    //#.6 UI/MOUSE CODE --------------------------------------------
@@ -774,7 +774,7 @@ namespace SysaVo.ChartFX
      if (nPos != FirstTickIndex)
        {
         FirstTickIndex = nPos; UpdateViewRange (); AxisEventArgs zp = new AxisEventArgs (this);
-        Scale.aca.OnUserScroll (zp); Scale.J2 (SetPropFlag.Axis);
+        Scale.OwnerChart.OnUserScroll (zp); Scale.ApplyProperties (SetPropFlag.Axis);
        }
     }
 
@@ -785,7 +785,7 @@ namespace SysaVo.ChartFX
         case UIString.PropSheetTitle:
          // The title text is preferred. The localized axis name is used only when there is no
          // title.
-         if (AxisTitle != null) return AxisTitle.TextValue; return Scale.aca.DO (IsYAxis ? "YAxis" : "XAxis");
+         if (AxisTitle != null) return AxisTitle.TextValue; return Scale.OwnerChart.ResourceString (IsYAxis ? "YAxis" : "XAxis");
         case UIString.PropSheetDescription:
          if (AxisTitle != null) return AxisTitle.UrlValue; return null;
         default:
@@ -808,14 +808,14 @@ namespace SysaVo.ChartFX
         case CommandID.Offset: Staggered = !Staggered; break;
         case CommandID.Font: Font = GraphicsUtil.ShowFontDialog (Font); break;
         // nID2 indexes the command's color table.
-        case CommandID.TextColor: TextColor = Scale.aca.pi.aia[ns.nID2]; break;
-        case CommandID.ShowForm: PropertyFrame.kt (Scale.aca.qp, Scale.aca, this, Scale.aca.DM ("UI.PropertyFrame", typeof (ab)), 2); break;
+        case CommandID.TextColor: TextColor = Scale.OwnerChart.ColorManager.Colors[ns.nID2]; break;
+        case CommandID.ShowForm: PropertyFrame.kt (Scale.OwnerChart.PlotArea, Scale.OwnerChart, this, Scale.OwnerChart.GetResourceSet ("UI.PropertyFrame", typeof (ab)), 2); break;
        }
     }
 
    int IUIObject.GetCommandMenu (object oSource, int x, int y)
     {
-     ICommandBar cy = Scale.aca.Commands;
+     ICommandBar cy = Scale.OwnerChart.Commands;
      // The check marks are refreshed from the current state every time the menu is built.
      cy.GetCommandFromPos (86).Checked = Gridlines;
      cy.GetCommandFromPos (91).Checked = Staggered;
@@ -834,7 +834,7 @@ namespace SysaVo.ChartFX
     {
      // The drag direction follows the axis orientation, so only movement along the axis scrolls
      // it.
-     StripePainter.LY (x, y);
+     StripePainter.OnMouseDown (x, y);
      return IsHorizontal() ? UITrackDirection.Horizontal : UITrackDirection.Vertical;
     }
 
@@ -842,11 +842,11 @@ namespace SysaVo.ChartFX
    /// The axis scrolls only when the painter reports a new position. ScrollToPosition then clamps
    /// it.
    /// </summary>
-   void IUIObjectTrack.MouseTracking (int x, int y) {if (StripePainter.LZ (x, y)) ScrollToPosition (StripePainter.ags);}
+   void IUIObjectTrack.MouseTracking (int x, int y) {if (StripePainter.UpdateValueFromMouse (x, y)) ScrollToPosition (StripePainter.Value);}
    /// <summary>
    /// Tracking is cleared when the drag ends, so hit-testing returns to Frame.
    /// </summary>
-   void IUIObjectTrack.EndMouseTrack (int x, int y) {StripePainter.M0(); isTracking = false;}
+   void IUIObjectTrack.EndMouseTrack (int x, int y) {StripePainter.EndDrag(); isTracking = false;}
 
    //#.7 GLOBAL MEMBER DATA ---------------------------------------
 

@@ -121,11 +121,11 @@ namespace SysaVo.ChartFX {
 			GraphicsUtil.SetDisplayInfoRecursive(MinorGridLine,Scale);
 			GraphicsUtil.SetDisplayInfoRecursive(AxisLine,Scale);
 			if (GridLine!=null)
-				GridLine.colorSlot=ElementColor.ElementOnly;
+				GridLine.colorSlot=ElementColor.Axis;
 			if (MinorGridLine!=null)
-				MinorGridLine.colorSlot=ElementColor.ElementOnly;
+				MinorGridLine.colorSlot=ElementColor.Axis;
 			if (AxisLine!=null)
-				AxisLine.colorSlot=ElementColor.ElementOnly;
+				AxisLine.colorSlot=ElementColor.Axis;
 			UpdateSetPropFlags(false);
 		}
 
@@ -191,7 +191,7 @@ namespace SysaVo.ChartFX {
 		}
 
 		internal Line CreateLine() {
-			return new Line(Scale,ElementColor.ElementOnly);
+			return new Line(Scale,ElementColor.Axis);
 		}
 
 		internal LineInfo GetLineInfo(Line pLine) {
@@ -235,7 +235,7 @@ namespace SysaVo.ChartFX {
 						flLog10=Math.Pow(10,nDecimals);
 					}
 					if (!bNumeric)
-						flLog10=(nType==AxisFormat.Date || nType==AxisFormat.LongDate) ? 1.0 : 1000000.0;
+						flLog10=(nType==AxisFormat.ShortDate || nType==AxisFormat.LongDate) ? 1.0 : 1000000.0;
 
 					int nCount;
 					double flValue,flSpacing;
@@ -440,7 +440,7 @@ namespace SysaVo.ChartFX {
 			get {
 				if (CustomFont!=null)
 					return CustomFont;
-				return Scale.OwnerChart.qs;
+				return Scale.OwnerChart.Font;
 			}
 		}
 
@@ -533,11 +533,11 @@ namespace SysaVo.ChartFX {
 			// The pending flags name the chart side this axis is on. Inverted means the near
 			// position has been flipped to the other side.
 			if (bInverted)
-				PendingFlags=bHorz ? SetPropFlag.eBottomAxis : SetPropFlag.eLeftAxis;
+				PendingFlags=bHorz ? SetPropFlag.LPROP_MARGIN_BOTTOM : SetPropFlag.LPROP_MARGIN_LEFT;
 			else
-				PendingFlags=bHorz ? SetPropFlag.eTopAxis : SetPropFlag.eRightAxis;
+				PendingFlags=bHorz ? SetPropFlag.LPROP_MARGIN_TOP : SetPropFlag.LPROP_MARGIN_RIGHT;
 			if (b)
-				Scale.OwnerChart.qg.CS();
+				Scale.OwnerChart.Axis.UpdateScaleFlags();
 		}
 
 		internal void NotifyScaleChanged(bool b) {
@@ -552,7 +552,7 @@ namespace SysaVo.ChartFX {
 		internal void ApplyAutoRange() {
 			if ((Style2&AxisStyle.AutoScale)==0)
 				return;
-			if (DefaultFormat.FormatType>=AxisFormat.Date || DataMin==double.MaxValue)
+			if (DefaultFormat.FormatType>=AxisFormat.ShortDate || DataMin==double.MaxValue)
 				return;
 
 			double dTemp;
@@ -654,7 +654,7 @@ namespace SysaVo.ChartFX {
 				bool bXData=IsXAxisWithData();
 
 				if (nCount2==0) {
-					if (bXData && (!Scale.IsChartType(ChartType.XValues) || Scale.IsChartType(ChartType.ForceLabels)) || !bXData)
+					if (bXData && (!Scale.IsChartType(ChartType.Scatter) || Scale.IsChartType(ChartType.ForceLabels)) || !bXData)
 						pList=ValueLabels;
 				}
 			}
@@ -688,7 +688,7 @@ namespace SysaVo.ChartFX {
 		internal Size MeasureLabels(IGraphicsEx gr,Font font,bool bAlternate) {
 			Size sz=new Size(),sz1;
 
-			GlobalAttributes attr=Scale.OwnerChart.qh;
+			GlobalAttributes attr=Scale.OwnerChart.Attributes;
 			// A gallery extension may supply the label size itself and skip the measuring below.
 			if (attr.m_pGalleryTypeEx!=null && attr.m_pGalleryTypeEx.GetAxisLabelSize(attr.m_nGalleryIndex,this,gr,ref sz))
 				return sz;
@@ -696,7 +696,7 @@ namespace SysaVo.ChartFX {
 			ValueFormat pVal=GetFormat(bAlternate);
 			// Numeric labels are measured at both ends of the range, and the larger width and
 			// height are kept.
-			if (pVal.FormatType<AxisFormat.Date) {
+			if (pVal.FormatType<AxisFormat.ShortDate) {
 				// double values
 				sz=MeasureValueLabel(gr,font,ScaleMax,DataMax,pVal);
 				sz1=MeasureValueLabel(gr,font,ScaleMin,DataMin,pVal);
@@ -915,13 +915,13 @@ namespace SysaVo.ChartFX {
 			// Far puts the axis on the opposite side. A visible crossing axis that is reversed
 			// flips it again.
 			bool b=Position2==AxisPosition.Far;
-			pAxis=IsYAxis ? Scale.OwnerChart.qf : Scale.OwnerChart.qe;
+			pAxis=IsYAxis ? Scale.OwnerChart.AxisX : Scale.OwnerChart.AxisY;
 			if ((pAxis.Style2&AxisStyle.Hide)==0 && pAxis.ScaleMin>pAxis.ScaleMax)
 				b=!b;
 			return b;
 		}
 
-		internal BorderFlags PaintTicks(PointMarkPainter b,IGraphicsEx g,Rectangle[] rcs,ref SetPropFlag dwFlags,BorderFlags dFlags) {
+		internal BorderFlags PaintTicks(PaintMarkPainter b,IGraphicsEx g,Rectangle[] rcs,ref SetPropFlag dwFlags,BorderFlags dFlags) {
 			double flHalf=0;
 			Pen pen=null;
 			int nCustomIndex=0;
@@ -1032,10 +1032,10 @@ namespace SysaVo.ChartFX {
 			} else
 				bStaggered=bStaggered && (!b.m_b3DViewVal || !bHorz);
 
-			dtLeft=DT.eLeft;
-			dtRight=DT.eRight;
-			dtTop=DT.eTop;
-			dtBottom=DT.eBottom;
+			dtLeft=DT.Left;
+			dtRight=DT.Right;
+			dtTop=DT.Top;
+			dtBottom=DT.Bottom;
 
 			bool bUpper,bVertical;
 			if (nTextAngle!=0) {
@@ -1045,21 +1045,21 @@ namespace SysaVo.ChartFX {
 				bUpper=nTextAngle<=1800;
 				bVertical=nTextAngle==900 || nTextAngle==2700;
 				bFlat=false;
-				dtBottom=DT.eVCenter;
-				dtTop=DT.eVCenter;
+				dtBottom=DT.VCenter;
+				dtTop=DT.VCenter;
 				if (!bUpper) {
 					if (bHorz) {
-						dtRight=DT.eLeft;
-						dtLeft=DT.eRight;
+						dtRight=DT.Left;
+						dtLeft=DT.Right;
 					}
 				}
 				if (bVertical && !bHorz)
-					dtRight=DT.eCenter;
+					dtRight=DT.HCenter;
 			}
 
 			// The near-edge flags allow ticks right at the plot edges. They are set when there are
 			// no axes, or when another axis has already drawn on that side.
-			bNearEdge=chart.pj==AxesStyle.None || b3D && chart.pj==AxesStyle.Math;
+			bNearEdge=chart.AxesStyle==AxesStyle.None || b3D && chart.AxesStyle==AxesStyle.Math;
 			if (bHorz) {
 				dtFormat|=bNear ? dtBottom : dtTop;
 				if (!bFlat) {
@@ -1070,30 +1070,30 @@ namespace SysaVo.ChartFX {
 						dtFormat|=dtRight;
 					else
 						dtFormat|=dtLeft;
-					dtFormat|=DT.eSingleLine;
+					dtFormat|=DT.SingleLine;
 				} else
-					dtFormat|=DT.eCenter;
+					dtFormat|=DT.HCenter;
 				if (bNear) {
-					if ((dwFlags&SetPropFlag.eBottomAxis)!=0)
+					if ((dwFlags&SetPropFlag.LPROP_MARGIN_BOTTOM)!=0)
 						bNearEdge=true;
-				} else if ((dwFlags&SetPropFlag.eTopAxis)!=0)
+				} else if ((dwFlags&SetPropFlag.LPROP_MARGIN_TOP)!=0)
 					bNearEdge=true;
 				yPos=info.Right;
 				nOffsetY=info.Left;
 			} else {
 				if (nTextAngle!=0)
-					dtFormat|=DT.eVCenter|(bNear ? dtLeft : dtRight);
+					dtFormat|=DT.VCenter|(bNear ? dtLeft : dtRight);
 				else
-					dtFormat|=DT.eVCenter|dtRight;
+					dtFormat|=DT.VCenter|dtRight;
 				if (bNear) {
-					if ((dwFlags&SetPropFlag.eLeftAxis)!=0)
+					if ((dwFlags&SetPropFlag.LPROP_MARGIN_LEFT)!=0)
 						bNearEdge=true;
-				} else if ((dwFlags&SetPropFlag.eRightAxis)!=0)
+				} else if ((dwFlags&SetPropFlag.LPROP_MARGIN_RIGHT)!=0)
 					bNearEdge=true;
 				xPos=info.Right;
 				nOffsetX=info.Left;
 			}
-			bFarEdge=bNearEdge || chart.pj==AxesStyle.Math;
+			bFarEdge=bNearEdge || chart.AxesStyle==AxesStyle.Math;
 
 			AxisFormat nFormat=DefaultFormat.FormatType;
 			pLabels=BarMeasure(b.m_gx,false,out szLabel,out nLabelCount);
@@ -1106,36 +1106,36 @@ namespace SysaVo.ChartFX {
 				szCell=new Size();
 				if (bHorz) {
 					szCell.Width=nCellSize;
-					szCell.Height=bNear ? chart.ov.top : chart.ov.bottom;
+					szCell.Height=bNear ? chart.offsets.top : chart.offsets.bottom;
 				} else {
 					szCell.Height=nCellSize;
-					szCell.Width=bNear ? chart.ov.right : chart.ov.left;
+					szCell.Width=bNear ? chart.offsets.right : chart.offsets.left;
 				}
 				GraphicsUtil.RotateSize(ref szCell,PaddingPixels);
 			} else
 				szCell=szLabel;
 
 			if ((Style2&AxisStyle.SingleLine)!=0 || nLabelCount==0 || bStaggered)
-				dtFormat|=DT.eSingleLine;
+				dtFormat|=DT.SingleLine;
 			else if (bFixedWidth)
-				dtFormat|=DT.eWordBreak;
+				dtFormat|=DT.WordBreak;
 			if (!bFixedWidth)
-				dtFormat|=DT.eNoClip;
+				dtFormat|=DT.NoClip;
 
-			bShiftRight=(dtFormat&DT.eRight)!=0 && (!bHorz && (bNear && Scale.m_zWall!=0 || !bNear && Scale.m_zWall==0));
+			bShiftRight=(dtFormat&DT.Right)!=0 && (!bHorz && (bNear && Scale.m_zWall!=0 || !bNear && Scale.m_zWall==0));
 			nSign=bNear ? -1 : 1;
 
 			// align text
 			rcTemplate=new Rectangle(0,0,szCell.Width,szCell.Height);
 			// The template rectangle puts the anchor point at the text alignment: bottom, middle
 			// or right of the cell.
-			if ((dtFormat&dtBottom)==dtBottom && (dtFormat&DT.eVCenter)==0 && (dtFormat&dtTop)==0)
+			if ((dtFormat&dtBottom)==dtBottom && (dtFormat&DT.VCenter)==0 && (dtFormat&dtTop)==0)
 				rcTemplate.Y=-szCell.Height;
-			else if ((dtFormat&DT.eVCenter)!=0)
+			else if ((dtFormat&DT.VCenter)!=0)
 				rcTemplate.Y=-szCell.Height/2+1;
-			if ((dtFormat&DT.eRight)!=0)
+			if ((dtFormat&DT.Right)!=0)
 				rcTemplate.X=-szCell.Width;
-			else if ((dtFormat&DT.eCenter)!=0)
+			else if ((dtFormat&DT.HCenter)!=0)
 				rcTemplate.X=-szCell.Width/2;
 
 			DrawText drawText=DrawText.FromDT(b.IsTypeEx(ChartTypeEx.BlackAndWhite) ? Color.Black : TextColor,dtFormat,nAngle,nTextAngle);
@@ -1153,13 +1153,13 @@ namespace SysaVo.ChartFX {
 			// the axis line
 			if (!bScrollBar) {
 				if (bHorz) {
-					if ((dwFlags&SetPropFlag.eBottomAxis)!=0 && bNear || (dwFlags&SetPropFlag.eTopAxis)!=0 && !bNear) {
-						pen=b.CreateLinePen(AxisLine,ElementColor.ElementOnly);
+					if ((dwFlags&SetPropFlag.LPROP_MARGIN_BOTTOM)!=0 && bNear || (dwFlags&SetPropFlag.LPROP_MARGIN_TOP)!=0 && !bNear) {
+						pen=b.CreateLinePen(AxisLine,ElementColor.Axis);
 						b.m_px3D.DrawLine(g,pen,rcs[info.Level].Left,info.Right,info.Index,rcs[info.Level].Right,info.Right,info.Index);
 						pen.Dispose();
 					}
-				} else if ((dwFlags&SetPropFlag.eLeftAxis)!=0 && bNear || (dwFlags&SetPropFlag.eRightAxis)!=0 && !bNear) {
-					pen=b.CreateLinePen(AxisLine,ElementColor.ElementOnly);
+				} else if ((dwFlags&SetPropFlag.LPROP_MARGIN_LEFT)!=0 && bNear || (dwFlags&SetPropFlag.LPROP_MARGIN_RIGHT)!=0 && !bNear) {
+					pen=b.CreateLinePen(AxisLine,ElementColor.Axis);
 					b.m_px3D.DrawLine(g,pen,info.Right,rcs[info.Level].Top,info.Index,info.Right,rcs[info.Level].Bottom,info.Index);
 					pen.Dispose();
 				}
@@ -1208,7 +1208,7 @@ namespace SysaVo.ChartFX {
 					if (pen!=null)
 						pen.Dispose();
 				}
-				pen=b.CreateLinePen(line,ElementColor.ElementOnly);
+				pen=b.CreateLinePen(line,ElementColor.Axis);
 				// Smoothing is turned off for dashed 2D lines while they are drawn and restored
 				// afterwards, so the dashes stay sharp.
 				bDashed=!b3D && pen.DashStyle!=DashStyle.Solid;
@@ -1222,8 +1222,8 @@ namespace SysaVo.ChartFX {
 				nLastLabel=-1;
 				flLabelOffset=flDataOffset=0;
 				if (bXData) {
-					nDataOffset=chart.ot.DataOffset;
-					nLabelOffset=chart.ot.LabelOffset;
+					nDataOffset=chart.dataStore.DataOffset;
+					nLabelOffset=chart.dataStore.LabelOffset;
 					if (nDataOffset!=nLabelOffset && flStep!=0)
 						flLabelOffset=flDataOffset=nDataOffset-nLabelOffset-Math.Floor((nDataOffset-nLabelOffset)/flStep)*flStep;
 					flShift=flHalf;
@@ -1251,7 +1251,7 @@ namespace SysaVo.ChartFX {
 					nTickLength=Math.Abs(nTickLength);
 				flValue=bZeroStart ? 0 : flMin;
 
-				GlobalAttributes attr=chart.qh;
+				GlobalAttributes attr=chart.Attributes;
 				if (attr.m_pGalleryTypeEx!=null)
 					attr.m_pGalleryTypeEx.GetAxisStep(attr.m_nGalleryIndex,this,g,bMajor,ref flStep,ref flLabelOffset,ref flLabelValue,ref tag,ref sLabel);
 
@@ -1276,7 +1276,7 @@ namespace SysaVo.ChartFX {
 				}
 
 				// steps of whole months
-				bMonths=(nFormat==AxisFormat.Date || nFormat==AxisFormat.LongDate) && flStep!=0 && flStep/30==Math.Floor(flStep/30);
+				bMonths=(nFormat==AxisFormat.ShortDate || nFormat==AxisFormat.LongDate) && flStep!=0 && flStep/30==Math.Floor(flStep/30);
 				if (bMonths) {
 					flStep=flStep/30*31;
 					nMonthStep=(int)(flStep/31);
@@ -1464,20 +1464,20 @@ namespace SysaVo.ChartFX {
 				int nHeight=GetAxisThickness(szLabel.Height,ref info,bHorz);
 				if (bNear) {
 					rcs[info.Level].Height-=nHeight;
-					dwFlags|=SetPropFlag.eBottomAxis;
+					dwFlags|=SetPropFlag.LPROP_MARGIN_BOTTOM;
 				} else {
 					rcs[info.Level].Y+=nHeight;
 					rcs[info.Level].Height-=nHeight;
-					dwFlags|=SetPropFlag.eTopAxis;
+					dwFlags|=SetPropFlag.LPROP_MARGIN_TOP;
 				}
 			} else {
 				int nWidth=GetAxisThickness(szLabel.Width,ref info,bHorz);
 				if (bNear) {
 					rcs[info.Level].X+=nWidth;
 					rcs[info.Level].Width-=nWidth;
-					dwFlags|=SetPropFlag.eLeftAxis;
+					dwFlags|=SetPropFlag.LPROP_MARGIN_LEFT;
 				} else {
-					dwFlags|=SetPropFlag.eRightAxis;
+					dwFlags|=SetPropFlag.LPROP_MARGIN_RIGHT;
 					rcs[info.Level].Width-=nWidth;
 				}
 			}
@@ -1498,7 +1498,7 @@ namespace SysaVo.ChartFX {
 			return !Scale.m_bPrint && ((int)Scale.OwnerChart.oz&8)!=0 && TickCount!=0;
 		}
 
-		private void PaintScrollBar(PointMarkPainter b,IGraphicsEx g,ref Rectangle rc,int nPos)
+		private void PaintScrollBar(PaintMarkPainter b,IGraphicsEx g,ref Rectangle rc,int nPos)
 		{
 			bool bInverted=IsInverted();
 			Rectangle rcBar;
@@ -1514,13 +1514,13 @@ namespace SysaVo.ChartFX {
 
 			if (StripePainter==null)
 				StripePainter=new SliderTracker();
-			Color clr=AxisLine==null ? Scale.GetElementColor(ElementColor.ElementOnly,Color.Empty) : AxisLine.Color;
+			Color clr=AxisLine==null ? Scale.GetElementColor(ElementColor.Axis,Color.Empty) : AxisLine.Color;
 			// The thumb size is the visible share of the scale. For example, a view of 25 out of
 			// 100 gives 0.25.
-			StripePainter.M1(g,IsHorizontal(),!b.m_bDetecting,Scale.OwnerChart.InsideColor,clr,ref rcBar,(ViewMax-ViewMin)/(ScaleMax-ScaleMin),FirstTickIndex,TickCount);
+			StripePainter.Setup(g,IsHorizontal(),!b.m_bDetecting,Scale.OwnerChart.InsideColor,clr,ref rcBar,(ViewMax-ViewMin)/(ScaleMax-ScaleMin),FirstTickIndex,TickCount);
 		}
 
-		private void DrawVerticalTick3D(PointMarkPainter b,IGraphicsEx g,Pen pen,int yPos,int nLength,bool bGrid,int nAxisPos,bool bNear)
+		private void DrawVerticalTick3D(PaintMarkPainter b,IGraphicsEx g,Pen pen,int yPos,int nLength,bool bGrid,int nAxisPos,bool bNear)
 		{
 			if (bGrid)
 				Scale.ShowHorzLimit(b,g,pen,yPos,true);
@@ -1534,7 +1534,7 @@ namespace SysaVo.ChartFX {
 			b.m_px3D.DrawLine(g,pen,Scale.m_xWall,yPos,z,Scale.m_xWall+Scale.m_x3DSig*nLength,yPos,z);
 		}
 
-		private void DrawHorizontalTick3D(PointMarkPainter b,IGraphicsEx g,Pen pen,int xPos,int nLength,bool bGrid,int nAxisPos,bool bNear)
+		private void DrawHorizontalTick3D(PaintMarkPainter b,IGraphicsEx g,Pen pen,int xPos,int nLength,bool bGrid,int nAxisPos,bool bNear)
 		{
 			if (Scale.m_bFloor) {
 				if (bGrid)
@@ -1565,7 +1565,7 @@ namespace SysaVo.ChartFX {
 			return true;
 		}
 
-		internal void PaintTitle(PointMarkPainter b,IGraphicsEx g,Rectangle[] rcs,ref CellInfo info)
+		internal void PaintTitle(PaintMarkPainter b,IGraphicsEx g,Rectangle[] rcs,ref CellInfo info)
 		{
 			if (AxisTitle == null)
 				return;
@@ -1657,8 +1657,8 @@ namespace SysaVo.ChartFX {
 					Style2|=AxisStyle.AutoScale;
 				}
 				if (Scale.OwnerChart.ahr)
-					Scale.OwnerChart.ot.RequestRefresh(AnchorSide.Range);
-				AxisBase pAxis=IsYAxis ? Scale.OwnerChart.qf : Scale.OwnerChart.qe;
+					Scale.OwnerChart.dataStore.RequestRefresh(AnchorSide.Range);
+				AxisBase pAxis=IsYAxis ? Scale.OwnerChart.AxisX : Scale.OwnerChart.AxisY;
 				pAxis.UpdateSetPropFlags(false);
 				Scale.ApplyProperties(PendingFlags | pAxis.PendingFlags | SetPropFlag.eInterval | SetPropFlag.eLegendVal);
 			}
@@ -1689,8 +1689,8 @@ namespace SysaVo.ChartFX {
 					Style2|=AxisStyle.AutoScale;
 				}
 				if (Scale.OwnerChart.ahr)
-					Scale.OwnerChart.ot.RequestRefresh(AnchorSide.Range);
-				AxisBase pAxis=IsYAxis ? Scale.OwnerChart.qf : Scale.OwnerChart.qe;
+					Scale.OwnerChart.dataStore.RequestRefresh(AnchorSide.Range);
+				AxisBase pAxis=IsYAxis ? Scale.OwnerChart.AxisX : Scale.OwnerChart.AxisY;
 				pAxis.UpdateSetPropFlags(false);
 				Scale.ApplyProperties(PendingFlags | pAxis.PendingFlags | SetPropFlag.eInterval | SetPropFlag.eLegendVal);
 			}

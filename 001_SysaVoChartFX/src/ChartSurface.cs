@@ -50,7 +50,7 @@ namespace SysaVo.ChartFX
 		public ChartSurface(Chart chart)
 		{
 			this.OwnerChart = chart;
-			this.Scale = this.OwnerChart.qb;
+			this.Scale = this.OwnerChart.Scale;
 			this.Tooltips = new ToolTipHelper(this);
 			// Tips stay up for 30 seconds.
 			this.Tooltips.toolTip.AutoPopDelay = 30000;
@@ -105,7 +105,7 @@ namespace SysaVo.ChartFX
 
 			IGraphicsEx gx   = new GraphicsEx(e.Graphics);
 
-			PaintBar nBar    = OwnerChart.qz.fe (gx,ref rcClient,PaintBar.barsAll);
+			PaintBar nBar    = OwnerChart.qz.PaintFrame (gx,ref rcClient,PaintBar.barsAll);
 
 			Scale.UpdateLayout (gx,false,ref rcClient,0);
 
@@ -113,7 +113,7 @@ namespace SysaVo.ChartFX
 
 			if (overlay != null)
 			{
-				OwnerChart.qb.DrawWatermark (gx, 0.4f);
+				OwnerChart.Scale.DrawWatermark (gx, 0.4f);
 				overlay.GD (e.Graphics);				
 			}
 		}
@@ -162,11 +162,11 @@ namespace SysaVo.ChartFX
 			SetStyle (nStyle,bAdd);
 		}
 
-		IUIObject HitTestPoints(PointMarkPainter b,bool bTrack ,int xPos,int yPos)
+		IUIObject HitTestPoints(PaintMarkPainter b,bool bTrack ,int xPos,int yPos)
 		{
 			if (!bTrack)
 				return this;
-			int nMaxType = this.OwnerChart.ot.ui;
+			int nMaxType = this.OwnerChart.dataStore.SeriesCount;
 			
 			int TimeX ;
 			int WidthY ;
@@ -186,7 +186,7 @@ namespace SysaVo.ChartFX
 			// a grid of nSerCount columns. The cell under the cursor selects the series. With
 			// depth 5 and 2 columns there are 3 rows, and a point in row 1, column 0 is cell 2.
 			if  ((this.Scale.m_nDepth > 1)
-				&& (((this.Scale.m_dwTypeProp & GalleryProp.block) != 0)
+				&& (((this.Scale.m_dwTypeProp & GalleryProp.blocks) != 0)
 				|| (b.IsMulti(MultiFlag.series))))
 			{
 				// chart dims
@@ -207,9 +207,9 @@ namespace SysaVo.ChartFX
 					// many series as the series type requires, so multi-series types use one cell.
 					while (nSerIdx < nMaxType)
 					{
-						sa = OwnerChart.DB (b,nSerIdx,MultiFlag.series);
+						sa = OwnerChart.GetSerie (b,nSerIdx,MultiFlag.series);
 
-						if ((sa.TypeMask & DataProp.DirectionY) == 0)
+						if ((sa.TypeMask & ChartType.DirectionY) == 0)
 						{
 							if (nFound >= nSeriesAtPosY)
 								break;
@@ -268,19 +268,19 @@ namespace SysaVo.ChartFX
 			{
 				PointTracker ht = new PointTracker (OwnerChart,b.m_nCurSer,b.m_nCurVal);
 				// The printing flag picks chValueObject, otherwise chValueObjectOutside.
-				ht.hitType = ((b.m_flags & PaintFlags.printing) == 0 ? HitType.chValueObjectOutside : HitType.chValueObject);
+				ht.hitType = ((b.m_flags & PaintMarkFlags.Printing) == 0 ? HitType.chValueObjectOutside : HitType.chValueObject);
 				return ht;				
 			}
 			
 			return this;
 		}
 		
-		IUIObject HitTestRectangles(PointMarkPainter b,int da,int de)
+		IUIObject HitTestRectangles(PaintMarkPainter b,int da,int de)
 		{
 			return this;
 		}
 		
-		internal bool ComputeMarkerRect (PointMarkPainter b,Point pt,bool fSignifUsed,out Rectangle dr,bool bAxis)
+		internal bool ComputeMarkerRect (PaintMarkPainter b,Point pt,bool fSignifUsed,out Rectangle dr,bool bAxis)
 		{
 			RECT iRect =new RECT();
 	
@@ -306,7 +306,7 @@ namespace SysaVo.ChartFX
 			if ((b.m_dwTypeProp&GalleryProp.marksBetweenAxes) != 0 && (b.m_dwTypeProp&GalleryProp.lastvalveXmark) == 0) 
 				xyIndex -= Scale.m_iXsig * Scale.m_xyDist/2;
 
-			if (b.IsType (ChartType.blocks))
+			if (b.IsType (ChartType.Chart3D))
 			{
 				int nPoints = 8;
 				Point3D [] point3d = new Point3D[8];
@@ -432,14 +432,14 @@ namespace SysaVo.ChartFX
 			}
 		}
 
-		IUIObject HitTestChartObjects (PointMarkPainter b,IGraphicsEx gx,bool bOnlyVisibles,bool bCnnglix)
+		IUIObject HitTestChartObjects (PaintMarkPainter b,IGraphicsEx gx,bool bOnlyVisibles,bool bCnnglix)
 		{
 			Rectangle[] arcl = Scale.GetChartRects ();
 			IUIObject co;
 
 			if (bCnnglix && !b.IsTypeEx (ChartTypeEx.scatter))
 			{
-				co = OwnerChart.qg.CU (b,gx,arcl,-1,-1);
+				co = OwnerChart.Axis.HitTestAxes (b,gx,arcl,-1,-1);
 
 				if (co != null)
 					return co;
@@ -448,22 +448,22 @@ namespace SysaVo.ChartFX
 				{
 					if (OwnerChart.ql != null)
 					{
-						co = OwnerChart.ql.JX (b,gx);
+						co = OwnerChart.ql.HitTestStripes (b,gx);
 						if (co != null)
 							return co;
 					}
 					if (OwnerChart.qm != null)
 					{
-						co = OwnerChart.qm.F3 (b,gx,true);
+						co = OwnerChart.qm.HitTestAll (b,gx,true);
 						if (co != null)
 							return co;
 					}
 				}
 			}
 
-			if (!bOnlyVisibles && OwnerChart.qn != null)
+			if (!bOnlyVisibles && OwnerChart.legend != null)
 			{
-				co = OwnerChart.qn.K8 (b,gx,arcl);
+				co = OwnerChart.legend.HitTestTitle (b,gx,arcl);
 				if (co != null)
 					return co;
 			}
@@ -471,7 +471,7 @@ namespace SysaVo.ChartFX
 			return null;
 		}
 
-		IUIObject HitTestExtraObjects(PointMarkPainter b,IGraphicsEx gx,bool bOnlyVisibles,bool bCnnglix)
+		IUIObject HitTestExtraObjects(PaintMarkPainter b,IGraphicsEx gx,bool bOnlyVisibles,bool bCnnglix)
 		{
 			if (bOnlyVisibles)
 			{
@@ -479,7 +479,7 @@ namespace SysaVo.ChartFX
 				{
 					IUIObject co;
 
-					co = OwnerChart.qm.F3 (b,gx,false);
+					co = OwnerChart.qm.HitTestAll (b,gx,false);
 
 					if (co != null)
 						return co;
@@ -491,7 +491,7 @@ namespace SysaVo.ChartFX
 
 		internal IUIObject GetObjectAt(int px,int py)
 		{
-			this.CurrentHitType = HitType.chNone;
+			this.CurrentHitType = HitType.None;
 
 			// While the chart is suspended, no hit testing is done and the surface itself is
 			// returned.
@@ -500,7 +500,7 @@ namespace SysaVo.ChartFX
 
 			// Objects the pe member reports take precedence over series and points.
 			IUIObject obj = OwnerChart.pe.HitTest (px, py);
-			if (obj != null && obj.HitType != HitType.chNone)
+			if (obj != null && obj.HitType != HitType.None)
 				return obj;
 
 
@@ -522,7 +522,7 @@ namespace SysaVo.ChartFX
 			
 			IGraphicsEx gx   = new GraphicsEx(gr);
 
-			PointMarkPainter b = new PointMarkPainter(OwnerChart,true,true);
+			PaintMarkPainter b = new PaintMarkPainter(OwnerChart,true,true);
 			b.m_gx = gx;
 
 			b.m_bitmapDetect = bmp1;
@@ -536,7 +536,7 @@ namespace SysaVo.ChartFX
 			{
 				// The border pen is at least 3 pixels wide so thin outlines still register a hit
 				// near the cursor.
-				b.m_penBorder = new Pen(Color.Black,(float)Math.Max(3, OwnerChart.qh.m_Border.m_nWidth));
+				b.m_penBorder = new Pen(Color.Black,(float)Math.Max(3, OwnerChart.Attributes.m_Border.m_nWidth));
 
 				b.m_brushFill = Brushes.Black;
 				b.m_penMarker = Pens.Black;
@@ -571,14 +571,14 @@ namespace SysaVo.ChartFX
 				this.overlay.Dispose ();
 				// Closing the overlay restores double buffering to bit 2 of oy. Opening it needs
 				// Ctrl+Shift double-click, forces buffering, and consumes the click.
-				SetStyle (ControlStyles.DoubleBuffer,((int) OwnerChart.oy & 2) != 0);
+				SetStyle (ControlStyles.DoubleBuffer,((int) OwnerChart.TypeEx & 2) != 0);
 				overlay = null;
 				Refresh();
 			}
 			else if (e.Clicks==2 && ((ModifierKeys & (Keys.Shift | Keys.Control)) == (Keys.Shift | Keys.Control)))
 			{
 				SetStyle (ControlStyles.DoubleBuffer,true);
-				overlay = new ZoomOverlay(this,OwnerChart.pi,0x00000002);
+				overlay = new ZoomOverlay(this,OwnerChart.ColorManager,0x00000002);
 				return false;
 			}
 
@@ -591,19 +591,19 @@ namespace SysaVo.ChartFX
 			PropertyPage [] ppa = new PropertyPage[3];
 
 			OwnerChart.DN ();
-			ppa[0] = new GeneralPropertyPage (OwnerChart.DM ("UI.GeneralPage",typeof (ab)));
-			ppa[1] = new SeriesPropertyPage (OwnerChart.DM ("UI.SeriesPage",typeof (ab)));
-			ppa[2] = new AxisPropertyPage (OwnerChart.DM ("UI.AxisPage",typeof (ab)));
+			ppa[0] = new GeneralPropertyPage (OwnerChart.GetResourceSet ("UI.GeneralPage",typeof (ab)));
+			ppa[1] = new SeriesPropertyPage (OwnerChart.GetResourceSet ("UI.SeriesPage",typeof (ab)));
+			ppa[2] = new AxisPropertyPage (OwnerChart.GetResourceSet ("UI.AxisPage",typeof (ab)));
 
 			return ppa;
 		}
 
 		internal void InvalidateMarker (int nVal,GalleryProp dw,bool bAll,bool bCubes,int add)
 		{
-			PointMarkPainter b;
+			PaintMarkPainter b;
 			Rectangle dr;
 
-			b = new PointMarkPainter (OwnerChart,false,false);
+			b = new PaintMarkPainter (OwnerChart,false,false);
 
 			b.m_nCurVal = nVal;
 			b.m_dwTypeProp  = dw;
@@ -637,10 +637,10 @@ namespace SysaVo.ChartFX
 				if (bAll)
 				{
 					b.m_nCurVal = Scale.m_nNumMark + Scale.m_nScrollPos -1;
-					OwnerChart.qp.ComputeMarkerRect (b,new Point (0,0),true,out dr,bCubes);
+					OwnerChart.PlotArea.ComputeMarkerRect (b,new Point (0,0),true,out dr,bCubes);
 					if (add != 0)
 						dr.Inflate (add,add);
-					OwnerChart.qp.Invalidate (dr);
+					OwnerChart.PlotArea.Invalidate (dr);
 				}
 			}
 
@@ -719,7 +719,7 @@ namespace SysaVo.ChartFX
 		}
 		
 		internal UIString UrlStringKey
-		{get{return UIString.Url;}}
+		{get{return UIString.URL;}}
 
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
@@ -763,7 +763,7 @@ namespace SysaVo.ChartFX
 
 				TrackTarget = null;
 			}
-			else if ((OwnerChart.po & RenderFlags.url) != 0)
+			else if ((OwnerChart.PendingRender & RenderFlags.HasUrls) != 0)
 			{
 				string strURL = MouseTarget.GetString (UrlStringKey);
 				if (strURL != null)
@@ -798,7 +798,7 @@ namespace SysaVo.ChartFX
 
 			if (TrackTarget != null)
 				TrackTarget.MouseTracking (e.X,e.Y);
-			else if ((OwnerChart.po & RenderFlags.url) == 0)
+			else if ((OwnerChart.PendingRender & RenderFlags.HasUrls) == 0)
 				return;
 			else
 			{
@@ -861,7 +861,7 @@ namespace SysaVo.ChartFX
 			if ((this.Scale.m_bHorizontal && y<ye ) || (!this.Scale.m_bHorizontal && y>ye))  {	
 				GraphicsUtil.SwapInts (ref y,ref ye);
 			}
-			enm = ((IEnumerable) OwnerChart.qg).GetEnumerator ();
+			enm = ((IEnumerable) OwnerChart.Axis).GetEnumerator ();
 			while (enm.MoveNext ()) 
 			{
 				kk = (Axis)enm.Current;
@@ -879,7 +879,7 @@ namespace SysaVo.ChartFX
 						dblEnd		= kk.PixelToValue (xe);
 						// Category axes without data flow snap inward to whole indices: ceiling of
 						// the start and floor of the end. 2.3 to 7.8 zooms to 3 to 7.
-						if (!Scale.m_bUseXData && ((kk.Style2 & StyleFlags.hasDataFlow) == 0))
+						if (!Scale.m_bUseXData && ((kk.Style2 & AxisStyle.hasDataFlow) == 0))
 						{
 							dblBegin = Math.Ceiling(dblBegin);
 							dblEnd   = Math.Floor(dblEnd);
@@ -915,7 +915,7 @@ namespace SysaVo.ChartFX
 			if (e.objExtra == this)
 				return;
 
-			if (!OwnerChart.qq.hq (e))
+			if (!OwnerChart.qq.HandleCommand (e))
 				return;
 
 			if (e.nNotify == CommandEventNotify.afterSelect)
@@ -933,7 +933,7 @@ namespace SysaVo.ChartFX
 			ICommandBar unk = this.Scale.OwnerChart.Commands;
 			// Command 30 is enabled only when the chart allows copying; menu 37 is the surface's
 			// menu.
-			unk.GetCommandFromPos (30).Enabled =OwnerChart.D8 (ChartStyle.hasCopyCommand);
+			unk.GetCommandFromPos (30).Enabled =OwnerChart.GetStyle (ChartStyle.hasCopyCommand);
 			return 37;
 		}
 
@@ -991,7 +991,7 @@ namespace SysaVo.ChartFX
 			if (nDelta == 0)
 				return;
 
-			Axis axis = OwnerChart.qg[nAxis];
+			Axis axis = OwnerChart.Axis[nAxis];
 			double dblStep = bUseStep ? Math.Abs (axis.MinorStep2) : 1.0;
 
 			if (nAxis == 2)
@@ -1003,7 +1003,7 @@ namespace SysaVo.ChartFX
 
 				// Pixel scrolling is used only for the X axis when fast scroll is on, the chart is
 				// flat and X data is not used. Otherwise the surface repaints fully.
-				if ((OwnerChart.qh.m_dwTypeMask & DataProp.fastScroll) == 0 || OwnerChart.Chart3D || Scale.m_bUseXData)
+				if ((OwnerChart.Attributes.m_dwTypeMask & ChartType.fastScroll) == 0 || OwnerChart.Chart3D || Scale.m_bUseXData)
 				{
 					Invalidate ();
 					return;
@@ -1063,7 +1063,7 @@ namespace SysaVo.ChartFX
 					Rectangle rcInvalid = new Rectangle (rcScroll.Left,rcScroll.Top,rcScroll.Right - rcScroll.Left,rcScroll.Bottom - rcScroll.Top);
 
 					// Repaint the markers cut at the scrolled edges
-					int nMarker = ((Scale.m_dwTypeProp & GalleryProp.marks) != 0) ? OwnerChart.qh.m_nMarkerSize : 0;
+					int nMarker = ((Scale.m_dwTypeProp & GalleryProp.marks) != 0) ? OwnerChart.Attributes.m_nMarkerSize : 0;
 					if (nMarker != 0)
 					{
 						rcInvalid.X = rcScroll.Left - nMarker;

@@ -94,14 +94,14 @@ namespace SysaVo.ChartFX
 		void IRequiresDisplayInfo.SetDisplayInfo(IDisplayInfo dispInfo)
 		{
 			Scale = (ScaleInfo)dispInfo;
-			Calculator = Scale.OwnerChart.ot;
+			Calculator = Scale.OwnerChart.dataStore;
 		}
 
 		// IPersistable
 		void IPersistable.Serialize(bool bIsStoring, IPersistBase pb)
 		{
 			m_fontVoy = (Font)pb.SerializeAsFont("Font", m_fontVoy, ObjFlags.None);
-			m_tbAlign = (ToolAlignment)pb.Serialize("Alignment", m_tbAlign, ToolAlignment.None);
+			m_tbAlign = (ToolAlignment)pb.Serialize("Alignment", m_tbAlign, ToolAlignment.Disable);
 			m_tbIntMode = (Interlaced)pb.Serialize("Interlaced", m_tbIntMode, Interlaced.None);
 			pb.Serialize("BackColorData", ref m_clrBackColorData, Color.Empty);
 			pb.Serialize("TextColorData", ref m_clrColorData, Color.Empty);
@@ -148,7 +148,7 @@ namespace SysaVo.ChartFX
 		{
 			get
 			{
-				return Scale.GetElementColor(ElementColor.ChartBackground, m_clrBackColor);
+				return Scale.GetElementColor(ElementColor.Background, m_clrBackColor);
 			}
 			set
 			{
@@ -328,7 +328,7 @@ namespace SysaVo.ChartFX
 					return string.Empty;
 				}
 
-				return axis.GetFormat(true).Format(d / axis.UnitDivisor);
+				return axis.GetFormat(true).FormatWithCulture(d / axis.UnitDivisor);
 			}
 		}
 
@@ -501,7 +501,7 @@ namespace SysaVo.ChartFX
 				return false;
 			}
 
-			if (!Scale.OwnerChart.D7(ChartTypeEx.Table))
+			if (!Scale.OwnerChart.HasExtType(ChartTypeEx.Table))
 			{
 				if (m_nMouseX == 0 && m_labTitlesY.Count == 0 || m_nMouseY == 0 && m_labTitlesX.Count == 0)
 				{
@@ -526,7 +526,7 @@ namespace SysaVo.ChartFX
 			{
 				tb.ForeColor = TextColorData;
 				GraphicsUtil.GetDarkShades(BackColorData, out cr1, out cr2);
-				tb.RightToLeft = (m_nMouseX > 0 && axis.GetFormat(true).RightAlign ? RightToLeft.Yes : RightToLeft.Inherit);
+				tb.RightToLeft = (m_nMouseX > 0 && axis.GetFormat(true).IsNumeric ? RightToLeft.Yes : RightToLeft.Inherit);
 			}
 
 			tb.BackColor = cr1;
@@ -593,17 +593,17 @@ namespace SysaVo.ChartFX
 				}
 
 				int nLabelIndex = Math.Max(nRowMarker, nColMarker);
-				LabelList labels = (nRowMarker == -1 ? (Scale.OwnerChart.qf.CustomLabels != null ? Scale.OwnerChart.qf.KeyLabel : Scale.OwnerChart.qf.Label) : (Scale.OwnerChart.qu != null ? Scale.OwnerChart.SerKey : Scale.OwnerChart.SerLeg));
+				LabelList labels = (nRowMarker == -1 ? (Scale.OwnerChart.AxisX.CustomLabels != null ? Scale.OwnerChart.AxisX.KeyLabel : Scale.OwnerChart.AxisX.Label) : (Scale.OwnerChart.qu != null ? Scale.OwnerChart.SerKey : Scale.OwnerChart.SerLeg));
 
-				ChartTypeEx here = Scale.OwnerChart.oy;
+				ChartTypeEx here = Scale.OwnerChart.TypeEx;
 				Chart chart = Scale.OwnerChart;
 				// The notify flag is turned off while the label is written, so setting it does not
 				// send a change notification, and the original flags are restored afterwards.
-				chart.oy &= ~ChartTypeEx.Notify;
+				chart.TypeEx &= ~ChartTypeEx.Notify;
 
 				labels[-(nLabelIndex + 1)] = eventArgs.label;
 
-				Scale.OwnerChart.oy = here;
+				Scale.OwnerChart.TypeEx = here;
 
 				m_bInvalidate = true;
 				Invalidate();
@@ -633,7 +633,7 @@ namespace SysaVo.ChartFX
 			{
 				try
 				{
-					dNewValue = axis.GetFormat(true).FromString(szNewValue);
+					dNewValue = axis.GetFormat(true).ParseValue(szNewValue);
 
 					if (dNewValue == dOldValue)
 					{
@@ -652,19 +652,19 @@ namespace SysaVo.ChartFX
 			{
 				// store the data
 
-				Calculator.SetupData(ChartDataOptions.Y, 0, 0);
+				Calculator.SetupData(COD.Values, 0, 0);
 				Calculator.SetRawValue(nRowMarker, nColMarker, dNewValue);
 
 				// When the chart is not stacked, a new value only needs to widen its axis. Stacked
 				// charts need a full rescale, because totals change.
-				if (Scale.OwnerChart.qh.m_nStacked == 0)
+				if (Scale.OwnerChart.Attributes.m_nStacked == 0)
 				{
 					axis.ExtendRange(dNewValue);
-					Calculator.ApplyDataChanges(ChartDataOptions.Y);
+					Calculator.ApplyDataChanges(COD.Values);
 				}
 				else
 				{
-					Calculator.ApplyDataChanges(ChartDataOptions.Y);
+					Calculator.ApplyDataChanges(COD.Values);
 					Scale.OwnerChart.RecalcScale();
 				}
 			}
@@ -672,10 +672,10 @@ namespace SysaVo.ChartFX
 			{
 				// store the data
 
-				Calculator.SetupData(ChartDataOptions.X, 0, 0);
+				Calculator.SetupData(COD.XValues, 0, 0);
 				Calculator.SetXValue(nRowMarker, nColMarker, dNewValue);
 				axis.ExtendRange(dNewValue);
-				Calculator.ApplyDataChanges(ChartDataOptions.X);
+				Calculator.ApplyDataChanges(COD.XValues);
 			}
 		}
 
@@ -884,7 +884,7 @@ namespace SysaVo.ChartFX
 		/// </summary>
 		private void OnMenuCommand(object o, CommandsEventArgs e)
 		{
-			if (!Scale.OwnerChart.qq.hq(e))
+			if (!Scale.OwnerChart.qq.HandleCommand(e))
 			{
 				return;
 			}
@@ -949,11 +949,11 @@ namespace SysaVo.ChartFX
 
 			switch (m_tbAlign)
 			{
-				case ToolAlignment.None:
+				case ToolAlignment.Disable:
 					// Nothing to do
 					return;
 
-				case ToolAlignment.Left:
+				case ToolAlignment.LeftTop:
 					if (((int)dockPos & (int)Docked.Horizontal) != 0)
 					{
 						rcAvail.X += sizeAvail.Width;
@@ -965,7 +965,7 @@ namespace SysaVo.ChartFX
 
 					return;
 
-				case ToolAlignment.Center:
+				case ToolAlignment.CenterCenter:
 					if (((int)dockPos & (int)Docked.Horizontal) != 0)
 					{
 						rcAvail.X += (nRefResize - rcAvail.X - nSize) / 2;
@@ -976,7 +976,7 @@ namespace SysaVo.ChartFX
 					}
 					return;
 
-				case ToolAlignment.Right:
+				case ToolAlignment.RightBottom:
 					if (((int)dockPos & (int)Docked.Horizontal) != 0)
 					{
 						rcAvail.X = nRefResize - nSize - sizeAfter.Width;
@@ -1001,7 +1001,7 @@ namespace SysaVo.ChartFX
 
 			IGraphicsEx gx = pi.gx;
 
-			GraphicsUtil.ApplySmoothing(gx, (SmoothFlags)Scale.OwnerChart.qh.m_nSmoothFlags & SmoothFlags.Text);
+			GraphicsUtil.ApplySmoothing(gx, (SmoothFlags)Scale.OwnerChart.Attributes.m_nSmoothFlags & SmoothFlags.Text);
 
 			Rectangle r = pi.rClient;
 
@@ -1029,7 +1029,7 @@ namespace SysaVo.ChartFX
 
 			Chart chart = Scale.OwnerChart;
 			Font ft = pvtGetScaleFont();
-			bool bPointChart = chart.D7(ChartTypeEx.Point);
+			bool bPointChart = chart.HasExtType(ChartTypeEx.Point);
 
 			Rectangle stRect = pi.rClient;
 
@@ -1063,7 +1063,7 @@ namespace SysaVo.ChartFX
 			
 			nStop2 = Math.Min(nStop2, m_nVisibleSeriesCount);
 
-			PointMarkPainter dvlRow = new PointMarkPainter(Scale.OwnerChart, false, true);
+			PaintMarkPainter dvlRow = new PaintMarkPainter(Scale.OwnerChart, false, true);
 			dvlRow.m_gx = gx;
 			dvlRow.BeginPaint(false);
 
@@ -1090,11 +1090,11 @@ namespace SysaVo.ChartFX
 
 			if (GraphicsUtil.IsRightToLeft(Scale.OwnerChart.Culture))
 			{
-				dt |= DT.End;
+				dt |= DT.Right;
 			}
 			else
 			{
-				dt |= DT.Near;
+				dt |= DT.Left;
 			}
 
 			DrawText drawTextLeft, drawTextRight;
@@ -1118,9 +1118,9 @@ namespace SysaVo.ChartFX
 
 				// Hidden series are skipped here the same way GetValue skips them, so titles stay
 				// in line with values.
-				if (!m_bShowHiddenSeries && !m_bUserControlsOrientation && chart.DA(null, MultiFlag.PrintableMarker))
+				if (!m_bShowHiddenSeries && !m_bUserControlsOrientation && chart.AnySeriesHas(null, MultiFlag.Visibility))
 				{
-					while (!chart.DB(null, nMarker, MultiFlag.PrintableMarker).Visible)
+					while (!chart.GetSerie(null, nMarker, MultiFlag.Visibility).Visible)
 					{
 						nMarker++;
 					}
@@ -1218,7 +1218,7 @@ namespace SysaVo.ChartFX
 			stRect2.Y = r.Y;
 			stRect2.Height = m_rcValues.Height + (m_rcValues.Y - r.Y);
 
-			drawTextLeft = DrawText.FromDT((bPointChart ? Color.Black : TextColorHeader), DT.Center | DT.SingleLine | DT.NoClip);
+			drawTextLeft = DrawText.FromDT((bPointChart ? Color.Black : TextColorHeader), DT.HCenter | DT.SingleLine | DT.NoClip);
 
 			bEvenMarkers = m_bXData && m_bUserControlsOrientation;
 			nMarker = (bEvenMarkers ? m_nStartX / 2 : m_nStartX);
@@ -1227,9 +1227,9 @@ namespace SysaVo.ChartFX
 			{
 				rc6.Width = m_rcValues.X + GraphicsUtil.MulDiv(i - m_nStartX + 1, nDX, m_nVisibleMarkers) - rc6.X;
 
-				if (!m_bShowHiddenSeries && m_bUserControlsOrientation && chart.DA(null, MultiFlag.PrintableMarker))
+				if (!m_bShowHiddenSeries && m_bUserControlsOrientation && chart.AnySeriesHas(null, MultiFlag.Visibility))
 				{
-					while (!chart.DB(null, nMarker, MultiFlag.PrintableMarker).Visible)
+					while (!chart.GetSerie(null, nMarker, MultiFlag.Visibility).Visible)
 					{
 						nMarker++;
 					}
@@ -1306,11 +1306,11 @@ namespace SysaVo.ChartFX
 
 			rc6.X = m_rcValues.X;
 
-			drawTextLeft = drawTextRight = DrawText.FromDT((bPointChart ? Color.Black : TextColorData), DT.End | DT.SingleLine | DT.NoClip);
+			drawTextLeft = drawTextRight = DrawText.FromDT((bPointChart ? Color.Black : TextColorData), DT.Right | DT.SingleLine | DT.NoClip);
 
 			if (m_tbIntMode != Interlaced.None)
 			{
-				drawTextRight = DrawText.FromDT((bPointChart ? Color.Black : TextColorDataAlternate), DT.End | DT.SingleLine | DT.NoClip);
+				drawTextRight = DrawText.FromDT((bPointChart ? Color.Black : TextColorDataAlternate), DT.Right | DT.SingleLine | DT.NoClip);
 			}
 
 			Axis axis;
@@ -1454,9 +1454,9 @@ namespace SysaVo.ChartFX
 				m_nVisibleSeriesCount - m_nVisibleSeries);
 		}
 
-		private void DrawMouseMarker(PointMarkPainter dvlRow, int nLabelIndex, ref Rectangle rc, int nWidth, int nOffY)
+		private void DrawMouseMarker(PaintMarkPainter dvlRow, int nLabelIndex, ref Rectangle rc, int nWidth, int nOffY)
 		{
-			if (((int)Scale.m_dwTypeProp & (int)ChartTypeEx.Pie) != 0 || Scale.OwnerChart.qh.IsType(ChartType.User))
+			if (((int)Scale.m_dwTypeProp & (int)ChartTypeEx.Pie) != 0 || Scale.OwnerChart.Attributes.IsType(ChartType.User))
 			{
 				dvlRow.m_nCurVal = nLabelIndex;
 				dvlRow.SelectPoint(0, nLabelIndex);
@@ -1504,11 +1504,11 @@ namespace SysaVo.ChartFX
 
 			// Hidden series are skipped: the index grows by one for each invisible series up to
 			// it, so display row n maps to the n-th visible series.
-			if (!m_bShowHiddenSeries && Scale.OwnerChart.DA(null, MultiFlag.PrintableMarker))
+			if (!m_bShowHiddenSeries && Scale.OwnerChart.AnySeriesHas(null, MultiFlag.Visibility))
 			{
 				for (nInc = 0; nInc <= nPRow; nInc++)
 				{
-					if (!(Scale.OwnerChart.DB(null, nInc, MultiFlag.PrintableMarker).Visible))
+					if (!(Scale.OwnerChart.GetSerie(null, nInc, MultiFlag.Visibility).Visible))
 					{
 						nPRow++;
 					}
@@ -1517,11 +1517,11 @@ namespace SysaVo.ChartFX
 
 			if (m_bXData && bXOnPass)
 			{
-				axis = Scale.OwnerChart.qf;
+				axis = Scale.OwnerChart.AxisX;
 				return Calculator.GetXValue(nPRow, nPCol);
 			}
 
-			axis = Scale.OwnerChart.qg[(int)Scale.OwnerChart.DB(null, nPRow, MultiFlag.SeriesAbility).YAxis];
+			axis = Scale.OwnerChart.Axis[(int)Scale.OwnerChart.GetSerie(null, nPRow, MultiFlag.SeriesAbility).YAxis];
 			return Calculator.GetRawValue(nPRow, nPCol);
 		}
 
@@ -1573,7 +1573,7 @@ namespace SysaVo.ChartFX
 				bOwnGraphics = false;
 			}
 
-			int nSeries = m_bShowHiddenSeries ? chart.ot.SeriesCount : Scale.m_nVisibleSeries;
+			int nSeries = m_bShowHiddenSeries ? chart.dataStore.SeriesCount : Scale.m_nVisibleSeries;
 			m_nVisibleMarkerCount = Calculator.PointCount;
 			m_bXData = Scale.m_bUseXData;
 			m_bUserControlsOrientation = ((int)dwDock & (int)Docked.Vertical) != 0;
@@ -1618,7 +1618,7 @@ namespace SysaVo.ChartFX
 
 			if (m_bShowMarkers)
 			{
-				bBool = ((int)Scale.m_dwTypeProp & (int)ChartTypeEx.Pie) != 0 || chart.qh.IsType(ChartType.User);
+				bBool = ((int)Scale.m_dwTypeProp & (int)ChartTypeEx.Pie) != 0 || chart.Attributes.IsType(ChartType.User);
 				m_nRowMarkerWidth = (!bBool ? m_nH + nOffY : 0);
 				m_nMarkerWP = (bBool ? m_nH + nOffY : 0);
 			}
@@ -1628,8 +1628,8 @@ namespace SysaVo.ChartFX
 			}
 
 			// compute column titles
-			m_labTitlesX = (chart.qf.CustomLabels != null && chart.qf.CustomLabels.Count > 0 ? chart.qf.CustomLabels : chart.qf.ValueLabels);
-			m_labTitlesY = (chart.qu != null && chart.qu.Count > 0 ? chart.qu : chart.qt);
+			m_labTitlesX = (chart.AxisX.CustomLabels != null && chart.AxisX.CustomLabels.Count > 0 ? chart.AxisX.CustomLabels : chart.AxisX.ValueLabels);
+			m_labTitlesY = (chart.qu != null && chart.qu.Count > 0 ? chart.qu : chart.serieLabels);
 
 			if (m_labTitlesY == null)
 			{
@@ -1699,7 +1699,7 @@ namespace SysaVo.ChartFX
 			// Auto-fit only applies to point-type charts with no X data and no alignment set. Then
 			// the columns are lined up with the chart's own marker spacing, as long as the row
 			// header fits left of the plot area.
-			if (m_tbAlign == ToolAlignment.None && ((int)Scale.m_dwTypeProp & (int)ChartTypeEx.Point) != 0 && !Scale.m_bUseXData)
+			if (m_tbAlign == ToolAlignment.Disable && ((int)Scale.m_dwTypeProp & (int)ChartTypeEx.Point) != 0 && !Scale.m_bUseXData)
 			{
 				AutoFitActive = ((int)dwDock & (int)Docked.Floating) == 0 && (!m_bUserControlsOrientation && !Scale.m_bHorizontal || m_bUserControlsOrientation
 				&& Scale.m_bHorizontal) && m_nW <= (Scale.m_rcChart.left - Scale.m_rcControl.left);
@@ -1720,7 +1720,7 @@ namespace SysaVo.ChartFX
 				else
 				{
 					m_nDX2 = Scale.m_nRemainder;
-					m_nW = chart.ov.left + 1;
+					m_nW = chart.offsets.left + 1;
 					m_nMarkerW = Scale.m_xyDist;
 				}
 			}
@@ -1810,7 +1810,7 @@ namespace SysaVo.ChartFX
 			m_nVisibleSeries = Math.Max(1, m_nVisibleSeries);
 			m_nVisibleMarkers = Math.Max(1, m_nVisibleMarkers);
 
-			if (!AutoFitActive && m_tbAlign == ToolAlignment.None)
+			if (!AutoFitActive && m_tbAlign == ToolAlignment.Disable)
 			{
 				// Leftover width is spread over the visible columns. With 700 px, a 100 px header
 				// and 9 visible columns, each column is 66 px and m_nDX2 is 599 % 9 = 5.
@@ -1832,7 +1832,7 @@ namespace SysaVo.ChartFX
 
 			if (Scale != null)
 			{
-				return Scale.OwnerChart.qs;
+				return Scale.OwnerChart.Font;
 			}
 
 			return GraphicsUtil.CreateDefaultFont();
@@ -1851,7 +1851,7 @@ namespace SysaVo.ChartFX
 		{
 			// Any alignment other than None makes the bar compact, so that GetCompactDisplay
 			// places it.
-			m_ctlTBBarImpl.Compact = (m_tbAlign != ToolAlignment.None);
+			m_ctlTBBarImpl.Compact = (m_tbAlign != ToolAlignment.Disable);
 		}
 
 		[Browsable(false)]
@@ -1980,7 +1980,7 @@ namespace SysaVo.ChartFX
 			}
 		}
 
-		[EldevexDescription("DataEditor.Alignment"), DefaultValue(ToolAlignment.None), NotifyParentProperty(true)]
+		[EldevexDescription("DataEditor.Alignment"), DefaultValue(ToolAlignment.Disable), NotifyParentProperty(true)]
 		public ToolAlignment Alignment
 		{
 			get

@@ -38,12 +38,12 @@ namespace SysaVo.ChartFX {
 		internal abstract Int32 GetScrollOffset(); 
 		internal abstract String GetMaskName(); 
 		internal abstract Boolean HasMarkerOverlay(); 
-		internal abstract PointMarkPainter BeginPaintSession(IGraphicsEx gx); 
-		internal abstract void EndPaintSession(PointMarkPainter painter); 
-		internal abstract Boolean IsReversed(PointMarkPainter painter); 
-		internal abstract Boolean ShouldSkipEntry(PointMarkPainter painter,Int32 index,String label); 
-		internal abstract void SelectEntry(PointMarkPainter painter,Int32 index); 
-		internal abstract void DrawMarker(PointMarkPainter painter,Int32 x,Int32 y,Int32 height); 
+		internal abstract PaintMarkPainter BeginPaintSession(IGraphicsEx gx); 
+		internal abstract void EndPaintSession(PaintMarkPainter painter); 
+		internal abstract Boolean IsReversed(PaintMarkPainter painter); 
+		internal abstract Boolean ShouldSkipEntry(PaintMarkPainter painter,Int32 index,String label); 
+		internal abstract void SelectEntry(PaintMarkPainter painter,Int32 index); 
+		internal abstract void DrawMarker(PaintMarkPainter painter,Int32 x,Int32 y,Int32 height); 
 		internal abstract void LoadLabels();
 		internal abstract Int32 GetItemCount(out Int32 visibleCount); 
 
@@ -163,7 +163,7 @@ namespace SysaVo.ChartFX {
 		}
 
 		void OnCommand(object sender,CommandsEventArgs e) {
-			if(!scaleInfo.OwnerChart.qq.hq(e))
+			if(!scaleInfo.OwnerChart.qq.HandleCommand(e))
 				return;
 			switch((CommandID)e.nID) {
 			case CommandID.Dock:
@@ -188,7 +188,7 @@ namespace SysaVo.ChartFX {
 			Font fnt;
 			Rectangle rClient;
 			Int32 nOffset;
-			PointMarkPainter bdMain;
+			PaintMarkPainter bdMain;
 			Boolean fFixedLegMark;
 
 			IGraphicsEx gxPaint=info.gx;
@@ -205,7 +205,7 @@ namespace SysaVo.ChartFX {
 			if(RowCount==0 && ColumnCount==0)
 				return true;
 
-			GraphicsUtil.ApplySmoothing(gxPaint,scaleInfo.OwnerChart.qh.m_nSmoothFlags);
+			GraphicsUtil.ApplySmoothing(gxPaint,scaleInfo.OwnerChart.Attributes.m_nSmoothFlags);
 
 			// Right-to-left cultures always use the fixed layout, which right-aligns the label and
 			// places the marker or number after it.
@@ -277,7 +277,7 @@ namespace SysaVo.ChartFX {
 				nStep=1;
 
 			nRow=nCol=0;
-			Color colText=scaleInfo.OwnerChart.D7(ChartTypeEx.BlackAndWhite) ? Color.Black : TextColor;
+			Color colText=scaleInfo.OwnerChart.HasExtType(ChartTypeEx.BlackAndWhite) ? Color.Black : TextColor;
 			DrawText dtxt=DrawText.FromDT(colText,dt);
 			DrawText dtxtNumber=new DrawText(colText,StringAlignment.Near,StringAlignment.Near);
 			// nItem counts only drawn entries. Skipped entries advance nIndex but not nItem, so
@@ -467,7 +467,7 @@ namespace SysaVo.ChartFX {
 			// markers it is one font height, and the marker is drawn at half that size.
 			if(!fMarker) {
 				if(labelSeries.Count==0)
-					st=String.Format("{0}:",scaleInfo.OwnerChart.ot.uh);
+					st=String.Format("{0}:",scaleInfo.OwnerChart.dataStore.PointCount);
 				else
 					st=":";
 				szText=gx.MeasureString(st,fnt).ToSize();
@@ -779,7 +779,7 @@ namespace SysaVo.ChartFX {
 				if(font!=null)
 					return font;
 				if(scaleInfo!=null)
-					return scaleInfo.OwnerChart.qs;
+					return scaleInfo.OwnerChart.Font;
 				return GraphicsUtil.CreateDefaultFont();
 			}
 		}
@@ -927,37 +927,37 @@ namespace SysaVo.ChartFX {
 			return scaleInfo.m_nScrollPos;
 		}
 		internal override String GetMaskName() {
-			return scaleInfo.OwnerChart.DO(useValues ? "LegMask.Values" : "LegMask.Series");
+			return scaleInfo.OwnerChart.ResourceString(useValues ? "LegMask.Values" : "LegMask.Series");
 		}
 		internal override Boolean HasMarkerOverlay() {
 			// Markers are shown for series legends, or for value legends on chart types whose
 			// property bit 0x1 is set, and for bubble charts. NoMarkers turns them off in every
 			// case.
-			return (!useValues || ((int)scaleInfo.m_dwTypeProp&0x1)!=0 || scaleInfo.OwnerChart.qh.IsType(ChartType.Bubble)) && (legendFlags&LegendBoxFlag.NoMarkers)==0;
+			return (!useValues || ((int)scaleInfo.m_dwTypeProp&0x1)!=0 || scaleInfo.OwnerChart.Attributes.IsType(ChartType.Bubble)) && (legendFlags&LegendBoxFlag.NoMarkers)==0;
 		}
-		internal override PointMarkPainter BeginPaintSession(IGraphicsEx gx) {
-			PointMarkPainter painter=new PointMarkPainter(scaleInfo.OwnerChart,false,true);
+		internal override PaintMarkPainter BeginPaintSession(IGraphicsEx gx) {
+			PaintMarkPainter painter=new PaintMarkPainter(scaleInfo.OwnerChart,false,true);
 			painter.m_gx=gx;
 			painter.BeginPaint(false);
 			return painter;
 		}
-		internal override void EndPaintSession(PointMarkPainter painter) {
+		internal override void EndPaintSession(PaintMarkPainter painter) {
 			painter.EndPaint();
 			painter.Restore();
 		}
-		internal override Boolean IsReversed(PointMarkPainter painter) {
+		internal override Boolean IsReversed(PaintMarkPainter painter) {
 			// Stacked series in a single column are listed last-first by default, to match the
 			// stacking order. ReverseOrder flips whichever order applies.
 			bool fReverse=!useValues && ((int)painter.m_attributesThis.m_nStacked!=0 && ColumnCount==1);
 			fReverse=fReverse && (legendFlags&LegendBoxFlag.ReverseOrder)==0 || !fReverse && (legendFlags&LegendBoxFlag.ReverseOrder)!=0;
 			return fReverse;
 		}
-		internal override Boolean ShouldSkipEntry(PointMarkPainter painter,Int32 index,String label) {
+		internal override Boolean ShouldSkipEntry(PaintMarkPainter painter,Int32 index,String label) {
 			// Series flagged NoLegend are skipped, and so are empty labels when NoEmptyLabels is
 			// set.
-			return !useValues && painter.IsMulti(MultiFlag.NoLegend) && !scaleInfo.OwnerChart.DC(index,MultiFlag.NoLegend).Visible || (legendFlags&LegendBoxFlag.NoEmptyLabels)!=0 && label.Length==0;
+			return !useValues && painter.IsMulti(MultiFlag.Visibility) && !scaleInfo.OwnerChart.GetSeriesAttr(index,MultiFlag.Visibility).Visible || (legendFlags&LegendBoxFlag.NoEmptyLabels)!=0 && label.Length==0;
 		}
-		internal override void SelectEntry(PointMarkPainter painter,Int32 index) {
+		internal override void SelectEntry(PaintMarkPainter painter,Int32 index) {
 			if(!useValues) {
 				painter.m_nCurSer=index;
 				painter.SelectSeries(index);
@@ -969,17 +969,17 @@ namespace SysaVo.ChartFX {
 			painter.m_attributesThis.m_nMarkerSize=(short)MarkerSize;
 			painter.SelectObjects();
 		}
-		internal override void DrawMarker(PointMarkPainter painter,Int32 x,Int32 y,Int32 height) {
+		internal override void DrawMarker(PaintMarkPainter painter,Int32 x,Int32 y,Int32 height) {
 			painter.DrawPointMarker(x,y,MarkerSize,0);
 		}
 		
 		internal override void LoadLabels() {
 			if(useValues) {
-				labelValues=scaleInfo.OwnerChart.qf.nn;
-				labelSeries=scaleInfo.OwnerChart.qf.nr;
+				labelValues=scaleInfo.OwnerChart.AxisX.ValueLabels;
+				labelSeries=scaleInfo.OwnerChart.AxisX.CustomLabels;
 			}
 			else {
-				labelValues=scaleInfo.OwnerChart.qt;
+				labelValues=scaleInfo.OwnerChart.serieLabels;
 				labelSeries=scaleInfo.OwnerChart.qu;
 			}
 			if(labelValues==null)
@@ -997,14 +997,14 @@ namespace SysaVo.ChartFX {
 					nCount=scaleInfo.m_nNumMark;
 			}
 			else if(nCount==0)
-				nCount=scaleInfo.OwnerChart.ot.ui;
+				nCount=scaleInfo.OwnerChart.dataStore.SeriesCount;
 			if((legendFlags&LegendBoxFlag.NoEmptyLabels)!=0)
 				visibleCount=Math.Min(nCount,labelValues.NonEmptyLabelCount);
 			else
 				visibleCount=nCount;
 			// When some series are hidden from the legend, the visible count is capped at the
 			// number of visible series, while the total stays at the full count.
-			if(!useValues && scaleInfo.OwnerChart.DA(null,MultiFlag.NoLegend))
+			if(!useValues && scaleInfo.OwnerChart.AnySeriesHas(null,MultiFlag.Visibility))
 				visibleCount=Math.Min(visibleCount,scaleInfo.m_nVisibleSeries);
 			return nCount;
 		}

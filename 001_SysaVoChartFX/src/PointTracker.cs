@@ -16,35 +16,35 @@ namespace SysaVo.ChartFX
 		private Axis valueAxis;
         internal int seriesIndex;
         internal int pointIndex;
-        internal HitType hitType;
+        internal SysaVo.ChartFX.Base.HitType hitType;
         internal Rectangle dragRegion;
         internal SysaVo.ChartFX.Base.GalleryProp galleryProp;
         internal int galleryValue;
         public PointTracker(Chart chart,int nSeries,int nPoint)
 		{
             this.chart = chart;
-            scaleInfo = chart.m_pScaleInfo;
+            scaleInfo = chart.Scale;
             seriesIndex = nSeries;
             pointIndex = nPoint;
-            hitType = HitType.HitPoint;
+            hitType = SysaVo.ChartFX.Base.HitType.HitPoint;
             // Lookup order is point-in-series, then the point across all series (series -1), then
             // the legend-box set; GetAttribute returns the first non-null value. Slots left null
             // are skipped.
-            if (this.chart.ChartAttributes != null || this.chart.LegendBoxAttributes != null)
+            if (this.chart.pointTags != null || this.chart.serieTags != null)
             {
                 int i = 0;
                 attributeSets = new PointAttributes[4];
-                if (this.chart.ChartAttributes != null)
+                if (this.chart.pointTags != null)
                 {
-                    attributeSets[i++] = this.chart.ChartAttributes.GetAt(nSeries, nPoint);
-                    attributeSets[i++] = this.chart.ChartAttributes.GetAt(-1, nPoint);
+                    attributeSets[i++] = this.chart.pointTags.GetExactPointAttributes(nSeries, nPoint);
+                    attributeSets[i++] = this.chart.pointTags.GetExactPointAttributes(-1, nPoint);
                 }
-                if (this.chart.LegendBoxAttributes != null)
-                    attributeSets[i++] = this.chart.LegendBoxAttributes.GetPointAttributes(nSeries);
+                if (this.chart.serieTags != null)
+                    attributeSets[i++] = this.chart.serieTags.TryGetSeries(nSeries);
             }
         }
         /// <summary>
-        /// Falls back to chart-wide values only for URL, Color and Post_Back; any other attribute
+        /// Falls back to chart-wide values only for URL, Color and PostBack; any other attribute
         /// absent from every set returns null.
         /// </summary>
         private object GetAttribute(SysaVo.ChartFX.Base.AttributeCode nAttr)
@@ -56,7 +56,7 @@ namespace SysaVo.ChartFX
 				{
 					if (w != null)
 					{
-						val = w.Get(nAttr);
+						val = w.OverRideValue(nAttr);
 						if (val != null)
 							return val;
 					}
@@ -65,10 +65,10 @@ namespace SysaVo.ChartFX
 
 			switch (nAttr)
 			{
-				case SysaVo.ChartFX.Base.AttributeCode.URL: return chart.CurrProps.m_sURL;
+				case SysaVo.ChartFX.Base.AttributeCode.URL: return chart.Attributes.m_sURL;
 				// In legend-box mode colours are indexed by point rather than by series.
-				case SysaVo.ChartFX.Base.AttributeCode.Color: return scaleInfo.GetSeriesColor(chart.CurrProps.IsLegendBox() ? pointIndex : seriesIndex);
-				case SysaVo.ChartFX.Base.AttributeCode.Post_Back: return chart.CurrProps.m_bPostback;
+				case SysaVo.ChartFX.Base.AttributeCode.Color: return scaleInfo.GetSeriesColor(chart.Attributes.IsSingleColored() ? pointIndex : seriesIndex);
+				case SysaVo.ChartFX.Base.AttributeCode.PostBack: return chart.Attributes.m_bPostback;
 			}
 
 			return null;
@@ -86,10 +86,10 @@ namespace SysaVo.ChartFX
                 {
                     if (w != null)
                     {
-                        object val = w.Get(nAttr);
+                        object val = w.OverRideValue(nAttr);
                         if (val != null)
                         {
-                            w.SetAttribute(nAttr, nValue); chart.PaintInvalidate(SysaVo.ChartFX.Base.SetPropFlag.All);
+                            w.SetAttribute(nAttr, nValue); chart.SetPropChanged(SysaVo.ChartFX.Base.SetPropFlag.All);
                             return;
                         }
                     }
@@ -98,7 +98,7 @@ namespace SysaVo.ChartFX
             switch (nAttr)
             {
                 case SysaVo.ChartFX.Base.AttributeCode.Color:
-                    if (chart.CurrProps.IsLegendBox())
+                    if (chart.Attributes.IsSingleColored())
                         chart.Point[pointIndex].Color = (Color)nValue;
                     else chart.Series[seriesIndex].Color = (Color)nValue;
                     break;
@@ -110,7 +110,7 @@ namespace SysaVo.ChartFX
             {
                 case SysaVo.ChartFX.Base.UIString.Name:
                     {
-                        PointMarkPainter pm = new PointMarkPainter(chart, true, true);
+                        PaintMarkPainter pm = new PaintMarkPainter(chart, true, true);
                         return scaleInfo.GetInfoString(pm, chart.m_nUnit, hitType, seriesIndex, pointIndex, 0);
                     }
                 case SysaVo.ChartFX.Base.UIString.URL:
@@ -135,16 +135,16 @@ namespace SysaVo.ChartFX
             bar.GetCommandFromPos(30).Enabled = chart.GetStyle(ChartStyle.AllowEdit);
             return 36;
         }
-		public HitType HitType
+		public SysaVo.ChartFX.Base.HitType HitType
 		{
 			get { return hitType; }
 		}
         void SysaVo.ChartFX.Base.IUIObject.OnCommandEvent(object objSource,SysaVo.ChartFX.Base.CommandsEventArgs evt)
 		{
-			ChartDesigner cd;
-			switch((CommandID)evt.nID) 
+			System.Resources.ResourceSet cd;
+			switch((SysaVo.ChartFX.Base.CommandID)evt.nID) 
 			{
-				case CommandID.ChangePropMarker:
+				case SysaVo.ChartFX.Base.CommandID.ChangePropMarker:
 					if(evt.nNotify == SysaVo.ChartFX.Base.CommandEventNotify.Normal)
 					{
 						chart.FindPropMarker(seriesIndex, evt.nID2);
@@ -152,29 +152,29 @@ namespace SysaVo.ChartFX
 					}
 					// Non-normal notifications fall through to the empty ChangePropMarkerColor
 					// case and do nothing.
-					goto case CommandID.ChangePropMarkerColor;
-				case CommandID.LMChangePropMarker:
-					chart.FindPropMarker(seriesIndex, (int)CommandID.LMChangePropMarker + evt.nID2);
+					goto case SysaVo.ChartFX.Base.CommandID.ChangePropMarkerColor;
+				case SysaVo.ChartFX.Base.CommandID.LMChangePropMarker:
+					chart.FindPropMarker(seriesIndex, (int)SysaVo.ChartFX.Base.CommandID.LMChangePropMarker + evt.nID2);
 					break;
-				case CommandID.ChangeFont:	
+				case SysaVo.ChartFX.Base.CommandID.ChangeFont:	
 						{
-							Font font = (Font)GetAttribute(SysaVo.ChartFX.Base.AttributeCode.Font);
+							Font font = (Font)GetAttribute(SysaVo.ChartFX.Base.AttributeCode.PointLabelFont);
 							Font newfont = GraphicsUtil.ShowFontDialog(font);
 							// The same Font instance back means the dialog made no change, so
 							// nothing is applied.
-							if (font == newfont) goto case CommandID.ChangePropMarkerColor;
-							ApplyAttribute(SysaVo.ChartFX.Base.AttributeCode.Font, newfont);
+							if (font == newfont) goto case SysaVo.ChartFX.Base.CommandID.ChangePropMarkerColor;
+							ApplyAttribute(SysaVo.ChartFX.Base.AttributeCode.PointLabelFont, newfont);
 						}
 					break;
-				case CommandID.PointMarkerColor:
+				case SysaVo.ChartFX.Base.CommandID.PointMarkerColor:
 					// nID2 indexes the palette and must be within its colour range.
-					ApplyAttribute(SysaVo.ChartFX.Base.AttributeCode.Color, chart.Palette.colors[evt.nID2]);
+					ApplyAttribute(SysaVo.ChartFX.Base.AttributeCode.Color, chart.ColorManager.Colors[evt.nID2]);
 					break;
-				case CommandID.TranslateGalleryProperties:	
-					cd = chart.ShowDesigner("UI.PropertyFrame", typeof(SysaVo.ChartFX.UI.PeerDesigner));
-					SysaVo.ChartFX.UI.PropertyFrame.ShowObject(chart.Control,chart,this,cd,1);
+				case SysaVo.ChartFX.Base.CommandID.TranslateGalleryProperties:	
+					cd = chart.GetResourceSet("UI.PropertyFrame", typeof(ab));
+					SysaVo.ChartFX.UI.PropertyFrame.ShowObject(chart.PlotArea,chart,this,cd,1);
 					break;
-				case CommandID.ChangePropMarkerColor:
+				case SysaVo.ChartFX.Base.CommandID.ChangePropMarkerColor:
 					break;
 			}
         }
@@ -198,19 +198,19 @@ namespace SysaVo.ChartFX
 			// A per-point axis index is honoured when any attribute set defines one; otherwise the
 			// drag is measured against the first axis.
 			object oIndex = GetAttribute(SysaVo.ChartFX.Base.AttributeCode.AxisYIndex);
-			valueAxis = chart.Axes[oIndex!=null ? (int)oIndex : 0];
+			valueAxis = chart.Axis[oIndex!=null ? (int)oIndex : 0];
             m_daYStart = valueAxis.PixelToValue(y);
 
             // Keeps the gap between where the press landed and the stored value, so the point
             // moves by the drag distance instead of snapping its value to the cursor.
-            yOffset = m_daYStart - chart.DataValues.GetYValue(seriesIndex, pointIndex);
-			if (scaleInfo.m_bUseXData) xOffset = m_daXStart - chart.DataValues.GetXValue(seriesIndex, pointIndex);
+            yOffset = m_daYStart - chart.dataStore.GetRawValue(seriesIndex, pointIndex);
+			if (scaleInfo.m_bUseXData) xOffset = m_daXStart - chart.dataStore.GetXValue(seriesIndex, pointIndex);
            
             // Without X data only the value can change, so the drag is limited to one direction:
             // horizontal when the chart is horizontal, vertical otherwise.
             if (!scaleInfo.m_bUseXData)
                 return scaleInfo.m_bHorizontal ? SysaVo.ChartFX.Base.UITrackDirection.Horizontal : SysaVo.ChartFX.Base.UITrackDirection.Vertical;
-            return SysaVo.ChartFX.Base.UITrackDirection.All;
+            return SysaVo.ChartFX.Base.UITrackDirection.Both;
         }
 		void SysaVo.ChartFX.Base.IUIObjectTrack.MouseTracking(int x, int y)
         {            
@@ -229,17 +229,17 @@ namespace SysaVo.ChartFX
 			chart.OnDataChangedByUser(evt);
 			if (!evt.handled) 
 			{
-				chart.DataValues.SetYValue(seriesIndex,pointIndex,OldYValue);
+				chart.dataStore.SetRawValue(seriesIndex,pointIndex,OldYValue);
 				bValChanged = true;
 			}
 
 			if (scaleInfo.m_bUseXData) 
 			{
-				evt = new PointLabelEventArgs(OldXValue.ToString(),seriesIndex,pointIndex,chart.xValZAxis);
+				evt = new PointLabelEventArgs(OldXValue.ToString(),seriesIndex,pointIndex,chart.AxisX);
 				chart.OnDataChangedByUser(evt);
 				if (!evt.handled) 
 				{
-					chart.DataValues.SetXValue(seriesIndex,pointIndex,OldXValue);
+					chart.dataStore.SetXValue(seriesIndex,pointIndex,OldXValue);
 					bValChanged = true;
 				}
 			}
@@ -250,29 +250,29 @@ namespace SysaVo.ChartFX
 			{
 				string strLabel;
 				if (scaleInfo.m_bUseXData)
-					strLabel = string.Format("{0},{1}",chart.xValZAxis.GetFormat(true).FormatNumber(OldXValue),valueAxis.GetFormat(true).FormatNumber(OldYValue));
+					strLabel = string.Format("{0},{1}",chart.AxisX.GetFormat(true).FormatNumber(OldXValue),valueAxis.GetFormat(true).FormatNumber(OldYValue));
 				else strLabel = valueAxis.GetFormat(true).FormatNumber(OldYValue);
-				chart.Control.m_ToolTip.SetToolTip(strLabel);
+				chart.PlotArea.Tooltips.SetToolTipText(strLabel);
 			}
 			// With X data the point can move sideways, so the whole control is repainted rather
 			// than scrolled to the point.
 			if (scaleInfo.m_bUseXData)
             {
-                chart.Control.Invalidate();
+                chart.PlotArea.Invalidate();
                 return;
             }
             
-            chart.Control.ScrollIntoview(pointIndex, galleryProp, (((int)galleryProp & 4) != 0) &&
+            chart.PlotArea.InvalidateMarker(pointIndex, galleryProp, (((int)galleryProp & 4) != 0) &&
                 !(pointIndex == scaleInfo.m_nScrollPos), false, (((int)galleryProp & 64) != 0) ? galleryValue : 0);
             if (chart.DataEditor)
-			    chart.DES.Invalidate();
+			    chart.qy.Invalidate();
         }
         void SysaVo.ChartFX.Base.IUIObjectTrack.EndMouseTrack(int x,int y)
         {
             // Clearing the region stops MouseTrack from reporting a hit until a new region is set.
             dragRegion = Rectangle.Empty;
 			if(chart.ShowTips)
-				chart.Control.m_ToolTip.SetToolTip(string.Empty);
+				chart.PlotArea.Tooltips.SetToolTipText(string.Empty);
         }
     };
 }
