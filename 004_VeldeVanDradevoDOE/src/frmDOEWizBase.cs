@@ -93,6 +93,21 @@ namespace VeldeVan.Dradevo.DOE
 		}
 		#endregion
 
+		/// <summary>
+		/// A page ends by hiding itself. Under Mono a modal form that is only hidden leaves the
+		/// other windows disabled, so hiding a shown page ends it through DialogResult instead,
+		/// which also hides it.
+		/// </summary>
+		protected override void SetVisibleCore(bool value)
+		{
+			if (!value && Modal)
+			{
+				DialogResult = DialogResult.OK;
+				return;
+			}
+			base.SetVisibleCore(value);
+		}
+
 		private void btnBack_Click(object sender, System.EventArgs e)
 		{
 			m_ExitStatus = ExitStatus.ClickBack;

@@ -353,6 +353,8 @@ namespace VeldeVan.Dradevo
 		{
 			m_AutoTest.Update("Start DOE");
 			frmDOEMain DOE = new frmDOEMain();
+			DOE.MdiParent = this;
+			DOE.Show();
 			DOE.StartDOE(this, m_Inputs, m_Outputs);
 		}
 
