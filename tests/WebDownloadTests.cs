@@ -24,6 +24,8 @@ namespace Dradevo.Tests
 			string strBase = AppDomain.CurrentDomain.BaseDirectory;
 			SimData pSample = new SimData();
 			pSample.ReadXml(Path.Combine(strBase, "Simulators", "CoffeeRoaster.xml"));
+			// the service hands the picture on with the simulator
+			pSample.Simulator.Rows[0]["AnimationPicture"] = File.ReadAllBytes(Path.Combine(strBase, "Simulators", "CoffeeRoaster.gif"));
 			string[] pSaveTo = {
 				Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "My Simulators", "CoffeeRoaster.xml"),
 				Path.Combine(Path.GetTempPath(), "CoffeeRoaster.xml") };

@@ -48,9 +48,18 @@ namespace VeldeVan.Dradevo
 		/// </summary>
 		public void OpenSimulator(string strFileName)
 		{
-			CloseSimulator();
 			SimData Simulator = new SimData();
 			Simulator.ReadXml(strFileName);
+			OpenSimulator(Simulator, strFileName);
+		}
+
+		/// <summary>
+		/// Starts a simulator already read; its picture is the one it carries, else the file its
+		/// Simulator row names beside strFileName.
+		/// </summary>
+		private void OpenSimulator(SimData Simulator, string strFileName)
+		{
+			CloseSimulator();
 
 			m_Inputs = new SimInputs();
 			foreach (DataRow row in Simulator.Inputs.Rows)
@@ -79,7 +88,13 @@ namespace VeldeVan.Dradevo
 				m_Outputs.Controls.Add(output);
 			}
 
-			string strPicture = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(strFileName)), (string)Simulator.Simulator.Rows[0]["AnimationFile"]);
+			DataRow SimulatorRow = Simulator.Simulator.Rows[0];
+			string strPicture = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(strFileName)), (string)SimulatorRow["AnimationFile"]);
+			if (SimulatorRow["AnimationPicture"] is byte[])
+			{
+				strPicture = Path.Combine(Path.GetTempPath(), Path.GetFileNameWithoutExtension(strFileName) + Path.GetExtension(strPicture));
+				File.WriteAllBytes(strPicture, (byte[])SimulatorRow["AnimationPicture"]);
+			}
 			m_Animation = new CAnimation(this, strPicture, m_Inputs, m_Outputs);
 			m_strSimulatorFile = strFileName;
 			Text = "DradeVo Pro - " + Path.GetFileNameWithoutExtension(strFileName);

@@ -1,7 +1,7 @@
 <%@ WebService Language="C#" Class="SimulatorService.GetSimulators" %>
 // Stands in for the simulator web service that VeldeVan.Dradevo's GetSimulators client calls:
 // it answers from a folder of simulator files (web.config's SimulatorFolder, relative to this
-// folder) with the list of them and with the one asked for, and with the Ret_bCNX /
+// folder) with the list of them and with the one asked for (carrying its picture), and with the Ret_bCNX /
 // Ret_strMessage answers its callers read (Ret_bCNX true: the service refuses, and says why).
 using System;
 using System.Data;
@@ -69,6 +69,12 @@ namespace SimulatorService
 			}
 			DataSet pSim = new DataSet();
 			pSim.ReadXml(strFile);
+			// the picture lies beside the file; the simulator carries it to the program
+			DataTable pSimulator = pSim.Tables["Simulator"];
+			string strPicture = Path.Combine(SimulatorFolder(), pSimulator.Rows[0]["AnimationFile"].ToString());
+			pSimulator.Columns.Add("AnimationPicture", typeof(byte[]));
+			if (File.Exists(strPicture))
+				pSimulator.Rows[0]["AnimationPicture"] = File.ReadAllBytes(strPicture);
 			Ret_bCNX = false;
 			Ret_strMessage = "";
 			return pSim;

@@ -7,7 +7,7 @@ namespace VeldeVan.Dradevo.com.dradevopro.www
 	/// A simulator: what GetSimulators returns, what the download saves with WriteXml and what
 	/// the program opens with ReadXml. One row per Input/Output, its columns the arguments of
 	/// the Input/Output constructor and of the instrument that shows it; the Simulator table's
-	/// one row names the animated picture, a file beside the simulator file.
+	/// one row names the animated picture, a file beside the simulator file, or carries it.
 	/// </summary>
 	[System.ComponentModel.DesignerCategory("code")]
 	public class SimData : DataSet
@@ -21,6 +21,8 @@ namespace VeldeVan.Dradevo.com.dradevopro.www
 			DataTable pSimulator = Tables.Add("Simulator");
 			AddColumn(pSimulator, "Description", typeof(string), "");
 			AddColumn(pSimulator, "AnimationFile", typeof(string), "");
+			// the picture itself, where the simulator came from the web service rather than a folder
+			AddColumn(pSimulator, "AnimationPicture", typeof(byte[]), DBNull.Value);
 
 			DataTable pInputs = Tables.Add("Inputs");
 			// Slider, Dial, BinaryRadio or UpDown; DisplayName is the instrument's text too
