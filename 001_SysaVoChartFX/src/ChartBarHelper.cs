@@ -109,7 +109,7 @@ namespace SysaVo.ChartFX
                 }
                 else
                 {
-                    bar = ibcle.Bar;
+                    bar = (IBar) ibcle.Bar;
                     ((IBarClient) bar).Visible = bShow;
                     // An existing bar is only shown or hidden; clearing the flag stops it being
                     // added to the collection a second time.
@@ -150,7 +150,7 @@ namespace SysaVo.ChartFX
             IBar bar = null;
             if (ibcle != null)
             {
-                bar = ibcle.Bar;
+                bar = (IBar) ibcle.Bar;
             }
             else if (!fWriting && pb.CanSerialize(szName))
             {

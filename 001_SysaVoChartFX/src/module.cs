@@ -345,7 +345,7 @@ internal	partial class ChartCommandController
 			if (command != null)
 				command .Checked = true;
 			}
-		bool bView3D = (m_chart.Attributes .m_dwTypeMask & (uint)ChartDataFlags .View3D) != 0;
+		bool bView3D = (m_chart.Attributes .m_dwTypeMask & (ChartType)ChartDataFlags .View3D) != 0;
 		if ((nFlags & SetPropFlag .InitialSettings) != 0)
 			{
 			Command command = bar .GetCommandFromPos (
@@ -370,8 +370,8 @@ internal	partial class ChartCommandController
 			command = bar .GetCommandFromPos ((int)CommandID .Outline - (int)CommandID .Separator);
 			command .Enabled = yesNo;
 			command = bar .GetCommandFromPos ((int)CommandID .Stacked - (int)CommandID .Separator);
-			command .Checked = (m_chart.Attributes .m_dwTypeMask & (uint)ChartDataFlags .Stacked) != 0;
-			command .Enabled = (m_chart.Attributes .m_dwTypeProp & (uint)ChartProperties .NoStacked) == 0;
+			command .Checked = (m_chart.Attributes .m_dwTypeMask & (ChartType)ChartDataFlags .Stacked) != 0;
+			command .Enabled = (m_chart.Attributes .m_dwTypeProp & (GalleryProp)ChartProperties .NoStacked) == 0;
 			// Pick one radio entry out of a group by adding the current value to the first ID of
 			// the group; this relies on each enum lining up with its menu group.
 			command = bar .GetCommandFromPos ((int)CommandID .StackedNone + (int)m_chart .Stacked - (int)CommandID .Separator);
@@ -383,16 +383,16 @@ internal	partial class ChartCommandController
 			command = bar .GetCommandFromPos ((int)CommandID .Smooth - (int)CommandID .Separator);
 			command .Checked = m_chart.Attributes .m_nSmoothFlags != SmoothFlags .None;
 			command = bar .GetCommandFromPos ((int)CommandID .Legend - (int)CommandID .Separator);
-			command .Enabled = (m_chart.Attributes .m_dwTypeProp & (uint)ChartProperties .AllowLegend) != 0;
+			command .Enabled = (m_chart.Attributes .m_dwTypeProp & (GalleryProp)ChartProperties .AllowLegend) != 0;
 			command .Checked = m_chart .pb;
 			bool bColorChecked;
 			bool bTeeBoxChecked;
 			bool bMarksChecked;
 
-			UpdateBarChecked (bar, m_chart .rb, CommandID .Source);
+			UpdateBarChecked (bar, m_chart .toolbar, CommandID .Source);
 			bColorChecked = UpdateBarChecked (bar, m_chart .qw, CommandID .TeeBox);
 			bTeeBoxChecked = UpdateBarChecked (bar, m_chart .qv, CommandID .Foot);
-			UpdateBarChecked (bar, m_chart .rc, CommandID .Gallery);
+			UpdateBarChecked (bar, m_chart ._toolBarRight, CommandID .Gallery);
 			bMarksChecked = UpdateBarChecked (bar, m_chart .qx, CommandID .Label);
 			command = bar .GetCommandFromPos ((int)CommandID .PlotStyle - (int)CommandID .Separator);
 			// With its own label list the PlotStyle command follows that bar; otherwise it falls
@@ -444,7 +444,7 @@ internal	partial class ChartCommandController
 			{
 			Command command;
 			command = bar .GetCommandFromPos ((int)CommandID .View3D - (int)CommandID .Separator);
-			command .Enabled = (m_chart.Attributes .m_dwTypeProp & (uint)ChartProperties .No3D) == 0
+			command .Enabled = (m_chart.Attributes .m_dwTypeProp & (GalleryProp)ChartProperties .No3D) == 0
 				&& m_chart.GetStyle (ChartStyle .View3D);
 			command .Checked = bView3D;
 
@@ -466,7 +466,7 @@ internal	partial class ChartCommandController
 	internal bool UsesLabelListSource ()
 		{
 		return
-			(m_chart.Scale .m_dwTypeProp & (int)ChartProperties .Pie) != 0 
+			(m_chart.Scale .m_dwTypeProp & (GalleryProp)ChartProperties .Pie) != 0 
 			|| m_chart.Attributes .IsType (ChartType .Bar);
 		}
 

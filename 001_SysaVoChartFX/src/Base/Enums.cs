@@ -598,24 +598,27 @@ namespace SysaVo.ChartFX.Base
 	/// </summary>
 	public enum BarEvent
 	{
+		/// <summary>The bar hands itself to its client; Create and INIT are this event.</summary>
 		BarEvent_0 = 0,
-		Create = 1,
+		Create = BarEvent_0,
 		Initialize = 2,
-		INIT = 3,
+		INIT = BarEvent_0,
 		Size = 4,
 		BEST_SIZE = 5,
 		Align = 6,
 		InflateSize = 7,
 		PaintCalc = 8,
 		Recalc = 9,
-		LAYOUT_CHANGED = 10,
 		VIEW_CHANGED = 11,
 		ExternalGap = 12,
-		EXT_GAP = 13,
-		ContextMenu = 14,
-		POPUP = 15,
+		EXT_GAP = ExternalGap,
+		/// <summary>A right click on the bar, with the point; ContextMenu and POPUP are this event.</summary>
 		BarRightClick = 16,
+		ContextMenu = BarRightClick,
+		POPUP = BarRightClick,
+		/// <summary>The bar was resized (true unless by its layout); LAYOUT_CHANGED is this event.</summary>
 		BarStateChanged = 17,
+		LAYOUT_CHANGED = BarStateChanged,
 		DesignModeChanged = 18,
 		OpaqueOverride = 19,
 		GetInformation1 = 20,
@@ -717,7 +720,8 @@ namespace SysaVo.ChartFX.Base
 	/// </summary>
 	public enum MouseButton
 	{
-		NC_PRESENT = 1,
+		/// <summary>The left button, as the bars hand on what WinForms gives them.</summary>
+		NC_PRESENT = 0x100000,
 	}
 	#endregion
 
@@ -775,86 +779,97 @@ namespace SysaVo.ChartFX.Base
 	#region Commands
 	/// <summary>
 	/// The chart's command ids, from 29440 (the first id the command bar is set up with):
-	/// an id minus Separator is the command's position in the command bar.
+	/// an id minus Separator is the command's position in the command bar. The positions the
+	/// callers use by number are kept free for what they name there: 4, 36, 37, 38, 42, 43 and
+	/// 102 are the menus of a title, a point, the plot, an axis, a constant line, a stripe and
+	/// a docked bar; 22 is the palette colour list of the property pages; 30 the gallery list;
+	/// 44 to 63 the galleries (StyleMenuCommand); 64, 67 and 71 start the stacking, axes-style
+	/// and fill-scheme choices; 86, 87, 90 and 91 are an axis' commands. The tool bars hold the
+	/// positions their id lists name.
 	/// </summary>
 	public enum CommandID
 	{
 		Separator = 29440,
-		AutoElevation,
-		AutoScale,
-		BackgroundColor,
-		BorderColor,
-		ChangeFont,
-		ChangePropMarker,
-		ChangePropMarkerColor,
-		ColorCustom1,
-		ColorCustom2,
-		ContextStripeColor,
-		DataEditorDock,
-		DataEditorFont,
-		Display,
-		Dock,
-		DockLeft,
-		DockNone,
-		DockRight,
-		DockTop,
-		DropShadow,
-		EditFont,
-		EditTitle,
-		FillColor,
-		Font,
-		Foot,
-		Gallery,
-		Gallery3D,
-		Graduate,
-		LMChangePropMarker,
-		Label,
-		Legend,
-		LegendAxisX,
-		Light3DToggle,
-		Outline,
-		Permitted,
-		Perspective,
-		PlotStyle,
-		PointMarkerColor,
-		PrintPreview,
-		Redo,
-		Rotate3DToggle,
-		/// <summary>First of the scheme group, one per Scheme value.</summary>
-		Scheme,
-		ScreenMarksHorizontal = Scheme + 4,
-		ScreenMarksVertical,
-		Serial,
-		ShowForm,
-		Smooth,
-		Source,
-		Stacked,
+		AutoElevation = Separator + 1,
+		AutoScale = Separator + 2,
+		Serial = Separator + 3,
+		View3D = Separator + 5,
+		BackgroundColor = Separator + 6,
+		Smooth = Separator + 7,
+		Label = Separator + 8,
+		PrintPreview = Separator + 9,
+		BorderColor = Separator + 10,
+		/// <summary>The docking choices of a bar; the data editor's is the same command.</summary>
+		Dock = Separator + 11,
+		DataEditorDock = Dock,
+		/// <summary>The font of a bar; the data editor's is the same command.</summary>
+		Font = Separator + 12,
+		DataEditorFont = Font,
+		Display = Separator + 13,
+		DockLeft = Separator + 14,
+		TeeBox = Separator + 15,
+		DockNone = Separator + 16,
+		DockRight = Separator + 17,
+		DockTop = Separator + 18,
+		LegendAxisX = Separator + 19,
+		Redo = Separator + 20,
+		ShowForm = Separator + 21,
+		ColorCustom2 = Separator + 22,
+		ChangeFont = Separator + 23,
+		ChangePropMarker = Separator + 24,
+		ChangePropMarkerColor = Separator + 25,
+		ColorCustom1 = Separator + 26,
+		ContextStripeColor = Separator + 27,
+		DropShadow = Separator + 28,
+		Foot = Separator + 29,
+		EditFont = Separator + 31,
+		EditTitle = Separator + 32,
+		Source = Separator + 33,
+		Gallery = Separator + 34,
+		View3DToggle = Separator + 35,
+		FillColor = Separator + 39,
+		Gallery3D = Separator + 40,
+		Graduate = Separator + 41,
 		/// <summary>First of the stacking group, one per Stacked value.</summary>
-		StackedNone,
-		TeeBox = StackedNone + 3,
-		TextColor,
-		TitleColor,
-		TitleFont,
-		TranslateGalleryProperties,
-		Undo,
-		View3D,
-		/// <summary>First of the axes-style group, one per AxesStyle value.</summary>
-		View3DPerspective,
-		View3DToggle = View3DPerspective + 5,
+		StackedNone = Separator + 64,
+		/// <summary>First of the axes-style group, one per AxesStyle value up to FrameEx.</summary>
+		View3DPerspective = Separator + 67,
+		/// <summary>First of the scheme group, one per Scheme value.</summary>
+		Scheme = Separator + 71,
+		LMChangePropMarker = Separator + 75,
+		Undo = Separator + 76,
+		Outline = Separator + 77,
+		Permitted = Separator + 78,
+		PointMarkerColor = Separator + 79,
+		Stacked = Separator + 80,
+		PlotStyle = Separator + 81,
+		Rotate3DToggle = Separator + 82,
+		Perspective = Separator + 83,
+		Light3DToggle = Separator + 84,
+		Legend = Separator + 85,
 		/// <summary>The axis menu keeps these at positions 86, 87, 90 and 91.</summary>
 		Gridlines = Separator + 86,
 		Interlacing = Separator + 87,
+		TextColor = Separator + 88,
+		TitleColor = Separator + 89,
 		Rotate = Separator + 90,
 		Offset = Separator + 91,
-		MaxChartCommandID,
+		TitleFont = Separator + 92,
+		TranslateGalleryProperties = Separator + 93,
+		/// <summary>First of the six screen-mark commands of the X axis.</summary>
+		ScreenMarksHorizontal = Separator + 94,
+		/// <summary>First of the six screen-mark commands of the Y axis.</summary>
+		ScreenMarksVertical = Separator + 103,
+		MaxChartCommandID = Separator + 109,
 	}
 
 	/// <summary>
-	/// The menu commands of the built-in galleries: Cmm is gallery 1 and TWall gallery 20.
+	/// The menu commands of the built-in galleries: Cmm is gallery 1 and TWall gallery 20, at
+	/// the positions the gallery commands take in the command bar.
 	/// </summary>
 	public enum StyleMenuCommand
 	{
-		Cmm = CommandID.MaxChartCommandID - CommandID.Separator + 1,
+		Cmm = 0x2c,
 		TWall = Cmm + 19,
 	}
 

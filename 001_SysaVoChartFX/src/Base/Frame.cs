@@ -41,9 +41,9 @@ namespace SysaVo.ChartFX.Base
 	#region BarBestSize
 	/// <summary>
 	/// The size negotiation of a docked bar: where it may dock, where it is, the room it has and
-	/// the size it asks for.
+	/// the size it asks for. A class, so that the client answers in the object it is asked with.
 	/// </summary>
-	public struct BarBestSize
+	public class BarBestSize
 	{
 		public Docked nDockPos;
 		public Docked nCurrDockPos;

@@ -41,12 +41,13 @@ namespace SysaVo.ChartFX.Base
 	public interface ICommandBar
 	{
 		bool IgnoreDirty { get; set; }
+		CommandPainter Painter { get; }
 		/// <summary>
 		/// Loads the commands from the resources; ids run from nFirstID to nLastID and those from
 		/// nFirstReserved on are handed out by GetNextReservedID.
 		/// </summary>
 		void Init(ResourceSet resources, int nImageSize, int nFirstID, int nLastID, int nFirstReserved);
-		ICommand GetCommandFromPos(int nPos);
+		Command GetCommandFromPos(int nPos);
 		int GetCommandPosFromID(int nID);
 		int GetNextReservedID();
 		void OnCommandChange(object sender, int nID, int nPos, int nID2, int nFlags);

@@ -78,7 +78,7 @@ namespace SysaVo.ChartFX.Base
 	/// </summary>
 	public interface IBar : IBarClient
 	{
-		int ID { get; }
+		int ID { get; set; }
 		BarFlags Flags { get; set; }
 		IFrame Frame { get; }
 		void AddToFrame(IFrame frame, bool bSetParent);

@@ -121,8 +121,8 @@ namespace SysaVo.ChartFX.Design
       internal void ReferenceEnums()
       {
          // Only creates references to these enum types; the values are never read.
-         Borders.ImageBorderType imbt = (Borders.ImageBorderType) 0;
-         imbt += 1;
+         Type imbt = Type.GetType("SysaVo.ChartFX.Borders.ImageBorderType, SysaVo.ChartFX.Borders");
+         // ImageBorderType lives in the borders assembly, which builds on this one: named here.
          SelectionRules sr = (SelectionRules) 0;
          sr += 1;
       }

@@ -384,7 +384,7 @@ namespace SysaVo.ChartFX.UI {
   upDownYAngle.Increment = 5;
   upDownYAngle.Maximum = 180;
   upDownYAngle.Minimum = -180;
-  pictureRotate.Image = GraphicsUtil.GetResource("Rotate.png", true);
+  pictureRotate.Image = (Image)GraphicsUtil.GetResource("Rotate.png", true);
   ((Bitmap)pictureRotate.Image).MakeTransparent(Color.Magenta);
   ballsBitmap = (Bitmap) GraphicsUtil.GetResource("RotateBalls.png", true);
   ballsBitmap.MakeTransparent(Color.Magenta);

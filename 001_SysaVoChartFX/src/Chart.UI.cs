@@ -1,0 +1,183 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+
+using SysaVo.ChartFX.Base;
+
+namespace SysaVo.ChartFX
+{
+	public partial class Chart : IPersistable
+	{
+		#region Bars
+		/// <summary>The second tool bar (text buttons), when shown.</summary>
+		internal Base.ToolBar _toolBarRight;
+
+		/// <summary>
+		/// Shows the tool bar, whose buttons push the chart's commands.
+		/// </summary>
+		[DefaultValue(false)]
+		public bool ToolBar
+		{
+			get { return Attributes.IsType(ChartType.ToolBar); }
+			set { ChartBarHelper.ToggleBar(this, value, value, toolbar, ChartType.ToolBar); }
+		}
+		#endregion
+
+		#region Series attributes
+		/// <summary>
+		/// After single series dropped attributes of the code (set back to what all series
+		/// have): while no series or point sets it on its own any more, the chart stops reading
+		/// it series by series.
+		/// </summary>
+		internal void E0(AttributeCode code)
+		{
+			if (serieTags != null)
+			{
+				foreach (SeriesAttributes series in serieTags)
+				{
+					if (series != null && series.OverRideValue(code) != null)
+						return;
+				}
+			}
+			if (pointTags != null)
+			{
+				foreach (DictionaryEntry entry in (IEnumerable)pointTags)
+				{
+					PointAttributes point = entry.Value as PointAttributes;
+					if (point != null && point.OverRideValue(code) != null)
+						return;
+				}
+			}
+			Attributes.MultiFlags &= ~(MultiFlag)(1 << (int)code);
+		}
+		#endregion
+
+		#region Import and export
+		private const string c_strSignature = "CHARTFX";
+
+		/// <summary>
+		/// Writes the chart to the file: its settings and data (Binary, Text and XML; a
+		/// BinaryTemplate leaves the data out), or a picture of it (Bitmap, Metafile).
+		/// </summary>
+		public void Export(FileFormat format, string fileName)
+		{
+			using (FileStream stream = new FileStream(fileName, FileMode.Create, FileAccess.Write))
+				Export(format, stream);
+		}
+
+		public void Export(FileFormat format, Stream stream)
+		{
+			switch (format)
+			{
+				case FileFormat.Bitmap:
+					using (Bitmap bmp = new Bitmap(Math.Max(Width, 1), Math.Max(Height, 1)))
+					{
+						using (Graphics g = Graphics.FromImage(bmp))
+							PaintTo(g);
+						bmp.Save(stream, ImageFormat.Bmp);
+					}
+					return;
+				case FileFormat.Metafile:
+					using (Graphics gRef = CreateGraphics())
+					{
+						IntPtr hdc = gRef.GetHdc();
+						Metafile metafile = new Metafile(stream, hdc, new Rectangle(0, 0, Math.Max(Width, 1), Math.Max(Height, 1)), MetafileFrameUnit.Pixel);
+						gRef.ReleaseHdc(hdc);
+						using (Graphics g = Graphics.FromImage(metafile))
+							PaintTo(g);
+						metafile.Dispose();
+					}
+					return;
+			}
+			IPersistBase persist;
+			if (format == FileFormat.Binary || format == FileFormat.BinaryTemplate)
+				persist = new BinaryPersister(stream);
+			else
+				persist = new TextPersistWriter(stream);
+			Persist(format, persist, true);
+		}
+
+		/// <summary>
+		/// Reads the chart's settings and data from the file, as Export wrote them (Binary,
+		/// BinaryTemplate, Text and XML).
+		/// </summary>
+		public void Import(FileFormat format, string fileName)
+		{
+			using (FileStream stream = new FileStream(fileName, FileMode.Open, FileAccess.Read))
+				Import(format, stream);
+		}
+
+		public void Import(FileFormat format, Stream stream)
+		{
+			IPersistBase persist;
+			switch (format)
+			{
+				case FileFormat.Binary:
+				case FileFormat.BinaryTemplate:
+					persist = new BinaryPersistReader(stream);
+					break;
+				case FileFormat.Text:
+				case FileFormat.XML:
+					persist = new XmlPersistReader(stream, this);
+					break;
+				default:
+					throw new ArgumentException(format.ToString(), "format");
+			}
+			Persist(format, persist, false);
+			SetPropChanged(SetPropFlag.All);
+		}
+
+		private void Persist(FileFormat format, IPersistBase persist, bool bStoring)
+		{
+			m_bTemplate = format == FileFormat.BinaryTemplate;
+			try
+			{
+				if (!persist.Start(this, c_strSignature, persist.Flags))
+					throw new InvalidDataException(c_strSignature);
+				((IPersistable)this).Serialize(bStoring, persist);
+				persist.End();
+			}
+			finally
+			{
+				m_bTemplate = false;
+			}
+		}
+
+		private bool m_bTemplate;
+
+		/// <summary>
+		/// The chart's settings in a fixed order, both ways: the look, the chart-wide
+		/// attributes, the axes, the 3-D view, the bars and, unless a template is written, the
+		/// data.
+		/// </summary>
+		void IPersistable.Serialize(bool bStoring, IPersistBase persist)
+		{
+			persist.Serialize("Palette", ref m_strPalette, c_strDefaultPalette);
+			persist.Serialize("InsideColor", ref m_clrInside, Color.Transparent);
+			m_axesStyle = (AxesStyle)persist.Serialize("AxesStyle", m_axesStyle, AxesStyle.None);
+			persist.Serialize("View3DDepth", ref m_nView3DDepth, 0);
+			persist.Serialize("Attributes", Attributes, null, ObjFlags.None);
+			persist.Serialize("Axes", m_axes, null, ObjFlags.None);
+			persist.Serialize("View", pe, null, ObjFlags.None);
+			ChartBarHelper.SerializeBar(this, persist, bStoring, "ToolBar", toolbar, ChartType.ToolBar);
+			ChartBarHelper.SerializeBar(this, persist, bStoring, "DataEditor", qy, ChartType.DataEditor);
+			if (!m_bTemplate)
+				persist.Serialize("Data", dataStore, null, ObjFlags.None);
+			if (!bStoring)
+				ColorManager = new ColorPalette(m_strPalette);
+		}
+
+		/// <summary>
+		/// Paints the chart with its bars into g, as the frame paints it into a page.
+		/// </summary>
+		private void PaintTo(Graphics g)
+		{
+			Rectangle rc = new Rectangle(0, 0, Width, Height);
+			((ContainerFrame)qz).PaintToGraphics(g, ref rc);
+		}
+		#endregion
+	}
+}
