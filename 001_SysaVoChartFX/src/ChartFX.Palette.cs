@@ -88,7 +88,9 @@ namespace SysaVo.ChartFX
 
 		public Color GetSeriesColor(int series)
 		{
-			if(series<0)return Color.Empty;
+			// A palette whose resource is missing (Load found neither the name nor "Default")
+			// holds no colors, so its series have none either.
+			if(series<0 || this.colors==null)return Color.Empty;
 			// Series colors repeat every 16 series; series 17 gets the same color as series 1.
 			return this.colors[this.seriesIndices[series%16]];
 		}

@@ -65,6 +65,7 @@ namespace VeldeVan.Dradevo
 			m_AutoTest = new CAutoTest();
 			m_Registry = new CRegistry();
 			menuResetAlways.Checked = m_Registry.GetCurrentDataResetAlways();
+			EnableSimulatorMenus(false);
 			m_strSimulatorFile = strSimulatorFile;
 		}
 
@@ -204,14 +205,14 @@ namespace VeldeVan.Dradevo
 			this.menuOpen.CategoryIndex = 0;
 			this.menuOpen.ID = "&Open Simulator...";
 			this.menuOpen.Text = "&Open Simulator...";
-			this.menuOpen.Enabled = false;
+			this.menuOpen.Click += new System.EventHandler(this.menuOpen_Click);
 			// 
 			// menuClose
 			// 
 			this.menuClose.CategoryIndex = 0;
 			this.menuClose.ID = "&Close Simulator";
 			this.menuClose.Text = "&Close Simulator";
-			this.menuClose.Enabled = false;
+			this.menuClose.Click += new System.EventHandler(this.menuClose_Click);
 			// 
 			// menuDownload
 			// 
@@ -243,28 +244,28 @@ namespace VeldeVan.Dradevo
 			this.menuRunOne.CategoryIndex = 0;
 			this.menuRunOne.ID = "Run &One Step";
 			this.menuRunOne.Text = "Run &One Step";
-			this.menuRunOne.Enabled = false;
+			this.menuRunOne.Click += new System.EventHandler(this.menuRunOne_Click);
 			// 
 			// menuRunTen
 			// 
 			this.menuRunTen.CategoryIndex = 0;
 			this.menuRunTen.ID = "Run &10 Steps";
 			this.menuRunTen.Text = "Run &10 Steps";
-			this.menuRunTen.Enabled = false;
+			this.menuRunTen.Click += new System.EventHandler(this.menuRunTen_Click);
 			// 
 			// menuRunHundred
 			// 
 			this.menuRunHundred.CategoryIndex = 0;
 			this.menuRunHundred.ID = "Run 1&00 Steps";
 			this.menuRunHundred.Text = "Run 1&00 Steps";
-			this.menuRunHundred.Enabled = false;
+			this.menuRunHundred.Click += new System.EventHandler(this.menuRunHundred_Click);
 			// 
 			// menuReseed
 			// 
 			this.menuReseed.CategoryIndex = 0;
 			this.menuReseed.ID = "&Reseed Random";
 			this.menuReseed.Text = "&Reseed Random";
-			this.menuReseed.Enabled = false;
+			this.menuReseed.Click += new System.EventHandler(this.menuReseed_Click);
 			// 
 			// parentData
 			// 
@@ -284,28 +285,28 @@ namespace VeldeVan.Dradevo
 			this.menuShowDataGrid.CategoryIndex = 0;
 			this.menuShowDataGrid.ID = "Show Data &Grid";
 			this.menuShowDataGrid.Text = "Show Data &Grid";
-			this.menuShowDataGrid.Enabled = false;
+			this.menuShowDataGrid.Click += new System.EventHandler(this.menuShowDataGrid_Click);
 			// 
 			// menuMemorize
 			// 
 			this.menuMemorize.CategoryIndex = 0;
 			this.menuMemorize.ID = "&Memorize";
 			this.menuMemorize.Text = "&Memorize";
-			this.menuMemorize.Enabled = false;
+			this.menuMemorize.Click += new System.EventHandler(this.menuMemorize_Click);
 			// 
 			// menuClearMemorized
 			// 
 			this.menuClearMemorized.CategoryIndex = 0;
 			this.menuClearMemorized.ID = "&Clear Memorized";
 			this.menuClearMemorized.Text = "&Clear Memorized";
-			this.menuClearMemorized.Enabled = false;
+			this.menuClearMemorized.Click += new System.EventHandler(this.menuClearMemorized_Click);
 			// 
 			// menuResetCurrent
 			// 
 			this.menuResetCurrent.CategoryIndex = 0;
 			this.menuResetCurrent.ID = "&Reset Current Data";
 			this.menuResetCurrent.Text = "&Reset Current Data";
-			this.menuResetCurrent.Enabled = false;
+			this.menuResetCurrent.Click += new System.EventHandler(this.menuResetCurrent_Click);
 			// 
 			// menuResetAlways
 			// 
@@ -333,49 +334,49 @@ namespace VeldeVan.Dradevo
 			this.menuExportExcel.CategoryIndex = 0;
 			this.menuExportExcel.ID = "&Excel";
 			this.menuExportExcel.Text = "&Excel";
-			this.menuExportExcel.Enabled = false;
+			this.menuExportExcel.Click += new System.EventHandler(this.menuExportExcel_Click);
 			// 
 			// menuExportCSVCurrent
 			// 
 			this.menuExportCSVCurrent.CategoryIndex = 0;
 			this.menuExportCSVCurrent.ID = "CSV (Current)";
 			this.menuExportCSVCurrent.Text = "CSV (Current)";
-			this.menuExportCSVCurrent.Enabled = false;
+			this.menuExportCSVCurrent.Click += new System.EventHandler(this.menuExportCSVCurrent_Click);
 			// 
 			// menuExportCSVMemorized
 			// 
 			this.menuExportCSVMemorized.CategoryIndex = 0;
 			this.menuExportCSVMemorized.ID = "CSV (Memorized)";
 			this.menuExportCSVMemorized.Text = "CSV (Memorized)";
-			this.menuExportCSVMemorized.Enabled = false;
+			this.menuExportCSVMemorized.Click += new System.EventHandler(this.menuExportCSVMemorized_Click);
 			// 
 			// menuExportTABCurrent
 			// 
 			this.menuExportTABCurrent.CategoryIndex = 0;
 			this.menuExportTABCurrent.ID = "TAB (Current)";
 			this.menuExportTABCurrent.Text = "TAB (Current)";
-			this.menuExportTABCurrent.Enabled = false;
+			this.menuExportTABCurrent.Click += new System.EventHandler(this.menuExportTABCurrent_Click);
 			// 
 			// menuExportTABMemorized
 			// 
 			this.menuExportTABMemorized.CategoryIndex = 0;
 			this.menuExportTABMemorized.ID = "TAB (Memorized)";
 			this.menuExportTABMemorized.Text = "TAB (Memorized)";
-			this.menuExportTABMemorized.Enabled = false;
+			this.menuExportTABMemorized.Click += new System.EventHandler(this.menuExportTABMemorized_Click);
 			// 
 			// menuExportCLIPCurrent
 			// 
 			this.menuExportCLIPCurrent.CategoryIndex = 0;
 			this.menuExportCLIPCurrent.ID = "Clipboard (Current)";
 			this.menuExportCLIPCurrent.Text = "Clipboard (Current)";
-			this.menuExportCLIPCurrent.Enabled = false;
+			this.menuExportCLIPCurrent.Click += new System.EventHandler(this.menuExportCLIPCurrent_Click);
 			// 
 			// menuExportCLIPMemorized
 			// 
 			this.menuExportCLIPMemorized.CategoryIndex = 0;
 			this.menuExportCLIPMemorized.ID = "Clipboard (Memorized)";
 			this.menuExportCLIPMemorized.Text = "Clipboard (Memorized)";
-			this.menuExportCLIPMemorized.Enabled = false;
+			this.menuExportCLIPMemorized.Click += new System.EventHandler(this.menuExportCLIPMemorized_Click);
 			// 
 			// parentStatistics
 			// 
@@ -399,21 +400,21 @@ namespace VeldeVan.Dradevo
 			this.menuControlChart.CategoryIndex = 0;
 			this.menuControlChart.ID = "&Control Chart";
 			this.menuControlChart.Text = "&Control Chart";
-			this.menuControlChart.Enabled = false;
+			this.menuControlChart.Click += new System.EventHandler(this.menuControlChart_Click);
 			// 
 			// menuHistogram
 			// 
 			this.menuHistogram.CategoryIndex = 0;
 			this.menuHistogram.ID = "&Histogram";
 			this.menuHistogram.Text = "&Histogram";
-			this.menuHistogram.Enabled = false;
+			this.menuHistogram.Click += new System.EventHandler(this.menuHistogram_Click);
 			// 
 			// menuCpk
 			// 
 			this.menuCpk.CategoryIndex = 0;
 			this.menuCpk.ID = "C&pk";
 			this.menuCpk.Text = "C&pk";
-			this.menuCpk.Enabled = false;
+			this.menuCpk.Click += new System.EventHandler(this.menuCpk_Click);
 			// 
 			// parentDOE
 			// 
@@ -428,7 +429,7 @@ namespace VeldeVan.Dradevo
 			this.menuStartDOE.CategoryIndex = 0;
 			this.menuStartDOE.ID = "&Start DOE...";
 			this.menuStartDOE.Text = "&Start DOE...";
-			this.menuStartDOE.Enabled = false;
+			this.menuStartDOE.Click += new System.EventHandler(this.menuStartDOE_Click);
 			// 
 			// parentHelp
 			// 
@@ -475,7 +476,8 @@ namespace VeldeVan.Dradevo
 			string strSimFileName = "";
 			com.dradevopro.www.SimData SimulatorData = null;
 			CUseWebDownload WebDownload = new CUseWebDownload(Application.ProductVersion);
-			WebDownload.SimFromWebServiceWizard(m_Registry.GetSerialNumber(), ref strSimFileName, ref SimulatorData);
+			if (WebDownload.SimFromWebServiceWizard(m_Registry.GetSerialNumber(), ref strSimFileName, ref SimulatorData))
+				OpenSimulator(SimulatorData, strSimFileName);
 		}
 
 		private void menuExit_Click(object sender, System.EventArgs e)
