@@ -118,11 +118,11 @@ namespace SysaVo.ChartFX.Borders
 
 		strbFindMask.Append(sFileName);
 		// A trailing "01" is cut off so that a numbered pattern can follow. For example,
-		// "border01.bmp" with UseMask gives "border{0:d2}.bmp".
-		if ((flags & BorderNameOptions.DontCutSuffix) == 0 && sFileName.EndsWith("01"))
+		// "border01.bmp" with Numbered gives "border{0:d2}.bmp".
+		if ((flags & BorderNameOptions.KeepZeroSuffix) == 0 && sFileName.EndsWith("01"))
 			strbFindMask.Length -= 2;
 
-		if ((flags & BorderNameOptions.UseMask) != 0)
+		if ((flags & BorderNameOptions.Numbered) != 0)
 			strbFindMask.Append("{0:d2}");
 
 		strbFindMask.Append(sExtension == null ? Path.GetExtension(sFull) : sExtension);

@@ -124,7 +124,12 @@ namespace SysaVo.ChartFX.Borders
     internal enum BorderSide
     {
         Inner                       = 0x01,
-        Outer                       = 0x02
+        Outer                       = 0x02,
+        /// <summary>
+        /// An inner frame whose inside is filled with the back colour: its padding grows to the
+        /// corner widths.
+        /// </summary>
+        FillingExternal             = 0x04
     }
 
     internal enum BorderEdges
@@ -203,7 +208,42 @@ namespace SysaVo.ChartFX.Borders
         Combo275                    = 0x0113,
         Combo4116                   = 0x1014,
         Combo16405                  = 0x4015,
-        Combo1046                   = 0x0416
+        Combo1046                   = 0x0416,
+        /// <summary>
+        /// The names the borders use. The rows are Flag256 (top), Flag512 (middle) and Flag1024
+        /// (bottom), the columns Flag4096 (left), Flag8192 (centre) and Flag16384 (right); Flag2048
+        /// marks the pieces of a horizontal internal border and Flag32768 those of a vertical one.
+        /// The Mode number is the picture's slot in BorderImages (1..8 the frame, 9..14 the
+        /// internal borders, 15..18 the inner corners, 19..22 the 3-D inner sides). A row or
+        /// column alone, with no slot, names both corners of that side (GetElementSize).
+        /// </summary>
+        Top                         = Flag256,
+        Middle                      = Flag512,
+        Bottom                      = Flag1024,
+        Left                        = Flag4096,
+        Right                       = Flag16384,
+        Frame_TopLeft               = Combo4353,
+        Frame_Top                   = Combo8450,
+        Frame_TopRight              = Combo16643,
+        Frame_Left                  = Combo4612,
+        Frame_Right                 = Combo16901,
+        Frame_BottomLeft            = Combo5126,
+        Frame_Bottom                = Combo9223,
+        Frame_BottomRight           = Combo17416,
+        Frame_Corner_Outer_TopRight = Combo2057,
+        Frame_CornerExpand_TopLeft  = Combo2058,
+        Frame_Corner_Inner_TopRight = Combo2059,
+        Frame_Corner_Outer_TopLeft  = Combo32780,
+        Frame_CornerExpand_LeftTop  = Combo32781,
+        Frame_Corner_Inner_TopLeft  = Combo32782,
+        Frame_Inner_TopLeft         = Combo4367,
+        Frame_Inner_TopRight        = Combo16656,
+        Frame_Inner_BottomLeft      = Combo5137,
+        Frame_Inner_BottomRight     = Combo17426,
+        Frame_DecorExpand_Up        = Combo275,
+        Frame_DecorExpand_Left      = Combo4116,
+        Frame_DecorExpand_Right     = Combo16405,
+        Frame_DecorExpand_Down      = Combo1046
     }
 
     internal enum BorderDrawFlags
@@ -222,7 +262,24 @@ namespace SysaVo.ChartFX.Borders
         /// </summary>
         LegacyOption256             = 0x0100,
         Option512                   = 0x0200,
-        Option1024                  = 0x0400
+        Option1024                  = 0x0400,
+        /// <summary>
+        /// The names the borders read; border data stores them as one number. The 15..18 pictures
+        /// and the gradient fields come with Adorn_Back, the 19..22 ones with Adorn_Images3D, the
+        /// corner masks (MaskExt) with Adorn_Decor.
+        /// </summary>
+        BorderType                  = Option1,
+        ExternalFrame               = Option2,
+        StockImages                 = Option4,
+        StockFirstSet               = Option8,
+        Adorn_Back                  = Option16,
+        Adorn_Images3D              = Option32,
+        Adorn_Decor                 = Option64,
+        NoAdornments                = Option128,
+        NoInternalBorders           = Option256,
+        UseMask                     = Option512,
+        DrawSolidColor              = Option1024,
+        TileMask                    = 0x0800
     }
 
     internal struct BorderLayoutInfo

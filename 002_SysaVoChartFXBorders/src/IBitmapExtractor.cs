@@ -12,7 +12,15 @@ namespace SysaVo.ChartFX.Borders
 		/// </summary>
 		Numbered					= 0x01,
 		KeepZeroSuffix				= 0x02,
-		Extra						= 0x04
+		Extra						= 0x04,
+		/// <summary>
+		/// The name's directories are dropped: the file provider resolves it in its own folder.
+		/// </summary>
+		UseFullPath					= Extra,
+		/// <summary>
+		/// A border's config file: the "01" is cut and no number pattern is added.
+		/// </summary>
+		Config						= 0x00
 	}
 	#endregion BorderNameOptions Enum
 

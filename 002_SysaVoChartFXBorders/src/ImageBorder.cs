@@ -411,9 +411,9 @@ public void ResetColor()
 		Size sizeTopRight		= m_painter.GetElementSize(imageMiddle);
 		Size sizeTopRightSmall	= m_painter.GetElementSize(imageRight);
 
-		// With OtherAxles, each piece is bottom-aligned on ibh.X. It is clamped so it never sits
+		// With the Bottom bit, each piece is bottom-aligned on ibh.X. It is clamped so it never sits
 		// above ibh.PaddingRight, the top band height that DrawImpl has stored by then.
-		bool bIsSizeByX = (imageLeft & BorderStyleFlags.OtherAxles) != 0;
+		bool bIsSizeByX = (imageLeft & BorderStyleFlags.Bottom) != 0;
 
 		int iWidthTopLeft		= sizeTopLeft.Width;
 		int iHeightTopLeft		= sizeTopLeft.Height;
@@ -474,9 +474,9 @@ public void ResetColor()
 			else
 				iShift = m_rep.Inset.Width;
 
-			// Inverted sides are drawn leftward from rect.X, so a right side starting at
+			// Sides with the Right bit are drawn leftward from rect.X, so a right side starting at
 			// rect.Right stays inside the frame.
-			if ((imageLong & BorderStyleFlags.Inverted) != 0)
+			if ((imageLong & BorderStyleFlags.Right) != 0)
 				rect.X -= sizeRepString.Width;
 
 			rect.Width = sizeRepString.Width;

@@ -128,7 +128,7 @@ namespace SysaVo.ChartFX.Borders
 					}
 
 					//  Gradient fields
-					if ((Options & BorderDrawFlags.Vertical) != 0)
+					if ((Options & BorderDrawFlags.Adorn_Back) != 0)
 					{
 						GradientMode = (LinearGradientMode)ReadEnum(extractorData, typeof(LinearGradientMode));
 						FillSource = (ElementColor)ReadEnum(extractorData, typeof(ElementColor));
@@ -172,8 +172,8 @@ namespace SysaVo.ChartFX.Borders
 	/// <summary>
 	/// Bitmap slots are positional: slot 0 is always null, slot 1 is the main bitmap, slots 2 to 8
 	/// are the remaining indexed images, slots 9 to 14 are only read without ExternalFrame, 15 to
-	/// 18 are the vertical set and 19 to 22 the horizontal set. Painters select a slot by masking
-	/// the style flags, so this numbering must stay fixed.
+	/// 18 are the inner corners (Adorn_Back) and 19 to 22 the 3-D inner sides (Adorn_Images3D).
+	/// Painters select a slot by masking the style flags, so this numbering must stay fixed.
 	/// </summary>
 	internal sealed class BorderImages : BorderBase
 	{
@@ -207,7 +207,7 @@ namespace SysaVo.ChartFX.Borders
 			// are filled.
 			Load(extractorConfig, fileName, dataFileName);
 
-			path = extractorData.GetNameMask(null, fileName, null, BorderNameOptions.Indexed);
+			path = extractorData.GetNameMask(null, fileName, null, BorderNameOptions.Numbered);
 			for (index = 2; index < 9; ++index)
 			{
 				bmpMain = (Bitmap)extractorData.GetImage(string.Format(path, index));
@@ -240,12 +240,12 @@ namespace SysaVo.ChartFX.Borders
 
 			if ((Options & BorderDrawFlags.BorderType) != 0)
 			{
-				Options |= BorderDrawFlags.Vertical | BorderDrawFlags.Horizontal;
+				Options |= BorderDrawFlags.Adorn_Back | BorderDrawFlags.Adorn_Images3D;
 			}
 			else if ((Options & (BorderDrawFlags.StockFirstSet | BorderDrawFlags.StockImages)) != 0)
 			{
 				LoadStockImages();
-				Options |= BorderDrawFlags.Vertical | BorderDrawFlags.Horizontal;
+				Options |= BorderDrawFlags.Adorn_Back | BorderDrawFlags.Adorn_Images3D;
 				// Copies eight stock bitmaps from the shared table: offset 0 picks entries 0 to 7,
 				// offset 8 picks entries 8 to 15.
 				for (index = 15, stockIndex = stockOffset; index < 23; ++index, ++stockIndex)
@@ -255,10 +255,10 @@ namespace SysaVo.ChartFX.Borders
 			}
 			else if (LoadIndex(15, 19, path, extractorData, bitmaps, false))
 			{
-				Options |= BorderDrawFlags.Vertical;
+				Options |= BorderDrawFlags.Adorn_Back;
 				if (LoadIndex(19, 23, path, extractorData, bitmaps, false))
 				{
-					Options |= BorderDrawFlags.Horizontal;
+					Options |= BorderDrawFlags.Adorn_Images3D;
 				}
 			}
 
@@ -278,7 +278,7 @@ namespace SysaVo.ChartFX.Borders
 					// index.
 					Masks = new Bitmap[iBitmapCount];
 					
-					path = extractorDataMask.GetNameMask(null, "Mask01.bmp", null, BorderNameOptions.Generic);
+					path = extractorDataMask.GetNameMask(null, "Mask01.bmp", null, BorderNameOptions.Numbered);
 					LoadIndexAsTransparency(1, 9, path, extractorDataMask, Masks, 1);
 					if ((Options & BorderDrawFlags.ExternalFrame) == 0)
 					{
@@ -295,18 +295,18 @@ namespace SysaVo.ChartFX.Borders
 						}
 						else
 						{
-							// Missing vertical masks clear Vertical, and Horizontal is only kept
-							// while Vertical is still set.
-							if ((Options & BorderDrawFlags.Vertical) != 0 &&
+							// Missing inner-corner masks clear Adorn_Back, and Adorn_Images3D is
+							// only kept while Adorn_Back is still set.
+							if ((Options & BorderDrawFlags.Adorn_Back) != 0 &&
 								!LoadIndexAsTransparency(15, 19, path, extractorDataMask, Masks, 15))
 							{
-								Options &= ~BorderDrawFlags.Vertical;
+								Options &= ~BorderDrawFlags.Adorn_Back;
 							}
 
-							if ((Options & BorderDrawFlags.Vertical) != 0 && (Options & BorderDrawFlags.Horizontal) != 0 &&
+							if ((Options & BorderDrawFlags.Adorn_Back) != 0 && (Options & BorderDrawFlags.Adorn_Images3D) != 0 &&
 								!LoadIndexAsTransparency(19, 23, path, extractorDataMask, Masks, 19))
 							{
-								Options &= ~BorderDrawFlags.Horizontal;
+								Options &= ~BorderDrawFlags.Adorn_Images3D;
 							}
 						}
 					}
@@ -328,11 +328,11 @@ namespace SysaVo.ChartFX.Borders
 				}
 			}
 
-			if ((Options & BorderDrawFlags.ExternalElements) != 0)
+			if ((Options & BorderDrawFlags.Adorn_Decor) != 0)
 			{
 				ExtensionMasks = new Bitmap[4];
 
-				path = extractorDataMask.GetNameMask(null, "MaskExt01.bmp", null, BorderNameOptions.Generic);
+				path = extractorDataMask.GetNameMask(null, "MaskExt01.bmp", null, BorderNameOptions.Numbered);
 				// File numbers 1 to 4 go to array slots 0 to 3, which DrawAdornments reads as the
 				// four corners.
 				LoadIndexAsTransparency(1, 5, path, extractorDataMask, ExtensionMasks, 0);
@@ -352,9 +352,9 @@ namespace SysaVo.ChartFX.Borders
 			StockMasks = new Bitmap[StockCount];
 			IBorderSource extData = new ResourceBorderSource("Res.", "Stock");
 
-			string stdMask = extData.GetNameMask(null, "border01.bmp", null, BorderNameOptions.Generic);
+			string stdMask = extData.GetNameMask(null, "border01.bmp", null, BorderNameOptions.Numbered);
 			LoadIndex(0, StockCount, stdMask, extData, StockImages, 0);
-			stdMask = extData.GetNameMask(null, "Mask01.bmp", null, BorderNameOptions.Generic);
+			stdMask = extData.GetNameMask(null, "Mask01.bmp", null, BorderNameOptions.Numbered);
 			LoadIndexAsTransparency(0, StockCount, stdMask, extData, StockMasks, 0);
 
 			extData.Dispose();
@@ -501,7 +501,7 @@ namespace SysaVo.ChartFX.Borders
 
 			if (dec.Inset.Top > 0)
 			{
-				iExtra = rcParent.Width - GetElementSize(BorderStyleFlags.TopLeft).Width - GetElementSize(BorderStyleFlags.TopRight).Width;
+				iExtra = rcParent.Width - GetElementSize(BorderStyleFlags.Frame_TopLeft).Width - GetElementSize(BorderStyleFlags.Frame_TopRight).Width;
 				// Trims the width so the span between the corner tiles is a whole multiple of
 				// Inset.Top. Example: width 107 with 10-pixel corners and Inset.Top 8 gives a span
 				// of 87, and 87 % 8 = 7, so the width becomes 100.
@@ -510,7 +510,7 @@ namespace SysaVo.ChartFX.Borders
 
 			if (dec.Inset.Left > 0)
 			{
-				iExtra = rcParent.Height - GetElementSize(BorderStyleFlags.TopLeft).Height - GetElementSize(BorderStyleFlags.BottomLeft).Height;
+				iExtra = rcParent.Height - GetElementSize(BorderStyleFlags.Frame_TopLeft).Height - GetElementSize(BorderStyleFlags.Frame_BottomLeft).Height;
 				rcParent.Height -= iExtra % dec.Inset.Left;
 			}
 		}
@@ -706,7 +706,7 @@ namespace SysaVo.ChartFX.Borders
 			int index = (int)wh & ImageIndexMask;
 			
 			// The solid fill is drawn first so that the tinted mask and then the image overlay it.
-			if ((options & BorderDrawFlags.DrawSolidColor) != 0 && (parm.Side & BorderSide.Outside) == 0)
+			if ((options & BorderDrawFlags.DrawSolidColor) != 0 && (parm.Side & BorderSide.Outer) == 0)
 			{
 				BorderHelper.PaintBorder(ref pi, ref rcArea, null, parm.PrimaryColor, null);
 			}
