@@ -423,9 +423,10 @@ namespace SysaVo.ChartFX.Data
 		{
 			get
 			{
-				// The source is read forward only; sorting and accumulation are left to the chart
-				// engine, which is why Position and Count report -1.
-				return DataProviderFlags.AccumulateSeries | DataProviderFlags.FastSeries | DataProviderFlags.Resettable | DataProviderFlags.SortSeries | DataProviderFlags.SortPoints;
+				// The source is read forward only; sorting is left to the chart engine, which is
+				// why Position and Count report -1. Descriptors and Repeat make the chart ask for
+				// the descriptors again after the rows and name the series from them.
+				return DataProviderFlags.Descriptors | DataProviderFlags.FastSeries | DataProviderFlags.Repeat | DataProviderFlags.SortSeries | DataProviderFlags.SortPoints;
 			}
 		}
 

@@ -88,7 +88,7 @@ namespace SysaVo.ChartFX.Data
 		{
 			get
 			{
-				return DataProviderFlags.AccumulateSeries;
+				return DataProviderFlags.Descriptors;
 			}
 		}
 

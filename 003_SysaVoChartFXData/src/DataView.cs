@@ -79,7 +79,7 @@ namespace SysaVo.ChartFX.Data
 		{
 			get
 			{
-				return DataProviderFlags.AccumulateSeries;
+				return DataProviderFlags.Descriptors;
 			}
 		}
 

@@ -182,7 +182,7 @@ namespace SysaVo.ChartFX.Data
 		{
 			get
 			{
-				return DataProviderFlags.AccumulateSeries;
+				return DataProviderFlags.Descriptors;
 			}
 		}
 
