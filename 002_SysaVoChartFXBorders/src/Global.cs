@@ -212,10 +212,11 @@ namespace SysaVo.ChartFX.Borders
         /// <summary>
         /// The names the borders use. The rows are Flag256 (top), Flag512 (middle) and Flag1024
         /// (bottom), the columns Flag4096 (left), Flag8192 (centre) and Flag16384 (right); Flag2048
-        /// marks the pieces of a horizontal internal border and Flag32768 those of a vertical one.
-        /// The Mode number is the picture's slot in BorderImages (1..8 the frame, 9..14 the
-        /// internal borders, 15..18 the inner corners, 19..22 the 3-D inner sides). A row or
-        /// column alone, with no slot, names both corners of that side (GetElementSize).
+        /// marks the pieces of a Top/Bottom internal border (a horizontal strip) and Flag32768
+        /// those of a Left/Right one (a vertical strip). The Mode number is the picture's slot in
+        /// BorderImages (1..8 the frame, 9..14 the internal borders, 15..18 the inner corners,
+        /// 19..22 the 3-D inner sides). A row or column bit alone, with no slot, stands for the
+        /// two end pictures of that row or column (GetElementSize).
         /// </summary>
         Top                         = Flag256,
         Middle                      = Flag512,
