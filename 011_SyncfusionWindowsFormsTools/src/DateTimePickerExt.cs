@@ -525,7 +525,7 @@ namespace Syncfusion.Windows.Forms.Tools{
 				// then selects the matching entry in culturesInfo, since both arrays share the
 				// same order.
 				int index=cultures.IndexOf(value);
-				if(index>0)
+				if(index>=0)
 				{
 					cultureIndex=index;
 					culture=value;
@@ -556,6 +556,9 @@ namespace Syncfusion.Windows.Forms.Tools{
 					}
 
 					//Update the values in the domain updown
+					// No selection first: Mono's DomainUpDown keeps its index through Clear and moves it on
+					// with each Add, past the end of the twelve names.
+					this.monthUpDown.SelectedIndex=-1;
 					this.monthUpDown.Items.Clear();
 					// Month names are added from December down to January, so item index = 12 -
 					// month. For example, March is at index 9. Every reader of monthUpDown relies
@@ -659,7 +662,9 @@ namespace Syncfusion.Windows.Forms.Tools{
             }
 
 			cultures=new ArrayList();
-			culturesInfo=CultureInfo.GetCultures(CultureTypes.InstalledWin32Cultures);
+			// AllCultures holds the installed Win32 cultures, invariant first; Mono answers the
+			// installed flag alone with an empty list, and Info() needs at least culturesInfo[0].
+			culturesInfo=CultureInfo.GetCultures(CultureTypes.AllCultures);
 			for(int i=0;i<culturesInfo.Length;i++)
 			{
 				cultures.Add(culturesInfo[i].DisplayName);
@@ -1289,10 +1294,10 @@ namespace Syncfusion.Windows.Forms.Tools{
 			int day=Value.Day;
 			// The month list is stored in reverse, so the month number is 12 minus SelectedIndex.
 			// The day is clamped to the length of the new month; for example, 31 March moved to
-			// April gives 30 April.
+			// April gives 30 April. SetValue sets the day field; setting it here first would
+			// put the month field back to the old month.
 			if(culturesInfo[cultureIndex].Calendar.GetDaysInMonth(Value.Year,12-monthUpDown.SelectedIndex)<Value.Day)
 				day=culturesInfo[cultureIndex].Calendar.GetDaysInMonth(Value.Year,12-monthUpDown.SelectedIndex);
-			dayUpDown.Value=day;
 			SetValue(new DateTime(Value.Year,12-monthUpDown.SelectedIndex,day,
 				Value.Hour,Value.Minute,Value.Second),ChangeType.Month);
 		}

@@ -279,7 +279,9 @@ namespace Syncfusion.Windows.Forms.Tools
 
             // To initialize the cultures
             this.cultures = new ArrayList();
-            this.culturesInfo = CultureInfo.GetCultures(CultureTypes.InstalledWin32Cultures);
+            // AllCultures holds the installed Win32 cultures, invariant first; Mono answers the
+            // installed flag alone with an empty list, and Info() needs at least culturesInfo[0].
+            this.culturesInfo = CultureInfo.GetCultures(CultureTypes.AllCultures);
             for (int i = 0; i < this.culturesInfo.Length; i++)
             {
                 this.cultures.Add(culturesInfo[i].DisplayName);

@@ -7,7 +7,8 @@ namespace Syncfusion.Windows.Forms.Tools
 {
 	/// <summary>
 	/// A box of an XPTaskBar: a header showing Text, with the box's child controls stacked under
-	/// it. The task bar sizes it to GetPreferredHeight after Layout.
+	/// it. The task bar sizes it to GetPreferredHeight after Layout. A click on the header collapses
+	/// the box to its header or expands it again.
 	/// </summary>
 	[ToolboxItem(false)]
 	public class XPTaskBarBox : Control
@@ -16,6 +17,7 @@ namespace Syncfusion.Windows.Forms.Tools
 		private bool m_bNeedLayout = true;
 		private bool m_bHeaderHit = false;
 		private int m_iPreferredHeight;
+		private bool m_bCollapsed = false;
 		#endregion
 
 		public XPTaskBarBox()
@@ -46,6 +48,22 @@ namespace Syncfusion.Windows.Forms.Tools
 		{
 			get { return m_bNeedLayout; }
 		}
+
+		/// <summary>
+		/// Whether only the header shows. The task bar lays out again at its next paint.
+		/// </summary>
+		[DefaultValue(false)]
+		public bool Collapsed
+		{
+			get { return m_bCollapsed; }
+			set
+			{
+				m_bCollapsed = value;
+				SetNeedLayout(true);
+				if (Parent != null)
+					Parent.Invalidate();
+			}
+		}
 		#endregion
 
 		#region Layout
@@ -66,9 +84,10 @@ namespace Syncfusion.Windows.Forms.Tools
 			foreach (Control child in Controls)
 			{
 				child.SetBounds(0, iY, Width, child.Height);
+				child.Visible = !m_bCollapsed;
 				iY += child.Height;
 			}
-			m_iPreferredHeight = iY;
+			m_iPreferredHeight = m_bCollapsed ? HeaderHeight : iY;
 			m_bNeedLayout = false;
 		}
 
@@ -103,7 +122,16 @@ namespace Syncfusion.Windows.Forms.Tools
 			using (Brush brush = new SolidBrush(SystemColors.ActiveCaption))
 				e.Graphics.FillRectangle(brush, rcHeader);
 			TextRenderer.DrawText(e.Graphics, Text, Font, rcHeader, m_bHeaderHit ? SystemColors.HotTrack : SystemColors.ActiveCaptionText, TextFormatFlags.VerticalCenter | TextFormatFlags.Left);
+			// The header button: down to expand a collapsed box, up to collapse an open one.
+			ControlPaint.DrawScrollButton(e.Graphics, new Rectangle(Width - HeaderHeight + 2, 2, HeaderHeight - 4, HeaderHeight - 4), m_bCollapsed ? ScrollButton.Down : ScrollButton.Up, ButtonState.Flat);
 			base.OnPaint(e);
+		}
+
+		protected override void OnMouseClick(MouseEventArgs e)
+		{
+			base.OnMouseClick(e);
+			if (e.Button == MouseButtons.Left && e.Y < HeaderHeight)
+				Collapsed = !m_bCollapsed;
 		}
 
 		protected override void OnMouseMove(MouseEventArgs e)

@@ -142,6 +142,8 @@ namespace Syncfusion.Windows.Forms
 				m_dropDown.Items.Add(m_host);
 				m_dropDown.Closed += new ToolStripDropDownClosedEventHandler(DropDown_Closed);
 			}
+			// The panel fills the drop-down from its corner, wherever it stood in its form before.
+			Location = Point.Empty;
 			m_host.Size = Size;
 			Visible = true;
 			// A close the popup is not told about (a click elsewhere) counts as Deactivated.
