@@ -81,10 +81,10 @@ public class AxisBaseCollection : IEnumerable, IPersistable, IDisposable
          if ((axis != null) && (axis.LayoutOffset != 0))
          {
             // Y axes always reset; other axes reset only when bRecalc is set, and only those with
-            // style bit 0x1000.
+            // the AutoScale style.
             if (axis.IsYAxis || bRecalc)
             {
-               if (((int) axis.Style2 & 0x1000) != 0)
+               if ((axis.Style2 & AxisStyle.AutoScale) != 0)
                {
                   axis.ResetScale();
                }
@@ -115,9 +115,9 @@ public class AxisBaseCollection : IEnumerable, IPersistable, IDisposable
          Axis axis = this.Axes[num];
          if (axis != null)
          {
-            // Axes with style bit 0x40 get a usable data range: equal min and max, e.g. 5 and 5,
+            // Hidden axes get a usable data range: equal min and max, e.g. 5 and 5,
             // widen to 5 and 6; an untouched range with min at double.MaxValue becomes 0 to 100.
-            if (((int) axis.Style2 & 0x40) != 0)
+            if ((axis.Style2 & AxisStyle.Hide) != 0)
             {
                if (axis.DataMin == axis.DataMax)
                {
@@ -168,9 +168,9 @@ public class AxisBaseCollection : IEnumerable, IPersistable, IDisposable
          if (axis != null)
          {
             int iSide = axis.IsYAxis ? iSideY : iSideX;
-            // Axes with style bit 0x40 skip step and tick computation and just show their full
+            // Hidden axes skip step and tick computation and just show their full
             // scale range; every axis still updates its pixel factor.
-            if (((int) axis.Style2 & 0x40) == 0)
+            if ((axis.Style2 & AxisStyle.Hide) == 0)
             {
                axis.ComputeStep(painter, iSide);
                axis.RecalculateTicks(iSide);
@@ -187,14 +187,14 @@ public class AxisBaseCollection : IEnumerable, IPersistable, IDisposable
 
    internal void UpdateScaleFlags()
    {
-      // The linked flag is cleared first, so it stays set only if some axis without style bit 0x40
+      // The linked flag is cleared first, so it stays set only if some shown axis
       // reports it again.
       this.Scale.m_dwFlags &= ~ScaleFlag.YAxesLinked;
       ScaleFlag flag = ScaleFlag.None;
       for (int i = 0; i < this.Axes.Length; i++)
       {
          Axis axis = this.Axes[i];
-         if ((axis != null) && (((int) axis.Style2 & 0x40) == 0))
+         if ((axis != null) && ((axis.Style2 & AxisStyle.Hide) == 0))
          {
             flag |= (ScaleFlag) axis.PendingFlags;
          }

@@ -37,7 +37,7 @@ namespace SysaVo.ChartFX
     private const int TotalScaleTypeProp = 2097152;
     private const int MarkerTypeProp = 64;
     private const int FixedRandomSeedFlag = 65536;
-    private const int DefaultRangeStyle = 4096;
+    private const int DefaultRangeStyle = (int)AxisStyle.AutoScale;
 
     #region member
 

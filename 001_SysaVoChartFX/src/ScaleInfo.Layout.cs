@@ -88,10 +88,10 @@ namespace SysaVo.ChartFX
 			ComputeDepth(painter);
 
 			// axes: range, step, hidden steps and pixels per unit
-			if ((axisX.Style2 & AxisStyle.AutoScale) != 0)
-				ComputeAxisBounds();
 			AxisCollection axes = OwnerChart.Axis;
 			axes.UpdateScales(true, false);
+			if ((axisX.Style2 & AxisStyle.AutoScale) != 0)
+				ComputeAxisBounds();
 			axes.LayoutAxes(painter, nLengthX, nLengthY);
 			axes.UpdateScaleFlags();
 

@@ -72,7 +72,7 @@ namespace SysaVo.ChartFX
 			  // for axes which don't have X values which are created automatically
 			  // enlarge the visible range by .5 at either end
 
-			  if ((x.Style2 & AxisStyle.DataMinIsZero) != 0)
+			  if ((x.Style2 & AxisStyle.ForceZero) != 0)
 			    x.ScaleMin = 1;
 			  else
 			    x.ScaleMin = x.DataMin;	// Else just use data min
