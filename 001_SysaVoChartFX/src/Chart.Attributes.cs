@@ -366,12 +366,13 @@ namespace SysaVo.ChartFX
 		}
 
 		/// <summary>
-		/// True when the data editor is shown.
+		/// True when the data editor is shown; setting it shows or hides it.
 		/// </summary>
 		[Browsable(false)]
 		public bool DataEditor
 		{
 			get { return Attributes.IsType(ChartType.DataEditor); }
+			set { ChartBarHelper.ToggleBar(this, value, value, qy, ChartType.DataEditor); }
 		}
 
 		/// <summary>

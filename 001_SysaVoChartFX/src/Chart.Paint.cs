@@ -58,6 +58,13 @@ namespace SysaVo.ChartFX
 		/// </summary>
 		internal void D4(IGraphicsEx gx, bool bPrint)
 		{
+			// A bar asking for its best size has no graphics at hand: the plot's is used.
+			if (gx == null)
+			{
+				using (IGraphicsEx gxPlot = GraphicsUtil.GetControlGraphics(PlotArea))
+					D4(gxPlot, bPrint);
+				return;
+			}
 			Rectangle rc = PlotArea.DisplayRectangle;
 			UpdatePendingData();
 			Scale.m_bPrint = bPrint;

@@ -24,6 +24,18 @@ namespace SysaVo.ChartFX
 			get { return Attributes.IsType(ChartType.ToolBar); }
 			set { ChartBarHelper.ToggleBar(this, value, value, toolbar, ChartType.ToolBar); }
 		}
+
+		/// <summary>
+		/// The frame lays out the bars docked around the plot, from the chart's first layout on,
+		/// and gives the plot surface the room they leave.
+		/// </summary>
+		protected override void OnLayout(System.Windows.Forms.LayoutEventArgs e)
+		{
+			base.OnLayout(e);
+			qz.LayoutFlags |= LayerFlags.Overlay;
+			using (IGraphicsEx gx = GraphicsUtil.GetControlGraphics(this))
+				qz.RecalcLayout(gx, 0);
+		}
 		#endregion
 
 		#region Series attributes

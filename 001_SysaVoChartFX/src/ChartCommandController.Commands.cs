@@ -11,9 +11,9 @@ namespace SysaVo.ChartFX
 		/// A command picked in the chart's menu: HandleCommand raises the command events and
 		/// marks the chart changed, and returns false when a handler took the command over.
 		/// The chart's own settings behind the menu are then switched: the 3D view and its
-		/// rotation, smoothing, the template put back (Serial), and the radio groups of
-		/// stacking, axes style and fill scheme, whose entry is the offset from the group's
-		/// first command.
+		/// rotation, smoothing, the template put back (Serial), the radio groups of stacking,
+		/// axes style (up to FrameEx: the schemes follow) and fill scheme, whose entry is the
+		/// offset from the group's first command, and the bars and galleries.
 		/// </summary>
 		private void OnMenuCommand(object sender, CommandsEventArgs e)
 		{
@@ -38,13 +38,15 @@ namespace SysaVo.ChartFX
 				default:
 					if (nID >= (int)CommandID.StackedNone && nID <= (int)CommandID.StackedNone + (int)Stacked.Stacked100)
 						m_chart.Stacked = (Stacked)(nID - (int)CommandID.StackedNone);
-					else if (nID >= (int)CommandID.View3DPerspective && nID <= (int)CommandID.View3DPerspective + (int)AxesStyle.Math)
+					else if (nID >= (int)CommandID.View3DPerspective && nID <= (int)CommandID.View3DPerspective + (int)AxesStyle.FrameEx)
 						m_chart.AxesStyle = (AxesStyle)(nID - (int)CommandID.View3DPerspective);
 					else if (nID >= (int)CommandID.Scheme && nID <= (int)CommandID.Scheme + (int)Scheme.GradFill)
 					{
 						m_chart.Attributes.m_nScheme = (Scheme)(nID - (int)CommandID.Scheme);
 						m_chart.SetPropChanged(SetPropFlag.Markers);
 					}
+					else if (SwitchBar(nID) || SwitchGallery(nID))
+						break;
 					return;
 			}
 			UpdateCommandStates(SetPropFlag.InitialSettings | SetPropFlag.Type);

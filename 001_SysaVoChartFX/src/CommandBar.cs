@@ -316,12 +316,14 @@ namespace SysaVo.ChartFX.Base
 
 		#region Layout
 		private const string c_strPictures = "Commands.png";
+		/// <summary>The position of the gallery list, which no command id names.</summary>
+		private const int c_nGalleryList = 30;
 		private const int c_nColors = 16;
 		private const int c_nGalleries = 20;
 
 		/// <summary>
 		/// The resource key of the command at nPos: the name of its command id, of its gallery
-		/// or of its choice in a group, and else its id.
+		/// or of its choice in a group, Galleries for the gallery list, and else its id.
 		/// </summary>
 		private static string GetKey(int nPos, int nID)
 		{
@@ -334,6 +336,8 @@ namespace SysaVo.ChartFX.Base
 				return ((AxesStyle)(nID - (int)CommandID.View3DPerspective)).ToString();
 			if (nID >= (int)CommandID.Scheme && nID <= (int)CommandID.Scheme + (int)Scheme.GradFill)
 				return ((Scheme)(nID - (int)CommandID.Scheme)).ToString();
+			if (nPos == c_nGalleryList)
+				return "Galleries";
 			if (Enum.IsDefined(typeof(CommandID), nID))
 				return ((CommandID)nID).ToString();
 			return nID.ToString();
@@ -369,7 +373,7 @@ namespace SysaVo.ChartFX.Base
 					command.SubCommandID[i] = i;
 			}
 
-			Command galleries = CommandAt(30);
+			Command galleries = CommandAt(c_nGalleryList);
 			galleries.Style = CommandStyle.CBoxSearch;
 			for (int i = 0; i < c_nGalleries; i++)
 				galleries.SubCommandID.Add(CommandAt((int)StyleMenuCommand.Cmm + i).ID);
@@ -527,7 +531,7 @@ namespace SysaVo.ChartFX.Base
 			string strText = GetItemText(cmds, cmd, nItem);
 			if (strText != null)
 				DrawText(g, strText, e.Font != null ? e.Font : m_font, rText, clrText);
-			m_bar.OnDrawItem(new DrawItemCmdEventArgs(g, e.Font, r, cmd.ID, e.State, e.Param, GetSubIndex(cmd, nItem)));
+			m_bar.OnDrawItem(new DrawItemCmdEventArgs(g, e.Font, r, cmd.ID, e.State, e.Param, GetSubIndex(cmds, cmd, nItem)));
 		}
 
 		/// <summary>
@@ -544,29 +548,33 @@ namespace SysaVo.ChartFX.Base
 			}
 			Font font = (e.Font != null) ? e.Font : m_font;
 			string strText = GetItemText(cmds, cmd, nItem);
-			Size size = (strText != null && e.Graphics != null) ? Size.Ceiling(e.Graphics.MeasureString(strText, font)) : new Size(0, font.Height);
+			Size size = (strText != null) ? TextRenderer.MeasureText(strText, font) : new Size(0, font.Height);
 			ICommand drawn = GetItemCommand(cmds, cmd, nItem);
 			Image picture = (drawn != null) ? m_bar.GetPicture(((Command)drawn).Picture) : null;
 			int nWidth = size.Width + m_sizeCheck.Width + 4 + ((picture != null) ? picture.Width + 2 : 0);
 			int nHeight = Math.Max(size.Height, Math.Max(m_sizeCheck.Height, (picture != null) ? picture.Height : 0)) + 4;
-			MeasureItemCmdEventArgs owner = new MeasureItemCmdEventArgs(e.Graphics, font, cmd.ID, GetSubIndex(cmd, nItem));
+			MeasureItemCmdEventArgs owner = new MeasureItemCmdEventArgs(e.Graphics, font, cmd.ID, GetSubIndex(cmds, cmd, nItem));
 			m_bar.OnMeasureItem(owner);
 			e.ItemWidth = Math.Max(nWidth, owner.ItemWidth);
 			e.ItemHeight = Math.Max(nHeight, owner.ItemHeight);
 		}
 
-		private static bool IsData(ICommand cmd)
+		/// <summary>
+		/// Whether an item is an entry of cmd's list rather than cmd itself: cmd's list is data
+		/// and nItem is not cmd's own position.
+		/// </summary>
+		private static bool IsData(ICommandBar cmds, ICommand cmd, int nItem)
 		{
-			return (cmd.Style & CommandStyle.MenuData) != 0;
+			return (cmd.Style & CommandStyle.MenuData) != 0 && cmds.GetCommandPosFromID(cmd.ID) != nItem;
 		}
 
 		/// <summary>
 		/// The entry of cmd's list an item stands for: the item's value when the list is data,
 		/// -1 otherwise.
 		/// </summary>
-		private static int GetSubIndex(ICommand cmd, int nItem)
+		private static int GetSubIndex(ICommandBar cmds, ICommand cmd, int nItem)
 		{
-			return IsData(cmd) ? nItem : -1;
+			return IsData(cmds, cmd, nItem) ? nItem : -1;
 		}
 
 		/// <summary>
@@ -575,15 +583,27 @@ namespace SysaVo.ChartFX.Base
 		/// </summary>
 		private static ICommand GetItemCommand(ICommandBar cmds, ICommand cmd, int nItem)
 		{
-			if (!IsData(cmd))
+			if (!IsData(cmds, cmd, nItem))
 				return cmd;
 			int nPos = cmds.GetCommandPosFromID(nItem);
 			return (nPos != -1) ? cmds.GetCommandFromPos(nPos) : null;
 		}
 
+		/// <summary>
+		/// The text of a menu item, "-" for a separator: the menus of some platforms size their
+		/// items by it rather than by MeasureItem.
+		/// </summary>
+		internal static string GetMenuText(ICommandBar cmds, ICommand cmd, int nItem)
+		{
+			if (cmd == null)
+				return "-";
+			string strText = GetItemText(cmds, cmd, nItem);
+			return (strText != null) ? strText : string.Empty;
+		}
+
 		private static string GetItemText(ICommandBar cmds, ICommand cmd, int nItem)
 		{
-			if (nItem < 0 && IsData(cmd))
+			if (nItem < 0 && (cmd.Style & CommandStyle.MenuData) != 0)
 				return null;
 			ICommand drawn = GetItemCommand(cmds, cmd, nItem);
 			if (drawn != null)

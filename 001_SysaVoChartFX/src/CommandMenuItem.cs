@@ -118,6 +118,7 @@ internal sealed class CommandMenuItem : MenuItem
             }
             item = new CommandMenuItem(cmds, data, cmd, pos);
             item.nLevel = i;
+            item.Text = CommandPainter.GetMenuText(cmds, item.drawCmd, item.nItem);
             menuItems.Add((MenuItem)item);
             nCount++;
             if (isList) {

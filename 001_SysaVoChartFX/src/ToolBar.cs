@@ -64,8 +64,6 @@ namespace SysaVo.ChartFX.Base
 		{
 			m_ids = (ids != null) ? ids : new int[0];
 			m_rcButtons = new Rectangle[m_ids.Length];
-			if (m_bar != null)
-				m_bar.RecalcFrameLayout(true);
 		}
 		#endregion
 
