@@ -125,7 +125,7 @@ namespace SysaVo.ChartFX
          IDataReader dataReader = dataSource as IDataReader;
 
          if (dataReader !=null)
-            return new DataReaderProvider(dataReader);
+            return (IDataProvider)Activator.CreateInstance(Type.GetType("SysaVo.ChartFX.Data.DataReaderProvider, SysaVo.ChartFX.Data", true), dataReader);
 
          BindingContext bindCtx = ((Control)m_chart).BindingContext;
          // Looks up m_dataSource rather than the dataSource argument, so this branch only works

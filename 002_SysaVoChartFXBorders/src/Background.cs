@@ -385,7 +385,7 @@ namespace SysaVo.ChartFX.Borders
 
 		/// <summary>The initial color of the gradient.</summary>		
 		[NotifyParentProperty(true)]
-		[Design.EldevexDescription("GradientBackground.ColorFrom")]
+		[ChartFX.Design.EldevexDescription("GradientBackground.ColorFrom")]
 		public Color ColorFrom
 		{
 			get { return m_Colors.StartColor; }
@@ -399,7 +399,7 @@ namespace SysaVo.ChartFX.Borders
 
 		/// <summary>The final color of the gradient.</summary>		
 		[NotifyParentProperty(true)]
-		[Design.EldevexDescription("GradientBackground.ColorTo")]
+		[ChartFX.Design.EldevexDescription("GradientBackground.ColorTo")]
 		public Color ColorTo
 		{
 			get { return m_Colors.EndColor; }
@@ -452,7 +452,7 @@ namespace SysaVo.ChartFX.Borders
 
 		/// <summary>Gets and sets the direction in which the gradient goes. Does not apply for the Radial gradient.</summary>		
 		[DefaultValue(DefAngle)]
-		[Design.EldevexDescription("GradientBackground.Angle")]		
+		[ChartFX.Design.EldevexDescription("GradientBackground.Angle")]		
 		[NotifyParentProperty(true)]
 		public float Angle
 		{ 
@@ -467,7 +467,7 @@ namespace SysaVo.ChartFX.Borders
 		
 		/// <summary>Gets and sets the type of the gradient.</summary>		
 		[DefaultValue(GradientType.Horizontal)]
-		[Design.EldevexDescription("GradientBackground.Type")]		
+		[ChartFX.Design.EldevexDescription("GradientBackground.Type")]		
 		[NotifyParentProperty(true)]
 		public GradientType Type
 		{ 

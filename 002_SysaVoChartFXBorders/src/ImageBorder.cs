@@ -9,6 +9,7 @@ using System.ComponentModel.Design.Serialization;
 using SysaVo.ChartFX;
 using SysaVo.ChartFX.Base;
 using SysaVo.ChartFX.Borders.Design;
+using SysaVo.ChartFX.Design;
 
 namespace SysaVo.ChartFX.Borders
 {
