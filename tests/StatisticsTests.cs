@@ -57,12 +57,22 @@ namespace Dradevo.Tests
 			Assert.Equal(3.0, buffer.SubGroupMean, 9);
 			Assert.Equal(5.0, buffer.SubGroupRange, 9);
 			Assert.Equal(-1.0, buffer.ShortTermSigma);
+			Assert.Equal(3.0, buffer.GrandAverage, 9);
+			buffer.Add(4); buffer.Add(4); buffer.Add(4);
+			Assert.Equal(4.0, buffer.SubGroupMean, 9);
+			Assert.Equal(0.0, buffer.SubGroupRange, 9);
+			Assert.Equal(3.5, buffer.GrandAverage, 9);
+			Assert.Equal(2.5 / 1.693, buffer.ShortTermSigma, 9);	// mean range over 2 subgroups, d2(3)
 
 			CXbarRCalcBuffer indiv = new CXbarRCalcBuffer(1);
 			indiv.Add(5);
 			Assert.Equal(-1.0, indiv.SubGroupRange);
+			Assert.Equal(5.0, indiv.SubGroupMean, 9);
 			indiv.Add(8);
 			Assert.Equal(3.0, indiv.SubGroupRange, 9);
+			Assert.Equal(8.0, indiv.SubGroupMean, 9);
+			Assert.Equal(6.5, indiv.GrandAverage, 9);
+			Assert.Equal(3.0 / 1.128, indiv.ShortTermSigma, 9);	// one moving range
 		}
 
 		[Fact]

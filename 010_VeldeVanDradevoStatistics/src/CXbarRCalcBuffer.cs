@@ -70,12 +70,13 @@ namespace VeldeVan.Dradevo.Statistics
 			this.TotalRecieved++;
 			m_iNumInThisGroup++;
 			// Rolls over on the value after a full group; FullSubGroup is true between the last
-			// value of a group and the next Add.
+			// value of a group and the next Add, and the group counts as finished from its last value.
 			if (m_iNumInThisGroup > m_iSubGroupSize)
 			{
 				m_iNumInThisGroup = 1;
-				m_iNumSubgroups++;
 			}
+			if (m_iNumInThisGroup == m_iSubGroupSize)
+				m_iNumSubgroups++;
 		}
 
 		/// <summary>
@@ -108,8 +109,9 @@ namespace VeldeVan.Dradevo.Statistics
 				{
 					// Example: range sum 6.0 over 3 subgroups of size 5 gives 2.0 / 2.326.
 					double	AverageOfRanges = m_dRunningRangeSum / m_iNumSubgroups;
+					// n single values give n - 1 moving ranges
 					if (m_iSubGroupSize == 1)
-						return AverageOfRanges / 1.128;
+						return m_dRunningRangeSum / (m_iNumSubgroups - 1) / 1.128;
 					else
 						return AverageOfRanges / d2ArrayValues[m_iSubGroupSize];
 				}
