@@ -8,6 +8,7 @@ using System.Xml.Serialization;
 using VeldeVan.Dradevo;
 using VeldeVan.Dradevo.Outputs;
 using VeldeVan.Dradevo.Inputs;
+using VeldeVan.Dradevo.EvalEquation;
 
 using FlexCel.Core;
 using FlexCel.XlsAdapter;

@@ -5,6 +5,7 @@ using System.Xml.Serialization;
 using VeldeVan.Dradevo;
 using VeldeVan.Dradevo.Outputs;
 using VeldeVan.Dradevo.Inputs;
+using VeldeVan.Dradevo.EvalEquation;
 
 namespace VeldeVan.Dradevo.DOE
 {
