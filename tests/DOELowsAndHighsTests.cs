@@ -20,6 +20,7 @@ namespace Dradevo.Tests
 			grid[1, 2].Text = strLow;
 			grid[1, 3].Text = strHigh;
 			string strMessage = "";
+			WinForms.Settle();
 			Timer timer = new Timer();
 			timer.Interval = 50;
 			timer.Tick += delegate

@@ -28,6 +28,7 @@ namespace Dradevo.Tests
 		/// </summary>
 		private static Timer User(List<string> Seen, params Tuple<string, Action<Form>>[] Steps)
 		{
+			WinForms.Settle();
 			HashSet<Form> Done = new HashSet<Form>();
 			int iStep = 0, iWait = 0;
 			Timer User = new Timer();

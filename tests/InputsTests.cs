@@ -118,6 +118,7 @@ namespace Dradevo.Tests
 		static int ClosingMessageBoxes(Action create)
 		{
 			int iBoxes = 0;
+			WinForms.Settle();
 			using (Timer timer = new Timer())
 			{
 				timer.Interval = 50;

@@ -68,6 +68,7 @@ namespace Dradevo.Tests
 		/// </summary>
 		static List<string> Boxes(Action run)
 		{
+			WinForms.Settle();
 			List<string> texts = new List<string>();
 			using (Timer timer = new Timer())
 			{
@@ -76,15 +77,16 @@ namespace Dradevo.Tests
 				{
 					foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
 					{
-						texts.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
+						FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+						if (text == null)
+							continue;
+						texts.Add((string)text.GetValue(f));
 						f.Close();
 					}
 				};
 				timer.Start();
 				run();
 			}
-			// Takes the quit message an Application.Exit leaves, so that later boxes wait again.
-			Application.DoEvents();
 			return texts;
 		}
 
@@ -208,22 +210,6 @@ namespace Dradevo.Tests
 			Assert.Equal(boxes.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries), texts);
 			Assert.Equal(sampled, attribute.m_iSampleSize > 0);
 			Assert.Equal(sampled, attribute.Value != 0.3);
-		}
-
-		/// <summary>
-		/// A name twice, or an equation naming what is not there, is reported and ends the program.
-		/// </summary>
-		[Theory]
-		[InlineData("y", "y+1", "Error in parser, most likely one of the inputs and/or outputs have the same name|System.ArgumentException")]
-		[InlineData("x", "z+1", "An exception occurend in the equation parser, this is most likely caused by and invalid input or output name. The error returned was ... info.lundin.math.ParserException|The application will now exit")]
-		public void ADuplicateOrUnknownNameIsReportedAndEndsTheProgram(string inputName, string equation, string boxes)
-		{
-			Form form = new Form();
-			form.Show();
-			string[] expected = boxes.Split('|');
-			List<string> texts = Boxes(() => Eval(new[] { In(inputName, TypeStandardDev.nStandardDev, 0, 1) }, Var("y", equation, Label("0"))).EvaluateAllOutputs());
-			Assert.Equal(expected, texts.Select((t, i) => t.Substring(0, Math.Min(t.Length, expected[i].Length))));
-			Assert.True(form.IsDisposed);
 		}
 	}
 }

@@ -58,6 +58,7 @@ namespace Dradevo.Tests
 		/// </summary>
 		private static void AnsweringSaveDialog(string strFile, Action Action)
 		{
+			WinForms.Settle();
 			using (Timer User = new Timer())
 			{
 				User.Interval = 200;
@@ -129,6 +130,7 @@ namespace Dradevo.Tests
 			File.WriteAllText(strBad, File.ReadAllText(Sample).Replace("<NameInEquation>fanspeed</NameInEquation>", "<NameInEquation>fan speed</NameInEquation>"));
 			File.Copy(Path.ChangeExtension(Sample, ".gif"), Path.Combine(Path.GetTempPath(), "CoffeeRoaster.gif"), true);
 			string strMessage = null;
+			WinForms.Settle();
 			using (Timer User = new Timer())
 			{
 				User.Interval = 100;

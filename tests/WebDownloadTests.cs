@@ -34,6 +34,7 @@ namespace Dradevo.Tests
 
 			string strUrl = ConfigurationManager.OpenExeConfiguration(typeof(GetSimulators).Assembly.Location).AppSettings.Settings["GetSimulatorsUrl"].Value;
 			Process pService = StartService(new Uri(strUrl).Port);
+			WinForms.Settle();
 			try
 			{
 				System.Windows.Forms.Timer pUser = new System.Windows.Forms.Timer();
