@@ -216,7 +216,6 @@ namespace SysaVo.ChartFX
 		ShowEnds = 0x01000000,
 		ValuesUseHorizontally = 0x02000000,
 		Zero = 0x04000000,
-		DataMinIsZero = 0x08000000,
 		hasDataFlow = 0x10000000,
 	}
 

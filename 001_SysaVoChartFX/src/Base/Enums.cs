@@ -466,9 +466,7 @@ namespace SysaVo.ChartFX.Base
 		NullAsEmpty = 0x008,
 		NonIndexable = 0x010,
 		Repeat = 0x020,
-		AccumulateSeries = 0x040,
 		FastSeries = 0x080,
-		Resettable = 0x100,
 		SortSeries = 0x200,
 		SortPoints = 0x400,
 	}

@@ -60,8 +60,6 @@ namespace SysaVo.ChartFX.Base
 	/// </summary>
 	public class BarLayoutEventArgs : EventArgs
 	{
-		public IAdornment m_adornment;
-		public IAdornmentHost m_host;
 		public IGraphicsEx m_gx;
 		public LayoutFlag m_flags;
 		public Rectangle m_rect;
@@ -74,8 +72,6 @@ namespace SysaVo.ChartFX.Base
 
 		public BarLayoutEventArgs(IAdornment adornment, IAdornmentHost host, ref Rectangle rect, IGraphicsEx gx, LayoutFlag flags)
 		{
-			m_adornment = adornment;
-			m_host = host;
 			m_rect = rect;
 			m_rectDraw = rect;
 			m_gx = gx;

@@ -42,7 +42,6 @@ namespace SysaVo.ChartFX.Base
 	/// </summary>
 	public interface IView3D
 	{
-		bool Show3D { get; set; }
 		bool Show3DView { get; set; }
 		int AngleX { get; set; }
 		int AngleY { get; set; }
