@@ -16,43 +16,23 @@ namespace Syncfusion.ComponentModel
 	}
 
 	/// <summary>
-	/// Data of a property change: the effect, the property's name and its old and new values.
+	/// Data of a property change: the property's name. The effect and the old and new values
+	/// that raisers pass are read by no listener.
 	/// </summary>
 	public class SyncfusionPropertyChangedEventArgs : EventArgs
 	{
 		#region Fields
-		private PropertyChangeEffect m_effect;
 		private string m_strPropertyName;
-		private object m_objOldValue;
-		private object m_objNewValue;
 		#endregion
 
 		public SyncfusionPropertyChangedEventArgs(PropertyChangeEffect effect, string propertyName, object oldValue, object newValue)
 		{
-			m_effect = effect;
 			m_strPropertyName = propertyName;
-			m_objOldValue = oldValue;
-			m_objNewValue = newValue;
-		}
-
-		public PropertyChangeEffect Effect
-		{
-			get { return m_effect; }
 		}
 
 		public string PropertyName
 		{
 			get { return m_strPropertyName; }
-		}
-
-		public object OldValue
-		{
-			get { return m_objOldValue; }
-		}
-
-		public object NewValue
-		{
-			get { return m_objNewValue; }
 		}
 	}
 

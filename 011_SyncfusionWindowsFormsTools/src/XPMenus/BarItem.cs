@@ -43,10 +43,6 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 		/// </summary>
 		public event EventHandler Select;
 		public event SyncfusionPropertyChangedEventHandler PropertyChanged;
-		/// <summary>
-		/// Occurs when the item is put into or taken out of a bar.
-		/// </summary>
-		public event EventHandler ContainmentChanged;
 		#endregion
 
 		#region Constructors
@@ -269,10 +265,11 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 				PropertyChanged(this, args);
 		}
 
+		/// <summary>
+		/// Told by a bar that the item was put into or taken out of it; no item here reacts.
+		/// </summary>
 		protected internal virtual void OnContainmentChanged(ContainmentChangedEventArgs args)
 		{
-			if (ContainmentChanged != null)
-				ContainmentChanged(this, args);
 		}
 
 		/// <summary>
