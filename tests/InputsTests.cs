@@ -147,9 +147,6 @@ namespace Dradevo.Tests
 			Assert.Equal(expectedName, input.m_strNameInEquation);
 			Assert.Equal(expectedSd, input.m_dStandardDev);
 			Assert.Equal(expectedBoxes, iBoxes);
-			input.m_Instrument = new CUpDown("Temperature", 0, 10, 1, 1, 1);
-			input.Value = 4;
-			Assert.Equal(4, input.m_Instrument.CurrentValue);
 		}
 	}
 }

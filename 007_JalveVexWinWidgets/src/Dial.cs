@@ -30,30 +30,6 @@ namespace JalveVex.Win.Widgets
 			}
 		}
 
-		void DisposeGraphics()
-		{
-			if(tickPen != null)
-			{
-				tickPen.Dispose();
-				tickPen = null;
-			}
-			if(pointerPen != null)
-			{
-				pointerPen.Dispose();
-				pointerPen = null;
-			}
-			if(backBrush != null)
-			{
-				backBrush.Dispose();
-				backBrush = null;
-			}
-			if(textBrush != null)
-			{
-				textBrush.Dispose();
-				textBrush = null;
-			}
-		}
-
 		#region protected methods
 		Point Center
 		{
@@ -99,100 +75,68 @@ namespace JalveVex.Win.Widgets
 		protected override void Draw(Graphics g, Rectangle r)
 		{
 			base.Draw (g, r);
-			if(tickPen == null)
-				tickPen = new Pen(ForeColor);
-			if(pointerPen == null)
-				pointerPen = new Pen(pointerColor,3f);
-			if(backBrush == null)
-			{
-				if(BackgroundImage == null)
-					backBrush = new SolidBrush(BackColor);
-				else
-					backBrush = new TextureBrush(BackgroundImage);
-			}
-			if(textBrush == null)
-				textBrush = new SolidBrush(ForeColor);
-
 			Rectangle wr = WorkRectangle;
-			g.FillRectangle(backBrush,wr);
-			Point c = Center;
-			SmoothingMode oldMode = g.SmoothingMode;
-			g.SmoothingMode = SmoothingMode.AntiAlias;
-			if(showTicks == true)
+			using(Brush backBrush = new SolidBrush(BackColor))
 			{
-				// Ticks start 3 pixels outside the knob: 3 long, 7 on large ticks, with the
-				// numbers one font height beyond the long ones. As on the slider, the large-tick
-				// test uses the raw value q.
-				int startLine = dialRadius + 3;
-				for(int q = Minimum;q <= Maximum;q += smallTickFrequency)
-				{
-					float a = ValueToAngle(q);
-					int th = 3;
-					if(q%largeTickFrequency == 0)
-						th = 7;
-					g.DrawLine(tickPen,PointAt(c,a,startLine),PointAt(c,a,startLine + th));
-					if(showNumbers && (q%largeTickFrequency == 0))
-					{
-						string s = q.ToString();
-						SizeF sz = g.MeasureString(s,Font);
-						PointF tp = PointAt(c,a,startLine + 7 + Font.Height*0.75f);
-						g.DrawString(s,Font,textBrush,tp.X - sz.Width/2,tp.Y - sz.Height/2);
-					}
-				}
-			}
-			// The knob: lit from the top left like the slider's thumb, with a dark rim.
-			Rectangle knob = new Rectangle(c.X - dialRadius,c.Y - dialRadius,2*dialRadius,2*dialRadius);
-			if(dialRadius > 0)
-			{
-				using(Brush knobBrush = new LinearGradientBrush(knob,Color.White,Color.Gray,LinearGradientMode.ForwardDiagonal))
-				{
-					g.FillEllipse(knobBrush,knob);
-				}
-				g.DrawEllipse(SystemPens.ControlDark,knob);
+				g.FillRectangle(backBrush,wr);
 			}
 			// While the mouse turns the dial the pointer shows lime, as the slider's grip does.
-			pointerPen.Color = Capture ? Color.Lime : pointerColor;
-			float angle = ValueToAngle(Value);
-			g.DrawLine(pointerPen,PointAt(c,angle,pointerRadius/4f),PointAt(c,angle,pointerRadius));
-			g.SmoothingMode = oldMode;
-			if(Text != "")
+			using(Pen tickPen = new Pen(ForeColor), pointerPen = new Pen(Capture ? Color.Lime : Color.Red,3f))
+			using(Brush textBrush = new SolidBrush(ForeColor))
 			{
-				// The caption sits centred at the foot of the work area, in the gap below the scale.
-				SizeF sz = g.MeasureString(Text,Font);
-				g.DrawString(Text,Font,textBrush,c.X - sz.Width/2,wr.Bottom - sz.Height - 2);
+				Point c = Center;
+				SmoothingMode oldMode = g.SmoothingMode;
+				g.SmoothingMode = SmoothingMode.AntiAlias;
+				if(showTicks == true)
+				{
+					// Ticks start 3 pixels outside the knob: 3 long, 7 on large ticks, with the
+					// numbers one font height beyond the long ones. As on the slider, the large-tick
+					// test uses the raw value q.
+					int startLine = dialRadius + 3;
+					for(int q = Minimum;q <= Maximum;q += smallTickFrequency)
+					{
+						float a = ValueToAngle(q);
+						int th = 3;
+						if(q%largeTickFrequency == 0)
+							th = 7;
+						g.DrawLine(tickPen,PointAt(c,a,startLine),PointAt(c,a,startLine + th));
+						if(showNumbers && (q%largeTickFrequency == 0))
+						{
+							string s = q.ToString();
+							SizeF sz = g.MeasureString(s,Font);
+							PointF tp = PointAt(c,a,startLine + 7 + Font.Height*0.75f);
+							g.DrawString(s,Font,textBrush,tp.X - sz.Width/2,tp.Y - sz.Height/2);
+						}
+					}
+				}
+				// The knob: lit from the top left like the slider's thumb, with a dark rim.
+				Rectangle knob = new Rectangle(c.X - dialRadius,c.Y - dialRadius,2*dialRadius,2*dialRadius);
+				if(dialRadius > 0)
+				{
+					using(Brush knobBrush = new LinearGradientBrush(knob,Color.White,Color.Gray,LinearGradientMode.ForwardDiagonal))
+					{
+						g.FillEllipse(knobBrush,knob);
+					}
+					g.DrawEllipse(SystemPens.ControlDark,knob);
+				}
+				float angle = ValueToAngle(Value);
+				g.DrawLine(pointerPen,PointAt(c,angle,pointerRadius/4f),PointAt(c,angle,pointerRadius));
+				g.SmoothingMode = oldMode;
+				if(Text != "")
+				{
+					// The caption sits centred at the foot of the work area, in the gap below the scale.
+					SizeF sz = g.MeasureString(Text,Font);
+					g.DrawString(Text,Font,textBrush,c.X - sz.Width/2,wr.Bottom - sz.Height - 2);
+				}
 			}
 			g.Flush();
 		}
 		#endregion
-		#region Dispose Graphics On Changing
-		protected override Size DefaultSize
-		{
-			get
-			{
-				return new Size(136,136);
-			}
-		}
-		protected override void OnForeColorChanged(EventArgs e)
-		{
-			DisposeGraphics();
-			base.OnForeColorChanged (e);
-		}
-		protected override void OnBackColorChanged(EventArgs e)
-		{
-			DisposeGraphics();
-			base.OnBackColorChanged (e);
-		}
-		protected override void OnBackgroundImageChanged(EventArgs e)
-		{
-			DisposeGraphics();
-			base.OnBackgroundImageChanged (e);
-		}
 		protected override void OnTextChanged(EventArgs e)
 		{
 			Invalidate();
 			base.OnTextChanged (e);
 		}
-		#endregion
 		#endregion //protected methods
 
 		#region public members
@@ -323,13 +267,5 @@ namespace JalveVex.Win.Widgets
 			}
 		}
 		#endregion public members
-
-		#region private fields
-		Color pointerColor = Color.Red;
-		Pen tickPen;
-		Pen pointerPen;
-		Brush backBrush;
-		Brush textBrush;
-		#endregion private fields
 	}
 }

@@ -154,13 +154,6 @@ namespace JalveVex.Win.Widgets
 			Invalidate();
 			base.OnTextChanged(e);
 		}
-		protected override Size DefaultSize
-		{
-			get
-			{
-				return new Size(120,48);
-			}
-		}
 
 		#region public members
 		[Category("Appearance")]

@@ -68,11 +68,6 @@ namespace JalveVex.Win.Widgets
 			{
 				return bevel;
 			}
-			set
-			{
-				bevel = value;
-				Invalidate();
-			}
 		}
 		#endregion
 	}

@@ -15,10 +15,6 @@ namespace JalveVex.Win.Widgets
 	[ToolboxBitmap(typeof(LevelBar))]
 	public class LevelBar : ValuePresenter
 	{
-		public LevelBar()
-		{
-		}
-
 		#region protected methods
 		/// <summary>
 		/// The column inside WorkRectangle, 3 pixels in from each side, with a line for the
@@ -64,7 +60,7 @@ namespace JalveVex.Win.Widgets
 		{
 			base.Draw (g, r);
 			Rectangle wr = WorkRectangle;
-			using(Brush backBrush = (BackgroundImage == null) ? (Brush)new SolidBrush(BackColor) : new TextureBrush(BackgroundImage))
+			using(Brush backBrush = new SolidBrush(BackColor))
 			{
 				g.FillRectangle(backBrush,wr);
 			}
@@ -128,13 +124,6 @@ namespace JalveVex.Win.Widgets
 			}
 		}
 		#endregion
-		protected override Size DefaultSize
-		{
-			get
-			{
-				return new Size(48,160);
-			}
-		}
 		protected override void OnTextChanged(EventArgs e)
 		{
 			Invalidate();
