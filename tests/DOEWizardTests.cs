@@ -226,6 +226,11 @@ namespace Dradevo.Tests
 								for (int c = 1; c <= 7; c++)
 									Assert.Equal(Grid.Value[r, c].Text, Text(Book.Worksheet(Grid.Key).Cell(r, c)));
 						}
+						// the names, formulas and hidden rows the spreadsheet's own tools read
+						IXLWorksheet Yield = Book.Worksheet("yield");
+						Assert.Equal("yield!$F$3:$G$10", Yield.DefinedNames.DefinedName("rng_DependentData").RefersTo);
+						Assert.Equal("AVERAGE(OFFSET(I3,0,-2,1,-1*rng_DependentDataCols))", Yield.Cell(3, 9).FormulaA1);
+						Assert.True(Yield.Row(34).IsHidden);
 					}
 					using (XLWorkbook Book = new XLWorkbook(new MemoryStream(File.ReadAllBytes(strStacked))))
 					{

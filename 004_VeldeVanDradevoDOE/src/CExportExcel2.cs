@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using FlexCel.Core;
 using FlexCel.XlsAdapter;
 
 namespace VeldeVan.Dradevo.DOE
@@ -79,7 +78,6 @@ namespace VeldeVan.Dradevo.DOE
 			{
 				try
 				{
-					xlBook.Recalc();
 					xlBook.Save(fDialog.FileName);
 					MessageBox.Show("The file has been exported and is located at " + fDialog.FileName);
 				}

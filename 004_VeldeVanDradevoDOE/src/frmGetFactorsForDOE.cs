@@ -2,7 +2,6 @@ namespace VeldeVan.Dradevo.DOE
 {
 	using System;
 	using System.Collections.Generic;
-	using System.Drawing;
 	using System.Windows.Forms;
 
 	/// <summary>

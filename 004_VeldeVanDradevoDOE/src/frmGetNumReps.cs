@@ -1,7 +1,6 @@
 namespace VeldeVan.Dradevo.DOE
 {
 	using System;
-	using System.Drawing;
 	using System.Windows.Forms;
 
 	/// <summary>

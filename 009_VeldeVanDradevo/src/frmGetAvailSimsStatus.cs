@@ -1,6 +1,4 @@
 using System;
-using System.Drawing;
-using System.ComponentModel;
 using System.Configuration;
 using System.Windows.Forms;
 
@@ -29,7 +27,6 @@ namespace VeldeVan.Dradevo
 		private System.Windows.Forms.Label lblStatus;
 		private System.Windows.Forms.ProgressBar prgBusy;
 		private System.Windows.Forms.Button btnCancel;
-		private System.ComponentModel.Container components = null;
 
 		public frmGetAvailSimsStatus(int In_iMode, string In_strSerialNum, string In_strDradeVoVersion, ref OnlineSimulators In_dsSimList)
 		{
@@ -42,21 +39,6 @@ namespace VeldeVan.Dradevo
 			m_strSerialNum = In_strSerialNum;
 			m_strDradeVoVersion = In_strDradeVoVersion;
 			m_dsSimList = In_dsSimList;
-		}
-
-		/// <summary>
-		/// Clean up any resources being used.
-		/// </summary>
-		protected override void Dispose( bool disposing )
-		{
-			if( disposing )
-			{
-				if (components != null) 
-				{
-					components.Dispose();
-				}
-			}
-			base.Dispose( disposing );
 		}
 
 		#region Windows Form Designer generated code

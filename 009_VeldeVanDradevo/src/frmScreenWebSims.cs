@@ -1,8 +1,3 @@
-using System;
-using System.Drawing;
-using System.ComponentModel;
-using System.Windows.Forms;
-
 namespace VeldeVan.Dradevo
 {
 	/// <summary>
@@ -29,7 +24,6 @@ namespace VeldeVan.Dradevo
 		private System.Windows.Forms.CheckBox chkDFSS;
 		private System.Windows.Forms.Button btnOK;
 		private System.Windows.Forms.Button btnCancel;
-		private System.ComponentModel.Container components = null;
 
 		public frmScreenWebSims()
 		{
@@ -38,21 +32,6 @@ namespace VeldeVan.Dradevo
 			//
 			InitializeComponent();
 			cboDifficulty.SelectedIndex = 0;
-		}
-
-		/// <summary>
-		/// Clean up any resources being used.
-		/// </summary>
-		protected override void Dispose( bool disposing )
-		{
-			if( disposing )
-			{
-				if (components != null) 
-				{
-					components.Dispose();
-				}
-			}
-			base.Dispose( disposing );
 		}
 
 		#region Windows Form Designer generated code

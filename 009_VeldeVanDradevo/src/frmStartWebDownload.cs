@@ -1,8 +1,3 @@
-using System;
-using System.Drawing;
-using System.ComponentModel;
-using System.Windows.Forms;
-
 namespace VeldeVan.Dradevo
 {
 	/// <summary>
@@ -17,7 +12,6 @@ namespace VeldeVan.Dradevo
 		private System.Windows.Forms.TextBox txtTerms;
 		private System.Windows.Forms.Button btnAgree;
 		private System.Windows.Forms.Button btnCancel;
-		private System.ComponentModel.Container components = null;
 
 		public frmStartWebDownload()
 		{
@@ -25,21 +19,6 @@ namespace VeldeVan.Dradevo
 			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
-		}
-
-		/// <summary>
-		/// Clean up any resources being used.
-		/// </summary>
-		protected override void Dispose( bool disposing )
-		{
-			if( disposing )
-			{
-				if (components != null) 
-				{
-					components.Dispose();
-				}
-			}
-			base.Dispose( disposing );
 		}
 
 		#region Windows Form Designer generated code

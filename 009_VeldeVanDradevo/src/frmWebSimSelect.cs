@@ -1,7 +1,4 @@
-using System;
 using System.Data;
-using System.Drawing;
-using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace VeldeVan.Dradevo
@@ -21,7 +18,6 @@ namespace VeldeVan.Dradevo
 		private System.Windows.Forms.ColumnHeader colDescription;
 		private System.Windows.Forms.Button btnDownload;
 		private System.Windows.Forms.Button btnCancel;
-		private System.ComponentModel.Container components = null;
 
 		public frmWebSimSelect(DataTable In_Simulators)
 		{
@@ -36,21 +32,6 @@ namespace VeldeVan.Dradevo
 			}
 			// the wizard opens this form only for a list that is not empty
 			lvwSimulators.Items[0].Selected = true;
-		}
-
-		/// <summary>
-		/// Clean up any resources being used.
-		/// </summary>
-		protected override void Dispose( bool disposing )
-		{
-			if( disposing )
-			{
-				if (components != null) 
-				{
-					components.Dispose();
-				}
-			}
-			base.Dispose( disposing );
 		}
 
 		#region Windows Form Designer generated code

@@ -23,12 +23,13 @@ namespace Syncfusion.Windows.Forms.Grid
 
 	public class GridBorder
 	{
-		public GridBorderStyle Style;
 		public Color Color;
 
+		/// <summary>
+		/// The stand-in draws every border solid, the only style its callers set.
+		/// </summary>
 		public GridBorder(GridBorderStyle style, Color color)
 		{
-			Style = style;
 			Color = color;
 		}
 	}
@@ -58,7 +59,8 @@ namespace Syncfusion.Windows.Forms.Grid
 	}
 
 	/// <summary>
-	/// The spin range, start value and step of a NumericUpDown cell.
+	/// The spin range, start value and step of a NumericUpDown cell. The spin box stops at its ends,
+	/// as wrapValue false (all that the callers pass) asks.
 	/// </summary>
 	public class GridNumericUpDownCellInfo
 	{
@@ -66,7 +68,6 @@ namespace Syncfusion.Windows.Forms.Grid
 		public int Maximum;
 		public int StartValue;
 		public int Step;
-		public bool WrapValue;
 
 		public GridNumericUpDownCellInfo(int minimum, int maximum, int startValue, int step, bool wrapValue)
 		{
@@ -74,7 +75,6 @@ namespace Syncfusion.Windows.Forms.Grid
 			Maximum = maximum;
 			StartValue = startValue;
 			Step = step;
-			WrapValue = wrapValue;
 		}
 	}
 
