@@ -184,7 +184,7 @@ namespace VeldeVan.Dradevo.EvalEquation
 					m_Parser.Values.Add((string)Entry.Key, Convert.ToDouble(Entry.Value));
 				ret = m_Parser.Parse(In_strEquation);
 				// Results are stored as strings because the table is filled the same way as the
-				// inputs and passed straight to the parser.
+				// inputs and handed to the parser's values.
 				m_HashTable[EquationName] = (ret).ToString();
 			}
 			catch (Exception e)

@@ -108,10 +108,10 @@ namespace VeldeVan.Dradevo.Statistics
 				if (m_iNumSubgroups >= 2)
 				{
 					// Example: range sum 6.0 over 3 subgroups of size 5 gives 2.0 / 2.326.
-					double	AverageOfRanges = m_dRunningRangeSum / m_iNumSubgroups;
 					// n single values give n - 1 moving ranges
+					double	AverageOfRanges = m_dRunningRangeSum / (m_iSubGroupSize == 1 ? m_iNumSubgroups - 1 : m_iNumSubgroups);
 					if (m_iSubGroupSize == 1)
-						return m_dRunningRangeSum / (m_iNumSubgroups - 1) / 1.128;
+						return AverageOfRanges / 1.128;
 					else
 						return AverageOfRanges / d2ArrayValues[m_iSubGroupSize];
 				}

@@ -538,7 +538,7 @@ namespace VeldeVan.Dradevo.Statistics
 			{
 				if (m_bHaveLimits)
 				{
-					if (iCnt >= 1 && bPerformExceedsLimits)
+					if (bPerformExceedsLimits)
 					{
 						CheckBeyondLimits(m_Limits, m_Buffer, i, mOutOfControlArray, ref m_OutOfControlCounts.TotalOutOfControlCount, ref m_OutOfControlCounts.BeyondLimitsCount);
 					}
