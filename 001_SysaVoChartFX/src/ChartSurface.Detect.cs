@@ -46,8 +46,8 @@ namespace SysaVo.ChartFX
 		/// </summary>
 		UITrackDirection IUIObjectTrack.BeginMouseTrack(int x, int y)
 		{
-			x = Math.Max(Math.Min(x, Scale.m_rcControl.right), Scale.m_rcControl.left);
-			y = Math.Max(Math.Min(y, Scale.m_rcControl.bottom), Scale.m_rcControl.top);
+			x = GraphicsUtil.Clamp(x, Scale.m_rcControl.left, Scale.m_rcControl.right);
+			y = GraphicsUtil.Clamp(y, Scale.m_rcControl.top, Scale.m_rcControl.bottom);
 			trackRect = new RECT(x, y, x, y);
 			tracking = true;
 			return UITrackDirection.Both;

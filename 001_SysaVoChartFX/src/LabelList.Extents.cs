@@ -15,17 +15,11 @@ namespace SysaVo.ChartFX
 
 		/// <summary>
 		/// Measures every label with font and keeps the largest width and height with the labels
-		/// that have them. Without a surface to measure on, a one-pixel bitmap lends one.
+		/// that have them. Without a surface to measure on, the screen's is used.
 		/// </summary>
 		internal void HJ(IGraphicsEx gx, Font font)
 		{
-			Bitmap bmp = null;
-			IGraphicsEx g = gx;
-			if (g == null)
-			{
-				bmp = new Bitmap(1, 1);
-				g = new GraphicsEx(Graphics.FromImage(bmp));
-			}
+			IGraphicsEx g = (gx != null) ? gx : GraphicsUtil.GetControlGraphics(null);
 
 			ArrayList list = InnerList;
 			MaxExtent = Size.Empty;
@@ -48,11 +42,8 @@ namespace SysaVo.ChartFX
 				}
 			}
 
-			if (bmp != null)
-			{
+			if (gx == null)
 				g.Dispose();
-				bmp.Dispose();
-			}
 		}
 	}
 }

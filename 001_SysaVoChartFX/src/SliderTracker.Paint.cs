@@ -18,7 +18,7 @@ namespace SysaVo.ChartFX
 			isVertical = bHorizontal;
 			trackBox = r;
 			maxValue = Math.Max(nMax, 0);
-			Value = Math.Min(Math.Max(nValue, 0), maxValue);
+			Value = GraphicsUtil.Clamp(nValue, 0, maxValue);
 
 			int nLength = bHorizontal ? r.Width : r.Height;
 			int nThickness = bHorizontal ? r.Height : r.Width;
@@ -27,7 +27,7 @@ namespace SysaVo.ChartFX
 			thumbSize = (int)(nInside * Math.Min(Math.Max(dRatio, 0.0), 1.0));
 			thumbSize = Math.Max(thumbSize, nThickness);
 			// One pixel of travel is always left, so UpdateValueFromMouse never divides by zero.
-			thumbSize = Math.Max(Math.Min(thumbSize, nInside - 1), 0);
+			thumbSize = GraphicsUtil.Clamp(thumbSize, 0, nInside - 1);
 
 			int nTravel = nInside - thumbSize;
 			int nOffset = (maxValue > 0) ? (int)((long)Value * nTravel / maxValue) : 0;

@@ -96,7 +96,7 @@ namespace SysaVo.ChartFX.Base
 		/// </summary>
 		private Size MeasureButton(Graphics g, Command command)
 		{
-			int nImage = (m_commands != null) ? m_commands.ImageSize : 16;
+			int nImage = m_commands.ImageSize;
 			Size size;
 			if (m_bShowImages && m_commands.GetPicture(command.Picture) != null)
 				size = new Size(nImage + 2 * c_nMargin + 1, nImage + 2 * c_nMargin);
