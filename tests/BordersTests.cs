@@ -1,5 +1,8 @@
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
+using System.Windows.Forms;
+using SysaVo.ChartFX;
 using SysaVo.ChartFX.Base;
 using SysaVo.ChartFX.Borders;
 using Xunit;
@@ -7,8 +10,8 @@ using Xunit;
 namespace Dradevo.Tests
 {
 	/// <summary>
-	/// The borders' own work that runs without a chart: a background painting its frame, a
-	/// border's data read from a folder.
+	/// The borders' own work: a background painting its frame, a border's data read from a
+	/// folder, a border made of pictures laid out around a chart and drawn.
 	/// </summary>
 	public class BordersTests
 	{
@@ -49,6 +52,52 @@ namespace Dradevo.Tests
 				Assert.Null(source.GetImage("border01.bmp"));
 				Assert.Equal("border{0:d2}.bmp", source.GetNameMask(null, "border01.bmp", null, BorderNameOptions.Numbered));
 				Assert.Equal("border01.txt", source.GetNameMask(null, "border01.bmp", ".txt", BorderNameOptions.KeepZeroSuffix));
+			}
+		}
+
+		[Fact]
+		public void ImageBorderFromPicturesInsetsTheChartsPlotAndDrawsAroundItsBack()
+		{
+			// The eight frame pictures border01..08.bmp, 6 by 6 each, without a border.txt.
+			string strDir = Path.Combine(Path.GetTempPath(), "ImageBorderTests");
+			Directory.CreateDirectory(strDir);
+			for (int i = 1; i <= 8; i++)
+				using (Bitmap pic = new Bitmap(6, 6))
+				{
+					using (Graphics g = Graphics.FromImage(pic))
+						g.Clear(Color.FromArgb(0, 30 * i, 0));
+					pic.Save(Path.Combine(strDir, "border0" + i + ".bmp"), ImageFormat.Bmp);
+				}
+			ImageBorder border = new ImageBorder(Path.Combine(strDir, "border01.bmp"));
+
+			// Set on a chart's frame, the border takes its room from the plot (the licence
+			// refuses here, so the plot is laid out, not drawn).
+			using (Form form = new Form())
+			{
+				Chart chart = new Chart();
+				chart.Dock = DockStyle.Fill;
+				form.Controls.Add(chart);
+				form.Show();
+				chart.qz.Adornment = border;
+				chart.PerformLayout();
+				Rectangle rcChart = chart.ClientRectangle;
+				Assert.Equal(Rectangle.Inflate(rcChart, -6, -6), chart.Controls[0].Bounds);
+			}
+
+			using (Bitmap bmp = new Bitmap(60, 40))
+			using (Graphics g = Graphics.FromImage(bmp))
+			{
+				Rectangle r = new Rectangle(0, 0, 60, 40);
+				AdornmentInfo info = new AdornmentInfo();
+				info.clrBack = Color.Yellow;
+				PaintInfo pi = new PaintInfo();
+				pi.gx = new GraphicsEx(g);
+				((IAdornment)border).Draw(AdornmentItem.Outer, pi.gx, ref r, ref info, ref pi);
+
+				Assert.Equal(Color.FromArgb(0, 30, 0).ToArgb(), bmp.GetPixel(0, 0).ToArgb());
+				Assert.Equal(0, bmp.GetPixel(59, 39).R);
+				Assert.True(bmp.GetPixel(59, 39).G > 0);
+				Assert.Equal(Color.Yellow.ToArgb(), bmp.GetPixel(30, 20).ToArgb());
 			}
 		}
 	}

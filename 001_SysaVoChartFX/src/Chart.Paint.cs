@@ -164,6 +164,14 @@ namespace SysaVo.ChartFX
 		#endregion
 
 		#region IAdornmentHost
+		/// <summary>
+		/// The chart has no element of its own for a border to place: border data numbers none
+		/// that it knows, so nothing is drawn and the bounds stay as given.
+		/// </summary>
+		void IAdornmentHost.DrawElement(IGraphicsEx gx, AdornmentElement element, ref Rectangle rect)
+		{
+		}
+
 		IFrameAmbient IAdornmentHost.FrameAmbient
 		{
 			get { return this; }

@@ -46,7 +46,8 @@ namespace SysaVo.ChartFX
 		internal bool isUserDefined;
 		public Color ResolveColor(ElementColor element,Color color)
 		{
-			if(color==Color.Empty)
+			// A palette whose resource is missing holds no element colors: the color stays as given.
+			if(color==Color.Empty && this.elementIndices!=null)
 			{
 				// Element indices below 49 point into the color table; values from 245 to 255
 				// stand for transparent or a system color, so they follow the current theme.

@@ -644,19 +644,21 @@ namespace SysaVo.ChartFX.Base
 	}
 
 	/// <summary>
-	/// Which part of an adornment is laid out or drawn.
+	/// Which part of an adornment is laid out or drawn. The chart's frame and bars name the
+	/// whole border (with its back) Outer, Border, rect and BackgroundFill, the borders name it
+	/// Back; a bar's Inner is the borders' InnerPart.
 	/// </summary>
 	public enum AdornmentItem
 	{
 		Back = 0,
-		Border = 1,
-		Inner = 2,
+		Border = Back,
+		Inner = InnerPart,
 		InnerPart = 3,
 		InternalBorder = 4,
-		Outer = 5,
+		Outer = Back,
 		Outermost = 6,
-		BackgroundFill = 7,
-		rect = 8,
+		BackgroundFill = Back,
+		rect = Back,
 	}
 
 	[Flags]

@@ -32,10 +32,12 @@ namespace SysaVo.ChartFX.Base
 	}
 
 	/// <summary>
-	/// What holds an adornment: it gives the ambient colours and paints backgrounds.
+	/// What holds an adornment: it gives the ambient colours, paints backgrounds and draws the
+	/// elements a border's data places on it (a null gx only asks for the element's bounds).
 	/// </summary>
 	public interface IAdornmentHost
 	{
+		void DrawElement(IGraphicsEx gx, AdornmentElement element, ref Rectangle rect);
 		IFrameAmbient FrameAmbient { get; }
 		void OnAdornmentDirty(bool bLayout, bool bRepaint);
 		void PaintBackground(ref PaintInfo info, ref Rectangle r, ToolBorder border);
