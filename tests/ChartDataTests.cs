@@ -10,8 +10,8 @@ using Xunit;
 namespace Dradevo.Tests
 {
 	/// <summary>
-	/// The data providers read as the chart's DataSourceSettings.Load reads them: the
-	/// descriptors, then each row's Current through every descriptor.
+	/// Each data provider set as a chart's data source, and the crosstab's own grouping rules
+	/// read as the chart's DataSourceSettings.Load reads them.
 	/// </summary>
 	public class ChartDataTests
 	{
@@ -41,78 +41,86 @@ namespace Dradevo.Tests
 			return table;
 		}
 
-		[Fact]
-		public void ListProviderReadsTheStatisticsArraysAsColumns()
+		private static Chart Load(object source)
 		{
-			PropertyDescriptorCollection props;
-			List<object[]> rows = Rows(new ListProvider(new object[] { new float[] { 1, 2, 3 }, new float[] { 4, 5 }, new string[] { "a", "b", "c" } }), out props);
+			Chart chart = new Chart();
+			chart.DataSource = source;
+			return chart;
+		}
 
-			Assert.Equal(new[] { "Field1", "Field2", "Field3" }, new[] { props[0].Name, props[1].Name, props[2].Name });
-			Assert.Equal(typeof(float), props[1].PropertyType);
-			Assert.Equal(typeof(string), props[2].PropertyType);
-			Assert.Equal(3, rows.Count);
-			Assert.Equal(new object[] { 3f, null, "c" }, rows[2]);
+		private static double[] Series(Chart chart, int iSeries)
+		{
+			double[] values = new double[chart.NValues];
+			for (int i = 0; i < values.Length; i++)
+				values[i] = chart.Value[iSeries, i];
+			return values;
+		}
+
+		private static string[] Labels(Chart chart)
+		{
+			string[] labels = new string[chart.NValues];
+			for (int i = 0; i < labels.Length; i++)
+				labels[i] = chart.Legend[i];
+			return labels;
 		}
 
 		[Fact]
-		public void DataTableProviderReadsTheRowsAndStartsOverAtPositionZero()
+		public void ListProviderGivesTheChartASeriesAnArrayAndLabelsFromTheStringArray()
 		{
-			IDataProvider provider = new DataTableProvider(Sales("2004", "East", 10.0, "2005", "West", 20.0));
-			PropertyDescriptorCollection props;
-			List<object[]> rows = Rows(provider, out props);
+			// As frmCpk and frmHistogram: a shorter array leaves its last points hidden.
+			Chart chart = Load(new ListProvider(new object[] { new float[] { 1, 2, 3 }, new float[] { 4, 5 }, new string[] { "a", "b", "c" } }));
 
-			Assert.Equal("Sales", props[2].Name);
-			Assert.Equal(typeof(double), props[2].PropertyType);
-			Assert.Equal(new object[] { "2005", "West", 20.0 }, rows[1]);
-			Assert.Equal(2, provider.Count);
-			Assert.NotEqual((DataProviderFlags)0, provider.Flags & DataProviderFlags.Descriptors);
-			provider.Position = 0;
-			Assert.True(provider.MoveNext());
-			Assert.Equal("East", props[1].GetValue(provider.Current));
+			Assert.Equal(2, chart.NSeries);
+			Assert.Equal(new double[] { 1, 2, 3 }, Series(chart, 0));
+			Assert.Equal(new double[] { 4, 5, 1e108 }, Series(chart, 1));
+			Assert.Equal(new[] { "a", "b", "c" }, Labels(chart));
 		}
 
 		[Fact]
-		public void DataReaderProviderReadsTheReaderForwardOnly()
+		public void DataTableProviderGivesTheChartItsNumberColumnsJoiningTheTextColumnsIntoLabels()
 		{
-			IDataProvider provider = new SysaVo.ChartFX.Data.DataReaderProvider(Sales("2004", "East", 10.0, "2005", "West", 20.0).CreateDataReader());
-			PropertyDescriptorCollection props;
-			List<object[]> rows = Rows(provider, out props);
+			Chart chart = Load(new DataTableProvider(Sales("2004", "East", 10.0, "2005", "West", 20.0)));
 
-			Assert.Equal(typeof(double), props["Sales"].PropertyType);
-			Assert.Equal(new object[] { "2004", "East", 10.0 }, rows[0]);
-			Assert.Equal(2, rows.Count);
-			Assert.Equal(-1, provider.Position);
+			Assert.Equal(1, chart.NSeries);
+			Assert.Equal("Sales", chart.SerLeg[0]);
+			Assert.Equal(new double[] { 10, 20 }, Series(chart, 0));
+			Assert.Equal(new[] { "2004 - East", "2005 - West" }, Labels(chart));
 		}
 
 		[Fact]
-		public void DataViewProviderReadsTheViewsRowsInItsOrder()
+		public void DataReaderIsReadForwardOnlyIntoAChartWhoseLengthItDoesNotKnow()
+		{
+			// A plain reader: the chart wraps it in 003's DataReaderProvider.
+			Chart chart = Load(Sales("2004", "East", 10.0, "2005", "West", 20.0, "2006", "East", 30.0).CreateDataReader());
+
+			Assert.Equal(new double[] { 10, 20, 30 }, Series(chart, 0));
+			Assert.Equal("2006 - East", chart.Legend[2]);
+		}
+
+		[Fact]
+		public void DataViewProviderGivesTheChartTheViewsRowsInItsOrder()
 		{
 			DataView view = new DataView(Sales("2004", "East", 10.0, "2005", "West", 20.0, "2006", "East", 30.0));
 			view.RowFilter = "Region = 'East'";
 			view.Sort = "Sales DESC";
-			IDataProvider provider = new DataViewProvider(view);
-			PropertyDescriptorCollection props;
-			List<object[]> rows = Rows(provider, out props);
+			Chart chart = Load(new DataViewProvider(view));
 
-			Assert.Equal(2, provider.Count);
-			Assert.Equal(new object[] { "2006", "East", 30.0 }, rows[0]);
-			Assert.Equal(new object[] { "2004", "East", 10.0 }, rows[1]);
+			Assert.Equal(new double[] { 30, 10 }, Series(chart, 0));
+			Assert.Equal(new[] { "2006 - East", "2004 - East" }, Labels(chart));
 		}
 
 		[Fact]
-		public void XmlDataProviderParsesTheDeclaredColumnsOfEachRow()
+		public void XmlDataProviderGivesTheChartTheDeclaredColumnsNamedByTheirDescription()
 		{
 			XmlDataProvider xml = new XmlDataProvider();
 			xml.LoadXml("<DATA><COLUMNS><C NAME='Day' TYPE='Date'/><C NAME='Sales' TYPE='Double' DESCRIPTION='Sales in k'/><C NAME='N' TYPE='Integer'/></COLUMNS>"
 				+ "<R Day='1/31/2004' Sales='1.5' N='7'/><R Day='2/1/2004' Sales=''/></DATA>");
-			PropertyDescriptorCollection props;
-			List<object[]> rows = Rows(xml, out props);
+			Chart chart = Load(xml);
 
-			// The chart names the series by DisplayName when the provider has Descriptors.
-			Assert.Equal("Sales in k", props[1].DisplayName);
-			Assert.Equal(DataProviderFlags.Descriptors, ((IDataProvider)xml).Flags & DataProviderFlags.Descriptors);
-			Assert.Equal(new object[] { new DateTime(2004, 1, 31), 1.5, 7 }, rows[0]);
-			Assert.Equal(new object[] { new DateTime(2004, 2, 1), null, null }, rows[1]);
+			Assert.Equal(new[] { "Sales in k", "N" }, new[] { chart.SerLeg[0], chart.SerLeg[1] });
+			Assert.Equal(new double[] { 1.5, 1e108 }, Series(chart, 0));
+			Assert.Equal(new double[] { 7, 1e108 }, Series(chart, 1));
+			Assert.Equal(new DateTime(2004, 2, 1).ToShortDateString(), chart.Legend[1]);
 		}
 
 		private static CrosstabDataProvider Crosstab(IDataProvider source, params CrosstabDataType[] roles)
@@ -125,23 +133,17 @@ namespace Dradevo.Tests
 		}
 
 		[Fact]
-		public void CrosstabTurnsRowsIntoSeriesAndPointsNamedByTheColumnHeadings()
+		public void CrosstabGivesTheChartASeriesAColumnHeadingAndAPointARowHeading()
 		{
-			CrosstabDataProvider crosstab = Crosstab(new DataTableProvider(Sales("2004", "East", 10.0, "2004", "West", 20.0, "2005", "East", 30.0, "2005", DBNull.Value, 5.0)),
-				CrosstabDataType.RowHeading, CrosstabDataType.ColumnHeading, CrosstabDataType.Value);
-			IDataProvider provider = crosstab;
-			PropertyDescriptorCollection props;
-			List<object[]> rows = Rows(provider, out props);
+			Chart chart = Load(Crosstab(new DataTableProvider(Sales("2004", "East", 10.0, "2004", "West", 20.0, "2005", "East", 30.0, "2005", DBNull.Value, 5.0)),
+				CrosstabDataType.RowHeading, CrosstabDataType.ColumnHeading, CrosstabDataType.Value));
 
-			Assert.Equal(new[] { DataType.Series, DataType.Point, DataType.Value, DataType.String }, (DataType[])((IDataProviderEx)crosstab).GetObjectEx(DataProviderEx.DataType));
-			Assert.Equal(new object[] { 0, 0, 10.0, "2004" }, rows[0]);
-			Assert.Equal(new object[] { 1, 0, 20.0, "2004" }, rows[1]);
-			Assert.Equal(new object[] { 0, 1, 30.0, "2005" }, rows[2]);
-			Assert.Equal(new object[] { 2, 1, 5.0, "2005" }, rows[3]);
-			// The chart asks for the descriptors again (Descriptors, Repeat): the series names.
-			Assert.Equal(DataProviderFlags.Descriptors | DataProviderFlags.Repeat, provider.Flags & (DataProviderFlags.Descriptors | DataProviderFlags.Repeat));
-			PropertyDescriptorCollection series = provider.GetItemProperties();
-			Assert.Equal(new[] { "East", "West", "Other" }, new[] { series[0].DisplayName, series[1].DisplayName, series[2].DisplayName });
+			// A row without a column heading goes to the series "Other".
+			Assert.Equal(new[] { "East", "West", "Other" }, new[] { chart.SerLeg[0], chart.SerLeg[1], chart.SerLeg[2] });
+			Assert.Equal(new double[] { 10, 30 }, Series(chart, 0));
+			Assert.Equal(20, chart.Value[1, 0]);
+			Assert.Equal(5, chart.Value[2, 1]);
+			Assert.Equal(new[] { "2004", "2005" }, Labels(chart));
 		}
 
 		public class Sale

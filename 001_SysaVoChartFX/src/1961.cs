@@ -90,7 +90,10 @@ namespace SysaVo.ChartFX
 		SeriesChanged = 0x80000,
 		VariablePoints = 0x100000,
 		UpdatePending = 0x200000,
-		XYPRESENT = 0x400000,
+		/// <summary>
+		/// Values written while the point count is variable keep MaxPoint up to date.
+		/// </summary>
+		XYPRESENT = VariablePoints,
 		Data = 0x800000,
 	}
 
