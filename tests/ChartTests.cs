@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -43,6 +44,16 @@ namespace Dradevo.Tests
 					chart.DrawToBitmap(bmp, new Rectangle(0, 0, bmp.Width, bmp.Height));
 					Color back = bmp.GetPixel(1, 1);
 					Assert.Contains(Enumerable.Range(0, bmp.Width), x => bmp.GetPixel(x, bmp.Height / 2) != back);
+				}
+				// Exported as a picture (the chart's Export command), it shows the same status.
+				using (MemoryStream stream = new MemoryStream())
+				{
+					chart.Export(FileFormat.Bitmap, stream);
+					using (Bitmap bmp = new Bitmap(stream))
+					{
+						Color back = bmp.GetPixel(1, 1);
+						Assert.Contains(Enumerable.Range(0, bmp.Width), x => bmp.GetPixel(x, bmp.Height / 2) != back);
+					}
 				}
 			}
 		}

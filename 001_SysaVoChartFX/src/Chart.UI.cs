@@ -85,22 +85,17 @@ namespace SysaVo.ChartFX
 			switch (format)
 			{
 				case FileFormat.Bitmap:
-					using (Bitmap bmp = new Bitmap(Math.Max(Width, 1), Math.Max(Height, 1)))
-					{
-						using (Graphics g = Graphics.FromImage(bmp))
-							PaintTo(g);
+					using (Bitmap bmp = qz.CreateBitmap(new Size(Math.Max(Width, 1), Math.Max(Height, 1))))
 						bmp.Save(stream, ImageFormat.Bmp);
-					}
 					return;
 				case FileFormat.Metafile:
 					using (Graphics gRef = CreateGraphics())
 					{
 						IntPtr hdc = gRef.GetHdc();
-						Metafile metafile = new Metafile(stream, hdc, new Rectangle(0, 0, Math.Max(Width, 1), Math.Max(Height, 1)), MetafileFrameUnit.Pixel);
+						Size size = new Size(Math.Max(Width, 1), Math.Max(Height, 1));
+						Metafile metafile = new Metafile(stream, hdc, new Rectangle(0, 0, size.Width, size.Height), MetafileFrameUnit.Pixel);
 						gRef.ReleaseHdc(hdc);
-						using (Graphics g = Graphics.FromImage(metafile))
-							PaintTo(g);
-						metafile.Dispose();
+						qz.DrawToMetafile(metafile, size).Dispose();
 					}
 					return;
 			}
@@ -182,14 +177,6 @@ namespace SysaVo.ChartFX
 				ColorManager = new ColorPalette(m_strPalette);
 		}
 
-		/// <summary>
-		/// Paints the chart with its bars into g, as the frame paints it into a page.
-		/// </summary>
-		private void PaintTo(Graphics g)
-		{
-			Rectangle rc = new Rectangle(0, 0, Width, Height);
-			((ContainerFrame)qz).PaintToGraphics(g, ref rc);
-		}
 		#endregion
 	}
 }
