@@ -200,6 +200,19 @@ namespace Dradevo.Tests
 		}
 
 		[Fact]
+		public void GenerateOneRepAfterClearRepsFillsTheFirstRep()
+		{
+			WithSample(Main =>
+			{
+				frmDOEMain DOE = StartDOE(Main, DialogResult.No);
+				Click(DOE, "menuGenerateOneRep2");
+				Click(DOE, "menuClearReps2");
+				Click(DOE, "menuGenerateOneRep2");
+				Assert.All(GridsOf(DOE).Values, g => Assert.True(g[10, 6].Text != "" && g[10, 7].Text == ""));
+			});
+		}
+
+		[Fact]
 		public void ExportsWriteTheGridsCells()
 		{
 			string strDOEPro = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xls");

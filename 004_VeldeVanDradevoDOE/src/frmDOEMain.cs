@@ -406,6 +406,7 @@ namespace VeldeVan.Dradevo.DOE
         private void ClearAllReps()
         {
             m_OutputRepVals = new OutputReps[m_iNumOutputs];
+            m_iCurrentRep = 0;
 
             //Set all to 0
             for (int iOut = 0; iOut < m_iNumOutputs; iOut++)
