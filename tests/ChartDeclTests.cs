@@ -1,14 +1,17 @@
+using System.Data;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.IO;
 using System.Runtime.Serialization;
 using SysaVo.ChartFX;
 using SysaVo.ChartFX.Base;
+using SysaVo.ChartFX.Data;
 using Xunit;
 
 namespace Dradevo.Tests
 {
 	/// <summary>
-	/// The chart library's persisters as a line's settings go through them.
+	/// The chart library's persisters as a line's settings and a whole chart go through them.
 	/// </summary>
 	public class ChartDeclTests
 	{
@@ -71,6 +74,56 @@ namespace Dradevo.Tests
 			Assert.Equal(5, line.m_nWidth);
 			Assert.Equal(Color.Empty, line.m_clr);
 			Assert.Equal(DashStyle.Solid, line.m_nStyle);
+		}
+
+		/// <summary>
+		/// Two series from a crosstab of (day, series, value) rows, with the tool bar on.
+		/// </summary>
+		private static Chart WeekChart()
+		{
+			DataTable table = new DataTable();
+			table.Columns.Add("Day", typeof(string));
+			table.Columns.Add("Series", typeof(string));
+			table.Columns.Add("Value", typeof(double));
+			table.Rows.Add("Mon", "A", 3.0);
+			table.Rows.Add("Mon", "B", 5.0);
+			table.Rows.Add("Tue", "A", 4.0);
+			table.Rows.Add("Tue", "B", 1.0);
+			table.Rows.Add("Wed", "A", 7.0);
+			table.Rows.Add("Wed", "B", 0.0);
+			CrosstabDataProvider crosstab = new CrosstabDataProvider();
+			crosstab.DataSource = new DataTableProvider(table);
+			crosstab.DataType[0] = CrosstabDataType.RowHeading;
+			crosstab.DataType[1] = CrosstabDataType.ColumnHeading;
+			crosstab.DataType[2] = CrosstabDataType.Value;
+			Chart chart = new Chart();
+			chart.DataSource = crosstab;
+			chart.ToolBar = true;
+			return chart;
+		}
+
+		[Theory]
+		[InlineData(FileFormat.Binary)]
+		[InlineData(FileFormat.Text)]
+		public void AnExportedChartImportsIntoANewChartWithItsSeriesValuesAndLabels(FileFormat format)
+		{
+			WinForms.Settle();
+			MemoryStream stream = new MemoryStream();
+			using (Chart chart = WeekChart())
+				chart.Export(format, stream);
+
+			using (Chart chart = new Chart())
+			{
+				chart.Import(format, new MemoryStream(stream.ToArray()));
+
+				Assert.True(chart.ToolBar);
+				Assert.Equal(2, chart.NSeries);
+				Assert.Equal(3, chart.NValues);
+				Assert.Equal(new[] { "A", "B" }, new[] { chart.SerLeg[0], chart.SerLeg[1] });
+				Assert.Equal(new[] { "Mon", "Tue", "Wed" }, new[] { chart.Legend[0], chart.Legend[1], chart.Legend[2] });
+				Assert.Equal(new double[] { 3, 4, 7 }, new[] { chart.Value[0, 0], chart.Value[0, 1], chart.Value[0, 2] });
+				Assert.Equal(new double[] { 5, 1, 0 }, new[] { chart.Value[1, 0], chart.Value[1, 1], chart.Value[1, 2] });
+			}
 		}
 	}
 }

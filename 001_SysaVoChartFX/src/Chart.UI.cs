@@ -140,6 +140,7 @@ namespace SysaVo.ChartFX
 		private void Persist(FileFormat format, IPersistBase persist, bool bStoring)
 		{
 			m_bTemplate = format == FileFormat.BinaryTemplate;
+			persist.FileMask = (uint)(FileMask.Font | FileMask.Ticks | FileMask.DataRange | FileMask.DynamicValues | FileMask.TitleInfo);
 			try
 			{
 				if (!persist.Start(this, c_strSignature, persist.Flags))
@@ -157,8 +158,8 @@ namespace SysaVo.ChartFX
 
 		/// <summary>
 		/// The chart's settings in a fixed order, both ways: the look, the chart-wide
-		/// attributes, the axes, the 3-D view, the bars and, unless a template is written, the
-		/// data.
+		/// attributes, the axes, the 3-D view, the bars shown, the series legends and, unless a
+		/// template is written, the data.
 		/// </summary>
 		void IPersistable.Serialize(bool bStoring, IPersistBase persist)
 		{
@@ -169,10 +170,27 @@ namespace SysaVo.ChartFX
 			persist.Serialize("Attributes", Attributes, null, ObjFlags.None);
 			persist.Serialize("Axes", m_axes, null, ObjFlags.None);
 			persist.Serialize("View", pe, null, ObjFlags.None);
-			ChartBarHelper.SerializeBar(this, persist, bStoring, "ToolBar", toolbar, ChartType.ToolBar);
-			ChartBarHelper.SerializeBar(this, persist, bStoring, "DataEditor", qy, ChartType.DataEditor);
+			if (!bStoring)
+			{
+				// What the file made anew for the axes (their label lists, lines, titles) draws
+				// on this chart.
+				GraphicsUtil.SetDisplayInfoRecursive(m_axes, Scale);
+				// The binary reader cannot tell whether the file holds a bar: only the bars shown
+				// are written, and the ones the attributes just read show are made before reading.
+				ToolBar = Attributes.IsType(ChartType.ToolBar);
+				DataEditor = Attributes.IsType(ChartType.DataEditor);
+			}
+			ChartBarHelper.SerializeBar(this, persist, bStoring, "ToolBar", ToolBar ? toolbar : null, ChartType.ToolBar);
+			ChartBarHelper.SerializeBar(this, persist, bStoring, "DataEditor", DataEditor ? qy : null, ChartType.DataEditor);
+			persist.Serialize("SerLeg", SerLeg, "LabelList", ObjFlags.Existing);
 			if (!m_bTemplate)
+			{
+				// The XML reader fills the data arrays the chart holds: a chart without data
+				// first gets the random data it would paint.
+				if (!bStoring)
+					UpdatePendingData();
 				persist.Serialize("Data", dataStore, null, ObjFlags.None);
+			}
 			if (!bStoring)
 				ColorManager = new ColorPalette(m_strPalette);
 		}

@@ -483,9 +483,13 @@ namespace SysaVo.ChartFX.Base
 
 	#region Persistence
 	/// <summary>
-	/// How an object is written and read. Writers and readers of one format share a bit:
-	/// PersistInline (1) writes a value's fields in place, PersistArray (32) a data array,
-	/// ForceCreation (64) creates the object named in the file.
+	/// How an object is written and read. The writers and readers of every format test the same
+	/// bit, some under names of their own: PersistInline (1) writes a value's fields in place,
+	/// PersistContents (8) the items of a list (AsList, EnumAsList; Existing for the label and
+	/// title lists), PersistArray (32) the items of an array with their index
+	/// (EnumAsIndexedList; Save for the axes), ForceCreation (64) creates the object named in
+	/// the file, ReuseItems (SavePointerIndexOnly) reads an array's items into the objects it
+	/// holds.
 	/// </summary>
 	[Flags]
 	public enum ObjFlags
@@ -495,26 +499,26 @@ namespace SysaVo.ChartFX.Base
 		PersistAsChild = 0x00000002,
 		ExplicitType = 0x00000004,
 		PersistContents = 0x00000008,
-		EnumAsIndexedList = 0x00000010,
 		PersistArray = 0x00000020,
+		EnumAsIndexedList = PersistArray,
 		ForceCreation = 0x00000040,
 		AllowNull = 0x00000080,
 		ByID = 0x00000100,
 		EmbedAssemblyName = 0x00000200,
-		Existing = 0x00000400,
+		Existing = PersistContents,
 		NoNew = 0x00000800,
 		NoNewChart = 0x00001000,
 		NoResetIfNull = 0x00002000,
 		NonCollectible = 0x00004000,
 		NotDefault = 0x00008000,
 		ReuseItems = 0x00010000,
-		Save = 0x00020000,
-		SavePointerIndexOnly = 0x00040000,
+		Save = PersistArray,
+		SavePointerIndexOnly = ReuseItems,
 		SuspendTraceData = 0x00080000,
 		Object = 0x00100000,
 		Recursive = 0x00200000,
-		AsList = 0x00400000,
-		EnumAsList = 0x00800000,
+		AsList = PersistContents,
+		EnumAsList = PersistContents,
 	}
 
 	/// <summary>
