@@ -74,10 +74,12 @@ namespace Dradevo.Tests
 			Assert.Equal(new[] { "UCL = 12.66", "Center = 10.0", "LCL = 7.34" }, Limbs(form, "Current X/Xbar Limits"));
 			Assert.Equal(new[] { "UCL = 3.27", "Center = 1.0", "LCL = 0.0" }, Limbs(form, "Current Range Limits"));
 			Assert.Equal("Exceeds Limits = 0", Limbs(form, "Current Xbar")[0]);
+			Assert.Equal("Exceeds Limits = 0", Limbs(form, "Current Range")[0]);	// the first individual has no moving range
 
 			Feed(14);
 			string[] ooc = Limbs(form, "Current Xbar");
 			Assert.Equal("Exceeds Limits = 1", ooc[0]);
+			Assert.Equal("Exceeds Limits = 1", Limbs(form, "Current Range")[0]);
 			Assert.Equal("Total Conditions = 1", ooc[7]);
 			Assert.Equal("n = 26", Limbs(form, "Current Long Term")[0]);
 
@@ -118,6 +120,18 @@ namespace Dradevo.Tests
 			m_Output.ResetData();
 			Assert.Empty(Limbs(form, "Current Data"));
 			Assert.All((int[])Field(form, "m_iPrimaryCount"), c => Assert.Equal(0, c));
+		}
+
+		[Fact]
+		public void HistogramOpenedAfterDataStartsFromTheStoreAndTakesFurtherPoints()
+		{
+			for (int i = 0; i < 30; i++)
+				Feed(8 + i % 5);
+			m_Output.StartHistogram();
+			Form form = (Form)Field(m_Output, "m_frmHistogram");
+			Feed(10);
+			Assert.Equal(31, ((int[])Field(form, "m_iPrimaryCount")).Sum());
+			Assert.Equal(new[] { "n = 31", "Mean = 10" }, Limbs(form, "Current Data").Take(2));
 		}
 
 		[Fact]

@@ -207,7 +207,7 @@ namespace VeldeVan.Dradevo.Statistics
 				}
 				else
 				{
-					MessageBox.Show("The Zone B Lower must be less than or equal to Zone A Upper");
+					MessageBox.Show("The Zone B Lower must be less than or equal to Zone B Upper");
 				}
 			}
 		}

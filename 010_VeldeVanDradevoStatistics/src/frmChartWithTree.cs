@@ -48,7 +48,7 @@ namespace VeldeVan.Dradevo.Statistics
 			Application.DoEvents();
 			if (this.splitter1.SplitPosition != (int)fNewSplitPos) 
 			{
-				this.chart1.Width = (int)((1-In_fChartWidthRatio) * this.Width);
+				this.chart1.Width = (int)fNewSplitPos;
 				this.splitter1.SplitPosition = (int)fNewSplitPos;
 			}
 		}

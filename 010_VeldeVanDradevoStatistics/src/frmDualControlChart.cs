@@ -440,14 +440,14 @@ namespace VeldeVan.Dradevo.Statistics
 					double Range = m_XbarRIndivBuffer.SubGroupRange;
 					AddPoint(ref chart1, true, Xbar);
 					// A range of -1.0 is plotted as an empty slot with no value written, so the
-					// line shows a gap. The same -1.0 is still passed to the range out-of-control
-					// checker below.
+					// line shows a gap. It is left out of the range out-of-control checker too.
 					if(Range == -1.0) 
 						AddPoint(ref chart2, false, Range);
 					else
 						AddPoint(ref chart2, true, Range);
 					m_XbarOutOfControl.Add(Xbar);
-					m_RangeOutOfControl.Add(Range);
+					if(Range != -1.0)
+						m_RangeOutOfControl.Add(Range);
 
 					// nOffset + 1 is the 1-based number of this subgroup. The first subgroup after
 					// a reset therefore re-seeds the min and max instead of comparing against

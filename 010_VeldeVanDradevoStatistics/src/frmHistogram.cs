@@ -79,6 +79,17 @@ namespace VeldeVan.Dradevo.Statistics
 			this.m_DataStore = DataStore;
 			this.Text=strName + " Histogram";
 			InitHistogram();
+
+			// The points the store already holds are added in turn, so a window opened after
+			// data starts from them.
+			double[] rgdData;
+			m_DataStore.AllData(out rgdData);
+			for(int i=0; i<rgdData.GetLength(0); i++)
+			{
+				this.m_lNumPts = i + 1;
+				this.m_dNewPoint = rgdData[i];
+				AddDataToHistogram();
+			}
 		}
 
 		private void InitHistogram()
