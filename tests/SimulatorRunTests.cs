@@ -124,6 +124,38 @@ namespace Dradevo.Tests
 		}
 
 		[Fact]
+		public void ClosingAndReopeningWorkAfterAnInputWasUsed()
+		{
+			using (frmMain Main = OpenExact())
+			{
+				// a user's click leaves the focus on the radio button, inside the input page
+				CBinaryRadio Origin = (CBinaryRadio)InputNamed(Main, "origin").m_Instrument;
+				Origin.radioButton2.Focus();
+				Origin.radioButton2.PerformClick();
+				Click(Main, "menuRunOne");
+				Click(Main, "menuClose");
+				Assert.Null(Field(Main, "m_Animation"));
+
+				Main.OpenSimulator(Sample);
+				Click(Main, "menuRunOne");
+				Assert.Equal(1, Table(Main, "m_dtCurrent").Rows.Count);
+				Assert.Single(Main.tabControl.TabPages);
+				Main.Close();
+			}
+		}
+
+		[Fact]
+		public void ExitEndsTheProgramInOneStepWithASimulatorOpen()
+		{
+			using (frmMain Main = OpenExact())
+			{
+				Click(Main, "menuRunOne");
+				Click(Main, "menuExit");
+				Assert.True(Main.IsDisposed);
+			}
+		}
+
+		[Fact]
 		public void AnInputNameThatBreaksTheRuleIsReported()
 		{
 			string strBad = Path.Combine(Path.GetTempPath(), "BadName.xml");

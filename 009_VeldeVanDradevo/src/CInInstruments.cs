@@ -21,7 +21,6 @@ namespace VeldeVan.Dradevo
 		private const int PANEL_WIDTH = 190;
 		private const int INSTRUMENT_WIDTH = 150;
 		private const int TALL_HEIGHT = 150;
-		private const int SHORT_HEIGHT = 70;
 		private const int GAP = 24;
 
 		private TabControl m_TabControl;
@@ -51,8 +50,9 @@ namespace VeldeVan.Dradevo
 			{
 				if (input.m_bVisible == true)
 				{
-					// sliders and dials need height for their scale; radio buttons and up-downs do not
-					int iHeight = (input.m_Instrument is CSlider || input.m_Instrument is CDial) ? TALL_HEIGHT : SHORT_HEIGHT;
+					// sliders and dials need height for their scale; radio buttons and up-downs keep the
+					// height their own layout gives them
+					int iHeight = (input.m_Instrument is CSlider || input.m_Instrument is CDial) ? TALL_HEIGHT : ((Control)input.m_Instrument).Height;
 					input.m_Instrument.Draw(m_InstrumentPanel, new Size(INSTRUMENT_WIDTH, iHeight), new Point(8, iTop));
 					input.m_Instrument.Changed += new InputInstrumentChangeEventHandler(InstrumentChanged);
 					iTop += iHeight + GAP;
@@ -76,6 +76,9 @@ namespace VeldeVan.Dradevo
 					input.m_Instrument.MyDispose();
 				}
 			}
+			// Mono's TabControl keeps the removed page selected while the focus leaves it, so the
+			// selection comes off the page before the page comes off the tab control
+			m_TabControl.SelectedIndex = -1;
 			m_TabControl.TabPages.Remove(m_TabPage);
 			m_TabPage.Dispose();
 			if (m_TabControl.TabPages.Count == 0)

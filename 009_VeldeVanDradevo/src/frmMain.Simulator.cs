@@ -36,10 +36,22 @@ namespace VeldeVan.Dradevo
 				OpenSimulator(m_strSimulatorFile);
 		}
 
+		/// <summary>
+		/// On WM_CLOSE the MDI children are asked before OnClosing, so the data grid learns here
+		/// that the main window closes.
+		/// </summary>
+		protected override void WndProc(ref Message m)
+		{
+			if (m.Msg == 0x0010 && m_Animation != null)
+				m_Animation.TellDataGridMainClosing();
+			base.WndProc(ref m);
+		}
+
 		protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
 		{
-			CloseSimulator();
 			base.OnClosing(e);
+			if (!e.Cancel)
+				CloseSimulator();
 		}
 
 		/// <summary>
