@@ -4,15 +4,18 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using JalveVex.Win.Widgets;
+using SysaVo.ChartFX;
+using SysaVo.ChartFX.Data;
 using Syncfusion.Windows.Forms.Tools;
 
 namespace Dradevo.Example
 {
 	/// <summary>
-	/// Hosts the 011 and 007 controls that the program does not use, as a caller would: a task bar
-	/// whose boxes hold a currency box, a numeric up-down driving a progress bar (a ValuePresenter)
-	/// and a date picker, and beside it a month calendar and an analog clock. The calendars get a
-	/// 10.5 pt font: Mono's MonthCalendar draws no day numbers in smaller ones.
+	/// Hosts the 011, 007 and chart controls that the program does not use, as a caller would: a
+	/// task bar whose boxes hold a currency box, a numeric up-down driving a progress bar (a
+	/// ValuePresenter) and a date picker, and beside it a month calendar, an analog clock and a
+	/// chart of two series from a DataTableProvider with its tool bar and data editor. The
+	/// calendars get a 10.5 pt font: Mono's MonthCalendar draws no day numbers in smaller ones.
 	/// </summary>
 	public class frmExample : System.Windows.Forms.Form
 	{
@@ -29,12 +32,30 @@ namespace Dradevo.Example
 		private System.Windows.Forms.Label lblDate;
 		private Syncfusion.Windows.Forms.Tools.MonthCalendarExt monthCalendarExt1;
 		private JalveVex.Win.Widgets.AnalogClock analogClock1;
+		private SysaVo.ChartFX.Chart chart1;
 		private System.ComponentModel.IContainer components = null;
 		#endregion
 
 		public frmExample()
 		{
 			InitializeComponent();
+			chart1.DataSource = new DataTableProvider(Roasts());
+		}
+
+		/// <summary>
+		/// Two series, the roast and the cooling minutes of four batches, labelled by batch.
+		/// </summary>
+		private static System.Data.DataTable Roasts()
+		{
+			System.Data.DataTable table = new System.Data.DataTable();
+			table.Columns.Add("Batch", typeof(string));
+			table.Columns.Add("Roast", typeof(double));
+			table.Columns.Add("Cool", typeof(double));
+			table.Rows.Add("A", 12.0, 4.0);
+			table.Rows.Add("B", 14.5, 5.0);
+			table.Rows.Add("C", 11.0, 3.5);
+			table.Rows.Add("D", 13.0, 4.5);
+			return table;
 		}
 
 		protected override void Dispose(bool disposing)
@@ -64,6 +85,7 @@ namespace Dradevo.Example
 			this.lblDate = new System.Windows.Forms.Label();
 			this.monthCalendarExt1 = new Syncfusion.Windows.Forms.Tools.MonthCalendarExt();
 			this.analogClock1 = new JalveVex.Win.Widgets.AnalogClock();
+			this.chart1 = new SysaVo.ChartFX.Chart();
 			this.xpTaskBar1.SuspendLayout();
 			this.boxAmount.SuspendLayout();
 			this.boxNumber.SuspendLayout();
@@ -173,11 +195,21 @@ namespace Dradevo.Example
 			this.analogClock1.Size = new System.Drawing.Size(136, 136);
 			this.analogClock1.TabIndex = 2;
 			// 
+			// chart1
+			// 
+			this.chart1.DataEditor = true;
+			this.chart1.Location = new System.Drawing.Point(272, 176);
+			this.chart1.Name = "chart1";
+			this.chart1.Size = new System.Drawing.Size(352, 300);
+			this.chart1.TabIndex = 3;
+			this.chart1.ToolBar = true;
+			// 
 			// frmExample
 			// 
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
-			this.ClientSize = new System.Drawing.Size(632, 380);
+			this.ClientSize = new System.Drawing.Size(632, 484);
 			this.Controls.AddRange(new System.Windows.Forms.Control[] {
+																		  this.chart1,
 																		  this.analogClock1,
 																		  this.monthCalendarExt1,
 																		  this.xpTaskBar1});

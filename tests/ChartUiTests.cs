@@ -1,16 +1,19 @@
+using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using SysaVo.ChartFX;
 using SysaVo.ChartFX.Base;
+using SysaVo.ChartFX.Data;
+using SysaVo.ChartFX.UI;
 using Xunit;
 
 namespace Dradevo.Tests
 {
 	/// <summary>
-	/// The chart's own tool bar, commands and data editor, driven as a user drives them but
-	/// without a window. The command texts resource misses here, so a command shows its key.
+	/// The chart's own tool bar, commands, data editor and property frame, driven as a user
+	/// drives them. The command texts resource misses here, so a command shows its key.
 	/// </summary>
 	public class ChartUiTests
 	{
@@ -52,35 +55,79 @@ namespace Dradevo.Tests
 		}
 
 		[Fact]
-		public void DataEditorCellShowsItsValueAndWritesTheEditBack()
+		public void DataEditorPaintsBothSeriesOfAProviderInTheirColoursAndWritesAnEditBack()
 		{
+			DataTable table = new DataTable();
+			table.Columns.Add("Batch", typeof(string));
+			table.Columns.Add("Roast", typeof(double));
+			table.Columns.Add("Cool", typeof(double));
+			table.Rows.Add("A", 12.0, 4.0);
+			table.Rows.Add("B", 14.5, 5.0);
 			using (Chart chart = new Chart())
 			{
-				chart.Size = new Size(600, 400);
-				chart.OpenData(COD.Values, 1, 3);
-				for (int i = 0; i < 3; i++)
-					chart.Value[0, i] = i + 1;
-				chart.CloseData(COD.Values);
+				// As designer code sets it: the editor before the size, the data after.
 				chart.DataEditor = true;
+				chart.Size = new Size(600, 400);
+				chart.DataSource = new DataTableProvider(table);
 				DataEditor editor = chart.qy;
-				// The palette resource misses here: the edit box takes the colours given.
-				editor.TextColorData = Color.Black;
-				editor.BackColorData = Color.White;
 				Control bar = (Control)((IBarClient)editor).Bar.Control;
-				int nW = Field(editor, "m_nW"), nH = Field(editor, "m_nH"), nMarkerW = Field(editor, "m_nMarkerW");
+				using (Bitmap bmp = new Bitmap(bar.Width, bar.Height))
+				{
+					bar.DrawToBitmap(bmp, new Rectangle(Point.Empty, bar.Size));
+					int nW = Field(editor, "m_nW"), nH = Field(editor, "m_nH"), nMarkerW = Field(editor, "m_nMarkerW");
+					// Below the header row, each series' row shows its marker in the series' colour.
+					for (int i = 0; i < 2; i++)
+					{
+						int nColor = chart.Series[i].Color.ToArgb();
+						Assert.Contains(Enumerable.Range(nH * (i + 1), nH).SelectMany(y => Enumerable.Range(0, nW).Select(x => bmp.GetPixel(x, y).ToArgb())), c => c == nColor);
+					}
 
-				// A double click on the second point of the series (below the header row).
-				Click((IBarClientMouse)editor, new Point(nW + nMarkerW + nMarkerW / 2, nH + nH / 2), 2);
+					// A double click on the first point of the second series.
+					Click((IBarClientMouse)editor, new Point(nW + nMarkerW / 2, 2 * nH + nH / 2), 2);
+				}
 				TextBox box = bar.Controls.OfType<TextBox>().Single();
-				Assert.Equal(2.0, double.Parse(box.Text));
+				Assert.Equal(4.0, double.Parse(box.Text));
 
 				// Ctrl+Right writes the edit and moves on to the next point.
-				box.Text = "7";
+				box.Text = "9.5";
 				typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic)
 					.Invoke(box, new object[] { new KeyEventArgs(Keys.Right | Keys.Control) });
 
-				Assert.Equal(7.0, chart.Value[0, 1]);
-				Assert.Equal(3.0, double.Parse(box.Text));
+				Assert.Equal(9.5, chart.Value[1, 0]);
+				Assert.Equal(5.0, double.Parse(box.Text));
+			}
+		}
+
+		[Fact]
+		public void PropertyFrameOpensOnTheChartWithItsPaletteListedAndCloses()
+		{
+			WinForms.Settle();
+			using (Form form = new Form())
+			{
+				Chart chart = new Chart();
+				chart.Dock = DockStyle.Fill;
+				form.Controls.Add(chart);
+				form.Show();
+				Application.DoEvents();
+				string strPalette = null;
+				using (Timer timer = new Timer())
+				{
+					timer.Interval = 200;
+					timer.Tick += (s, e) =>
+					{
+						PropertyFrame frame = Application.OpenForms.OfType<PropertyFrame>().FirstOrDefault();
+						if (frame == null)
+							return;
+						timer.Stop();
+						strPalette = (string)((ComboBox)frame.Controls.Find("cbPalette", true).Single()).SelectedItem;
+						frame.Close();
+					};
+					timer.Start();
+					// As the plot's menus open it, on the general page.
+					PropertyFrame.ShowObject(chart.PlotArea, chart, chart.PlotArea, null, 0);
+				}
+
+				Assert.Equal("Default", strPalette);
 			}
 		}
 	}

@@ -24,7 +24,14 @@ namespace SysaVo.ChartFX
 				if (best.IsEmpty)
 					best = AskBestSize(client, BarEvent.InflateSize, ref avail);
 				if (!best.IsEmpty)
+				{
 					want = best + GetTotalMargin();
+					// Painting takes the spacing off the bar's thickness across its dock.
+					if ((Dock & Docked.Horizontal) != 0)
+						want.Height += Spacing;
+					else if ((Dock & Docked.Vertical) != 0)
+						want.Width += Spacing;
+				}
 				Flags &= ~(BarFlags.DockSizeDefer | BarFlags.DefaultDockSizeDefer);
 			}
 
@@ -55,6 +62,10 @@ namespace SysaVo.ChartFX
 			}
 			else
 				rect = new Rectangle(Bounds.Location, want);
+			// A room that cuts an auto-sized bar's thickness (a chart not sized yet, which Mono
+			// lays out at 1 by 1) leaves its best size to be asked again at the next layout.
+			if (AutoSize && ((Dock & (Docked.Top | Docked.Bottom)) != 0 ? rect.Height < want.Height : rect.Width < want.Width))
+				Flags |= BarFlags.DockSizeDefer;
 
 			bool bResized = rect.Size != size;
 			Bounds = rect;

@@ -10,7 +10,11 @@ namespace SysaVo.ChartFX
 	public partial class Chart
 	{
 		#region Resources
-		private const string c_strDefaultPalette = "Default";
+		/// <summary>
+		/// The entry "Default" of the palette resource Default.pal, named in full as the property
+		/// frame's palette list names it.
+		/// </summary>
+		private const string c_strDefaultPalette = "Default.Default";
 
 		/// <summary>
 		/// The chart's shared resources: strings, palettes, pictures and the licence's key names,

@@ -46,8 +46,7 @@ namespace SysaVo.ChartFX
 		internal bool isUserDefined;
 		public Color ResolveColor(ElementColor element,Color color)
 		{
-			// A palette whose resource is missing holds no element colors: the color stays as given.
-			if(color==Color.Empty && this.elementIndices!=null)
+			if(color==Color.Empty)
 			{
 				// Element indices below 49 point into the color table; values from 245 to 255
 				// stand for transparent or a system color, so they follow the current theme.
@@ -89,9 +88,7 @@ namespace SysaVo.ChartFX
 
 		public Color GetSeriesColor(int series)
 		{
-			// A palette whose resource is missing (Load found neither the name nor "Default")
-			// holds no colors, so its series have none either.
-			if(series<0 || this.colors==null)return Color.Empty;
+			if(series<0)return Color.Empty;
 			// Series colors repeat every 16 series; series 17 gets the same color as series 1.
 			return this.colors[this.seriesIndices[series%16]];
 		}
