@@ -55,10 +55,12 @@ namespace Dradevo.Tests
 			}
 		}
 
-		[Fact]
-		public void ImageBorderFromPicturesInsetsTheChartsPlotAndDrawsAroundItsBack()
+		/// <summary>
+		/// A border made of the eight frame pictures border01..08.bmp, 6 by 6 each and picture i
+		/// all of green 30 * i, without a border.txt.
+		/// </summary>
+		private static ImageBorder PictureBorder()
 		{
-			// The eight frame pictures border01..08.bmp, 6 by 6 each, without a border.txt.
 			string strDir = Path.Combine(Path.GetTempPath(), "ImageBorderTests");
 			Directory.CreateDirectory(strDir);
 			for (int i = 1; i <= 8; i++)
@@ -68,7 +70,13 @@ namespace Dradevo.Tests
 						g.Clear(Color.FromArgb(0, 30 * i, 0));
 					pic.Save(Path.Combine(strDir, "border0" + i + ".bmp"), ImageFormat.Bmp);
 				}
-			ImageBorder border = new ImageBorder(Path.Combine(strDir, "border01.bmp"));
+			return new ImageBorder(Path.Combine(strDir, "border01.bmp"));
+		}
+
+		[Fact]
+		public void ImageBorderFromPicturesInsetsTheChartsPlotAndDrawsAroundItsBack()
+		{
+			ImageBorder border = PictureBorder();
 
 			// Set on a chart's frame, the border takes its room from the plot (the licence
 			// refuses here, so the plot is laid out, not drawn).
@@ -98,6 +106,47 @@ namespace Dradevo.Tests
 				Assert.Equal(0, bmp.GetPixel(59, 39).R);
 				Assert.True(bmp.GetPixel(59, 39).G > 0);
 				Assert.Equal(Color.Yellow.ToArgb(), bmp.GetPixel(30, 20).ToArgb());
+			}
+		}
+
+		[Fact]
+		public void ImageBorderOnTheToolBarIsDrawnAroundItsButtonsOnScreenAndInAnExport()
+		{
+			using (Form form = new Form())
+			{
+				Chart chart = new Chart();
+				chart.Size = new Size(600, 400);
+				chart.ToolBar = true;
+				form.Controls.Add(chart);
+				form.Show();
+				IBarImpl bar = ((IBarClient)chart.toolbar).Bar;
+				Control control = (Control)bar.Control;
+				int nHeight = control.Height;
+
+				bar.BorderObject = PictureBorder();
+				bar.ToolBorder = ToolBorder.ForcedBorder;
+
+				// The border's corner picture (green 30) and top edge (green 60) frame the bar on
+				// screen; laid out again, the bar grows by the border's 6 pixels on each side; and
+				// the exported chart shows the border too.
+				using (Bitmap bmp = new Bitmap(control.Width, control.Height))
+				{
+					control.DrawToBitmap(bmp, new Rectangle(Point.Empty, bmp.Size));
+					Assert.Equal(Color.FromArgb(0, 30, 0).ToArgb(), bmp.GetPixel(0, 0).ToArgb());
+					Assert.Equal(Color.FromArgb(0, 60, 0).ToArgb(), bmp.GetPixel(control.Width / 2, 2).ToArgb());
+				}
+				chart.PerformLayout();
+				Assert.Equal(nHeight + 12, control.Height);
+				using (MemoryStream stream = new MemoryStream())
+				{
+					chart.Export(FileFormat.Bitmap, stream);
+					stream.Position = 0;
+					using (Bitmap bmp = new Bitmap(stream))
+					{
+						Assert.Equal(Color.FromArgb(0, 30, 0).ToArgb(), bmp.GetPixel(0, 0).ToArgb());
+						Assert.Equal(Color.FromArgb(0, 60, 0).ToArgb(), bmp.GetPixel(control.Width / 2, 2).ToArgb());
+					}
+				}
 			}
 		}
 	}

@@ -1,9 +1,11 @@
+using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using SysaVo.ChartFX;
 using SysaVo.ChartFX.Base;
+using SysaVo.ChartFX.Data;
 using Xunit;
 
 namespace Dradevo.Tests
@@ -25,19 +27,26 @@ namespace Dradevo.Tests
 			mouse.OnMouseUp(MouseButton.NC_PRESENT, pt.X, pt.Y, nCount, 0);
 		}
 
+		/// <summary>
+		/// Clicks the chart's tool bar button of the command.
+		/// </summary>
+		private static void ClickButton(Chart chart, CommandID id)
+		{
+			IBarClient toolbar = chart.toolbar;
+			toolbar.BarEvent(BarEvent.BEST_SIZE, new BarBestSize());
+			string s = null;
+			Point button = Enumerable.Range(0, 2000).Select(x => new Point(x, 10))
+				.First(pt => toolbar.GetToolTipText(pt, ref s) && s == id.ToString());
+			Click((IBarClientMouse)toolbar, button, 1);
+		}
+
 		[Fact]
 		public void ToolBarButtonShowsTheDataEditorAndTheGalleryListSetsTheGallery()
 		{
 			using (Chart chart = new Chart())
 			{
 				chart.ToolBar = true;
-				IBarClient toolbar = chart.toolbar;
-				toolbar.BarEvent(BarEvent.BEST_SIZE, new BarBestSize());
-				string s = null;
-				Point button = Enumerable.Range(0, 2000).Select(x => new Point(x, 10))
-					.First(pt => toolbar.GetToolTipText(pt, ref s) && s == CommandID.LegendAxisX.ToString());
-
-				Click((IBarClientMouse)toolbar, button, 1);
+				ClickButton(chart, CommandID.LegendAxisX);
 
 				ICommandBar commands = chart.Commands;
 				Assert.True(chart.DataEditor);
@@ -48,6 +57,62 @@ namespace Dradevo.Tests
 				Assert.Equal("Pie", pie.Text);
 				commands.PushCommand(null, commands.GetCommandPosFromID(pie.ID), pie, true);
 				Assert.Equal(Gallery.Pie, chart.Gallery);
+			}
+		}
+
+		[Fact]
+		public void ToolBarStackedButtonStacksTheSeriesAndUnstacksThem()
+		{
+			using (Chart chart = new Chart())
+			{
+				chart.ToolBar = true;
+				ClickButton(chart, CommandID.Stacked);
+				Assert.Equal(Stacked.Normal, chart.Stacked);
+				ClickButton(chart, CommandID.Stacked);
+				Assert.Equal(Stacked.NoStack, chart.Stacked);
+			}
+		}
+
+		[Fact]
+		public void ToolBarLegendButtonShowsTheSeriesNamesInABarBesideThePlot()
+		{
+			DataTable table = new DataTable();
+			table.Columns.Add("Day", typeof(string));
+			table.Columns.Add("Sales", typeof(double));
+			table.Columns.Add("Costs", typeof(double));
+			table.Rows.Add("Mon", 3.0, 5.0);
+			table.Rows.Add("Tue", 4.0, 1.0);
+			using (Form form = new Form())
+			{
+				Chart chart = new Chart();
+				chart.Size = new Size(600, 400);
+				chart.DataSource = new DataTableProvider(table);
+				chart.ToolBar = true;
+				form.Controls.Add(chart);
+				form.Show();
+				// The palette resource misses here: the series and the legend take the colours given.
+				chart.Series[0].Color = Color.Blue;
+				chart.Series[1].Color = Color.Red;
+				ClickButton(chart, CommandID.TeeBox);
+				chart.qw.TextColor = Color.Black;
+				Control bar = (Control)((IBarClient)chart.qw).Bar.Control;
+				Control tools = (Control)((IBarClient)chart.toolbar).Bar.Control;
+
+				// Docked down the left side under the tool bar, the legend lists both series, each
+				// with its marker and its name after it.
+				Assert.Equal(new Rectangle(0, tools.Height, bar.Width, chart.Height - tools.Height), bar.Bounds);
+				using (Bitmap bmp = new Bitmap(bar.Width, bar.Height))
+				{
+					bar.DrawToBitmap(bmp, new Rectangle(Point.Empty, bmp.Size));
+					foreach (Color marker in new[] { Color.Blue, Color.Red })
+					{
+						Point pt = Enumerable.Range(0, bmp.Width * bmp.Height).Select(i => new Point(i % bmp.Width, i / bmp.Width))
+							.First(p => bmp.GetPixel(p.X, p.Y).ToArgb() == marker.ToArgb());
+						int nText = Enumerable.Range(pt.X + 8, bmp.Width - pt.X - 8)
+							.Sum(x => Enumerable.Range(pt.Y - 4, 12).Count(y => bmp.GetPixel(x, y).GetBrightness() < 0.3f));
+						Assert.True(nText > 10, marker.Name + ": " + nText);
+					}
+				}
 			}
 		}
 

@@ -28,26 +28,31 @@ namespace SysaVo.ChartFX
 				Flags &= ~(BarFlags.DockSizeDefer | BarFlags.DefaultDockSizeDefer);
 			}
 
+			// A vertical bar docks on a side: the left one, or the right one when it is docked at
+			// the far end (Bottom or Right).
+			Docked side = Dock;
+			if ((Dock & Docked.Vertical) != 0)
+				side = ((Dock & (Docked.Bottom | Docked.Right)) != 0) ? Docked.Right : Docked.Left;
 			Rectangle rect;
-			if ((Dock & Docked.Top) != 0)
+			if ((side & Docked.Top) != 0)
 			{
 				rect = new Rectangle(avail.X, avail.Y, avail.Width, Math.Min(want.Height, avail.Height));
 				avail.Y += rect.Height;
 				avail.Height -= rect.Height;
 			}
-			else if ((Dock & Docked.Bottom) != 0)
+			else if ((side & Docked.Bottom) != 0)
 			{
 				int nHeight = Math.Min(want.Height, avail.Height);
 				rect = new Rectangle(avail.X, avail.Bottom - nHeight, avail.Width, nHeight);
 				avail.Height -= nHeight;
 			}
-			else if ((Dock & Docked.Left) != 0)
+			else if ((side & Docked.Left) != 0)
 			{
 				rect = new Rectangle(avail.X, avail.Y, Math.Min(want.Width, avail.Width), avail.Height);
 				avail.X += rect.Width;
 				avail.Width -= rect.Width;
 			}
-			else if ((Dock & Docked.Right) != 0)
+			else if ((side & Docked.Right) != 0)
 			{
 				int nWidth = Math.Min(want.Width, avail.Width);
 				rect = new Rectangle(avail.Right - nWidth, avail.Y, nWidth, avail.Height);
@@ -103,9 +108,10 @@ namespace SysaVo.ChartFX
 			OuterMargins = new RECT(0, 0, 0, 0);
 			if (adornment != null && Border != ToolBorder.None && !Bounds.IsEmpty)
 			{
-				Rectangle outer = Bounds, inner = Bounds;
-				adornment.RecalcLayout(AdornmentItem.Border, ref outer, ref inner, 0);
-				OuterMargins = new RECT(inner.Left - outer.Left, inner.Top - outer.Top, outer.Right - inner.Right, outer.Bottom - inner.Bottom);
+				// The adornment narrows its first rectangle to what it leaves inside the border.
+				Rectangle inner = Bounds, back = Bounds;
+				adornment.RecalcLayout(AdornmentItem.Border, ref inner, ref back, 0);
+				OuterMargins = new RECT(inner.Left - Bounds.Left, inner.Top - Bounds.Top, Bounds.Right - inner.Right, Bounds.Bottom - inner.Bottom);
 			}
 
 			Flags &= ~BarFlags.TitlesDefer;

@@ -516,6 +516,8 @@ internal sealed class ChartBarControl : Control, IHitTestable, IBarImpl, IBar, I
         set
         {
             state.Adornment = value;
+            if (value != null)
+                value.Host = frame.Ambient as IAdornmentHost;
         }
     }
 

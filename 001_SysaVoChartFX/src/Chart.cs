@@ -134,7 +134,7 @@ namespace SysaVo.ChartFX
 			m_clrInside = Color.Transparent;
 			m_bShowTips = true;
 			m_bContextMenus = true;
-			oz = ChartStyle.AllowEdit;
+			oz = ChartStyle.AllowEdit | ChartStyle.View3D | ChartStyle.Light3D | ChartStyle.Printable;
 			m_suspension = ControlSuspension.none;
 
 			Scale = new ScaleInfo(this);

@@ -11,7 +11,8 @@ namespace SysaVo.ChartFX
 		/// A command picked in the chart's menu: HandleCommand raises the command events and
 		/// marks the chart changed, and returns false when a handler took the command over.
 		/// The chart's own settings behind the menu are then switched: the 3D view and its
-		/// rotation, smoothing, the template put back (Serial), the radio groups of stacking,
+		/// rotation, smoothing, the template put back (Serial), stacking on and off (Stacked),
+		/// the legend PlotStyle is checked by shown or hidden, the radio groups of stacking,
 		/// axes style (up to FrameEx: the schemes follow) and fill scheme, whose entry is the
 		/// offset from the group's first command, and the bars and galleries.
 		/// </summary>
@@ -34,6 +35,12 @@ namespace SysaVo.ChartFX
 					break;
 				case CommandID.Serial:
 					ApplyTemplateStream();
+					break;
+				case CommandID.Stacked:
+					m_chart.Stacked = (m_chart.Stacked == Stacked.NoStack) ? Stacked.Normal : Stacked.NoStack;
+					break;
+				case CommandID.PlotStyle:
+					SwitchBar((int)((m_chart.qx != null && !m_chart.qx.IsEmpty) ? CommandID.Label : UsesLabelListSource() ? CommandID.Foot : CommandID.TeeBox));
 					break;
 				default:
 					if (nID >= (int)CommandID.StackedNone && nID <= (int)CommandID.StackedNone + (int)Stacked.Stacked100)

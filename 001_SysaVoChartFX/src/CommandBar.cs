@@ -359,7 +359,7 @@ namespace SysaVo.ChartFX.Base
 			SetList(42, CommandStyle.None, CommandID.EditFont, CommandID.FillColor, CommandID.BorderColor);
 			SetList(43, CommandStyle.None, CommandID.ContextStripeColor);
 			SetList(102, CommandStyle.None, CommandID.Dock, CommandID.Font);
-			SetList(CommandID.Dock - CommandID.Separator, CommandStyle.MenuData, CommandID.DockNone, CommandID.DockTop, CommandID.DockLeft, CommandID.DockRight);
+			SetList(CommandID.Dock - CommandID.Separator, CommandStyle.MenuData, CommandID.DockLeft, CommandID.DockTop, CommandID.DockRight, CommandID.DockNone);
 			SetGroup(CommandID.Dock - CommandID.Separator);
 
 			CommandID[] colors = { CommandID.BackgroundColor, CommandID.BorderColor, CommandID.ColorCustom1, CommandID.ColorCustom2,

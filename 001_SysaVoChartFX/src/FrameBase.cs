@@ -473,7 +473,7 @@ namespace SysaVo.ChartFX
 					dock = bar.Docked;
 					if ((dock & Docked.Floating) == 0)
 					{
-						size = bar.BarEvent( BarEvent.Size, null);
+						size = bar.BarEvent( BarEvent.Size, 0);
 						switch (dock)
 						{
 							case Docked.Left:

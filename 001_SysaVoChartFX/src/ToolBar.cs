@@ -87,7 +87,7 @@ namespace SysaVo.ChartFX.Base
 
 		private bool IsVertical
 		{
-			get { return m_bar != null && (m_bar.Docked & (Docked.Left | Docked.Right)) != 0; }
+			get { return m_bar != null && (m_bar.Docked & (Docked.Left | Docked.Right | Docked.Vertical)) != 0; }
 		}
 
 		/// <summary>

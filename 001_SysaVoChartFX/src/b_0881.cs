@@ -1046,10 +1046,11 @@ namespace SysaVo.ChartFX
 				CommandID nCmdIndex = CommandID.DockNone;
 				switch (i.Docked)
 				{
-					case Docked.Top | Docked.Vertical: nCmdIndex = CommandID.DockNone; break;
-					case Docked.Bottom | Docked.Vertical: nCmdIndex = CommandID.DockLeft; break;
+					case Docked.Top | Docked.Vertical:
+					case Docked.Left | Docked.Top | Docked.Vertical: nCmdIndex = CommandID.DockLeft; break;
+					case Docked.Bottom | Docked.Vertical: nCmdIndex = CommandID.DockRight; break;
 					case Docked.Top | Docked.Horizontal: nCmdIndex = CommandID.DockTop; break;
-					case Docked.Bottom | Docked.Horizontal: nCmdIndex = CommandID.DockRight; break;
+					case Docked.Bottom | Docked.Horizontal: nCmdIndex = CommandID.DockNone; break;
 					case Docked.Top: break;
 					case Docked.Bottom: break;
 				}

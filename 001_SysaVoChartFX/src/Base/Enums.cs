@@ -561,8 +561,8 @@ namespace SysaVo.ChartFX.Base
 		O1 = 0x4000,
 		/// <summary>Painting for print or export.</summary>
 		All = 0x8000,
-		/// <summary>A bar that paints itself whole: its background and its client in one pass.</summary>
-		PaintAllDefault = EraseInside | DrawOuter | NoAdornment,
+		/// <summary>A bar that paints itself whole: its background, border and client in one pass.</summary>
+		PaintAllDefault = EraseInside | DrawOuter | NoAdornment | NoClient,
 		/// <summary>The frame with all its bars.</summary>
 		barsAll = EraseInside | DrawOuter | DrawAll,
 	}
