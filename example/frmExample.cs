@@ -198,21 +198,21 @@ namespace Dradevo.Example
 			// chart1
 			// 
 			this.chart1.DataEditor = true;
-			this.chart1.Location = new System.Drawing.Point(272, 176);
+			this.chart1.Dock = System.Windows.Forms.DockStyle.Bottom;
 			this.chart1.Name = "chart1";
-			this.chart1.Size = new System.Drawing.Size(352, 300);
+			this.chart1.Size = new System.Drawing.Size(900, 300);
 			this.chart1.TabIndex = 3;
 			this.chart1.ToolBar = true;
 			// 
 			// frmExample
 			// 
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
-			this.ClientSize = new System.Drawing.Size(632, 484);
+			this.ClientSize = new System.Drawing.Size(900, 680);
 			this.Controls.AddRange(new System.Windows.Forms.Control[] {
-																		  this.chart1,
 																		  this.analogClock1,
 																		  this.monthCalendarExt1,
-																		  this.xpTaskBar1});
+																		  this.xpTaskBar1,
+																		  this.chart1});
 			this.Name = "frmExample";
 			this.Text = "Dradevo example: library controls";
 			this.xpTaskBar1.ResumeLayout(false);
