@@ -96,7 +96,7 @@ namespace Dradevo.Tests
 				Control tools = (Control)((IBarClient)chart.toolbar).Bar.Control;
 
 				// Docked down the left side under the tool bar, the legend lists both series, each
-				// with its marker and its name after it.
+				// with its marker and its name after it, level with the marker.
 				Assert.Equal(new Rectangle(0, tools.Height, bar.Width, chart.Height - tools.Height), bar.Bounds);
 				using (Bitmap bmp = new Bitmap(bar.Width, bar.Height))
 				{
@@ -106,9 +106,12 @@ namespace Dradevo.Tests
 						Point pt = Enumerable.Range(0, bmp.Width * bmp.Height).Select(i => new Point(i % bmp.Width, i / bmp.Width))
 							.First(p => bmp.GetPixel(p.X, p.Y).ToArgb() == marker.ToArgb());
 						int nText = Enumerable.Range(pt.X + 8, bmp.Width - pt.X - 8)
-							.Sum(x => Enumerable.Range(pt.Y - 4, 12).Count(y => bmp.GetPixel(x, y).GetBrightness() < 0.3f));
+							.Sum(x => Enumerable.Range(pt.Y, 16).Count(y => bmp.GetPixel(x, y).GetBrightness() < 0.3f));
 						Assert.True(nText > 10, marker.Name + ": " + nText);
 					}
+					// The names sit in a box in the middle; the rest of the bar shows the chart's back.
+					Assert.Equal(chart.BackColor.ToArgb(), bmp.GetPixel(0, 0).ToArgb());
+					Assert.Equal(chart.BackColor.ToArgb(), bmp.GetPixel(bar.Width - 1, bar.Height - 1).ToArgb());
 				}
 			}
 		}

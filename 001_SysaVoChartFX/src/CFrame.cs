@@ -203,6 +203,10 @@ internal sealed class ChartBarControl : Control, IHitTestable, IBarImpl, IBar, I
         info.adornmentInfo.clrExternal = info.adornmentInfo.clrBack;
         info.adornmentInfo.ptOffset = lastLocation;
         info.adornmentInfo.toolBorder = state.Border;
+        // PaintAllDefault paints as the frame's NoClient pass does, which leaves the area outside
+        // the bar's own colour (a compact legend's box) to the back the frame filled first: the
+        // bar fills that back from the host here.
+        info.adornmentInfo.host.PaintBackground (ref info, ref info.r, state.Border);
         ((IBar)this).Paint (PaintBar.PaintAllDefault, ref info);
     }
 
