@@ -61,6 +61,20 @@ namespace Dradevo.Tests
 			}
 		}
 
+		/// <summary>
+		/// Two series, Sales and Costs, over the points Mon and Tue.
+		/// </summary>
+		private static DataTable TwoSeries()
+		{
+			DataTable table = new DataTable();
+			table.Columns.Add("Day", typeof(string));
+			table.Columns.Add("Sales", typeof(double));
+			table.Columns.Add("Costs", typeof(double));
+			table.Rows.Add("Mon", 3.0, 5.0);
+			table.Rows.Add("Tue", 4.0, 1.0);
+			return table;
+		}
+
 		[Fact]
 		public void ToolBarStackedButtonStacksTheSeriesAndUnstacksThem()
 		{
@@ -77,17 +91,11 @@ namespace Dradevo.Tests
 		[Fact]
 		public void ToolBarLegendButtonShowsTheSeriesNamesInABarBesideThePlot()
 		{
-			DataTable table = new DataTable();
-			table.Columns.Add("Day", typeof(string));
-			table.Columns.Add("Sales", typeof(double));
-			table.Columns.Add("Costs", typeof(double));
-			table.Rows.Add("Mon", 3.0, 5.0);
-			table.Rows.Add("Tue", 4.0, 1.0);
 			using (Form form = new Form())
 			{
 				Chart chart = new Chart();
 				chart.Size = new Size(600, 400);
-				chart.DataSource = new DataTableProvider(table);
+				chart.DataSource = new DataTableProvider(TwoSeries());
 				chart.ToolBar = true;
 				form.Controls.Add(chart);
 				form.Show();
@@ -119,18 +127,12 @@ namespace Dradevo.Tests
 		[Fact]
 		public void DataEditorPaintsBothSeriesOfAProviderInTheirColoursAndWritesAnEditBack()
 		{
-			DataTable table = new DataTable();
-			table.Columns.Add("Batch", typeof(string));
-			table.Columns.Add("Roast", typeof(double));
-			table.Columns.Add("Cool", typeof(double));
-			table.Rows.Add("A", 12.0, 4.0);
-			table.Rows.Add("B", 14.5, 5.0);
 			using (Chart chart = new Chart())
 			{
 				// As designer code sets it: the editor before the size, the data after.
 				chart.DataEditor = true;
 				chart.Size = new Size(600, 400);
-				chart.DataSource = new DataTableProvider(table);
+				chart.DataSource = new DataTableProvider(TwoSeries());
 				DataEditor editor = chart.qy;
 				Control bar = (Control)((IBarClient)editor).Bar.Control;
 				using (Bitmap bmp = new Bitmap(bar.Width, bar.Height))
@@ -148,7 +150,7 @@ namespace Dradevo.Tests
 					Click((IBarClientMouse)editor, new Point(nW + nMarkerW / 2, 2 * nH + nH / 2), 2);
 				}
 				TextBox box = bar.Controls.OfType<TextBox>().Single();
-				Assert.Equal(4.0, double.Parse(box.Text));
+				Assert.Equal(5.0, double.Parse(box.Text));
 
 				// Ctrl+Right writes the edit and moves on to the next point.
 				box.Text = "9.5";
@@ -156,7 +158,7 @@ namespace Dradevo.Tests
 					.Invoke(box, new object[] { new KeyEventArgs(Keys.Right | Keys.Control) });
 
 				Assert.Equal(9.5, chart.Value[1, 0]);
-				Assert.Equal(5.0, double.Parse(box.Text));
+				Assert.Equal(1.0, double.Parse(box.Text));
 			}
 		}
 
