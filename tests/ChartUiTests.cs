@@ -76,15 +76,25 @@ namespace Dradevo.Tests
 		}
 
 		[Fact]
-		public void ToolBarStackedButtonStacksTheSeriesAndUnstacksThem()
+		public void ToolBarShowsTheChartsStatesFromTheStartAndStackedPressedWhileStacked()
 		{
 			using (Chart chart = new Chart())
 			{
+				chart.DataEditor = true;
 				chart.ToolBar = true;
+				ICommandBar commands = chart.Commands;
+				Assert.True(commands.GetCommandFromPos(CommandID.LegendAxisX - CommandID.Separator).Checked);
+				Assert.False(commands.GetCommandFromPos(CommandID.Legend - CommandID.Separator).Enabled);
+				Assert.True(ChartBarHelper.GetGalleryCommand(commands, chart.Gallery).Checked);
+
+				Command stacked = commands.GetCommandFromPos(CommandID.Stacked - CommandID.Separator);
+				Assert.False(stacked.Checked);
 				ClickButton(chart, CommandID.Stacked);
 				Assert.Equal(Stacked.Normal, chart.Stacked);
+				Assert.True(stacked.Checked);
 				ClickButton(chart, CommandID.Stacked);
 				Assert.Equal(Stacked.NoStack, chart.Stacked);
+				Assert.False(stacked.Checked);
 			}
 		}
 

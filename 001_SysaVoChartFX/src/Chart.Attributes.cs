@@ -196,6 +196,7 @@ namespace SysaVo.ChartFX
 			set
 			{
 				Attributes.m_nStacked = value;
+				Attributes.SetTypeFlag((ChartType)ChartDataFlags.Stacked, value != Stacked.NoStack);
 				SetPropChanged(SetPropFlag.All);
 			}
 		}

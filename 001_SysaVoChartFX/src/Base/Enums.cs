@@ -57,9 +57,12 @@ namespace SysaVo.ChartFX.Base
 		ResetBar = 0x4000000000,
 		Stripe = 0x8000000000,
 		SFXFLAG_CONSTANTLINE = 0x10000000000,
-		PropertiesUpdated = 0x20000000000,
-		Gallery = 0x40000000000,
-		Style = 0x80000000000,
+		/// <summary>The type mask changed (a bar shown or hidden): the same bit as Type.</summary>
+		PropertiesUpdated = Type,
+		/// <summary>The gallery changed: the same bit as Gallery3D.</summary>
+		Gallery = Gallery3D,
+		/// <summary>The chart's styles changed: the same bit as InitialSettings.</summary>
+		Style = InitialSettings,
 		kcj = 0x100000000000,
 		/// <summary>Everything a palette change has to redo.</summary>
 		RecalcAll = LPROP_MARGIN_ALL | eLegendVal | LPROP_REDRAW | ChartData | SERIES | AxisLabels | Legend | CHART_AXES | PALCOLORS,
@@ -943,10 +946,11 @@ namespace SysaVo.ChartFX.Base
 	/// <summary>
 	/// The type-mask bits the command controller reads; View3D is ChartType's 3-D bit.
 	/// </summary>
-	public enum ChartDataFlags
+	public enum ChartDataFlags : long
 	{
-		View3D = (int)ChartType.Chart3D,
-		Stacked = 0x01000000,
+		View3D = (long)ChartType.Chart3D,
+		/// <summary>The series are stacked (Chart.Stacked); a bit of its own above ChartType's.</summary>
+		Stacked = 0x200000000,
 	}
 
 	/// <summary>
