@@ -62,6 +62,11 @@ namespace Dradevo.Tests
 			return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
 		}
 
+		private static int[] RedPoints(SysaVo.ChartFX.Chart chart)
+		{
+			return Enumerable.Range(0, 100).Where(i => chart.Point[0, i].Color.ToArgb() == Color.Red.ToArgb()).ToArray();
+		}
+
 		[Fact]
 		public void ControlChartFindsLimitsAndOutOfControlPointsAndMemorizesThem()
 		{
@@ -82,6 +87,9 @@ namespace Dradevo.Tests
 			Assert.Equal("Exceeds Limits = 1", Limbs(form, "Current Range")[0]);
 			Assert.Equal("Total Conditions = 1", ooc[7]);
 			Assert.Equal("n = 26", Limbs(form, "Current Long Term")[0]);
+			// the first individual's empty slot is point 0 of the moving-range chart: both charts mark point 25
+			Assert.Equal(new[] { 25 }, RedPoints((SysaVo.ChartFX.Chart)Field(form, "chart1")));
+			Assert.Equal(new[] { 25 }, RedPoints((SysaVo.ChartFX.Chart)Field(form, "chart2")));
 
 			m_Output.MemorizeData();
 			Assert.Equal(ooc, Limbs(form, "Memorized Xbar Data"));

@@ -487,8 +487,10 @@ namespace VeldeVan.Dradevo.Statistics
 				// Check for OOC if limits have been established
 				if( b_HaveControlLimits & m_XbarRIndivBuffer.FullSubGroup )
 				{
-					ColorPointsInChart(chart1, m_XbarOutOfControl.OutOfControlArray, System.Drawing.Color.Red);
-					ColorPointsInChart(chart2, m_RangeOutOfControl.OutOfControlArray, System.Drawing.Color.Red);
+					ColorPointsInChart(chart1, m_XbarOutOfControl.OutOfControlArray, System.Drawing.Color.Red, 0);
+					// While the first individual's empty slot is still plotted as point 0, the
+					// range checker's flags (which leave it out) start at point 1.
+					ColorPointsInChart(chart2, m_RangeOutOfControl.OutOfControlArray, System.Drawing.Color.Red, (m_iSubGroupSize == 1 && nOffset <= BufferSize) ? 1 : 0);
 
 					// Update Tree
 					TreeUpdateOOC(m_XbarOutOfControl.OutOfControlString, m_RangeOutOfControl.OutOfControlString);
@@ -582,13 +584,14 @@ namespace VeldeVan.Dradevo.Statistics
 			}
 		}
 
-		private void ColorPointsInChart(SysaVo.ChartFX.Chart chart, bool[] Points, System.Drawing.Color color)
+		private void ColorPointsInChart(SysaVo.ChartFX.Chart chart, bool[] Points, System.Drawing.Color color, int iFirstPoint)
 		{
-			// Each entry maps to the chart point of the same index. Entries that are not flagged
-			// are returned to the series colour, so earlier marks disappear when they scroll off.
-			for(int i=0; i<Points.GetLength(0); i++)
+			// Each entry maps to the chart point iFirstPoint further on. Entries that are not
+			// flagged are returned to the series colour, so earlier marks disappear when they
+			// scroll off.
+			for(int i=iFirstPoint; i<Points.GetLength(0); i++)
 			{
-				if(Points[i])
+				if(Points[i - iFirstPoint])
 				{
 					chart.Point[0,i].Color = color;
 				}
