@@ -58,6 +58,8 @@ namespace Dradevo.Tests
 				Assert.Equal("Pie", pie.Text);
 				commands.PushCommand(null, commands.GetCommandPosFromID(pie.ID), pie, true);
 				Assert.Equal(Gallery.Pie, chart.Gallery);
+				Assert.True(pie.Checked);
+				Assert.False(ChartBarHelper.GetGalleryCommand(commands, Gallery.Bar).Checked);
 			}
 		}
 
@@ -99,17 +101,19 @@ namespace Dradevo.Tests
 		}
 
 		[Fact]
-		public void ToolBarLegendButtonShowsTheSeriesNamesInABarBesideThePlot()
+		public void ToolBarPlotStyleButtonShowsTheSeriesNamesInABarBesideThePlot()
 		{
 			using (Form form = new Form())
 			{
 				Chart chart = new Chart();
 				chart.Size = new Size(600, 400);
-				chart.DataSource = new DataTableProvider(TwoSeries());
-				chart.ToolBar = true;
+				// As a form's code sets it: the tool bar before the data, both before the form shows.
 				form.Controls.Add(chart);
+				chart.ToolBar = true;
+				chart.DataSource = new DataTableProvider(TwoSeries());
 				form.Show();
-				ClickButton(chart, CommandID.TeeBox);
+				Assert.True(((ICommandBar)chart.Commands).GetCommandFromPos(CommandID.Source - CommandID.Separator).Checked);
+				ClickButton(chart, CommandID.PlotStyle);
 				Control bar = (Control)((IBarClient)chart.qw).Bar.Control;
 				Control tools = (Control)((IBarClient)chart.toolbar).Bar.Control;
 

@@ -16,7 +16,12 @@ namespace SysaVo.ChartFX
 		public Gallery Gallery
 		{
 			get { return Attributes.m_nGallery; }
-			set { Attributes.ApplyGalleryType(-1, value, null, false, false); }
+			set
+			{
+				Attributes.ApplyGalleryType(-1, value, null, false, false);
+				if (qq != null)
+					qq.UpdateCommandStates(SetPropFlag.Gallery3D | SetPropFlag.InitialSettings | SetPropFlag.Type);
+			}
 		}
 
 		/// <summary>

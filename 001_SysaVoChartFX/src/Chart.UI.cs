@@ -36,6 +36,17 @@ namespace SysaVo.ChartFX
 			using (IGraphicsEx gx = GraphicsUtil.GetControlGraphics(this))
 				qz.RecalcLayout(gx, 0);
 		}
+
+		/// <summary>
+		/// A bar counts as shown only while the chart is; once the chart shows, the tool bar marks
+		/// the bars that are on.
+		/// </summary>
+		protected override void OnVisibleChanged(EventArgs e)
+		{
+			base.OnVisibleChanged(e);
+			if (qq != null && Visible)
+				qq.UpdateCommandStates(SetPropFlag.InitialSettings);
+		}
 		#endregion
 
 		#region Series attributes
