@@ -803,7 +803,7 @@ namespace SysaVo.ChartFX
         case CommandID.Gridlines: Gridlines = !Gridlines; break;
         case CommandID.Interlacing: Interlaced = !Interlaced; break;
         case CommandID.Display: Visible = !Visible; break;
-        case CommandID.AutoScale: Style ^= AxisStyle.HideText; break;
+        case CommandID.AutoScale: AutoScale = !AutoScale; break;
         case CommandID.Rotate: LabelAngle = (LabelAngle == 0) ? (short)90 : (short)0; break;
         case CommandID.Offset: Staggered = !Staggered; break;
         case CommandID.Font: Font = GraphicsUtil.ShowFontDialog (Font); break;
