@@ -40,7 +40,7 @@ namespace SysaVo.ChartFX
         // default axes.
         int areaIndex = Axes == null ? 0 : Axes.Length;
         if (Axes != null)
-          Axes.CopyTo (naA, 0);
+          Array.Copy (Axes, naA, Math.Min (Axes.Length, naA.Length));
         Axes = naA;
         // Existing axes keep their settings; only indexes from the old length up to value - 1 are
         // created.
