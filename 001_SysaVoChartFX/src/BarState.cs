@@ -94,6 +94,27 @@ namespace SysaVo.ChartFX
 			adornment.Draw(item, info.gx, ref rect, ref info.adornmentInfo, ref info);
 			info.adornmentInfo.adornmentBack = savedBack;
 		}
+		private void ReduceDockRect(ref PaintInfo info)
+		{
+			if ((this.Dock & DockTopBottomMask) != 0)
+			{
+				int height = this.Bounds.Height;
+				if (this.Dock == Docked.Top)
+				{
+					info.r.Y += height;
+				}
+				info.r.Height -=  height;
+			}
+			else if ((this.Dock & DockLeftRightMask) != 0)
+			{
+				int width = this.Bounds.Width;
+				if (this.Dock == Docked.Left)
+				{
+					info.r.X +=  width;
+				}
+				info.r.Width -=  width;
+			}
+		}
 		public bool ShouldPaint(PaintBar flags)
 		{
 			// Locked bars are skipped only when the caller limits painting to inside or outside
@@ -126,9 +147,15 @@ namespace SysaVo.ChartFX
 					paintBack = false;
 				}
 				// In the border-only pass, the method stops once the border is drawn unless
-				// NoClient is set; the rest of the bar is left for a later pass.
+				// NoClient is set; the rest of the bar is left for a later pass. info.r is restored
+				// and reduced by this bar as at the end.
 				if ((flags & PaintBar.NoClient) == 0)
 				{
+					if ((flags & PaintBar.Bounded) != 0)
+					{
+						info.r = savedRect;
+					}
+					ReduceDockRect(ref info);
 					return true;
 				}
 			}
@@ -348,24 +375,7 @@ namespace SysaVo.ChartFX
 			// After painting, info.r is reduced by this bar's size so the next bar docks inside
 			// it. Example: a Top bar 20 high on a 0,0,200,100 rect leaves 0,20,200,80; a Bottom
 			// bar only reduces the height.
-			if ((this.Dock & DockTopBottomMask) != 0)
-			{
-				int height = this.Bounds.Height;
-				if (this.Dock == Docked.Top)
-				{
-					info.r.Y += height;
-				}
-				info.r.Height -=  height;
-			}
-			else if ((this.Dock & DockLeftRightMask) != 0)
-			{
-				int width = this.Bounds.Width;
-				if (this.Dock == Docked.Left)
-				{
-					info.r.X +=  width;
-				}
-				info.r.Width -=  width;
-			}
+			ReduceDockRect(ref info);
 			return result;
 		}
 		/// <summary>
