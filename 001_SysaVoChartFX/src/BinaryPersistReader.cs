@@ -96,6 +96,7 @@ namespace SysaVo.ChartFX
 
 			if (img != null)
 				img.Dispose ();
+			img = null;
 
 			// is it an image
 			if (nLen != 0)
@@ -148,7 +149,9 @@ namespace SysaVo.ChartFX
 			Serialize (sName, ref fSize, 8.0f);
 			objStyle = (FontStyle)Serialize (sName, objStyle, FontStyle.Regular);
 
-			return new Font (asFaces[0], fSize, objStyle, GraphicsUnit.Point);
+			Font font = new Font (asFaces[0], fSize, objStyle, GraphicsUnit.Point);
+			m_om.RegisterObject (font, lRef);
+			return font;
 		}
 
 		// serialize an enum
