@@ -73,7 +73,7 @@ namespace SysaVo.ChartFX
     #region construction
     /// <summary>
     /// bRandom is not used here. Only the Y value wrapper is created now; the X and initial
-    /// wrappers are created the first time SetupData asks for those buffers.
+    /// wrappers are created later, when those buffers are first needed.
     /// </summary>
     internal ChartDataStore(Chart chart, bool bRandom)
     {
@@ -89,8 +89,8 @@ namespace SysaVo.ChartFX
     #region IPersistable implementation
     /// <summary>
     /// Reads and writes run through the same calls in the same order, so any new field has to go in
-    /// at the same position for both directions. Wrappers are re-pointed only on save, so after a
-    /// load they keep referring to the old arrays until SetupData or Resize sets them again.
+    /// at the same position for both directions. On load, existing wrappers are re-pointed to the
+    /// loaded arrays (bLoading is true when saving, as for every IPersistable).
     /// </summary>
     void IPersistable.Serialize(bool bLoading, IPersistBase ad)
     {
@@ -407,7 +407,7 @@ namespace SysaVo.ChartFX
             ax.RangeMax = dPos;
           }
 
-          if (XValues != null)
+          if (XValues != null && !IsEmptyValue(XValues[index]))
           {
             dTemp = XValues[index];
             if (dTemp < Owner.AxisX.DataMin)
@@ -515,12 +515,20 @@ namespace SysaVo.ChartFX
           SeriesCount, (PointCount), nSeriesCount, nPointCount);
 
       if (InitialValues != null)
+      {
+        if (InitialValuesObject == null)
+          InitialValuesObject = new ChartDataObj(Owner, this, true);
         InitialValuesObject.values = InitialValues = ResizeBuffer(InitialValues,
           SeriesCount, (PointCount), nSeriesCount, nPointCount);
+      }
 
       if (XValues != null)
+      {
+        if (XValuesObject == null)
+          XValuesObject = new ChartDataObj(Owner, this, false);
         XValuesObject.values = XValues = ResizeBuffer(XValues,
           SeriesCount, (PointCount), nSeriesCount, nPointCount);
+      }
 
       LastSeriesCount = SeriesCount = nSeriesCount;
       // After a resize the stride equals the point count. Only SetupData's ring handling makes
