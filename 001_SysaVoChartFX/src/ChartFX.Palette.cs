@@ -332,6 +332,16 @@ namespace SysaVo.ChartFX
 			{
 				if(document!=null)document.Dispose();
 				this.document=value;
+				if(document!=null)
+				{
+					document.BeginPrint+=new System.Drawing.Printing.PrintEventHandler(
+						this.OnBeginPrint);
+					document.EndPrint+=new System.Drawing.Printing.PrintEventHandler(
+						this.OnEndPrint);
+					document.PrintPage+=new System.Drawing.Printing.PrintPageEventHandler(
+						this.OnPrintPage);
+					printAll=false;
+				}
 			}
 		}
 		
