@@ -766,7 +766,7 @@ namespace SysaVo.ChartFX
 			else if ((OwnerChart.PendingRender & RenderFlags.HasUrls) != 0)
 			{
 				string strURL = MouseTarget.GetString (UrlStringKey);
-				if (strURL != null)
+				if (MouseTarget != this && strURL != null)
 					OwnerChart.OnProcessURL (strURL,MouseTarget.GetString (UIString.Tag));
 			}
 
