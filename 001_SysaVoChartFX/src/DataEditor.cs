@@ -577,7 +577,7 @@ namespace SysaVo.ChartFX
 				GraphicsUtil.SwapInts(ref nColMarker, ref nRowMarker);
 			}
 
-			if (m_bXData)
+			if (m_bXData && nRowMarker != -1)
 			{
 				nRowMarker /= 2;
 			}
@@ -601,13 +601,24 @@ namespace SysaVo.ChartFX
 				// send a change notification, and the original flags are restored afterwards.
 				chart.TypeEx &= ~ChartTypeEx.Notify;
 
-				labels[-(nLabelIndex + 1)] = eventArgs.label;
+				labels[nLabelIndex] = eventArgs.label;
 
 				Scale.OwnerChart.TypeEx = here;
 
 				m_bInvalidate = true;
 				Invalidate();
 				return;
+			}
+
+			if (!m_bShowHiddenSeries && Scale.OwnerChart.AnySeriesHas(null, MultiFlag.Visibility))
+			{
+				for (int nInc = 0; nInc <= nRowMarker; nInc++)
+				{
+					if (!(Scale.OwnerChart.GetSerie(null, nInc, MultiFlag.Visibility).Visible))
+					{
+						nRowMarker++;
+					}
+				}
 			}
 
 			Axis axis;
@@ -1244,7 +1255,7 @@ namespace SysaVo.ChartFX
 
 					stRect2.X = rc6.X;
 
-					if (m_tbIntMode == Interlaced.Vertical && ((i % 2) == 0))
+					if (m_tbIntMode == Interlaced.Vertical && ((i % 2) == 1))
 					{
 						gx.FillRectangle(brInterlace, stRect2.X + 1, m_rcValues.Y + 1, m_nMarkerW, m_rcValues.Height - 1);
 					}
