@@ -174,7 +174,8 @@ namespace SysaVo.ChartFX.Design
                   name = child.Attributes["name"].Value;
                   if (name.StartsWith("P:"))
                   {
-                     int begin = name.LastIndexOf('.');
+                     int paren = name.IndexOf('(');
+                     int begin = name.LastIndexOf('.', paren == -1 ? name.Length - 1 : paren - 1);
                      begin = name.LastIndexOf('.', begin-1);
                      name = name.Substring(begin+1);
                      dictionary.Add(name, child.ChildNodes[0].InnerText);
