@@ -101,7 +101,7 @@ namespace SysaVo.ChartFX
 				for (int i=0;i<mTypes[0].Count;i++)
 				{
 					object old=mTypes[0][i];
-					if (old.GetType()==b.GetType())
+					if ((old!=b || pExt==null) && old.GetType()==b.GetType())
 					{
 						mTypes[0][i]=b;
 
@@ -115,8 +115,9 @@ namespace SysaVo.ChartFX
 						int count=(int)pGallery.GetAttr(0,GalleryAttribute.Count,0,null);
 						for (int j=0;j<count;j++)
 						{
-							GalleryEntry gd = (GalleryEntry)m_Galleries[nfi+j];
-							gd.Gallery=pGallery;
+							GalleryEntry gd = m_Galleries!=null ? (GalleryEntry)m_Galleries[nfi+j] : null;
+							if (gd!=null)
+								gd.Gallery=pGallery;
 						}
 						return nfi;
 					}
