@@ -213,16 +213,23 @@ namespace SysaVo.ChartFX
 			}
 		}
 		/// <summary>
-		/// sType is resolved only inside this assembly's SysaVo.ChartFX namespace.
-		/// "System.Drawing.Image" becomes "SysaVo.ChartFX.System.Drawing.Image", and an unknown
-		/// type returns null without reading.
+		/// sType is resolved first inside this assembly's SysaVo.ChartFX namespace, then as a full
+		/// name in the System.Drawing assembly. An unknown type returns null without reading, and a
+		/// missing entry returns null.
 		/// </summary>
 		public object Serialize(string sName, object obj, string sType, ObjFlags flags)
 		{
 			Type type = assembly.GetType("SysaVo.ChartFX." + sType);
 			if (type == null)
+				type = typeof(System.Drawing.Image).Assembly.GetType(sType);
+			if (type == null)
 				return null;
-			return info.GetValue(sName, type);
+			try {
+				return info.GetValue(sName, type);
+			}
+			catch(SerializationException) {
+				return null;
+			}
 		}
 
 		private PersFlags flags;
