@@ -203,7 +203,7 @@ namespace SysaVo.ChartFX
 				DrawRect = args.m_rect;
 				if (adornment != null)
 				{
-					adornment.RecalcLayout(AdornmentItem.Outer, ref args.m_rect, ref drawRect, 1);
+					adornment.RecalcLayout(AdornmentItem.Outer, ref drawRect, ref DrawRect, 1);
 				}
 			}
 			if (fullBorder)
