@@ -328,7 +328,7 @@ public sealed partial class Curve : IGalleryType
 					lyb = y1;
 				}
 				if (pmb.m_attributesThis.m_nGallery == Gallery.Area)
-					pmb.m_gx.FillRectangle(pmb.m_brushFill, i, 1, y1, pmb.m_xyZero-y1);
+					pmb.m_gx.FillRectangle(pmb.m_brushFill, i, y1, 1, pmb.m_xyZero-y1);
 				cb1 = cb2;
 			}
 			if (pmb.m_attributesThis.m_nGallery == Gallery.Area)
