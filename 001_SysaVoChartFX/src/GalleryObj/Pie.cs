@@ -133,7 +133,7 @@ namespace SysaVo.ChartFX.GalleryObj
 					paintMark.m_nOldSer = paintMark.m_nOldVal = -1;
 				}
 				else
-					nMaxSliceSep = paintMark.m_attributesThis.m_nSeparateSlice;
+					nMaxSliceSep = paintMark.m_attributesThis.m_nSeparateSlice != 0 ? paintMark.m_attributesThis.m_nSeparateSlice : (m_enumExplodingMode == ExplodingMode.None ? 0 : (int)SliceSeparation);
 
 				if(nMaxSliceSep != 0)
 				{
