@@ -76,7 +76,7 @@ namespace SysaVo.ChartFX
 			changed = false;
 
 			count = list.Count;
-			oldText = index < count ? this[index] : string.Empty;
+			oldText = index < count ? (string)list[index] : string.Empty;
 			oldLength = oldText == null ? 0 : oldText.Length;
 
 			wasEmpty = oldLength == 0; // was null?
