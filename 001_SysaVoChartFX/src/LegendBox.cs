@@ -121,7 +121,7 @@ namespace SysaVo.ChartFX {
 					// Row and column counts are only compared against the current grid when the
 					// legend is a toolbar both now and in the requested position. The cheaper
 					// direction to grow is chosen by comparing the extra pixels each would add.
-					if((bestSize.nDockPos&Docked.Toolbar)!=0 && (bestSize.nCurrDockPos&Docked.Toolbar)!=0) {
+					if((bestSize.nDockPos&Docked.Toolbar)!=0 && (bestSize.nCurrDockPos&Docked.Toolbar)!=0 && ColumnCount!=0 && RowCount!=0) {
 						// Ceiling division: for 7 items in 3 columns, (7+2)/3=3 rows. ColumnCount
 						// and RowCount must be nonzero here, or this divides by zero.
 						nRows=(VisibleCount+ColumnCount-1)/ColumnCount;
@@ -267,10 +267,10 @@ namespace SysaVo.ChartFX {
 			nIndex=nScroll;
 			fReverse=IsReversed(bdMain);
 			// In reverse order, nIndex starts at the last item (nScroll+TotalCount-1) and walks
-			// down. The loop stops when nIndex equals nLast, so only forward walks reach that
-			// bound.
+			// down. The loop stops when nIndex leaves [nScroll, nLast): at nLast going forward,
+			// below nScroll going back.
 			if(fReverse) {
-				nIndex+=nLast-1;
+				nIndex=nLast-1;
 				nStep=-1;
 			}
 			else
@@ -283,7 +283,7 @@ namespace SysaVo.ChartFX {
 			// nItem counts only drawn entries. Skipped entries advance nIndex but not nItem, so
 			// hidden series don't use up visible slots.
 			for(nItem=nScroll;nItem<nEnd;) {
-				if(rLabel.Y>rClient.Bottom || nIndex==nLast)
+				if(rLabel.Y>rClient.Bottom || nIndex==nLast || nIndex<nScroll)
 					break;
 				if(labelValues.Count!=0)
 					stVal=labelValues[nIndex];
