@@ -965,7 +965,7 @@ namespace SysaVo.ChartFX
 			// get the position of the marker (index is used also for the label)
 			if ((axis.Style2 & AxisStyle.Offset) != 0)
 			{
-				d = axis.ScaleMax + m_nCurVal + 1;
+				d = axis.ScaleMax - m_nCurVal;
 				if ((m_dwTypeProp & GalleryProp.Interval) != 0)
 					d -= 0.5;
 			}
@@ -1633,6 +1633,8 @@ namespace SysaVo.ChartFX
 						fs = OwnerChart.pd.Style;
 					}
 
+					if (m_fontPoint != null)
+						m_fontPoint.Dispose();
 					m_fontPoint = new Font(sFaceName,
 						m_attributesThis.m_nMarkerSize*2 + 1, fs,
 						GraphicsUnit.Pixel);
