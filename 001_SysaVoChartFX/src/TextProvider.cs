@@ -164,7 +164,7 @@ namespace SysaVo.ChartFX
          {
             m_line = m_reader.ReadLine();
 
-            lineLength = m_line.Length;
+            lineLength = m_line == null ? 0 : m_line.Length;
             startPosition = 0;
             valueCount = 0;
 
@@ -320,6 +320,7 @@ namespace SysaVo.ChartFX
                if (inQuotes)
                   { // nothing to handle
                   m_strBuilder.Append("\\");  // c# remove slashes when building StringBuilder
+                  textPosition++;
                   }
                else
                   {
@@ -372,6 +373,7 @@ namespace SysaVo.ChartFX
                else
                   {
                   m_strBuilder.Append('t');
+                  textPosition++;
                   }
                isNumeric = false;
                break;
@@ -436,15 +438,11 @@ namespace SysaVo.ChartFX
       }
 
    /// <summary>
-   /// A numeric cell always gives double. Otherwise the cell is a date only if it matches
-   /// dateFormat exactly under the culture; anything else falls back to string.
+   /// A cell is a date if it matches dateFormat exactly under the culture. Otherwise a numeric
+   /// cell gives double; anything else falls back to string.
    /// </summary>
    private System.Type TypeForExpr(SeriesFlags info)
       {
-      if ((info & SeriesFlags.Title) != 0)
-         {
-            return typeof(double);
-         }
       try 
          {
             DateTime.ParseExact(m_nextExpression, dateFormat, culture);
@@ -452,6 +450,10 @@ namespace SysaVo.ChartFX
          }
       catch 
          {
+            if ((info & SeriesFlags.Title) != 0)
+               {
+                  return typeof(double);
+               }
             return typeof(string);
          }
       }
