@@ -55,6 +55,13 @@ namespace SysaVo.ChartFX
 			else
 			{
 				pers.Serialize("CustomFormat",ref CustomFormatString,null);
+				if (!bSave)
+				{
+					if (CustomFormatString!=null && CustomFormatString!="")
+						FormatFlags |= ElementFlags.CustomFormat;
+					else
+						FormatFlags &= ~ElementFlags.CustomFormat;
+				}
 			}
 		
 			// construct a default format for a type
@@ -255,10 +262,9 @@ namespace SysaVo.ChartFX
 				// replace the string representation with the default
 				switch (FormatType)
 				{
-					// DateTime has no default string here, so the previous CustomFormatString is
-					// kept.
+					// DateTime uses the general short date and time pattern.
 					case AxisFormat.DateTime:
-						break;
+						CustomFormatString="g"; break;
 					case AxisFormat.Number:     
 						// With 2 decimals this gives "N2", so 1234.5 shows as "1,234.50" in an
 						// English culture.
