@@ -289,11 +289,10 @@ namespace SysaVo.ChartFX
 
 				case ImageMode.Center:
 					size = image.Size;
-					// Centering uses r's size but not its offset, so the image centers relative to
-					// the origin rather than r.X, r.Y.
+					// Centering uses r's size and offset, so the image centers inside r.
 					gx.DrawImage(image,
-						(r.Width - size.Width) / 2,
-						(r.Height - size.Height) / 2);
+						r.X + (r.Width - size.Width) / 2,
+						r.Y + (r.Height - size.Height) / 2);
 					break;
 
 				case ImageMode.Backdrop:
