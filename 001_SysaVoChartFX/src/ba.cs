@@ -236,9 +236,9 @@ namespace SysaVo.ChartFX
 			else
 				old = galleryType as IGalleryTypeEx;
 
-			newN = galleryType.GetNumSeries((int)gallery);
+			newN = galleryType.GetNumSeries(nNewGalleryIndex);
 
-			newProp = galleryType.GetProperties((int)gallery);
+			newProp = galleryType.GetProperties(nNewGalleryIndex);
 
 			if (bConjugate)
 			{
