@@ -50,7 +50,7 @@ internal sealed class ChartHelpers
 		else if ((docked & DockLeft) != 0)
 		{
 			int x = ((IBarClient)bar).Width;
-			if (docked == Docked.Left + 1)
+			if (docked == Docked.Left)
 			{
 				r.X += x;
 			}
@@ -554,7 +554,7 @@ internal	partial class ChartCommandController
 				nColor = ioColors .GetColor (UIColor .Background);
 				}
 			else
-			if (id == CommandID .ColorCustom1)
+			if (id == CommandID .BorderColor)
 				{
 				nColor = ioColors .GetColor (UIColor .Border);
 				}
@@ -748,7 +748,7 @@ internal	partial class ChartCommandController
 			{
 			// Rewinds before reading because the export left the stream positioned at its end.
 			templateStream .Position = 0;
-			m_chart .Import (FileFormat .Binary, templateStream);
+			m_chart .Import (FileFormat .BinaryTemplate, templateStream);
 
 			// Clears the modified flag so that the next change takes a new template.
 			m_chart.PendingRender &= ~RenderFlags .InChartChanged;
@@ -806,7 +806,7 @@ bool WriteEx (string sName, object objValue, object objDefault)
 			WriteLine ("<{2}{0}>{1}</{2}{0}>", sName .ToUpper (), objValue, m_strSigName);
 		}
 		else
-			WriteLine (objValue .ToString ());
+			WriteLine ("{0}", objValue .ToString ());
 		return true;
 	}
 
