@@ -13,6 +13,8 @@ namespace SysaVo.ChartFX.Borders
         #region Private Fields
         private static ResourceManager resMgr;
         private static ResourceSet resSet;
+        private static string resName;
+        private static readonly object resLock = new object();
         #endregion Private Fields
 
         #region Internal Methods
@@ -38,15 +40,19 @@ namespace SysaVo.ChartFX.Borders
         #region GetBitmapResource(string name)
         internal static object GetBitmapResource(string name)
         {
-            // The manager and set are created from the first name requested and cached. Later
-            // names are looked up in that same set.
-            if (resSet == null)
+            // The manager and set are created for the name requested and cached. A different
+            // name replaces the cached set.
+            lock (resLock)
             {
-                resMgr = CreateResourceManager(name);
-                resSet = resMgr.GetResourceSet(CultureInfo.InvariantCulture, true, true);
+                if (resSet == null || resName != name)
+                {
+                    resMgr = CreateResourceManager(name);
+                    resSet = resMgr.GetResourceSet(CultureInfo.InvariantCulture, true, true);
+                    resName = name;
+                }
+                // ".bmp" is appended to the key. A missing entry returns null.
+                return (resSet.GetObject(name + ".bmp"));
             }
-            // ".bmp" is appended to the key. A missing entry returns null.
-            return (resSet.GetObject(name + ".bmp"));
         }
         #endregion GetBitmapResource(string name)
 
