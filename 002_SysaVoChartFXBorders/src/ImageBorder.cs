@@ -51,7 +51,7 @@ public sealed class ImageBorder : IAdornment, IDisposable, IPersistable, IBorder
 		}
 
 	/// <summary>
-	/// The type is read or written first. On save, Reset then rebuilds the painter for that type,
+	/// The type is read or written first. On load, Reset then rebuilds the painter for that type,
 	/// and Reset carries the current BaseColor over.
 	/// </summary>
 	void IPersistable.Serialize(bool bLoad, IPersistBase pb)
@@ -438,7 +438,7 @@ public void ResetColor()
 
 		m_painter.DrawTiled(ref pi, imageMiddle, ref rectSrc, ref rectDst, bIsSizeByX ? m_rep.Inset.Width : m_rep.Inset.Top, true, ref ibh);
 
-		rectSrc.Offset(iWidthTopLeft, 0);
+		rectSrc.Offset(sizeTopRight.Width, 0);
 		rectDst.X = rectDst.Right;
 		rectDst.Size = sizeTopRightSmall;
 		if (bIsSizeByX)
