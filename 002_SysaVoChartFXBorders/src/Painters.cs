@@ -430,7 +430,7 @@ namespace SysaVo.ChartFX.Borders
 			{
 				foreach (Bitmap bmp in Images)
 				{
-					if (bmp != null)
+					if (bmp != null && !IsStock(bmp))
 					{
 						bmp.Dispose();
 					}
@@ -440,7 +440,7 @@ namespace SysaVo.ChartFX.Borders
 			{
 				foreach (Image bmp in Masks)
 				{
-					if (bmp != null)
+					if (bmp != null && !IsStock(bmp))
 					{
 						bmp.Dispose();
 					}
@@ -461,6 +461,12 @@ namespace SysaVo.ChartFX.Borders
 		public override BorderPainter BuildPainter()
 		{
 			return new ImageBorderPainter(this);
+		}
+
+		private static bool IsStock(Image bmp)
+		{
+			return (StockImages != null && Array.IndexOf(StockImages, bmp) >= 0) ||
+				(StockMasks != null && Array.IndexOf(StockMasks, bmp) >= 0);
 		}
 	}
 	
