@@ -226,7 +226,7 @@ namespace SysaVo.ChartFX.Data
 							{
 								
 								// Build up crosstab row key string from multiple properties
-								if (objValue == null)
+								if (objValue == null || objValue == System.DBNull.Value)
 								{
 									// A null part is skipped, not written as an empty gap, so keys
 									// with and without that part can come out equal.
@@ -495,6 +495,8 @@ namespace SysaVo.ChartFX.Data
 		/// </summary>
 		private void _getColInt(object colValue)
 		{
+			if (colValue == null)
+				colValue = System.DBNull.Value;
 			if (_colDicInt.ContainsKey(colValue))
 			{
 				seriesIndex = (int)_colDicInt[colValue];
