@@ -73,15 +73,22 @@ namespace SysaVo.ChartFX.Data
 		{
 			get
 			{
-				// Count is the table's row count, including any rows the enumerator may yield as
-				// deleted.
-				return _dataTable.Rows.Count;
+				// Rows deleted but not yet accepted are left out, as MoveNext passes over them.
+				int nCount = 0;
+				foreach( DataRow dr in _dataTable.Rows )
+					if( dr.RowState != DataRowState.Deleted )
+						nCount++;
+				return nCount;
 			}
 		}
 
 		bool IDataProvider.MoveNext()
 		{
-			return _dataRowEnumerator.MoveNext();
+			// A row deleted but not yet accepted stays in Rows; it is passed over, as a DataView does.
+			while( _dataRowEnumerator.MoveNext() )
+				if( ((DataRow)_dataRowEnumerator.Current).RowState != DataRowState.Deleted )
+					return true;
+			return false;
 		}
 
 		DataProviderFlags IDataProvider.Flags
