@@ -402,7 +402,7 @@ namespace VeldeVan.Dradevo.Statistics
 				if(In_bUSL == true)
 				{
 					if(Ret_fMax < In_dUSL)
-						Ret_fMax = (float) (In_dUSL + ((Ret_fMax - In_dLSL) / 10));
+						Ret_fMax = (float) (In_dUSL + ((In_dUSL - Ret_fMax) / 10));
 				}
 				// Widens the range so the memorized curve's own ±3.5 SD span also fits.
 				if(In_bHasPrevCurve == true)
