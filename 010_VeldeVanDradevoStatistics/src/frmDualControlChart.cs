@@ -431,6 +431,7 @@ namespace VeldeVan.Dradevo.Statistics
 				// Save current values
 				m_lNumPts = N;
 				m_dNewPoint = NewPoint;
+				CXbarRCalcBuffer CurrentBuffer = m_XbarRIndivBuffer;
 				m_XbarRIndivBuffer.Add(NewPoint);
 				
 				// check if new xbar and range and display them
@@ -439,12 +440,16 @@ namespace VeldeVan.Dradevo.Statistics
 					double Xbar = m_XbarRIndivBuffer.SubGroupMean;
 					double Range = m_XbarRIndivBuffer.SubGroupRange;
 					AddPoint(ref chart1, true, Xbar);
+					if(!object.ReferenceEquals(CurrentBuffer, m_XbarRIndivBuffer))
+						return;
 					// A range of -1.0 is plotted as an empty slot with no value written, so the
 					// line shows a gap. It is left out of the range out-of-control checker too.
 					if(Range == -1.0) 
 						AddPoint(ref chart2, false, Range);
 					else
 						AddPoint(ref chart2, true, Range);
+					if(!object.ReferenceEquals(CurrentBuffer, m_XbarRIndivBuffer))
+						return;
 					m_XbarOutOfControl.Add(Xbar);
 					if(Range != -1.0)
 						m_RangeOutOfControl.Add(Range);
