@@ -102,6 +102,7 @@ namespace VeldeVan.Dradevo.Statistics
 			// so these generate "no datapoints" histograms.
 			m_iMemorizedCount = new int[1];
 			m_iPrimaryCount = new int[1];
+			m_strLabels = new string[] { "" };
 			// Clear any chart data
 			chart1.ClearData(ClearDataFlag.All);
 			chart1.Gallery=Gallery.Bar;
@@ -155,7 +156,8 @@ namespace VeldeVan.Dradevo.Statistics
 			// snapshot unchanged.
 			m_iMemorizedCount = new int[m_iPrimaryCount.GetLength(0)];
 			System.Array.Copy(m_iPrimaryCount, m_iMemorizedCount, m_iPrimaryCount.GetLength(0));
-			this.m_bHasMemorizedCurve=true;			
+			// Before the first point there are no slots, so no histogram is kept.
+			this.m_bHasMemorizedCurve = m_dSlots != null;
 			GenerateHistogramGraphic(this.m_bHasMemorizedCurve,
 				this.m_iNumHistoGroups, this.m_dSlots, this.m_iPrimaryCount, 
 				this.m_iMemorizedCount, 
@@ -562,17 +564,16 @@ namespace VeldeVan.Dradevo.Statistics
 				}
 				else // dRange == 0
 				{
-					if(In_bLSL || In_bUSL)
+					if((In_bLSL && In_dLSL != In_dMin) || (In_bUSL && In_dUSL != In_dMin))
 					{
 						//Option 2: Find which is closest LSL/USL
 						//			and use that
 						double dChosenLimit, dChosenLimitDist;
 							
-						if(In_bLSL) dChosenLimit = In_dLSL; else dChosenLimit = In_dUSL;
+						if(In_bLSL && In_dLSL != In_dMin) dChosenLimit = In_dLSL; else dChosenLimit = In_dUSL;
 						dChosenLimitDist = Math.Abs(dChosenLimit - In_dMin);
-						// If the single point lies exactly on the limit, dChosenLimitDist is 0.
-						// The step then becomes 0, and the extension and bin-count divisions below
-						// divide by it.
+						// A point lying exactly on the limit takes the branch below, so
+						// dChosenLimitDist is never 0 here.
 						dStep = (float)dChosenLimitDist / In_iNumHistoGroups;
 						dTempMin = Math.Min(dChosenLimit, In_dMin);
 						dTempMax= Math.Max(dChosenLimit, In_dMax);
@@ -580,7 +581,7 @@ namespace VeldeVan.Dradevo.Statistics
 					}
 					else // No LSL or USL
 					{
-						// With one point and no limits, three bins of width 1 are used: min-1, min
+						// With one point and no usable limit, three bins of width 1 are used: min-1, min
 						// and min+1 as edges give two bins, and one more is added after rounding.
 						dStep = 1;
 						dTempMin = In_dMin - 1;
@@ -833,7 +834,7 @@ namespace VeldeVan.Dradevo.Statistics
 
 
 			// color the bars outside the spec limits
-			for(int i = 0; i < In_iPriCounts.GetLength(0); i++)
+			for(int i = 0; In_dSlots != null && i < In_iPriCounts.GetLength(0); i++)
 			{
 				// A bar is treated as out of spec only when it lies wholly beyond a limit. A bar
 				// that straddles a limit keeps the normal colour.
