@@ -936,15 +936,15 @@ namespace Syncfusion.Windows.Forms.Tools
             // whenever the new formatted text differs from it.
             undoBufferText = base.Text;
             string textToBeSet = ApplyFormatting(rawValue);
-            base.Text = Convert.ToString(rawValue);
-            // TextChanged is suppressed only for the blank step and the final formatted text; the
-            // earlier assignment of the raw decimal string still raises TextChanged.
             ignoreTextChange = true;
+            base.Text = Convert.ToString(rawValue);
+            // TextChanged is suppressed for the raw decimal string and the blank step; only the
+            // final formatted text raises TextChanged.
             // Blanking the text first forces the final assignment to be seen as a change even when
             // the formatted text equals the raw string.
             base.Text = "";
-            base.Text = textToBeSet;
             ignoreTextChange = false;
+            base.Text = textToBeSet;
             SetControlColor();
             return textToBeSet;
         }
@@ -1621,7 +1621,7 @@ namespace Syncfusion.Windows.Forms.Tools
             if ((symbolPos != -1) && (symbolPos < startPosition))
             {
                 int decimalSeparatorPosition = GetDecimalSeparatorPosition(currentText);
-                if (startPosition > decimalSeparatorPosition)
+                if ((decimalSeparatorPosition != -1) && (startPosition > decimalSeparatorPosition))
                 {
                     inDecimalPosition = true;
                 }
