@@ -155,8 +155,8 @@ namespace Syncfusion.Windows.Forms.Tools
 		{
 			try
 			{
-				this.Value=(decimal)val;
 				this.Maximum=(decimal)max;
+				this.Value=(decimal)val;
 			}
 			catch
 			{} 
@@ -236,7 +236,7 @@ namespace Syncfusion.Windows.Forms.Tools
 				// the new digit. With Maximum 12, typing 1 and then 2 gives 12. A following 5
 				// would make 125, which is over 12, so the value becomes 5.
 				if(Value*10+val>Maximum)
-					Value=(decimal)val;
+					Value=Math.Max((decimal)val,Minimum);
 				else
 					Value=Value*10+val;
 				// Returning true marks the key as handled, so the text box does not also insert
