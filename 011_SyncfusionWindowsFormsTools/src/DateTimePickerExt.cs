@@ -209,10 +209,16 @@ namespace Syncfusion.Windows.Forms.Tools{
 		public bool IsNullDate{
 			get{return isNull;}
 			set{
-				isNull=value;
-				// SetValue resets isNull to false. As a result, setting this property leaves the
-				// flag false even when true is assigned.
+				// SetValue resets isNull to false, so the flag and null text are set afterwards.
 				SetValue(base.Value,ChangeType.All);
+				isNull=value;
+				if(value)
+				{
+					nullLabel.Text=this.nullString;
+					hidingPanel.Visible=true;
+					hidingPanel.BringToFront();
+					dropButton.BringToFront();
+				}
 			}
 		}
 
@@ -1082,7 +1088,7 @@ namespace Syncfusion.Windows.Forms.Tools{
 			//update the individual fields in the dtpe.
 			yearUpDown.Value=this.Value.Year;
 			monthUpDown.SelectedIndex=12-this.Value.Month;
-			dayUpDown.Value=this.Value.Day;
+			dayUpDown.SetValue(this.Value.Day,Info().Calendar.GetDaysInMonth(this.Value.Year,this.Value.Month));
 		}
 
 		private void ValidateYear()
@@ -1451,7 +1457,8 @@ namespace Syncfusion.Windows.Forms.Tools{
 				{
 					// The value is set before the popup is hidden with Normal, so CloseUp does not
 					// restore oldValue over the new date.
-					SetValue(monthCalendar.SelectionStart,ChangeType.All);
+					DateTime date=monthCalendar.SelectionStart;
+					SetValue(new DateTime(date.Year,date.Month,date.Day,Value.Hour,Value.Minute,Value.Second),ChangeType.All);
 					popupWindow.HidePopup(PopupCloseType.Normal);
 				}
 			}
@@ -1546,7 +1553,10 @@ namespace Syncfusion.Windows.Forms.Tools{
 					IUpDownExt udExt=(IUpDownExt)customControls[i];
 					if(udExt.FieldDef.Type==FieldType.Hour)
 					{
-						udExt.SetValue(hour,23);
+						if(udExt.FieldDef.HourFormat==HourFormat.OneOrTwoDigit12||udExt.FieldDef.HourFormat==HourFormat.TwoDigit12)
+							udExt.SetValue(hour%12==0?12:hour%12,12);
+						else
+							udExt.SetValue(hour,23);
 					}
 				}
 			}
@@ -1613,10 +1623,10 @@ namespace Syncfusion.Windows.Forms.Tools{
 							case DayFormat.FullName:
 								int firstDay=(int)Info().DateTimeFormat.FirstDayOfWeek;
 								int startDay=(int)Info().Calendar.GetDayOfWeek(new DateTime(Value.Year,Value.Month,Value.Day));
-								// This index converts the culture's first day of the week and the
-								// current weekday into a position in the reversed day-name list.
-								// For example, startDay 3 and firstDay 0 give 7 - 3 = 4.
-								int sIdx=7-(startDay+firstDay)%7;
+								// This index converts the current weekday into a position in the
+								// reversed day-name list, which always starts from Saturday.
+								// For example, startDay 3 gives 6 - 3 = 3.
+								int sIdx=6-startDay;
 								udExt.SetValue(sIdx,max);
 								break;
 						}
@@ -1709,8 +1719,12 @@ namespace Syncfusion.Windows.Forms.Tools{
 			}
 			if(ud.FieldDef.Type==FieldType.Hour)
 			{
+				// A 12-hour field keeps the half of the day that the value is in.
+				int hour=(int)ud.Value;
+				if(ud.FieldDef.HourFormat==HourFormat.OneOrTwoDigit12||ud.FieldDef.HourFormat==HourFormat.TwoDigit12)
+					hour=hour%12+(Value.Hour>=12?12:0);
 				SetValue(new DateTime(Value.Year,Value.Month,Value.Day,
-					(int)ud.Value,Value.Minute,Value.Second),ChangeType.Hour);
+					hour,Value.Minute,Value.Second),ChangeType.Hour);
 			}
 			if(ud.FieldDef.Type==FieldType.Minute)
 			{
@@ -1821,12 +1835,16 @@ namespace Syncfusion.Windows.Forms.Tools{
 		/// <summary>
 		/// The custom format is rebuilt from scratch: each parsed field becomes a numeric spin
 		/// field, a name list or a fixed label. Names are added in reverse, matching the reversed
-		/// month lists elsewhere. The removed entries are only dropped from customControls; this
-		/// method does not take them out of Controls.
+		/// month lists elsewhere. The previous field controls are disposed, which also takes them
+		/// out of Controls.
 		/// </summary>
 		private void ParseCustomString(string str)
 		{
 			FieldDefinitionCollection fields=DateTimeCustomFormatParser.Parse(str);
+			for(int i=0;i<customControls.Count;i++)
+			{
+				((System.Windows.Forms.Control)customControls[i]).Dispose();
+			}
 			this.customControls.Clear();
 			CultureInfo info=culturesInfo[cultureIndex];
 			foreach(FieldDefinition fd in fields)
@@ -1848,13 +1866,13 @@ namespace Syncfusion.Windows.Forms.Tools{
 								string[] sNames=info.DateTimeFormat.AbbreviatedDayNames;
 								ArrayList list=new ArrayList();
 								// Day names are added from Saturday down to Sunday, so the
-								// selected index is 7 - day of week.
+								// selected index is 6 - day of week.
 								for(int i=6;i>=0;i--)
 								{
 									list.Add(sNames[i]);
 								}
 								AddDomain((string[])list.ToArray(typeof(string)),
-									7-(int)Info().Calendar.GetDayOfWeek(Value),fd);
+									6-(int)Info().Calendar.GetDayOfWeek(Value),fd);
 								break;
 							case DayFormat.FullName:
 								string[] names=info.DateTimeFormat.DayNames;
@@ -1864,7 +1882,7 @@ namespace Syncfusion.Windows.Forms.Tools{
 									list2.Add(names[i]);
 								}
 								AddDomain((string[])list2.ToArray(typeof(string)),
-									7-(int)Info().Calendar.GetDayOfWeek(Value),fd);
+									6-(int)Info().Calendar.GetDayOfWeek(Value),fd);
 								break;
 						}
 						break;
@@ -1872,17 +1890,17 @@ namespace Syncfusion.Windows.Forms.Tools{
 						switch(fd.HourFormat)
 						{
 							case HourFormat.OneOrTwoDigit12:
-								// A 12-hour field shows Hour % 12. For example, 17:00 shows 5.
-								AddNumeric(1,12,Value.Hour%12,fd);
+								// A 12-hour field shows Hour % 12, or 12 when that is 0. For example, 17:00 shows 5.
+								AddNumeric(1,12,Value.Hour%12==0?12:Value.Hour%12,fd);
 								break;
 							case HourFormat.OneOrTwoDigit24:
-								AddNumeric(1,24,Value.Hour,fd);
+								AddNumeric(0,23,Value.Hour,fd);
 								break;
 							case HourFormat.TwoDigit12:
-								AddNumeric(1,12,Value.Hour%12,fd);
+								AddNumeric(1,12,Value.Hour%12==0?12:Value.Hour%12,fd);
 								break;
 							case HourFormat.TwoDigit24:
-								AddNumeric(1,24,Value.Hour,fd);
+								AddNumeric(0,23,Value.Hour,fd);
 								break;
 						}
 						break;
