@@ -124,6 +124,13 @@ namespace Syncfusion.Windows.Forms.Tools
                 for (int i = 0; i < monthYearPanels.Count; i++)
                 {
                     (monthYearPanels[i] as Panel).ForeColor = value;
+                    foreach (Control c in (monthYearPanels[i] as Panel).Controls)
+                    {
+                        if (c is Label)
+                        {
+                            c.ForeColor = value;
+                        }
+                    }
                 }
             }
         }
@@ -649,11 +656,19 @@ namespace Syncfusion.Windows.Forms.Tools
             for (int i = dayPanels.Count - 1; i >= 0; i--)
             {
                 Controls.Remove(dayPanels[i] as Control);
+                if (dayPanels[i] != DayPanel)
+                {
+                    (dayPanels[i] as Control).Dispose();
+                }
                 dayPanels.RemoveAt(i);
             }
             for (int i = monthYearPanels.Count - 1; i >= 0; i--)
             {
                 Controls.Remove(monthYearPanels[i] as Control);
+                if (monthYearPanels[i] != MonthYearPanel)
+                {
+                    (monthYearPanels[i] as Control).Dispose();
+                }
                 monthYearPanels.RemoveAt(i);
             }
 
@@ -684,8 +699,12 @@ namespace Syncfusion.Windows.Forms.Tools
                     }
                     // The row height is measured from all seven day names drawn together, with 2
                     // px added per point above 8.
-                    int h = (int)(this.CreateGraphics().MeasureString(all, newDayPanel.Font)
-                        .ToSize().Height + (this.Font.Size - 8) * 2);
+                    int h;
+                    using (Graphics mg = this.CreateGraphics())
+                    {
+                        h = (int)(mg.MeasureString(all, newDayPanel.Font)
+                            .ToSize().Height + (this.Font.Size - 8) * 2);
+                    }
                     int w = mSize.Width;
                     // Each clone's offset includes one calSpace gap for each month to its left.
                     int newX = (w + calSpace) * j;
@@ -757,6 +776,7 @@ namespace Syncfusion.Windows.Forms.Tools
                     year.Text = (this.SelectionStart.Year
                         + (this.SelectionStart.Month + i > 12 ? 1 : 0)).ToString();
                     year.Size = g.MeasureString(year.Text, YearLabel.Font).ToSize();
+                    g.Dispose();
                     year.Width += p.Width;
                     year.Location = new Point(
                         x + month.Width, 0);
