@@ -54,9 +54,9 @@ namespace Syncfusion.Windows.Forms.Tools
 		/// <param name="expand">if set to <c>true</c> [expand].</param>
 		public void DrawButton(Graphics g, Rectangle rect, bool expand)
 		{
-			int state = 2;
+			int state = 1;
 			if(taskBarBox.HeaderHit)
-				state = 1;
+				state = 2;
 			if(Control.MouseButtons == MouseButtons.Left)
 				state = 3;
 			this.DrawThemeBackground(g, expand?7:6, state, rect);
