@@ -430,6 +430,7 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 		{
 			RemoveGroupAt(item);
 			barItems.Remove(item);
+			UpdateSeparatorIndices();
 		}
 
 		/// <summary>
@@ -490,10 +491,10 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 			}
 			set
 			{
-				// With themes enabled and bit 8 of the value clear, every flag except
-				// RotateWhenVertical is dropped.
+				// With themes enabled and bit 8 of the value clear, RotateWhenVertical is
+				// added, as every bar of a themed main frame carries it.
 				if(Manager != null && Manager is MainFrameBarManager && ((MainFrameBarManager)Manager).ThemesEnabled && ((int)value & 8) <= 0)
-					value &= BarStyle.RotateWhenVertical;
+					value |= BarStyle.RotateWhenVertical;
 
 				if(barStyle != value)
 				{
