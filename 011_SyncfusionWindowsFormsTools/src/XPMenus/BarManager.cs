@@ -809,9 +809,14 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 		{
 			if (e.PropertyName == "Shortcut")
 			{
-				// This removes using the item's current Shortcut, which is the new value. An entry
-				// left under the old key stays in the table until that key is overwritten or
-				// removed.
+				// Every entry mapped to this item is removed, including one under the old key,
+				// before the item is added again under its current Shortcut.
+				ArrayList staleKeys = new ArrayList();
+				foreach (DictionaryEntry entry in shortcuts)
+					if (entry.Value == sender)
+						staleKeys.Add(entry.Key);
+				foreach (object staleKey in staleKeys)
+					shortcuts.Remove(staleKey);
 				barItems_CollectionChanged(barItems, new System.ComponentModel.CollectionChangeEventArgs(CollectionChangeAction.Remove, sender));
 				barItems_CollectionChanged(barItems, new System.ComponentModel.CollectionChangeEventArgs(CollectionChangeAction.Add, sender));
 			}
