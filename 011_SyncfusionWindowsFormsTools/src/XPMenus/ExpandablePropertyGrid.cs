@@ -589,12 +589,14 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 		{
 			currentParent = parent;
 			beginningItem = firstChild;
+			endingItem = lastChild;
 		}
 
 		protected internal virtual void PopupClosed()
 		{
 			currentParent = null;
 			beginningItem = null;
+			endingItem = null;
 		}
 
 		/// <summary>
@@ -623,6 +625,7 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 
 		ParentBarItem currentParent= null;
 		BarItem beginningItem = null;
+		BarItem endingItem = null;
 
 		public virtual void UpdateCheckedStates()
 		{
@@ -631,11 +634,12 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 				return;
 
 			int ndx = currentParent.Items.IndexOf(beginningItem);
-			for(int t = ndx; t < currentParent.Items.Count; t++)
+			int last = currentParent.Items.IndexOf(endingItem);
+			for(int t = ndx; t <= last; t++)
 			{
 				// Checked indices are relative to the first expanded entry. For example, with that
 				// entry at parent index 3 and CheckedIndices {0, 2}, items 3 and 5 are checked.
-				// Every other item from 3 to the end of the parent's Items is unchecked.
+				// Every other item from 3 to the last expanded entry is unchecked.
 				int relndx = t - ndx;
 				if(CheckedIndices.Contains(relndx))
 					currentParent.Items[t].Checked = true;
