@@ -840,6 +840,7 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 				{
 					int child = (int)htUnregisteredChildTypesVsInstanceCount[childType.FullName];
 					child--;
+					htUnregisteredChildTypesVsInstanceCount[childType.FullName] = child;
 					if(child == 0){
 						htUnregisteredChildTypesVsInstanceCount.Remove(childType.FullName);
 						this.UnregisterMdiChildTypes(new Type[]{childType});
