@@ -230,7 +230,8 @@ namespace Syncfusion.Windows.Forms.Tools
 		/// <param name="levent">The levent.</param>
 		protected override void OnLayout(LayoutEventArgs levent)
 		{
-			LayoutInternal(CreateGraphics(), true);
+			using (Graphics g = CreateGraphics())
+				LayoutInternal(g, true);
 			base.OnLayout (levent);
 		}
 
