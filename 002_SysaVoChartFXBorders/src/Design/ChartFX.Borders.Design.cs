@@ -57,10 +57,11 @@ namespace SysaVo.ChartFX.Borders.Design
 					if (!s.StartsWith("P:")) continue;
 
 					//P:CFX.ICFXAdornment.Width
-					int j = s.LastIndexOf('.');
-					// Keeps the last two segments, so "P:CFX.ICFXAdornment.Width" becomes
-					// "ICFXAdornment.Width". A name with only one dot leaves j at -1 in the second
-					// search.
+					int j = s.IndexOf('(');
+					j = s.LastIndexOf('.', j == -1 ? s.Length - 1 : j - 1);
+					// Keeps the last two segments before any parameter list, so
+					// "P:CFX.ICFXAdornment.Width" becomes "ICFXAdornment.Width". A name with only
+					// one dot leaves j at -1 in the second search.
 					j = s.LastIndexOf('.', j-1);
 
 					s = s.Substring(j+1);
