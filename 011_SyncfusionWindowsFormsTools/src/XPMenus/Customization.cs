@@ -226,6 +226,12 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 				mainManager.RecordRemove(sourceItem, m_parentItem);
 				return;
 			}
+			// A bar rebuilds its separator indices once the item is gone.
+			if (m_parentItem is Bar)
+			{
+				((Bar)m_parentItem).RemoveItem(sourceItem);
+				return;
+			}
 			m_parentItem.RemoveGroupAt(sourceItem);
 			m_parentItem.Items.Remove(sourceItem);
 		}
