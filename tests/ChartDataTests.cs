@@ -187,5 +187,62 @@ namespace Dradevo.Tests
 			e = Assert.Throws<Exception>(() => provider.Current);
 			Assert.Equal("RowHeading data is required", e.Message);
 		}
+
+		[Fact]
+		public void DataTableProviderPassesOverARowDeletedButNotAccepted()
+		{
+			DataTable table = Sales("2004", "East", 10.0, "2005", "West", 20.0, "2006", "East", 30.0);
+			table.AcceptChanges();
+			table.Rows[1].Delete();
+			Chart chart = Load(new DataTableProvider(table));
+
+			// as the table bound directly (through its view) gives it
+			Assert.Equal(new double[] { 10, 30 }, Series(chart, 0));
+			Assert.Equal(new[] { "2004 - East", "2006 - East" }, Labels(chart));
+		}
+
+		[Fact]
+		public void CrosstabLeavesOutADbNullKeyPartAndPutsANullColumnHeadingUnderOther()
+		{
+			DataTable table = new DataTable();
+			table.Columns.Add("Year", typeof(int));
+			table.Columns.Add("Quarter", typeof(string));
+			table.Columns.Add("Region", typeof(string));
+			table.Columns.Add("Sales", typeof(double));
+			table.Rows.Add(2004, "Q1", "East", 1.0);
+			table.Rows.Add(DBNull.Value, "Q2", "East", 2.0);
+			CrosstabDataProvider crosstab = Crosstab(new DataTableProvider(table),
+				CrosstabDataType.RowHeading, CrosstabDataType.RowHeading, CrosstabDataType.ColumnHeading, CrosstabDataType.Value);
+			crosstab.Separator = "-";
+			Assert.Equal(new[] { "2004-Q1", "Q2" }, Labels(Load(crosstab)));
+
+			Chart chart = Load(Crosstab(new ListProvider(new[]
+				{
+					new Sale { Year = "2004", Region = "East", Amount = 1 },
+					new Sale { Year = "2004", Region = null, Amount = 2 },
+				}), CrosstabDataType.RowHeading, CrosstabDataType.NotUsed, CrosstabDataType.ColumnHeading, CrosstabDataType.Value));
+			Assert.Equal(new[] { "East", "Other" }, new[] { chart.SerLeg[0], chart.SerLeg[1] });
+			Assert.Equal(2, chart.Value[1, 0]);
+		}
+
+		[Fact]
+		public void TextProviderReadsDashedDatesEscapesAndAHeaderWithoutRows()
+		{
+			PropertyDescriptorCollection props;
+			TextProvider text = new TextProvider(new System.IO.StringReader("\tDay\tSales\nA\t2020-01-05\t3\nB\t2020-01-06\t4\n"));
+			text.DateFormat = "yyyy-MM-dd";
+			List<object[]> rows = Rows(text, out props);
+			Assert.Equal(typeof(DateTime), props[1].PropertyType);
+			Assert.Equal(new DateTime(2020, 1, 6), rows[1][1]);
+			Assert.Equal(4.0, rows[1][2]);
+
+			rows = Rows(new TextProvider(new System.IO.StringReader("\tName\nA\tt\\\"x\nB\t\"a\\b\"\\\"\n")), out props);
+			Assert.Equal("t\"x", rows[0][1]);
+			Assert.Equal("a\\b\"", rows[1][1]);
+
+			rows = Rows(new TextProvider(new System.IO.StringReader("\tA\tB\n")), out props);
+			Assert.Equal(3, props.Count);
+			Assert.Empty(rows);
+		}
 	}
 }

@@ -125,5 +125,96 @@ namespace Dradevo.Tests
 				Assert.Equal(new double[] { 5, 1, 0 }, new[] { chart.Value[1, 0], chart.Value[1, 1], chart.Value[1, 2] });
 			}
 		}
+
+		[Fact]
+		public void AFontAndACustomFormatSurviveTheSerializationInfoPersistersAndAMissingFontReadsAsNone()
+		{
+			SerializationInfo info = new SerializationInfo(typeof(ConstantLine), new FormatterConverter());
+			ConstantLine written = new ConstantLine();
+			written.Font = new Font(FontFamily.GenericSansSerif, 15f, FontStyle.Bold);
+			((IPersistable)written).Serialize(true, new InfoPersister(info, new StreamingContext()));
+			ConstantLine read = new ConstantLine();
+			((IPersistable)read).Serialize(false, new InfoReader(info, new StreamingContext()));
+			Assert.Equal(15f, read.Font.Size);
+			Assert.Equal(FontStyle.Bold, read.Font.Style);
+
+			info = new SerializationInfo(typeof(ConstantLine), new FormatterConverter());
+			info.AddValue("Value", 5.0);
+			read = new ConstantLine();
+			((IPersistable)read).Serialize(false, new InfoReader(info, new StreamingContext()));
+			Assert.Equal(5.0, read.Value);
+
+			info = new SerializationInfo(typeof(ValueFormat), new FormatterConverter());
+			ValueFormat format = new ValueFormat();
+			format.CustomFormat = "0.0 kg";
+			((IPersistable)format).Serialize(true, new InfoPersister(info, new StreamingContext()));
+			format = new ValueFormat();
+			format.Culture = System.Globalization.CultureInfo.InvariantCulture;
+			((IPersistable)format).Serialize(false, new InfoReader(info, new StreamingContext()));
+			Assert.Equal("0.0 kg", format.CustomFormat);
+			Assert.Equal("1.5 kg", format.FormatNumber(1.5));
+		}
+
+		[Fact]
+		public void AnImportedChartKeepsAFontSharedByTwoAxesAndGrowsWithItsXValues()
+		{
+			WinForms.Settle();
+			MemoryStream stream = new MemoryStream();
+			using (Chart chart = new Chart())
+			{
+				chart.OpenData(COD.Values, 1, 3);
+				chart.OpenData(COD.XValues, 1, 3);
+				for (int i = 0; i < 3; i++)
+				{
+					chart.Value[0, i] = 5 + i;
+					chart.XValue[0, i] = i;
+				}
+				chart.CloseData(COD.XValues);
+				chart.CloseData(COD.Values);
+				Font font = new Font("Arial", 11f, FontStyle.Bold);
+				chart.AxisX.Font = font;
+				chart.AxisY.Font = font;
+				chart.Export(FileFormat.Binary, stream);
+			}
+
+			using (Chart chart = new Chart())
+			{
+				chart.Import(FileFormat.Binary, new MemoryStream(stream.ToArray()));
+				Assert.Equal(11f, chart.AxisX.Font.SizeInPoints);
+				Assert.Equal(11f, chart.AxisY.Font.SizeInPoints);
+
+				chart.OpenData(COD.Values, 1, 5);
+				chart.CloseData(COD.Values);
+				Assert.Equal(5, chart.NValues);
+				Assert.Equal(2.0, chart.XValue[0, 2]);
+			}
+		}
+
+		[Fact]
+		public void TheDesignTemplateRestoresTheGalleryAndATextExportKeepsBraces()
+		{
+			using (Chart chart = new Chart())
+			{
+				chart.Gallery = Gallery.Lines;
+				ChartCommandController controller = new ChartCommandController(chart);
+				controller.templateStream = new MemoryStream();
+				chart.Export(FileFormat.BinaryTemplate, controller.templateStream);
+				chart.Gallery = Gallery.Pie;
+				controller.ApplyTemplateStream();
+				Assert.Equal(Gallery.Lines, chart.Gallery);
+			}
+
+			MemoryStream stream = new MemoryStream();
+			using (Chart chart = new Chart())
+			{
+				chart.SerLeg[0] = "Mean {x}";
+				chart.Export(FileFormat.Text, stream);
+			}
+			using (Chart chart = new Chart())
+			{
+				chart.Import(FileFormat.Text, new MemoryStream(stream.ToArray()));
+				Assert.Equal("Mean {x}", chart.SerLeg[0]);
+			}
+		}
 	}
 }

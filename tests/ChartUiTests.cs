@@ -208,5 +208,73 @@ namespace Dradevo.Tests
 				Assert.Equal("Default", strPalette);
 			}
 		}
+
+		[Fact]
+		public void DataEditorWithAHiddenSeriesWritesAnEditToTheSeriesItsRowShows()
+		{
+			using (Chart chart = new Chart())
+			{
+				chart.DataEditor = true;
+				chart.Size = new Size(600, 400);
+				chart.DataSource = new DataTableProvider(TwoSeries());
+				chart.Series[0].Visible = false;
+				DataEditor editor = chart.qy;
+				Control bar = (Control)((IBarClient)editor).Bar.Control;
+				using (Bitmap bmp = new Bitmap(bar.Width, bar.Height))
+				{
+					bar.DrawToBitmap(bmp, new Rectangle(Point.Empty, bar.Size));
+					int nW = Field(editor, "m_nW"), nH = Field(editor, "m_nH"), nMarkerW = Field(editor, "m_nMarkerW");
+					// A double click on the first point of the only row, the second series.
+					Click((IBarClientMouse)editor, new Point(nW + nMarkerW / 2, nH + nH / 2), 2);
+				}
+				TextBox box = bar.Controls.OfType<TextBox>().Single();
+				Assert.Equal(5.0, double.Parse(box.Text));
+
+				box.Text = "7.25";
+				typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic)
+					.Invoke(box, new object[] { new KeyEventArgs(Keys.Right | Keys.Control) });
+				Assert.Equal(7.25, chart.Value[1, 0]);
+				Assert.Equal(3.0, chart.Value[0, 0]);
+			}
+		}
+
+		[Fact]
+		public void SeriesLegendPaintsReversedPastHiddenAndEmptyEntriesAndSizesWithNoneVisible()
+		{
+			using (Form form = new Form())
+			{
+				Chart chart = new Chart();
+				chart.Size = new Size(600, 400);
+				form.Controls.Add(chart);
+				chart.OpenData(COD.Values, 4, 3);
+				chart.CloseData(COD.Values);
+				chart.SerLeg[0] = "a";
+				chart.SerLeg[1] = "";
+				chart.SerLeg[2] = "c";
+				chart.SerLeg[3] = "d";
+				chart.Series[0].Visible = false;
+				ChartBarHelper.ToggleBar(chart, true, true, chart.qw, ChartType.SerLegBox);
+				chart.qw.Flags |= LegendBoxFlag.ReverseOrder | LegendBoxFlag.NoEmptyLabels;
+				form.Show();
+				Application.DoEvents();
+				Control bar = (Control)((IBarClient)chart.qw).Bar.Control;
+				PaintInfo pi = new PaintInfo();
+				using (Bitmap bmp = new Bitmap(bar.Width, bar.Height))
+				using (Graphics g = Graphics.FromImage(bmp))
+				{
+					pi.gx = new GraphicsEx(g);
+					pi.rClient = new Rectangle(Point.Empty, bar.Size);
+					((IBarClient)chart.qw).PaintClient(PaintBar.Background | PaintBar.Foreground, ref pi);
+				}
+
+				// With no series visible, a tool bar dock asks the legend for its size.
+				for (int i = 1; i < 4; i++)
+					chart.Series[i].Visible = false;
+				BarBestSize size = new BarBestSize();
+				size.nDockPos = size.nCurrDockPos = Docked.Toolbar;
+				size.sizeAvail = new Size(300, 200);
+				((IBarClient)chart.qw).BarEvent(BarEvent.InflateSize, size);
+			}
+		}
 	}
 }

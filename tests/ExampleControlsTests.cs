@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Syncfusion.Windows.Forms.Tools;
 using Xunit;
@@ -133,6 +134,42 @@ namespace Dradevo.Tests
 			bar.PerformLayout();
 			Assert.Equal(header, first.Height);
 			Assert.Equal(first.Bottom, second.Top);
+		}
+
+		[Fact]
+		public void CustomFormatFieldsShowSundayKeepTheHalfOfTheDayAndAreReplacedWhenParsedAgain()
+		{
+			DateTimePickerExt p = Picker(new DateTime(2000, 4, 2, 0, 15, 0)); // a Sunday
+			p.Culture = "French (France)";
+			p.CustomFormat = "dddd HH:mm";
+			p.Format = DateTimePickerFormat.Custom;
+			Assert.Equal("dimanche", p.Controls.OfType<DomainUpDown>().Single(d => d.Items.Count == 7).Text);
+			Assert.Equal(new DateTime(2000, 4, 2, 0, 15, 0), p.Value);
+			int count = p.Controls.Count;
+			p.Format = DateTimePickerFormat.Long;
+			p.Format = DateTimePickerFormat.Custom;
+			Assert.Equal(count, p.Controls.Count);
+
+			p = Picker(new DateTime(2000, 4, 3, 17, 15, 0));
+			p.CustomFormat = "h:mm";
+			p.Format = DateTimePickerFormat.Custom;
+			Assert.Equal(new DateTime(2000, 4, 3, 17, 15, 0), p.Value);
+			p.Value = new DateTime(2000, 4, 3, 0, 5, 0);
+			NumericUpDown hour = p.Controls.OfType<NumericUpDown>().Single(n => n.Visible && n.Maximum == 12);
+			Assert.Equal(12m, hour.Value);
+			Assert.Equal(new DateTime(2000, 4, 3, 0, 5, 0), p.Value);
+		}
+
+		[Fact]
+		public void TypingZeroInAFullDayFieldStartsAgainAtTheFirstDay()
+		{
+			DateTimePickerExt p = Picker(new DateTime(2000, 3, 31, 9, 15, 0));
+			p.Culture = "French (France)";
+			NumericUpDown day = p.Controls.OfType<NumericUpDown>().Single(n => n.Value == 31);
+			object[] args = { new Message(), Keys.D0 };
+			typeof(Control).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(day, args);
+			Assert.Equal(1m, day.Value);
+			Assert.Equal(new DateTime(2000, 3, 1, 9, 15, 0), p.Value);
 		}
 	}
 }

@@ -166,5 +166,18 @@ namespace Dradevo.Tests
 			m_Output.ResetData();
 			Assert.Empty(Limbs(form, "Current Data"));
 		}
+
+		[Fact]
+		public void HistogramMemorizedBeforeAnyPointTakesAFirstPointOnTheLowerLimit()
+		{
+			m_Output.StartHistogram();
+			Form form = (Form)Field(m_Output, "m_frmHistogram");
+			m_Output.MemorizeData();
+			m_Output.ClearMemorizedData();
+			m_Output.MemorizeData();
+			Feed(7, 10);
+			Assert.Equal(2, ((int[])Field(form, "m_iPrimaryCount")).Sum());
+			Assert.Equal("n = 2", Limbs(form, "Current Data")[0]);
+		}
 	}
 }

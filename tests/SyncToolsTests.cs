@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.Linq;
+using System.Windows.Forms;
 using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.Windows.Forms.Tools.XPMenus;
 using Xunit;
@@ -97,6 +99,33 @@ namespace Dradevo.Tests
 			Assert.Equal(" at ", fields[7].StringData);
 			Assert.Equal(HourFormat.TwoDigit12, fields[8].HourFormat);
 			Assert.Equal(MinuteFormat.TwoDigit, fields[10].MinuteFormat);
+		}
+
+		class ShortcutManager : BarManager
+		{
+			public Hashtable Table { get { return shortcuts; } }
+		}
+
+		[Fact]
+		public void AChangedShortcutNoLongerAnswersToTheOldKey()
+		{
+			ShortcutManager manager = new ShortcutManager();
+			BarItem open = new BarItem("&Open");
+			manager.Items.Add(open);
+			open.Shortcut = Shortcut.CtrlO;
+			open.Shortcut = Shortcut.CtrlS;
+			Assert.Null(manager.Table[(int)Shortcut.CtrlO]);
+			Assert.Same(open, manager.Table[(int)Shortcut.CtrlS]);
+		}
+
+		[Fact]
+		public void AThemedMainFrameAddsRotationAndKeepsTheOtherFlags()
+		{
+			MainFrameBarManager manager = new MainFrameBarManager();
+			manager.ThemesEnabled = true;
+			Bar bar = new Bar(manager, "Tools");
+			bar.BarStyle = BarStyle.Visible | BarStyle.DockTop;
+			Assert.Equal(BarStyle.Visible | BarStyle.DockTop | BarStyle.RotateWhenVertical, bar.BarStyle);
 		}
 	}
 }
