@@ -86,7 +86,7 @@ namespace Dradevo.Tests
 				chart.Dock = DockStyle.Fill;
 				form.Controls.Add(chart);
 				form.Show();
-				chart.qz.Adornment = border;
+				chart.barFrame.Adornment = border;
 				chart.PerformLayout();
 				Rectangle rcChart = chart.ClientRectangle;
 				Assert.Equal(Rectangle.Inflate(rcChart, -6, -6), chart.Controls[0].Bounds);

@@ -114,7 +114,7 @@ namespace Dradevo.Tests
 				form.Show();
 				Assert.True(((ICommandBar)chart.Commands).GetCommandFromPos(CommandID.Source - CommandID.Separator).Checked);
 				ClickButton(chart, CommandID.PlotStyle);
-				Control bar = (Control)((IBarClient)chart.qw).Bar.Control;
+				Control bar = (Control)((IBarClient)chart.seriesLegend).Bar.Control;
 				Control tools = (Control)((IBarClient)chart.toolbar).Bar.Control;
 
 				// Docked down the left side under the tool bar, the legend lists both series, each
@@ -147,7 +147,7 @@ namespace Dradevo.Tests
 				chart.DataEditor = true;
 				chart.Size = new Size(600, 400);
 				chart.DataSource = new DataTableProvider(TwoSeries());
-				DataEditor editor = chart.qy;
+				DataEditor editor = chart.dataEditor;
 				Control bar = (Control)((IBarClient)editor).Bar.Control;
 				using (Bitmap bmp = new Bitmap(bar.Width, bar.Height))
 				{
@@ -218,7 +218,7 @@ namespace Dradevo.Tests
 				chart.Size = new Size(600, 400);
 				chart.DataSource = new DataTableProvider(TwoSeries());
 				chart.Series[0].Visible = false;
-				DataEditor editor = chart.qy;
+				DataEditor editor = chart.dataEditor;
 				Control bar = (Control)((IBarClient)editor).Bar.Control;
 				using (Bitmap bmp = new Bitmap(bar.Width, bar.Height))
 				{
@@ -253,18 +253,18 @@ namespace Dradevo.Tests
 				chart.SerLeg[2] = "c";
 				chart.SerLeg[3] = "d";
 				chart.Series[0].Visible = false;
-				ChartBarHelper.ToggleBar(chart, true, true, chart.qw, ChartType.SerLegBox);
-				chart.qw.Flags |= LegendBoxFlag.ReverseOrder | LegendBoxFlag.NoEmptyLabels;
+				ChartBarHelper.ToggleBar(chart, true, true, chart.seriesLegend, ChartType.SerLegBox);
+				chart.seriesLegend.Flags |= LegendBoxFlag.ReverseOrder | LegendBoxFlag.NoEmptyLabels;
 				form.Show();
 				Application.DoEvents();
-				Control bar = (Control)((IBarClient)chart.qw).Bar.Control;
+				Control bar = (Control)((IBarClient)chart.seriesLegend).Bar.Control;
 				PaintInfo pi = new PaintInfo();
 				using (Bitmap bmp = new Bitmap(bar.Width, bar.Height))
 				using (Graphics g = Graphics.FromImage(bmp))
 				{
 					pi.gx = new GraphicsEx(g);
 					pi.rClient = new Rectangle(Point.Empty, bar.Size);
-					((IBarClient)chart.qw).PaintClient(PaintBar.Background | PaintBar.Foreground, ref pi);
+					((IBarClient)chart.seriesLegend).PaintClient(PaintBar.Background | PaintBar.Foreground, ref pi);
 				}
 
 				// With no series visible, a tool bar dock asks the legend for its size.
@@ -273,7 +273,7 @@ namespace Dradevo.Tests
 				BarBestSize size = new BarBestSize();
 				size.nDockPos = size.nCurrDockPos = Docked.Toolbar;
 				size.sizeAvail = new Size(300, 200);
-				((IBarClient)chart.qw).BarEvent(BarEvent.InflateSize, size);
+				((IBarClient)chart.seriesLegend).BarEvent(BarEvent.InflateSize, size);
 			}
 		}
 	}

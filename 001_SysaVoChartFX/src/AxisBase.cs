@@ -242,7 +242,7 @@ namespace SysaVo.ChartFX {
 					// With this chart flag or ForceLabelRounding, the range used for the step is
 					// capped at the number of PixelSpacing cells that fit in the length. For
 					// example, 400 px at 40 px gives 10.
-					if ((((int)Scale.OwnerChart.oz&8388608)!=0) || ForceLabelRounding) {
+					if ((((int)Scale.OwnerChart.styleFlags&8388608)!=0) || ForceLabelRounding) {
 						if ((PixelSpacing!=0) && (LogBase2==0)) {
 							flSpacing=PixelSpacing;
 							// When printing, the spacing is rescaled from screen DPI to the
@@ -464,8 +464,8 @@ namespace SysaVo.ChartFX {
 		/// </summary>
 		internal void DrawPointLabel(PaintMarkBase b,double flValue,ref Point ptVal,ref DrawText sz) {
 			string label;
-			if (Scale.OwnerChart.pl!=null)
-				label=Scale.GetInfoString(b,Scale.OwnerChart.pl,HitType.Axis,b.m_nCurSer,b.m_nCurVal,0);
+			if (Scale.OwnerChart.pointLabelMask!=null)
+				label=Scale.GetInfoString(b,Scale.OwnerChart.pointLabelMask,HitType.Axis,b.m_nCurSer,b.m_nCurVal,0);
 			else
 				label=GetFormat(true).FormatNumber(flValue / UnitDivisor);
 			if (GetPointLabelX(ref label,b.m_nCurSer,b.m_nCurVal)) {
@@ -614,7 +614,7 @@ namespace SysaVo.ChartFX {
 		/// set.
 		/// </summary>
 		internal int GetAxisSize(IGraphicsEx gr) {
-			if (!HasValidRange() || (Style2&AxisStyle.HideText)!=0 || ((int)Scale.OwnerChart.pa&32)!=0)
+			if (!HasValidRange() || (Style2&AxisStyle.HideText)!=0 || ((int)Scale.OwnerChart.styleFlagsEx&32)!=0)
 				return 0;
 			Size sz;
 			int nCount;
@@ -830,7 +830,7 @@ namespace SysaVo.ChartFX {
 				PixelSpacing=(nRange-8)/Math.Abs(ViewMax-ViewMin);
 			} else {
 				nOffset=0;
-				if ((((int)Scale.OwnerChart.oz&8388608)!=0) || ForceLabelRounding) {
+				if ((((int)Scale.OwnerChart.styleFlags&8388608)!=0) || ForceLabelRounding) {
 					if (PixelSpacing!=0 && (((int)Scale.m_dwTypeProp&4096)!=0)) {
 						vS=Math.Abs(ToScaledValue(ScaleMax)-ToScaledValue(ScaleMin));
 						if (b!=0) {
@@ -1495,7 +1495,7 @@ namespace SysaVo.ChartFX {
 		{
 			// The scroll bar is shown only on screen, with this chart flag set, and only when some
 			// steps are hidden.
-			return !Scale.m_bPrint && ((int)Scale.OwnerChart.oz&8)!=0 && TickCount!=0;
+			return !Scale.m_bPrint && ((int)Scale.OwnerChart.styleFlags&8)!=0 && TickCount!=0;
 		}
 
 		private void PaintScrollBar(PaintMarkPainter b,IGraphicsEx g,ref Rectangle rc,int nPos)
@@ -1623,9 +1623,9 @@ namespace SysaVo.ChartFX {
 				CustomLabels=null;
 			}
 			SetPropFlag dwTemp=SetPropFlag.eLegendVal;
-			if (IsXAxisWithData() && Scale.OwnerChart.qv!=null) {
+			if (IsXAxisWithData() && Scale.OwnerChart.valuesLegend!=null) {
 				dwTemp|=SetPropFlag.eLabelInterval;
-				((IBarClient)Scale.OwnerChart.qv).BarEvent(BarEvent.GetInformation1,1);
+				((IBarClient)Scale.OwnerChart.valuesLegend).BarEvent(BarEvent.GetInformation1,1);
 			}
 			Scale.ApplyProperties(dwTemp);
 		}

@@ -19,8 +19,8 @@ namespace SysaVo.ChartFX
 			set
 			{
 				Attributes.ApplyGalleryType(-1, value, null, false, false);
-				if (qq != null)
-					qq.UpdateCommandStates(SetPropFlag.Gallery3D | SetPropFlag.InitialSettings | SetPropFlag.Type);
+				if (commandController != null)
+					commandController.UpdateCommandStates(SetPropFlag.Gallery3D | SetPropFlag.InitialSettings | SetPropFlag.Type);
 			}
 		}
 
@@ -74,18 +74,18 @@ namespace SysaVo.ChartFX
 		/// </summary>
 		internal bool GetStyle(ChartStyle style)
 		{
-			return (oz & style) != 0;
+			return (styleFlags & style) != 0;
 		}
 
 		/// <summary>More style flags.</summary>
-		internal ChartStyleEx pa;
+		internal ChartStyleEx styleFlagsEx;
 
 		/// <summary>
 		/// True when any of the style flags style is set.
 		/// </summary>
 		internal bool D9(ChartStyleEx style)
 		{
-			return (pa & style) != 0;
+			return (styleFlagsEx & style) != 0;
 		}
 
 		private void SetType(ChartType type, bool value)
@@ -130,10 +130,10 @@ namespace SysaVo.ChartFX
 		[DefaultValue(false)]
 		public bool View3D
 		{
-			get { return pe.Show3DView; }
+			get { return view3DSettings.Show3DView; }
 			set
 			{
-				pe.Show3DView = value;
+				view3DSettings.Show3DView = value;
 				SetPropChanged(SetPropFlag.All);
 			}
 		}
@@ -143,10 +143,10 @@ namespace SysaVo.ChartFX
 		/// </summary>
 		public int AngleX
 		{
-			get { return pe.AngleX; }
+			get { return view3DSettings.AngleX; }
 			set
 			{
-				pe.AngleX = value;
+				view3DSettings.AngleX = value;
 				SetPropChanged(SetPropFlag.All);
 			}
 		}
@@ -156,10 +156,10 @@ namespace SysaVo.ChartFX
 		/// </summary>
 		public int AngleY
 		{
-			get { return pe.AngleY; }
+			get { return view3DSettings.AngleY; }
 			set
 			{
-				pe.AngleY = value;
+				view3DSettings.AngleY = value;
 				SetPropChanged(SetPropFlag.All);
 			}
 		}
@@ -325,9 +325,9 @@ namespace SysaVo.ChartFX
 			set
 			{
 				if (value)
-					oz |= ChartStyle.AllowEdit;
+					styleFlags |= ChartStyle.AllowEdit;
 				else
-					oz &= ~ChartStyle.AllowEdit;
+					styleFlags &= ~ChartStyle.AllowEdit;
 			}
 		}
 
@@ -378,7 +378,7 @@ namespace SysaVo.ChartFX
 		public bool DataEditor
 		{
 			get { return Attributes.IsType(ChartType.DataEditor); }
-			set { ChartBarHelper.ToggleBar(this, value, value, qy, ChartType.DataEditor); }
+			set { ChartBarHelper.ToggleBar(this, value, value, dataEditor, ChartType.DataEditor); }
 		}
 
 		/// <summary>

@@ -39,7 +39,7 @@ namespace SysaVo.ChartFX
 				ClearLabels(m_axisX.ValueLabels);
 				ClearLabels(m_axisX.CustomLabels);
 				ClearLabels(serieLabels);
-				ClearLabels(qu);
+				ClearLabels(serieKeys);
 			}
 			OnDataFlagsChanged(dataStore.Flags);
 			SetPropChanged(ChartDataStore.AllDataProps);
@@ -121,9 +121,9 @@ namespace SysaVo.ChartFX
 		{
 			get
 			{
-				if (qu == null)
-					qu = new LabelList(Scale);
-				return qu;
+				if (serieKeys == null)
+					serieKeys = new LabelList(Scale);
+				return serieKeys;
 			}
 		}
 

@@ -79,20 +79,20 @@ namespace SysaVo.ChartFX
 
 			painter.PaintBackdrop(gx, null, true, System.Drawing.Point.Empty);
 			painter.DrawAxesFrame(gx, m_axesStyle, true, null);
-			if (ql != null)
-				ql.DrawStripes(painter, gx);
+			if (stripeList != null)
+				stripeList.DrawStripes(painter, gx);
 			m_axes.ComputeFlags(painter, gx, rects, BorderFlags.Default);
 			painter.DrawAxisLines(gx, true, false);
 			// Constant lines are drawn behind the series, threshold lines in front of them.
-			if (qm != null)
-				qm.DrawAll(painter, gx, false);
+			if (constantLines != null)
+				constantLines.DrawAll(painter, gx, false);
 			if (painter.BeginPaint(true))
 			{
 				painter.PaintMarkers(gx);
 				painter.EndPaint();
 			}
-			if (qm != null)
-				qm.DrawAll(painter, gx, true);
+			if (constantLines != null)
+				constantLines.DrawAll(painter, gx, true);
 			painter.DrawAxesFrame(gx, m_axesStyle, false, null);
 			if (legend != null)
 				legend.DrawTitles(painter, gx, rects);
@@ -182,7 +182,7 @@ namespace SysaVo.ChartFX
 			if (bLayout)
 			{
 				using (IGraphicsEx gx = GraphicsUtil.GetControlGraphics(this))
-					qz.RecalcLayout(gx, LayoutFlag.Reset);
+					barFrame.RecalcLayout(gx, LayoutFlag.Reset);
 			}
 			if (bRepaint)
 				Invalidate(true);
@@ -190,7 +190,7 @@ namespace SysaVo.ChartFX
 
 		void IAdornmentHost.PaintBackground(ref PaintInfo info, ref Rectangle r, ToolBorder border)
 		{
-			GraphicsUtil.PaintBackgroundByRef(ref info, ref r, qz.RearAdornment, BackColor);
+			GraphicsUtil.PaintBackgroundByRef(ref info, ref r, barFrame.RearAdornment, BackColor);
 		}
 
 		void IAdornmentHost.RecalcLayout(bool bForce)

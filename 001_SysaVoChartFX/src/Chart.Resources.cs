@@ -25,7 +25,7 @@ namespace SysaVo.ChartFX
 		/// <summary>
 		/// A palette object used to list the palettes the resources hold.
 		/// </summary>
-		internal static readonly ColorPalette rd = new ColorPalette();
+		internal static readonly ColorPalette paletteList = new ColorPalette();
 
 		/// <summary>
 		/// Loads the resources compiled into this assembly under the chart's name. When there are

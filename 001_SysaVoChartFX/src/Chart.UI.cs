@@ -32,9 +32,9 @@ namespace SysaVo.ChartFX
 		protected override void OnLayout(System.Windows.Forms.LayoutEventArgs e)
 		{
 			base.OnLayout(e);
-			qz.LayoutFlags |= LayerFlags.Overlay;
+			barFrame.LayoutFlags |= LayerFlags.Overlay;
 			using (IGraphicsEx gx = GraphicsUtil.GetControlGraphics(this))
-				qz.RecalcLayout(gx, 0);
+				barFrame.RecalcLayout(gx, 0);
 		}
 
 		/// <summary>
@@ -44,8 +44,8 @@ namespace SysaVo.ChartFX
 		protected override void OnVisibleChanged(EventArgs e)
 		{
 			base.OnVisibleChanged(e);
-			if (qq != null && Visible)
-				qq.UpdateCommandStates(SetPropFlag.InitialSettings);
+			if (commandController != null && Visible)
+				commandController.UpdateCommandStates(SetPropFlag.InitialSettings);
 		}
 		#endregion
 
@@ -96,7 +96,7 @@ namespace SysaVo.ChartFX
 			switch (format)
 			{
 				case FileFormat.Bitmap:
-					using (Bitmap bmp = qz.CreateBitmap(new Size(Math.Max(Width, 1), Math.Max(Height, 1))))
+					using (Bitmap bmp = barFrame.CreateBitmap(new Size(Math.Max(Width, 1), Math.Max(Height, 1))))
 						bmp.Save(stream, ImageFormat.Bmp);
 					return;
 				case FileFormat.Metafile:
@@ -106,7 +106,7 @@ namespace SysaVo.ChartFX
 						Size size = new Size(Math.Max(Width, 1), Math.Max(Height, 1));
 						Metafile metafile = new Metafile(stream, hdc, new Rectangle(0, 0, size.Width, size.Height), MetafileFrameUnit.Pixel);
 						gRef.ReleaseHdc(hdc);
-						qz.DrawToMetafile(metafile, size).Dispose();
+						barFrame.DrawToMetafile(metafile, size).Dispose();
 					}
 					return;
 			}
@@ -180,7 +180,7 @@ namespace SysaVo.ChartFX
 			persist.Serialize("View3DDepth", ref m_nView3DDepth, 0);
 			persist.Serialize("Attributes", Attributes, null, ObjFlags.None);
 			persist.Serialize("Axes", m_axes, null, ObjFlags.None);
-			persist.Serialize("View", pe, null, ObjFlags.None);
+			persist.Serialize("View", view3DSettings, null, ObjFlags.None);
 			if (!bStoring)
 			{
 				// What the file made anew for the axes (their label lists, lines, titles) draws
@@ -192,7 +192,7 @@ namespace SysaVo.ChartFX
 				DataEditor = Attributes.IsType(ChartType.DataEditor);
 			}
 			ChartBarHelper.SerializeBar(this, persist, bStoring, "ToolBar", ToolBar ? toolbar : null, ChartType.ToolBar);
-			ChartBarHelper.SerializeBar(this, persist, bStoring, "DataEditor", DataEditor ? qy : null, ChartType.DataEditor);
+			ChartBarHelper.SerializeBar(this, persist, bStoring, "DataEditor", DataEditor ? dataEditor : null, ChartType.DataEditor);
 			persist.Serialize("SerLeg", SerLeg, "LabelList", ObjFlags.Existing);
 			if (!m_bTemplate)
 			{

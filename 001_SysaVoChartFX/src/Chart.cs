@@ -34,15 +34,15 @@ namespace SysaVo.ChartFX
 		/// <summary>The colours of the current palette.</summary>
 		internal ColorPalette ColorManager;
 		/// <summary>The 3-D view.</summary>
-		internal View3D pe;
+		internal View3D view3DSettings;
 		/// <summary>The frame that holds the docked bars around the plot.</summary>
-		internal FrameBase qz;
+		internal FrameBase barFrame;
 		/// <summary>Extensions and registered gallery objects.</summary>
-		internal ExtensionCollection qo;
+		internal ExtensionCollection extensionList;
 		/// <summary>The control the plot is painted on.</summary>
 		internal ChartSurface PlotArea;
 		/// <summary>Built-in gallery objects, indexed by gallery value minus one.</summary>
-		internal IGalleryType[] qi;
+		internal IGalleryType[] galleryTypes;
 		/// <summary>Per-series attributes; null until a series is first set.</summary>
 		internal SeriesAttributesCollection serieTags;
 		/// <summary>Per-point attributes; null until a point is first set.</summary>
@@ -50,25 +50,25 @@ namespace SysaVo.ChartFX
 		/// <summary>Series legends; null until one is set.</summary>
 		internal LabelList serieLabels;
 		/// <summary>Series keys; null until one is set.</summary>
-		internal LabelList qu;
+		internal LabelList serieKeys;
 		/// <summary>Titles; null until the first is set. They reserve their margins in the layout.</summary>
 		internal TitleCollection legend;
 		/// <summary>Constant lines; null until the first is set.</summary>
-		internal ConstantLineCollection qm;
+		internal ConstantLineCollection constantLines;
 		/// <summary>Stripes; null until the first is set.</summary>
-		internal StripeCollection ql;
+		internal StripeCollection stripeList;
 		/// <summary>The commands of the menus and tool bars; made on first use.</summary>
-		internal CommandBar ra;
+		internal CommandBar commandSet;
 		/// <summary>Handles the commands of menus and bars; the command UI creates it.</summary>
-		internal ChartCommandController qq;
+		internal ChartCommandController commandController;
 		/// <summary>The values legend, when shown.</summary>
-		internal LegendBox qv;
+		internal LegendBox valuesLegend;
 		/// <summary>The data editor, when shown; it scrolls with the X axis.</summary>
-		internal DataEditor qy;
+		internal DataEditor dataEditor;
 		/// <summary>The series legend, when shown.</summary>
-		internal LegendBox qw;
+		internal LegendBox seriesLegend;
 		/// <summary>The user's legend, when shown.</summary>
-		internal UserLegendBox qx;
+		internal UserLegendBox userLegend;
 		/// <summary>The tool bar, when shown.</summary>
 		internal Base.ToolBar toolbar;
 		private DataSourceSettings m_dataSourceSettings;
@@ -78,11 +78,11 @@ namespace SysaVo.ChartFX
 		/// <summary>Extended type flags.</summary>
 		private ChartTypeEx m_typeEx;
 		/// <summary>Style flags: what the user may change and how the chart draws.</summary>
-		internal ChartStyle oz;
+		internal ChartStyle styleFlags;
 		/// <summary>Render state flags (data loading, URLs, pending HTML, ...).</summary>
 		internal RenderFlags PendingRender;
 		/// <summary>What the chart keeps of a personalisation.</summary>
-		internal PersonalizedFlags pq;
+		internal PersonalizedFlags personalizedFlags;
 		private AxesStyle m_axesStyle;
 		/// <summary>Preset margins; a zero side is computed from the axes and titles.</summary>
 		internal RECT gaps;
@@ -90,17 +90,17 @@ namespace SysaVo.ChartFX
 		internal RECT offsets;
 		private int m_nView3DDepth;
 		/// <summary>3-D margin around the depth range, in pixels.</summary>
-		internal int pc;
+		internal int depthMargin;
 		/// <summary>Offsets of the point labels from their points.</summary>
-		internal int pu, pv;
+		internal int pointLabelOffsetX, pointLabelOffsetY;
 		/// <summary>Font of the markers drawn with a font; null uses Wingdings.</summary>
-		internal Font pd;
+		internal Font markerFont;
 		/// <summary>Mask of the point labels, null for the gallery's own.</summary>
-		internal string pl;
+		internal string pointLabelMask;
 		/// <summary>Mask of the tool tips, null for the gallery's own.</summary>
 		internal string m_nUnit;
 		/// <summary>Zoom mode: dragging the mouse zooms into a rectangle.</summary>
-		internal bool pb;
+		internal bool zoomDrag;
 		internal int DebugFlags;
 		internal Line LoopPosLine;
 		internal string PersonalizedName;
@@ -134,7 +134,7 @@ namespace SysaVo.ChartFX
 			m_clrInside = Color.Transparent;
 			m_bShowTips = true;
 			m_bContextMenus = true;
-			oz = ChartStyle.AllowEdit | ChartStyle.View3D | ChartStyle.Light3D | ChartStyle.Printable;
+			styleFlags = ChartStyle.AllowEdit | ChartStyle.View3D | ChartStyle.Light3D | ChartStyle.Printable;
 			m_suspension = ControlSuspension.none;
 
 			Scale = new ScaleInfo(this);
@@ -142,15 +142,15 @@ namespace SysaVo.ChartFX
 			m_axisX = new Axis(false);
 			m_axes = new AxisCollection(Scale, m_axisX, m_axisY);
 			ColorManager = new ColorPalette(m_strPalette);
-			pe = new View3D();
+			view3DSettings = new View3D();
 
 			Attributes = new GlobalAttributes(this);
 			InitializeAttributes(Attributes);
 
 			dataStore = new ChartDataStore(this, true);
 
-			qz = new ContainerFrame(this);
-			qo = new ExtensionCollection(this);
+			barFrame = new ContainerFrame(this);
+			extensionList = new ExtensionCollection(this);
 
 			PlotArea = new ChartSurface(this);
 			PlotArea.Dock = DockStyle.Fill;
@@ -183,8 +183,8 @@ namespace SysaVo.ChartFX
 				DisposeObject(serieTags);
 				DisposeObject(pointTags);
 				DisposeObject(legend);
-				DisposeObject(qm);
-				DisposeObject(ql);
+				DisposeObject(constantLines);
+				DisposeObject(stripeList);
 				DisposeObject(m_axes);
 				DisposeObject(Attributes);
 			}
@@ -278,12 +278,12 @@ namespace SysaVo.ChartFX
 		{
 			get
 			{
-				if (qm == null)
+				if (constantLines == null)
 				{
-					qm = new ConstantLineCollection();
-					GraphicsUtil.SetDisplayInfoRecursive(qm, Scale);
+					constantLines = new ConstantLineCollection();
+					GraphicsUtil.SetDisplayInfoRecursive(constantLines, Scale);
 				}
-				return qm;
+				return constantLines;
 			}
 		}
 
@@ -295,12 +295,12 @@ namespace SysaVo.ChartFX
 		{
 			get
 			{
-				if (ql == null)
+				if (stripeList == null)
 				{
-					ql = new StripeCollection();
-					GraphicsUtil.SetDisplayInfoRecursive(ql, Scale);
+					stripeList = new StripeCollection();
+					GraphicsUtil.SetDisplayInfoRecursive(stripeList, Scale);
 				}
-				return ql;
+				return stripeList;
 			}
 		}
 		#endregion

@@ -29,12 +29,12 @@ namespace SysaVo.ChartFX
                 {
                     // The series legend and the normal legend are both LegendBox, told apart by
                     // the constructor flag.
-                    client = chart.qw = new LegendBox(false);
+                    client = chart.seriesLegend = new LegendBox(false);
                     break;
                 }
                 case ChartType.LegendBox:
                 {
-                    client = chart.qv = new LegendBox(true);
+                    client = chart.valuesLegend = new LegendBox(true);
                     break;
                 }
                 case ChartType.ToolBar:
@@ -49,12 +49,12 @@ namespace SysaVo.ChartFX
                 }
                 case ChartType.DataEditor:
                 {
-                    client = chart.qy = new DataEditor();
+                    client = chart.dataEditor = new DataEditor();
                     break;
                 }
                 case ChartType.UserLegend:
                 {
-                    client = chart.qx = new UserLegendBox();
+                    client = chart.userLegend = new UserLegendBox();
                     break;
                 }
                 default:
@@ -76,7 +76,7 @@ namespace SysaVo.ChartFX
             IBar element,
             bool legend)
         {
-            chart.qz.Add(element, legend, chart.ahr);
+            chart.barFrame.Add(element, legend, chart.ahr);
             // While the chart is loading, bars are not initialised here.
             if ((chart.TypeEx & ChartTypeEx.Loading) == 0)
             {
@@ -132,7 +132,7 @@ namespace SysaVo.ChartFX
                 if (bAddRemove)
                 {
                     // Only a bar created by this call is post-added, and only when it is shown.
-                    chart.qz.PostAdd(bar);
+                    chart.barFrame.PostAdd(bar);
                 }
             }
             chart.Scale.ApplyProperties(SetPropFlag.PropertiesUpdated);
@@ -184,23 +184,23 @@ namespace SysaVo.ChartFX
             CommandBar commandBar;
             // When nothing forces a rebuild and the bar exists, the cached command bar is returned
             // unchanged.
-            if ((bCreate == true) || (chart.ra == null))
+            if ((bCreate == true) || (chart.commandSet == null))
             {
                 EnsureCommandUI();
                 ResourceSet resources = chart.GetResourceSet("Tools.Commands", null);
-                if (chart.ra == null)
+                if (chart.commandSet == null)
                 {
-                    chart.ra = new CommandBar();
+                    chart.commandSet = new CommandBar();
                 }
-                commandBar = chart.ra;
-                if (chart.qq == null)
+                commandBar = chart.commandSet;
+                if (chart.commandController == null)
                 {
-                    chart.qq = new ChartCommandController(chart);
+                    chart.commandController = new ChartCommandController(chart);
                 }
                 ((ICommandBar) commandBar).Init(resources, 16, 29440, 30207, 29952);
-                chart.qq.UpdateCommandStates(SetPropFlag.PropertiesUpdated | SetPropFlag.Gallery | SetPropFlag.PALCOLORS | SetPropFlag.Style | SetPropFlag.SERIES);
+                chart.commandController.UpdateCommandStates(SetPropFlag.PropertiesUpdated | SetPropFlag.Gallery | SetPropFlag.PALCOLORS | SetPropFlag.Style | SetPropFlag.SERIES);
             }
-            return chart.ra;
+            return chart.commandSet;
         }
 
         /// <summary>
@@ -211,7 +211,7 @@ namespace SysaVo.ChartFX
         /// <param name="typeElement"></param>
         private static void InitToolBarElements(Chart chart, Base.ToolBar toolBar, ChartType typeElement)
         {
-            // Makes sure chart.ra exists before it is assigned below.
+            // Makes sure chart.commandSet exists before it is assigned below.
             GetCommandBar(chart, false);
             int[] ids;
             switch (typeElement)
@@ -238,7 +238,7 @@ namespace SysaVo.ChartFX
                         break;
                     }
             }
-            toolBar.Commands = chart.ra;
+            toolBar.Commands = chart.commandSet;
             ((IToolBar) toolBar).Init(ids);
         }
 
@@ -274,7 +274,7 @@ namespace SysaVo.ChartFX
                 command.Picture = picture++;
                 command.Text = names[i];
                 galleryCommand.SubCommandID[pos++] = id;
-                chart.qo.SetGallery(id, galleryType, i);
+                chart.extensionList.SetGallery(id, galleryType, i);
             }
             cBar.IgnoreDirty = ignoreDirty;
         }

@@ -21,11 +21,11 @@ namespace SysaVo.ChartFX
 					type = ChartType.ToolBar;
 					break;
 				case CommandID.TeeBox:
-					client = m_chart.qw;
+					client = m_chart.seriesLegend;
 					type = ChartType.SerLegBox;
 					break;
 				case CommandID.Foot:
-					client = m_chart.qv;
+					client = m_chart.valuesLegend;
 					type = ChartType.LegendBox;
 					break;
 				case CommandID.Gallery:
@@ -33,11 +33,11 @@ namespace SysaVo.ChartFX
 					type = ChartType.ToolBarRight;
 					break;
 				case CommandID.Label:
-					client = m_chart.qx;
+					client = m_chart.userLegend;
 					type = ChartType.UserLegend;
 					break;
 				case CommandID.LegendAxisX:
-					client = m_chart.qy;
+					client = m_chart.dataEditor;
 					type = ChartType.DataEditor;
 					break;
 				default:
@@ -54,12 +54,12 @@ namespace SysaVo.ChartFX
 		/// </summary>
 		private bool SwitchGallery(int nID)
 		{
-			ICommandBar bar = m_chart.ra;
+			ICommandBar bar = m_chart.commandSet;
 			int nPos = bar.GetCommandPosFromID(nID);
 			int nIndex;
 			if (nPos >= (int)StyleMenuCommand.Cmm && nPos <= (int)StyleMenuCommand.TWall)
 				m_chart.Gallery = (Gallery)(nPos - (int)StyleMenuCommand.Cmm + 1);
-			else if (nPos != -1 && nID > (int)CommandID.MaxChartCommandID && m_chart.qo.GetGallery(nID, out nIndex) != null)
+			else if (nPos != -1 && nID > (int)CommandID.MaxChartCommandID && m_chart.extensionList.GetGallery(nID, out nIndex) != null)
 				m_chart.Gallery = (Gallery)nID;
 			else
 				return false;

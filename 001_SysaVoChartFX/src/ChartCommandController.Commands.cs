@@ -40,7 +40,7 @@ namespace SysaVo.ChartFX
 					m_chart.Stacked = (m_chart.Stacked == Stacked.NoStack) ? Stacked.Normal : Stacked.NoStack;
 					break;
 				case CommandID.PlotStyle:
-					SwitchBar((int)((m_chart.qx != null && !m_chart.qx.IsEmpty) ? CommandID.Label : UsesLabelListSource() ? CommandID.Foot : CommandID.TeeBox));
+					SwitchBar((int)((m_chart.userLegend != null && !m_chart.userLegend.IsEmpty) ? CommandID.Label : UsesLabelListSource() ? CommandID.Foot : CommandID.TeeBox));
 					break;
 				default:
 					if (nID >= (int)CommandID.StackedNone && nID <= (int)CommandID.StackedNone + (int)Stacked.Stacked100)

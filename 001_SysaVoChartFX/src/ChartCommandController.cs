@@ -323,7 +323,7 @@ internal	partial class ChartCommandController
 	
 	internal void UpdateCommandStates (SetPropFlag nFlags)
 		{
-		CommandBar mainMenu = m_chart .ra;
+		CommandBar mainMenu = m_chart .commandSet;
 		if (mainMenu == null)
 			{
 			return;
@@ -384,20 +384,20 @@ internal	partial class ChartCommandController
 			command .Checked = m_chart.Attributes .m_nSmoothFlags != SmoothFlags .None;
 			command = bar .GetCommandFromPos ((int)CommandID .Legend - (int)CommandID .Separator);
 			command .Enabled = (m_chart.Attributes .m_dwTypeProp & (GalleryProp)ChartProperties .AllowLegend) != 0;
-			command .Checked = m_chart .pb;
+			command .Checked = m_chart .zoomDrag;
 			bool bColorChecked;
 			bool bTeeBoxChecked;
 			bool bMarksChecked;
 
 			UpdateBarChecked (bar, m_chart .toolbar, CommandID .Source);
-			bColorChecked = UpdateBarChecked (bar, m_chart .qw, CommandID .TeeBox);
-			bTeeBoxChecked = UpdateBarChecked (bar, m_chart .qv, CommandID .Foot);
+			bColorChecked = UpdateBarChecked (bar, m_chart .seriesLegend, CommandID .TeeBox);
+			bTeeBoxChecked = UpdateBarChecked (bar, m_chart .valuesLegend, CommandID .Foot);
 			UpdateBarChecked (bar, m_chart ._toolBarRight, CommandID .Gallery);
-			bMarksChecked = UpdateBarChecked (bar, m_chart .qx, CommandID .Label);
+			bMarksChecked = UpdateBarChecked (bar, m_chart .userLegend, CommandID .Label);
 			command = bar .GetCommandFromPos ((int)CommandID .PlotStyle - (int)CommandID .Separator);
 			// With its own label list the PlotStyle command follows that bar; otherwise it falls
 			// back to the list and bar that match the chart type.
-			if (m_chart .qx != null && !m_chart .qx .IsEmpty)
+			if (m_chart .userLegend != null && !m_chart .userLegend .IsEmpty)
 				{
 				command .Enabled = true;
 				command .Checked = bMarksChecked;
@@ -419,7 +419,7 @@ internal	partial class ChartCommandController
 				command .Enabled = ll != null && ll .Count != 0;
 				command .Checked = temp;
 				}
-			UpdateBarChecked (bar, m_chart .qy, CommandID .LegendAxisX);
+			UpdateBarChecked (bar, m_chart .dataEditor, CommandID .LegendAxisX);
 			command = bar .GetCommandFromPos ((int)CommandID .Serial - (int)CommandID .Separator);
 			command .Enabled = templateStream != null;
 			command = bar .GetCommandFromPos ((int)CommandID .PrintPreview - (int)CommandID .Separator);
@@ -640,7 +640,7 @@ internal	partial class ChartCommandController
 			m_chart .OnChangedByUser (new ChangedByUserEventArgs ());
 			}
 
-		if ((m_chart .pq & PersonalizedFlags .AutomaticDesign) != 0
+		if ((m_chart .personalizedFlags & PersonalizedFlags .AutomaticDesign) != 0
 			&& templateStream == null)
 			{
 			// no import or buffer was not created
@@ -722,16 +722,16 @@ internal	partial class ChartCommandController
 				ChartBarHelper .GetCommandBar (chart, false);
 				if (!bNotByUser)
 					{
-					chart .qq .MarkModified ();
+					chart .commandController .MarkModified ();
 					}
 				chart.SetPropChanged (SetPropFlag .InitialSettings);		// automatic design
 				}
 
 			// Importing the template would overwrite the personalization flags, so they are saved
 			// and put back afterwards.
-			PersonalizedFlags nStorageFlag = chart .pq;
+			PersonalizedFlags nStorageFlag = chart .personalizedFlags;
 			chart .Import (FileFormat .BinaryTemplate, stream);
-			chart .pq = nStorageFlag;
+			chart .personalizedFlags = nStorageFlag;
 			stream. Close ();
 			}
 		catch 

@@ -458,7 +458,7 @@ namespace SysaVo.ChartFX
 			// Chart type, style and each axis's first tick are saved here because printing changes
 			// them; OnEndPrint restores them in the same axis order.
 			savedChartType=this.chart.TypeEx;
-			savedStyle=chart.oz;
+			savedStyle=chart.styleFlags;
 			savedFirstTicks=new int[chart.Axis.Count];
 			int index=0;
 			foreach(Axis axis in chart.Axis)
@@ -468,7 +468,7 @@ namespace SysaVo.ChartFX
 			}
 			if(compress)
 			{
-				chart.oz&=~ChartStyle.AntiAlias;
+				chart.styleFlags&=~ChartStyle.AntiAlias;
 			}
 			// Without printer color support the chart is drawn mono-colored unless ForceColors is
 			// set.
@@ -494,7 +494,7 @@ namespace SysaVo.ChartFX
 		{
 			chart.Scale.m_nLogX=chart.Scale.m_nLogY=0;
 			chart.TypeEx=this.savedChartType;
-			chart.oz=this.savedStyle;
+			chart.styleFlags=this.savedStyle;
 			int index=0;
 			foreach(Axis axis in chart.Axis)
 			{
@@ -546,7 +546,7 @@ namespace SysaVo.ChartFX
 				chart.AxisX.FirstTickIndex=(this.currentPage-1)*chart.Scale.m_nNumMark;
 				chart.AxisX.UpdateViewRange();
 			}
-			this.chart.qz.LayoutAndPaint(graphics,ref bounds,PaintBar.O1|PaintBar.Title|PaintBar.AxisX);
+			this.chart.barFrame.LayoutAndPaint(graphics,ref bounds,PaintBar.O1|PaintBar.Title|PaintBar.AxisX);
 			// Collated output prints all pages for each copy in turn; uncollated output prints
 			// every copy of a page before going on to the next page.
 			if(document.PrinterSettings.Collate)

@@ -37,7 +37,7 @@ namespace SysaVo.ChartFX
 			// otherwise, which are the crosshairs.
 			if (!this.tracking) 
 				return this.CurrentHitType; 
-			else if (!this.OwnerChart.pb)
+			else if (!this.OwnerChart.zoomDrag)
 				return HitType.chBorder; 
 			else 
 				return HitType.chFixedLine;
@@ -45,7 +45,7 @@ namespace SysaVo.ChartFX
 		}
 
 		bool IUIObject.MouseTrack (int x,int y)
-		{return this.OwnerChart.pb || this.OwnerChart.CrossHairs;}
+		{return this.OwnerChart.zoomDrag || this.OwnerChart.CrossHairs;}
 
 		public ChartSurface(Chart chart)
 		{
@@ -105,7 +105,7 @@ namespace SysaVo.ChartFX
 
 			IGraphicsEx gx   = new GraphicsEx(e.Graphics);
 
-			PaintBar nBar    = OwnerChart.qz.PaintFrame (gx,ref rcClient,PaintBar.barsAll);
+			PaintBar nBar    = OwnerChart.barFrame.PaintFrame (gx,ref rcClient,PaintBar.barsAll);
 
 			Scale.UpdateLayout (gx,false,ref rcClient,0);
 
@@ -131,7 +131,7 @@ namespace SysaVo.ChartFX
 		{
 			base.OnResize (e);
 			this.DisplayArea = ClientRectangle;
-			IFrame iframe = OwnerChart.qz;
+			IFrame iframe = OwnerChart.barFrame;
 
 			if (!iframe.FullBorder)
 			{
@@ -446,15 +446,15 @@ namespace SysaVo.ChartFX
 
 				if (bOnlyVisibles)
 				{
-					if (OwnerChart.ql != null)
+					if (OwnerChart.stripeList != null)
 					{
-						co = OwnerChart.ql.HitTestStripes (b,gx);
+						co = OwnerChart.stripeList.HitTestStripes (b,gx);
 						if (co != null)
 							return co;
 					}
-					if (OwnerChart.qm != null)
+					if (OwnerChart.constantLines != null)
 					{
-						co = OwnerChart.qm.HitTestAll (b,gx,true);
+						co = OwnerChart.constantLines.HitTestAll (b,gx,true);
 						if (co != null)
 							return co;
 					}
@@ -475,11 +475,11 @@ namespace SysaVo.ChartFX
 		{
 			if (bOnlyVisibles)
 			{
-				if (OwnerChart.qm != null)
+				if (OwnerChart.constantLines != null)
 				{
 					IUIObject co;
 
-					co = OwnerChart.qm.HitTestAll (b,gx,false);
+					co = OwnerChart.constantLines.HitTestAll (b,gx,false);
 
 					if (co != null)
 						return co;
@@ -498,8 +498,8 @@ namespace SysaVo.ChartFX
 			if (this.OwnerChart.DP () != ControlSuspension.none)
 				return this;
 
-			// Objects the pe member reports take precedence over series and points.
-			IUIObject obj = OwnerChart.pe.HitTest (px, py);
+			// Objects the 3-D view reports take precedence over series and points.
+			IUIObject obj = OwnerChart.view3DSettings.HitTest (px, py);
 			if (obj != null && obj.HitType != HitType.None)
 				return obj;
 
@@ -656,9 +656,9 @@ namespace SysaVo.ChartFX
 			if (!HandleOverlayClick(e))
 				return;
 
-			if (this.OwnerChart.qo != null)
+			if (this.OwnerChart.extensionList != null)
 			{
-				if (this.OwnerChart.qo.InvokeHandlers (ItemKind.mouse,SysaVo.ChartFX.Extensions.IMouseXMethod.select,new object[] {e}))
+				if (this.OwnerChart.extensionList.InvokeHandlers (ItemKind.mouse,SysaVo.ChartFX.Extensions.IMouseXMethod.select,new object[] {e}))
 					return;
 			}
 
@@ -690,7 +690,7 @@ namespace SysaVo.ChartFX
 			{
 				// In zoom or crosshair mode, a target that cannot track hands tracking to the
 				// surface itself, which draws the rectangle or lines.
-				if (OwnerChart.pb || OwnerChart.CrossHairs)
+				if (OwnerChart.zoomDrag || OwnerChart.CrossHairs)
 				{
 					if (!obj.MouseTrack(e.X,e.Y))
 						MouseTarget = this;
@@ -723,9 +723,9 @@ namespace SysaVo.ChartFX
 
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
-			if (this.OwnerChart.qo != null)
+			if (this.OwnerChart.extensionList != null)
 			{
-				if (this.OwnerChart.qo.InvokeHandlers (ItemKind.mouse,SysaVo.ChartFX.Extensions.IMouseXMethod.release,new object[] {e}))
+				if (this.OwnerChart.extensionList.InvokeHandlers (ItemKind.mouse,SysaVo.ChartFX.Extensions.IMouseXMethod.release,new object[] {e}))
 					return;
 			}
 
@@ -777,9 +777,9 @@ namespace SysaVo.ChartFX
 		{
 			Tooltips.HandleMouseMove (e);
 
-			if (this.OwnerChart.qo != null)
+			if (this.OwnerChart.extensionList != null)
 			{
-				if (this.OwnerChart.qo.InvokeHandlers (ItemKind.mouse,SysaVo.ChartFX.Extensions.IMouseXMethod.move,new object[] {e}))
+				if (this.OwnerChart.extensionList.InvokeHandlers (ItemKind.mouse,SysaVo.ChartFX.Extensions.IMouseXMethod.move,new object[] {e}))
 				{
 					// Tips stay hidden while an extension consumes the move, so they don't show
 					// over its feedback.
@@ -915,7 +915,7 @@ namespace SysaVo.ChartFX
 			if (e.objExtra == this)
 				return;
 
-			if (!OwnerChart.qq.HandleCommand (e))
+			if (!OwnerChart.commandController.HandleCommand (e))
 				return;
 
 			if (e.nNotify == CommandEventNotify.afterSelect)
@@ -963,7 +963,7 @@ namespace SysaVo.ChartFX
 
 		void IUIObjectTrack.EndMouseTrack (int x,int y)
 		{
-			if (OwnerChart.pb)
+			if (OwnerChart.zoomDrag)
 				ZoomToRectangle (trackRect.left,trackRect.top,x,y);
 			else if (!trackRect.IsEmpty ())
 				DrawCrossLines (RectangleToScreen ((Rectangle) trackRect),RectangleToScreen ((Rectangle) Scale.m_rcControl));
@@ -973,7 +973,7 @@ namespace SysaVo.ChartFX
 
 		void DrawTrackFeedback (Rectangle rcTrack,Rectangle rcControl)
 		{
-			if (OwnerChart.pb)
+			if (OwnerChart.zoomDrag)
 				ControlPaint.DrawReversibleFrame (rcTrack,Color.Transparent,FrameStyle.Dashed);
 			else
 				DrawCrossLines (rcTrack,rcControl);
@@ -996,10 +996,10 @@ namespace SysaVo.ChartFX
 
 			if (nAxis == 2)
 			{
-				if (OwnerChart.qv != null)
-					OwnerChart.qv.Invalidate ();
-				if (OwnerChart.qy != null)
-					OwnerChart.qy.Invalidate ();
+				if (OwnerChart.valuesLegend != null)
+					OwnerChart.valuesLegend.Invalidate ();
+				if (OwnerChart.dataEditor != null)
+					OwnerChart.dataEditor.Invalidate ();
 
 				// Pixel scrolling is used only for the X axis when fast scroll is on, the chart is
 				// flat and X data is not used. Otherwise the surface repaints fully.

@@ -503,8 +503,8 @@ namespace SysaVo.ChartFX
 
             m_chart.PendingRender &= ~RenderFlags.DataLoading;
             m_chart.SetPropChanged(SetPropFlag.DataInit);
-            if (m_chart.qq != null)
-               m_chart.qq.UpdateCommandStates(SetPropFlag.InitialSettings);
+            if (m_chart.commandController != null)
+               m_chart.commandController.UpdateCommandStates(SetPropFlag.InitialSettings);
          }
 
       /// <summary>

@@ -593,7 +593,7 @@ namespace SysaVo.ChartFX
 				}
 
 				int nLabelIndex = Math.Max(nRowMarker, nColMarker);
-				LabelList labels = (nRowMarker == -1 ? (Scale.OwnerChart.AxisX.CustomLabels != null ? Scale.OwnerChart.AxisX.KeyLabel : Scale.OwnerChart.AxisX.Label) : (Scale.OwnerChart.qu != null ? Scale.OwnerChart.SerKey : Scale.OwnerChart.SerLeg));
+				LabelList labels = (nRowMarker == -1 ? (Scale.OwnerChart.AxisX.CustomLabels != null ? Scale.OwnerChart.AxisX.KeyLabel : Scale.OwnerChart.AxisX.Label) : (Scale.OwnerChart.serieKeys != null ? Scale.OwnerChart.SerKey : Scale.OwnerChart.SerLeg));
 
 				ChartTypeEx here = Scale.OwnerChart.TypeEx;
 				Chart chart = Scale.OwnerChart;
@@ -895,7 +895,7 @@ namespace SysaVo.ChartFX
 		/// </summary>
 		private void OnMenuCommand(object o, CommandsEventArgs e)
 		{
-			if (!Scale.OwnerChart.qq.HandleCommand(e))
+			if (!Scale.OwnerChart.commandController.HandleCommand(e))
 			{
 				return;
 			}
@@ -1640,7 +1640,7 @@ namespace SysaVo.ChartFX
 
 			// compute column titles
 			m_labTitlesX = (chart.AxisX.CustomLabels != null && chart.AxisX.CustomLabels.Count > 0 ? chart.AxisX.CustomLabels : chart.AxisX.ValueLabels);
-			m_labTitlesY = (chart.qu != null && chart.qu.Count > 0 ? chart.qu : chart.serieLabels);
+			m_labTitlesY = (chart.serieKeys != null && chart.serieKeys.Count > 0 ? chart.serieKeys : chart.serieLabels);
 
 			if (m_labTitlesY == null)
 			{

@@ -146,13 +146,13 @@ namespace SysaVo.ChartFX
 		/// </summary>
 		internal void RegisterGalleryType(Gallery gallery, IGalleryType galleryType, bool makeCurrent)
 		{
-			if (OwnerChart.qi == null)
+			if (OwnerChart.galleryTypes == null)
 			{
-				OwnerChart.qi = new IGalleryType[20];
+				OwnerChart.galleryTypes = new IGalleryType[20];
 			}
 			GraphicsUtil.SetDisplayInfoRecursive(galleryType, OwnerChart.Scale);
 
-			OwnerChart.qi[(int)gallery - 1] = galleryType;
+			OwnerChart.galleryTypes[(int)gallery - 1] = galleryType;
 			if (makeCurrent)
 			{
 				m_pGalleryType = galleryType;
@@ -172,9 +172,9 @@ namespace SysaVo.ChartFX
 				galleryTypeEx = m_pGalleryTypeEx;
 				return;
 			}
-			else if (OwnerChart.qi != null)
+			else if (OwnerChart.galleryTypes != null)
 			{
-				galleryType = OwnerChart.qi[(int)gallery - 1];
+				galleryType = OwnerChart.galleryTypes[(int)gallery - 1];
 				if (galleryType != null)
 				{
 					galleryTypeEx = galleryType as IGalleryTypeEx;
@@ -227,7 +227,7 @@ namespace SysaVo.ChartFX
 			if ((int)gallery <= 20)
 				nNewGalleryIndex = (int)gallery;
 			else
-				OwnerChart.qo.GetGallery((int)gallery, out nNewGalleryIndex);
+				OwnerChart.extensionList.GetGallery((int)gallery, out nNewGalleryIndex);
 
 			nSeries = 1;
 			attr = OwnerChart.GetSeriesAttr(series, (MultiFlag)0);
@@ -358,8 +358,8 @@ namespace SysaVo.ChartFX
 			// extra update of its own.
 			bool oldH = OwnerChart.Scale.m_bHorizontal;
 			OwnerChart.Scale.UpdateHorizontalFlag();
-			if (oldH != OwnerChart.Scale.m_bHorizontal && OwnerChart.qq != null)
-				OwnerChart.qq.UpdateCommandStates((SetPropFlag)393216);
+			if (oldH != OwnerChart.Scale.m_bHorizontal && OwnerChart.commandController != null)
+				OwnerChart.commandController.UpdateCommandStates((SetPropFlag)393216);
 
 			// After a chart-wide change, per-series gallery overrides (code 20) are cleared so
 			// that every series follows the new gallery.

@@ -991,10 +991,10 @@ namespace SysaVo.ChartFX
 				{
 					ArrayList sa = new ArrayList();
 
-					Chart.rd.ListPaletteNames("Default", sa);
-					Chart.rd.ListPaletteNames("ChartFX5", sa);
-					Chart.rd.ListPaletteNames("DarkPastels", sa);
-					Chart.rd.ListPaletteNames("HighContrast", sa);
+					Chart.paletteList.ListPaletteNames("Default", sa);
+					Chart.paletteList.ListPaletteNames("ChartFX5", sa);
+					Chart.paletteList.ListPaletteNames("DarkPastels", sa);
+					Chart.paletteList.ListPaletteNames("HighContrast", sa);
 
 					CachedNames = (String[])sa.ToArray(typeof(String));
 				}

@@ -163,7 +163,7 @@ namespace SysaVo.ChartFX {
 		}
 
 		void OnCommand(object sender,CommandsEventArgs e) {
-			if(!scaleInfo.OwnerChart.qq.HandleCommand(e))
+			if(!scaleInfo.OwnerChart.commandController.HandleCommand(e))
 				return;
 			switch((CommandID)e.nID) {
 			case CommandID.Dock:
@@ -980,7 +980,7 @@ namespace SysaVo.ChartFX {
 			}
 			else {
 				labelValues=scaleInfo.OwnerChart.serieLabels;
-				labelSeries=scaleInfo.OwnerChart.qu;
+				labelSeries=scaleInfo.OwnerChart.serieKeys;
 			}
 			if(labelValues==null)
 				labelValues=LabelList.GetDefaultInstance();

@@ -27,7 +27,7 @@ namespace SysaVo.ChartFX
 			m_scaleInfo = chart.Scale;
 			m_palette = chart.ColorManager;
 			m_bDetecting = bIsDetecting;
-			m_px3D = chart.pe;
+			m_px3D = chart.view3DSettings;
 
 			if (m_scaleInfo.m_bUseXData)
 				m_flags |= PaintMarkFlags.UseXValue;
@@ -166,7 +166,7 @@ namespace SysaVo.ChartFX
 			{
 				// The 3D margin is converted to printer units and added on every side of the depth
 				// range, from -percent to zMax + percent.
-				int percent = XScrToPrn(OwnerChart.pc);
+				int percent = XScrToPrn(OwnerChart.depthMargin);
 
 				//Resize the chart window so 3D Galleries fit.
 				m_px3D.Resize(ref m_scaleInfo.m_rcControl, -percent, m_scaleInfo.m_zMax + percent, 1);
@@ -1326,9 +1326,9 @@ namespace SysaVo.ChartFX
 		public override string GetPercentageLabel(PercLabelInfo percLabel, double dRel)
 		{
 			// A user-set format string takes precedence over the built-in percentage text.
-			if (OwnerChart.pl != null)
+			if (OwnerChart.pointLabelMask != null)
 				return m_scaleInfo.GetInfoString(
-					this, OwnerChart.pl, HitType.AxisLabelY,
+					this, OwnerChart.pointLabelMask, HitType.AxisLabelY,
 					m_nCurSer, m_nCurVal,
 					GetInfoStringFlag.None);
 
@@ -1567,15 +1567,15 @@ namespace SysaVo.ChartFX
 
 					if (m_scaleInfo.m_bHorizontal)
 					{
-						m_xLabelUserOffset = OwnerChart.pv;
+						m_xLabelUserOffset = OwnerChart.pointLabelOffsetY;
 						// The user offsets are swapped and sign-adjusted for horizontal charts, so
 						// they still move along the value and index directions.
-						m_yLabelUserOffset = -OwnerChart.pu;
+						m_yLabelUserOffset = -OwnerChart.pointLabelOffsetX;
 					}
 					else
 					{
-						m_xLabelUserOffset = OwnerChart.pu;
-						m_yLabelUserOffset = -OwnerChart.pv;
+						m_xLabelUserOffset = OwnerChart.pointLabelOffsetX;
+						m_yLabelUserOffset = -OwnerChart.pointLabelOffsetY;
 					}
 
 					m_udtLabels = DrawText.FromDT(m_attributesThis.m_clrLabel,
@@ -1622,15 +1622,15 @@ namespace SysaVo.ChartFX
 					String sFaceName;
 					FontStyle fs;
 
-					if (OwnerChart.pd == null)
+					if (OwnerChart.markerFont == null)
 					{
 						sFaceName = "Wingdings";
 						fs = FontStyle.Regular;
 					}
 					else
 					{
-						sFaceName = OwnerChart.pd.Name;
-						fs = OwnerChart.pd.Style;
+						sFaceName = OwnerChart.markerFont.Name;
+						fs = OwnerChart.markerFont.Style;
 					}
 
 					if (m_fontPoint != null)

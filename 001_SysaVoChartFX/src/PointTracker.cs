@@ -265,7 +265,7 @@ namespace SysaVo.ChartFX
             chart.PlotArea.InvalidateMarker(pointIndex, galleryProp, (((int)galleryProp & 4) != 0) &&
                 !(pointIndex == scaleInfo.m_nScrollPos), false, (((int)galleryProp & 64) != 0) ? galleryValue : 0);
             if (chart.DataEditor)
-			    chart.qy.Invalidate();
+			    chart.dataEditor.Invalidate();
         }
         void SysaVo.ChartFX.Base.IUIObjectTrack.EndMouseTrack(int x,int y)
         {

@@ -680,8 +680,8 @@ namespace SysaVo.ChartFX
 			m_nScrollPos = m_bUseXData ? 0 : nPos;
 			if (nPos < 0)
 			  nPos = -nPos;
-			if ((OwnerChart.qy != null) && OwnerChart.qy.Visible)
-				OwnerChart.qy.ScrollPosition = nPos;
+			if ((OwnerChart.dataEditor != null) && OwnerChart.dataEditor.Visible)
+				OwnerChart.dataEditor.ScrollPosition = nPos;
 			if (OwnerChart.PlotArea != null)
 				OwnerChart.PlotArea.Invalidate();
 		} // Scroll

@@ -240,7 +240,7 @@ namespace SysaVo.ChartFX.Base
 		/// </summary>
 		private void OnDockCommand(object sender, CommandsEventArgs e)
 		{
-			if (!m_scale.OwnerChart.qq.HandleCommand(e))
+			if (!m_scale.OwnerChart.commandController.HandleCommand(e))
 				return;
 			switch ((CommandID)e.nID)
 			{

@@ -343,7 +343,7 @@ namespace SysaVo.ChartFX.UI
 			}
 			else
 			{
-				ICommandBar commands = chart.ra;
+				ICommandBar commands = chart.commandSet;
 				idPos = commands.GetCommandPosFromID((int)currentGallery);
 			}
 			cbGallery.SelectedIndex = cbGallery.Items.IndexOf(idPos);
@@ -393,7 +393,7 @@ namespace SysaVo.ChartFX.UI
 			}
 			else
 			{
-				g = chart.qo.GetGallery((int)currentGallery, out id1);
+				g = chart.extensionList.GetGallery((int)currentGallery, out id1);
 			}
 			GalleryProp gProp = g.GetProperties(id1);
 			bool bMarkerVisible = (gProp & GalleryProp.CoordInY) != 0;
@@ -530,7 +530,7 @@ namespace SysaVo.ChartFX.UI
 			}
 			else
 			{
-				ICommandBar commands = chart.ra;
+				ICommandBar commands = chart.commandSet;
 				currentGallery = (Gallery)commands.GetCommandFromPos(gallery).ID;
 			}
 			CheckAttributesChange0();
