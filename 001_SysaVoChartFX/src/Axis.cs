@@ -532,7 +532,7 @@ namespace SysaVo.ChartFX
       SetStyle (AxisStyle.Inverted, value, true);
       // Inverting changes the whole chart layout, not just this axis.
       Scale.OwnerChart.SetPropChanged (SetPropFlag.Chart | SetPropFlag.ChartGallery | SetPropFlag.ChartLayout | SetPropFlag.ChartSize);
-      if (Scale.OwnerChart.ahr) Scale.OwnerChart.dataStore.RequestRefresh (AnchorSide.This);
+      if (Scale.OwnerChart.IsInDesigner) Scale.OwnerChart.dataStore.RequestRefresh (AnchorSide.This);
      }
     }
 

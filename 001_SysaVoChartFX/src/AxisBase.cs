@@ -1656,7 +1656,7 @@ namespace SysaVo.ChartFX {
 					DataMin=double.MaxValue;
 					Style2|=AxisStyle.AutoScale;
 				}
-				if (Scale.OwnerChart.ahr)
+				if (Scale.OwnerChart.IsInDesigner)
 					Scale.OwnerChart.dataStore.RequestRefresh(AnchorSide.Range);
 				AxisBase pAxis=IsYAxis ? Scale.OwnerChart.AxisX : Scale.OwnerChart.AxisY;
 				pAxis.UpdateSetPropFlags(false);
@@ -1688,7 +1688,7 @@ namespace SysaVo.ChartFX {
 					DataMax=double.MinValue;
 					Style2|=AxisStyle.AutoScale;
 				}
-				if (Scale.OwnerChart.ahr)
+				if (Scale.OwnerChart.IsInDesigner)
 					Scale.OwnerChart.dataStore.RequestRefresh(AnchorSide.Range);
 				AxisBase pAxis=IsYAxis ? Scale.OwnerChart.AxisX : Scale.OwnerChart.AxisY;
 				pAxis.UpdateSetPropFlags(false);

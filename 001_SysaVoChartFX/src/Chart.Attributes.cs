@@ -83,7 +83,7 @@ namespace SysaVo.ChartFX
 		/// <summary>
 		/// True when any of the style flags style is set.
 		/// </summary>
-		internal bool D9(ChartStyleEx style)
+		internal bool GetStyleEx(ChartStyleEx style)
 		{
 			return (styleFlagsEx & style) != 0;
 		}
@@ -251,7 +251,7 @@ namespace SysaVo.ChartFX
 		/// <summary>
 		/// The font of the point labels: the given one, or the chart's font when none is given.
 		/// </summary>
-		internal Font D1(Font font)
+		internal Font GetPointLabelFont(Font font)
 		{
 			return font != null ? font : Font;
 		}
@@ -394,7 +394,7 @@ namespace SysaVo.ChartFX
 		/// Before the property pages open: the random data of a chart without data is made, so
 		/// the pages show the series the chart paints.
 		/// </summary>
-		internal void DN()
+		internal void PrepareForPropertyPages()
 		{
 			UpdatePendingData();
 		}
@@ -402,7 +402,7 @@ namespace SysaVo.ChartFX
 		/// <summary>
 		/// True while the chart is in a designer.
 		/// </summary>
-		internal bool ahr
+		internal bool IsInDesigner
 		{
 			get { return DesignMode; }
 		}
@@ -410,7 +410,7 @@ namespace SysaVo.ChartFX
 		/// <summary>
 		/// Whether painting and hit testing are suspended.
 		/// </summary>
-		internal ControlSuspension DP()
+		internal ControlSuspension GetSuspension()
 		{
 			return m_suspension;
 		}

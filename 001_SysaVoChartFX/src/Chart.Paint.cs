@@ -29,7 +29,7 @@ namespace SysaVo.ChartFX
 		/// constant lines, the series through their galleries, and the titles. A refused
 		/// licence paints its status instead.
 		/// </summary>
-		internal void DI(PaintBar nBar, IGraphicsEx gx, ref Rectangle rc)
+		internal void PaintChart(PaintBar nBar, IGraphicsEx gx, ref Rectangle rc)
 		{
 			if (!IsLicensed)
 			{
@@ -45,7 +45,7 @@ namespace SysaVo.ChartFX
 		/// Lays the chart out in rc (printing when bPrint), so that bars and the printer can
 		/// measure against it.
 		/// </summary>
-		internal void D5(IGraphicsEx gx, bool bPrint, ref Rectangle rc)
+		internal void LayoutInRect(IGraphicsEx gx, bool bPrint, ref Rectangle rc)
 		{
 			UpdatePendingData();
 			Scale.m_bPrint = bPrint;
@@ -56,13 +56,13 @@ namespace SysaVo.ChartFX
 		/// <summary>
 		/// Lays the chart out in the plot surface, when it needs it.
 		/// </summary>
-		internal void D4(IGraphicsEx gx, bool bPrint)
+		internal void LayoutInPlotArea(IGraphicsEx gx, bool bPrint)
 		{
 			// A bar asking for its best size has no graphics at hand: the plot's is used.
 			if (gx == null)
 			{
 				using (IGraphicsEx gxPlot = GraphicsUtil.GetControlGraphics(PlotArea))
-					D4(gxPlot, bPrint);
+					LayoutInPlotArea(gxPlot, bPrint);
 				return;
 			}
 			Rectangle rc = PlotArea.DisplayRectangle;
@@ -159,7 +159,7 @@ namespace SysaVo.ChartFX
 		/// </summary>
 		void IFrameClient.PaintClient(PaintBar flags, IGraphicsEx gx, ref Rectangle rect)
 		{
-			DI(flags, gx, ref rect);
+			PaintChart(flags, gx, ref rect);
 		}
 		#endregion
 

@@ -55,7 +55,7 @@ namespace SysaVo.ChartFX
 		/// have): while no series or point sets it on its own any more, the chart stops reading
 		/// it series by series.
 		/// </summary>
-		internal void E0(AttributeCode code)
+		internal void ClearMultiFlagWhenUnused(AttributeCode code)
 		{
 			if (serieTags != null)
 			{

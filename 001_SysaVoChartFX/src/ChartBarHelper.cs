@@ -76,7 +76,7 @@ namespace SysaVo.ChartFX
             IBar element,
             bool legend)
         {
-            chart.barFrame.Add(element, legend, chart.ahr);
+            chart.barFrame.Add(element, legend, chart.IsInDesigner);
             // While the chart is loading, bars are not initialised here.
             if ((chart.TypeEx & ChartTypeEx.Loading) == 0)
             {

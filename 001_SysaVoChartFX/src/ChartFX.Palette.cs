@@ -528,7 +528,7 @@ namespace SysaVo.ChartFX
 			{
 				firstPage=false;
 				chart.SetPropChanged(SetPropFlag.RecalcAll);
-				chart.D5(graphics,true,ref bounds);
+				chart.LayoutInRect(graphics,true,ref bounds);
 				// Pages needed to show every tick with m_nNumMark ticks per page, plus one; for
 				// example 25 ticks at 10 per page gives 3 + 1 = 4.
 				int pageCount=(chart.AxisX.TickCount+chart.Scale.m_nNumMark-1)/

@@ -109,7 +109,7 @@ namespace SysaVo.ChartFX
 
 			Scale.UpdateLayout (gx,false,ref rcClient,0);
 
-			OwnerChart.DI (nBar,gx,ref rcClient);
+			OwnerChart.PaintChart (nBar,gx,ref rcClient);
 
 			if (overlay != null)
 			{
@@ -495,7 +495,7 @@ namespace SysaVo.ChartFX
 
 			// While the chart is suspended, no hit testing is done and the surface itself is
 			// returned.
-			if (this.OwnerChart.DP () != ControlSuspension.none)
+			if (this.OwnerChart.GetSuspension () != ControlSuspension.none)
 				return this;
 
 			// Objects the 3-D view reports take precedence over series and points.
@@ -590,7 +590,7 @@ namespace SysaVo.ChartFX
 		{
 			PropertyPage [] ppa = new PropertyPage[3];
 
-			OwnerChart.DN ();
+			OwnerChart.PrepareForPropertyPages ();
 			ppa[0] = new GeneralPropertyPage (OwnerChart.GetResourceSet ("UI.GeneralPage",typeof (ab)));
 			ppa[1] = new SeriesPropertyPage (OwnerChart.GetResourceSet ("UI.SeriesPage",typeof (ab)));
 			ppa[2] = new AxisPropertyPage (OwnerChart.GetResourceSet ("UI.AxisPage",typeof (ab)));

@@ -1565,11 +1565,11 @@ namespace SysaVo.ChartFX
 
 			if (bRedoLayout && !rMain.IsEmpty)
 			{
-				chart.D5(gx, bRedoLayout, ref rMain);
+				chart.LayoutInRect(gx, bRedoLayout, ref rMain);
 			}
 			else
 			{
-				chart.D4(gx, bRedoLayout);
+				chart.LayoutInPlotArea(gx, bRedoLayout);
 			}
 
 			// When no graphics object is passed in (the best-size request passes null), a

@@ -370,7 +370,7 @@ namespace SysaVo.ChartFX
 					OwnerChart.serieTags.ClearAttributeForAll((AttributeCode)20);
 			}
 
-			if (bNoRedraw && OwnerChart.ahr)
+			if (bNoRedraw && OwnerChart.IsInDesigner)
 				gsp &= ~(SetPropFlag)508896;
 
 			if (bLayoutChanged)
@@ -586,7 +586,7 @@ namespace SysaVo.ChartFX
 		{
 			Chart chart = GlobalAttributes.OwnerChart;
 
-			if (chart.ahr)
+			if (chart.IsInDesigner)
 				chart.NSeries = this.Count;
 		}
 	}

@@ -180,7 +180,7 @@ namespace SysaVo.ChartFX
 					i = data.ComputeDataIndex(0, data.MapPointIndex(i));
 				}
 
-				bool bFnt = !DisplayInfo.OwnerChart.D9(ChartStyleEx.NoMetrFnt) && !ExtentsDirty;
+				bool bFnt = !DisplayInfo.OwnerChart.GetStyleEx(ChartStyleEx.NoMetrFnt) && !ExtentsDirty;
 				bool bChange;
 
 				// A screen-compatible Graphics is created only to measure text, and is disposed

@@ -398,9 +398,9 @@ namespace SysaVo.ChartFX {
 			barState&=~Orientation.Horizontal;
 
 			if(printing && !rMain.IsEmpty)
-				scaleInfo.OwnerChart.D5(gx,printing,ref rMain);
+				scaleInfo.OwnerChart.LayoutInRect(gx,printing,ref rMain);
 			else
-				scaleInfo.OwnerChart.D4(gx,printing);
+				scaleInfo.OwnerChart.LayoutInPlotArea(gx,printing);
 
 			LoadLabels();
 			nTotal=GetItemCount(out nVisible);

@@ -1490,7 +1490,7 @@ namespace SysaVo.ChartFX
 				{
 					int lAngle = (m_attributesThis.m_nLabelAngle*10);
 					
-					m_fontLabels = OwnerChart.D1(m_attributesThis.m_fontLabel);
+					m_fontLabels = OwnerChart.GetPointLabelFont(m_attributesThis.m_fontLabel);
 
 					int nHei, nHeiOffset;
 					DT dtAlign = m_attributesThis.m_wLabelAlign;

@@ -294,7 +294,7 @@ namespace SysaVo.ChartFX.UI
 						}
 					}
 				}
-				chart.E0(AttributeCode.TypeMask);
+				chart.ClearMultiFlagWhenUnused(AttributeCode.TypeMask);
 			}
 			chart.SetPropChanged(SetPropFlag.kcj);
 
