@@ -159,13 +159,13 @@ namespace SysaVo.ChartFX.UI
 		}
 
 		/// <summary>A label.</summary>
-		internal static Label ky(ResourceLocalizer res, string name)
+		internal static Label NewLabel(ResourceLocalizer res, string name)
 		{
 			return Named(new Label(), res, name);
 		}
 
 		/// <summary>A group box around controls.</summary>
-		internal static GroupBox kx(ResourceLocalizer res, string name, params Control[] controls)
+		internal static GroupBox NewGroupBox(ResourceLocalizer res, string name, params Control[] controls)
 		{
 			GroupBox group = Named(new GroupBox(), res, name);
 			group.Controls.AddRange(controls);
@@ -173,7 +173,7 @@ namespace SysaVo.ChartFX.UI
 		}
 
 		/// <summary>A list to pick from.</summary>
-		internal static ComboBox lc(ResourceLocalizer res, string name)
+		internal static ComboBox NewComboBox(ResourceLocalizer res, string name)
 		{
 			ComboBox combo = Named(new ComboBox(), res, name);
 			combo.DropDownStyle = ComboBoxStyle.DropDownList;
@@ -184,7 +184,7 @@ namespace SysaVo.ChartFX.UI
 		/// A list of commands: count commands from nStart (-1: the run of choices there),
 		/// limited to the sub-commands of the command at nSearch when that is not -1.
 		/// </summary>
-		internal static CommandComboBox ld(ResourceLocalizer res, string name, CommandBar commands, int nSearch, int nStart, int count)
+		internal static CommandComboBox NewCommandComboBox(ResourceLocalizer res, string name, CommandBar commands, int nSearch, int nStart, int count)
 		{
 			CommandComboBox combo = Named(new CommandComboBox(commands), res, name);
 			combo.DropDownStyle = ComboBoxStyle.DropDownList;
@@ -196,37 +196,37 @@ namespace SysaVo.ChartFX.UI
 		/// A drop-down of the list of the command at nCmd, showing nParam (a colour) until an
 		/// entry is chosen.
 		/// </summary>
-		internal static CommandDropDown le(ResourceLocalizer res, string name, CommandBar commands, int nCmd, int nParam)
+		internal static CommandDropDown NewCommandDropDown(ResourceLocalizer res, string name, CommandBar commands, int nCmd, int nParam)
 		{
 			return Named(new CommandDropDown(commands, nCmd, nParam), res, name);
 		}
 
 		/// <summary>A check box.</summary>
-		internal static CheckBox lg(ResourceLocalizer res, string name)
+		internal static CheckBox NewCheckBox(ResourceLocalizer res, string name)
 		{
 			return Named(new CheckBox(), res, name);
 		}
 
 		/// <summary>A radio button.</summary>
-		internal static RadioButton lh(ResourceLocalizer res, string name)
+		internal static RadioButton NewRadioButton(ResourceLocalizer res, string name)
 		{
 			return Named(new RadioButton(), res, name);
 		}
 
 		/// <summary>A text box.</summary>
-		internal static TextBox li(ResourceLocalizer res, string name)
+		internal static TextBox NewTextBox(ResourceLocalizer res, string name)
 		{
 			return Named(new TextBox(), res, name);
 		}
 
 		/// <summary>A number box.</summary>
-		internal static NumericUpDown lk(ResourceLocalizer res, string name)
+		internal static NumericUpDown NewNumericUpDown(ResourceLocalizer res, string name)
 		{
 			return Named(new NumericUpDown(), res, name);
 		}
 
 		/// <summary>A picture.</summary>
-		internal static PictureBox ll(ResourceLocalizer res, string name)
+		internal static PictureBox NewPictureBox(ResourceLocalizer res, string name)
 		{
 			return Named(new PictureBox(), res, name);
 		}
