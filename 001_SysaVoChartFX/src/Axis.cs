@@ -809,7 +809,7 @@ namespace SysaVo.ChartFX
         case CommandID.Font: Font = GraphicsUtil.ShowFontDialog (Font); break;
         // nID2 indexes the command's color table.
         case CommandID.TextColor: TextColor = Scale.OwnerChart.ColorManager.Colors[ns.nID2]; break;
-        case CommandID.ShowForm: PropertyFrame.ShowObject (Scale.OwnerChart.PlotArea, Scale.OwnerChart, this, Scale.OwnerChart.GetResourceSet ("UI.PropertyFrame", typeof (ab)), 2); break;
+        case CommandID.ShowForm: PropertyFrame.ShowObject (Scale.OwnerChart.PlotArea, Scale.OwnerChart, this, Scale.OwnerChart.GetResourceSet ("UI.PropertyFrame", typeof (ResourceAnchor)), 2); break;
        }
     }
 

@@ -75,7 +75,7 @@ namespace SysaVo.ChartFX
 			bool bResized = rect.Size != size;
 			Bounds = rect;
 			Flags |= BarFlags.RegionDefer;
-			eu();
+			LayoutClientBounds();
 
 			args.m_rectLastBar = rect;
 			args.m_rectLastBarClient = rect;
@@ -104,7 +104,7 @@ namespace SysaVo.ChartFX
 		/// Deferred titles: the titles docked in the bar pad its inside by their thickness on
 		/// their side, and a border adornment keeps its own width outside them.
 		/// </summary>
-		private void ew(IAdornment adornment, IBarClient client)
+		private void LayoutTitles(IAdornment adornment, IBarClient client)
 		{
 			InnerPadding = new RECT(0, 0, 0, 0);
 			if (Titles != null && Titles.Count != 0)
@@ -133,7 +133,7 @@ namespace SysaVo.ChartFX
 		/// Deferred region: the client part of the bar is its bounds less the border margins
 		/// and the title padding.
 		/// </summary>
-		private void eu()
+		private void LayoutClientBounds()
 		{
 			Rectangle rect = Bounds;
 			DeflateBounds(ref rect, true);

@@ -172,11 +172,11 @@ namespace SysaVo.ChartFX
 			// SetDock or a property change flagged them.
 			if ((this.Flags & BarFlags.TitlesDefer) != 0)
 			{
-				ew(adornment, client);
+				LayoutTitles(adornment, client);
 			}
 			if ((this.Flags & BarFlags.RegionDefer) != 0)
 			{
-				eu();
+				LayoutClientBounds();
 			}
 			// if we have an IDisplayInfo, let that reduce the
 			// client size of the bar

@@ -14,7 +14,7 @@ namespace SysaVo.ChartFX
 		/// point under the mouse, and pt gets the marker's projected centre. Outside the plot,
 		/// or when no marker covers the point, the surface itself is hit.
 		/// </summary>
-		private IUIObject G2(PaintMarkPainter b, bool bInsideRect, int px, int py, ref Point pt)
+		private IUIObject HitTestBlockMarkers(PaintMarkPainter b, bool bInsideRect, int px, int py, ref Point pt)
 		{
 			if (!bInsideRect)
 				return this;

@@ -114,7 +114,7 @@ namespace SysaVo.ChartFX
 			if (overlay != null)
 			{
 				OwnerChart.Scale.DrawWatermark (gx, 0.4f);
-				overlay.GD (e.Graphics);				
+				overlay.DrawLens (e.Graphics);				
 			}
 		}
 
@@ -545,7 +545,7 @@ namespace SysaVo.ChartFX
 				if ((b.m_dwTypeProp & GalleryProp.blocks) == 0)
 					obj = HitTestPoints (b,bInsideRect,px,py);
 				else
-					obj = G2 (b,bInsideRect,px,py,ref pt);
+					obj = HitTestBlockMarkers (b,bInsideRect,px,py,ref pt);
 				
 				b.m_penBorder.Dispose();
 				
@@ -591,9 +591,9 @@ namespace SysaVo.ChartFX
 			PropertyPage [] ppa = new PropertyPage[3];
 
 			OwnerChart.PrepareForPropertyPages ();
-			ppa[0] = new GeneralPropertyPage (OwnerChart.GetResourceSet ("UI.GeneralPage",typeof (ab)));
-			ppa[1] = new SeriesPropertyPage (OwnerChart.GetResourceSet ("UI.SeriesPage",typeof (ab)));
-			ppa[2] = new AxisPropertyPage (OwnerChart.GetResourceSet ("UI.AxisPage",typeof (ab)));
+			ppa[0] = new GeneralPropertyPage (OwnerChart.GetResourceSet ("UI.GeneralPage",typeof (ResourceAnchor)));
+			ppa[1] = new SeriesPropertyPage (OwnerChart.GetResourceSet ("UI.SeriesPage",typeof (ResourceAnchor)));
+			ppa[2] = new AxisPropertyPage (OwnerChart.GetResourceSet ("UI.AxisPage",typeof (ResourceAnchor)));
 
 			return ppa;
 		}

@@ -17,7 +17,7 @@ namespace SysaVo.ChartFX
 		/// Measures every label with font and keeps the largest width and height with the labels
 		/// that have them. Without a surface to measure on, the screen's is used.
 		/// </summary>
-		internal void HJ(IGraphicsEx gx, Font font)
+		internal void MeasureExtents(IGraphicsEx gx, Font font)
 		{
 			IGraphicsEx g = (gx != null) ? gx : GraphicsUtil.GetControlGraphics(null);
 

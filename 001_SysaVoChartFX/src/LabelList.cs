@@ -233,7 +233,7 @@ namespace SysaVo.ChartFX
 
 				if (ExtentsDirty)
 				{
-					HJ(gx, font);
+					MeasureExtents(gx, font);
 					pbFresh = true;
 
 					// The recomputed extents become the new cache only when the caller asks for

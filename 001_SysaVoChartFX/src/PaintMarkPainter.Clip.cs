@@ -30,7 +30,7 @@ namespace SysaVo.ChartFX
 		/// edge y, when that point lies inside rectOut. At most two crossings are kept; the third
 		/// slot belongs to the end point.
 		/// </summary>
-		private static void HQ(ref RECT rcLine, ref RECT rectOut, ref IntPoint[] points, ref int nPoints, int y)
+		private static void ClipAtY(ref RECT rcLine, ref RECT rectOut, ref IntPoint[] points, ref int nPoints, int y)
 		{
 			if (nPoints >= 2 || rcLine.top == rcLine.bottom)
 				return;
@@ -46,7 +46,7 @@ namespace SysaVo.ChartFX
 		/// Adds where the segment rcLine crosses the vertical clip edge x, when that point lies
 		/// inside rectOut.
 		/// </summary>
-		private static void HP(ref RECT rcLine, ref RECT rectOut, ref IntPoint[] points, ref int nPoints, int x)
+		private static void ClipAtX(ref RECT rcLine, ref RECT rectOut, ref IntPoint[] points, ref int nPoints, int x)
 		{
 			if (nPoints >= 2 || rcLine.left == rcLine.right)
 				return;

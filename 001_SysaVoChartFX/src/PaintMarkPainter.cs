@@ -1022,10 +1022,10 @@ namespace SysaVo.ChartFX
 				if (!rectOut.IsEmpty())
 				{
 					if ((nBoth & (Outside.Min)) != 0)
-						HQ(ref rcLine, ref rectOut, ref points, ref nPoints, rcClip.top);
+						ClipAtY(ref rcLine, ref rectOut, ref points, ref nPoints, rcClip.top);
 
 					if ((nBoth & (Outside.Max)) != 0)
-						HQ(ref rcLine, ref rectOut, ref points, ref nPoints, rcClip.bottom);
+						ClipAtY(ref rcLine, ref rectOut, ref points, ref nPoints, rcClip.bottom);
 				}
 
 				if (bUseX)
@@ -1039,10 +1039,10 @@ namespace SysaVo.ChartFX
 					}
 
 					if ((nBoth & (Outside.MinX)) != 0)
-						HP(ref rcLine, ref rectOut, ref points, ref nPoints, rcClip.left);
+						ClipAtX(ref rcLine, ref rectOut, ref points, ref nPoints, rcClip.left);
 
 					if ((nBoth & (Outside.MaxX)) != 0)
-						HP(ref rcLine, ref rectOut, ref points, ref nPoints, rcClip.right);
+						ClipAtX(ref rcLine, ref rectOut, ref points, ref nPoints, rcClip.right);
 				}
 			}
 

@@ -171,7 +171,7 @@ namespace SysaVo.ChartFX
 					ApplyAttribute(SysaVo.ChartFX.Base.AttributeCode.Color, chart.ColorManager.Colors[evt.nID2]);
 					break;
 				case SysaVo.ChartFX.Base.CommandID.TranslateGalleryProperties:	
-					cd = chart.GetResourceSet("UI.PropertyFrame", typeof(ab));
+					cd = chart.GetResourceSet("UI.PropertyFrame", typeof(ResourceAnchor));
 					SysaVo.ChartFX.UI.PropertyFrame.ShowObject(chart.PlotArea,chart,this,cd,1);
 					break;
 				case SysaVo.ChartFX.Base.CommandID.ChangePropMarkerColor:

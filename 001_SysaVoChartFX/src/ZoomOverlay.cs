@@ -8,7 +8,7 @@ namespace SysaVo.ChartFX
 	/// <summary>
 	/// A magnifying lens over the plot surface: it follows the mouse and shows the chart under
 	/// it enlarged by its factor, framed in the palette's first colour. The surface paints it
-	/// last (GD) and drops it on the next click.
+	/// last (DrawLens) and drops it on the next click.
 	/// </summary>
 	internal sealed class ZoomOverlay : IDisposable
 	{
@@ -44,7 +44,7 @@ namespace SysaVo.ChartFX
 		/// Draws the lens at the mouse over what the surface has painted: the chart is taken
 		/// once, without the lens, and the part under the mouse is drawn enlarged in a circle.
 		/// </summary>
-		public void GD(Graphics g)
+		public void DrawLens(Graphics g)
 		{
 			if (m_bCapturing || m_surface.Width <= 0 || m_surface.Height <= 0)
 				return;

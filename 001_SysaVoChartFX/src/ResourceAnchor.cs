@@ -5,9 +5,9 @@ namespace SysaVo.ChartFX
 	/// next to it ("UI.PropertyFrame", "UI.GeneralPage", ...) is SysaVo.ChartFX.UI.PropertyFrame
 	/// and so on in this assembly.
 	/// </summary>
-	internal sealed class ab
+	internal sealed class ResourceAnchor
 	{
-		private ab()
+		private ResourceAnchor()
 		{
 		}
 	}
