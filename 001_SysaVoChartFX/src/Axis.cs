@@ -22,7 +22,7 @@ namespace SysaVo.ChartFX
 
    //#.2 LOAD/SAVE CODE -------------------------------------------
 
-    void IPersistable.Serialize (bool bLoad, IPersistBase pb)
+    void IPersistable.Serialize (bool bSaving, IPersistBase pb)
     {
      // The style is kept before it is reassigned, so the Hide bit can be put back if the data
      // range is not written.
@@ -51,9 +51,9 @@ namespace SysaVo.ChartFX
        {
         DefaultFormat = (ValueFormat)pb.Serialize ("LabelsFormat", DefaultFormat, "ValueFormat", ObjFlags.None);
         AlternateFormat = (ValueFormat)pb.Serialize ("DataFormat", AlternateFormat, "ValueFormat", ObjFlags.None);
-        // On save, the formats are pointed back at this axis, so they stay attached to it
+        // On load, the formats are pointed back at this axis, so they stay attached to it
         // afterwards.
-        if (!bLoad) { if (DefaultFormat != null) DefaultFormat.Axis = this; if (AlternateFormat != null) AlternateFormat.Axis = this; }
+        if (!bSaving) { if (DefaultFormat != null) DefaultFormat.Axis = this; if (AlternateFormat != null) AlternateFormat.Axis = this; }
 
         pb.Serialize ("LogBase", ref LogBase2, 0.0);
         // The label angle is stored in PaddingPixels, so it goes through the same field as the
@@ -75,9 +75,9 @@ namespace SysaVo.ChartFX
        {
         ValueLabels = (LabelList)pb.Serialize ("LabelList", ValueLabels, "LabelList", ObjFlags.Existing);
         CustomLabels = (LabelList)pb.Serialize ("KeyList", CustomLabels, "LabelList", ObjFlags.Existing);
-        // On save, both label lists are told whether this is an X axis driven by data values,
+        // On load, both label lists are told whether this is an X axis driven by data values,
         // matching how the getters create them.
-        if (!bLoad) { if (ValueLabels != null) ValueLabels.UsesDataValues = IsXAxisWithData(); if (CustomLabels != null) CustomLabels.UsesDataValues = IsXAxisWithData(); }
+        if (!bSaving) { if (ValueLabels != null) ValueLabels.UsesDataValues = IsXAxisWithData(); if (CustomLabels != null) CustomLabels.UsesDataValues = IsXAxisWithData(); }
        }
 
      if ((fm & FileMask.Font) != 0)
@@ -93,17 +93,17 @@ namespace SysaVo.ChartFX
 
      if ((fm & FileMask.DataRange) != 0)
        {
-        // On load with AutoScale on, the current limits are the defaults, so missing entries leave
-        // them as they are. Otherwise the defaults are MaxValue and MinValue, the sentinel for "no
-        // range".
-        if (bLoad && (Style2 & AxisStyle.AutoScale) != 0)
+        // On save with AutoScale on, the current limits are the defaults, so they count as
+        // unchanged. Otherwise, and on load, the defaults are MaxValue and MinValue, the sentinel
+        // for "no range".
+        if (bSaving && (Style2 & AxisStyle.AutoScale) != 0)
           {pb.Serialize ("Min", ref DataMin, DataMin); pb.Serialize ("Max", ref DataMax, DataMax);}
         else
           {pb.Serialize ("Min", ref DataMin, double.MaxValue); pb.Serialize ("Max", ref DataMax, double.MinValue);}
 
         pb.Serialize ("ScrollMin", ref ViewMin, ViewMin);
         pb.Serialize ("ScrollMax", ref ViewMax, ViewMax);
-        if (!bLoad) {ScaleMin = DataMin; ScaleMax = DataMax;}
+        if (!bSaving) {ScaleMin = DataMin; ScaleMax = DataMax;}
         // A negative step is its own default, so it counts as unchanged. A non-negative step is
         // compared against 0.
         pb.Serialize ("Step", ref Step2, Step2 >= 0.0 ? 0.0 : Step2);
@@ -116,15 +116,15 @@ namespace SysaVo.ChartFX
 
         if (pb.FileVersion >= 7)
           {
-           // On save with flag 2, a null array becomes empty so the entry is still written.
-           if (!bLoad && CustomSteps2 == null && ((int)pb.Flags & 2) != 0) CustomSteps2 = new double[0];
+           // On load with flag 2, a null array becomes empty before the entry is read.
+           if (!bSaving && CustomSteps2 == null && ((int)pb.Flags & 2) != 0) CustomSteps2 = new double[0];
            CustomSteps2 = (double[])pb.Serialize ("CustomSteps", CustomSteps2, string.Empty, ObjFlags.NonCollectible);
            // An empty array always ends as null, so callers only ever see null or a non-empty
            // array.
            if (CustomSteps2 != null && CustomSteps2.Length == 0) CustomSteps2 = null;
           }
        }
-     else if (!bLoad)
+     else if (!bSaving)
        {
         // If the data range was not saved, the Visible bit goes back to its value from before this
         // call. The other style bits keep what the serializer returned.

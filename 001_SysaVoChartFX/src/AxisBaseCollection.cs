@@ -45,7 +45,7 @@ public class AxisBaseCollection : IEnumerable, IPersistable, IDisposable
       }
    }
 
-   void IPersistable.Serialize(bool loading, IPersistBase persist)
+   void IPersistable.Serialize(bool saving, IPersistBase persist)
    {
       ObjFlags dwFlags = ObjFlags.Save | ObjFlags.SavePointerIndexOnly;
       // Without bit 4 in the file mask, trace data is suspended while the axes are written or
@@ -57,9 +57,9 @@ public class AxisBaseCollection : IEnumerable, IPersistable, IDisposable
       // Loading replaces the whole array, so the slot of each axis comes from the saved data
       // rather than from the constructor.
       this.Axes = (Axis[]) persist.Serialize("Axis", this.Axes, "Axis", dwFlags);
-      // After saving, each axis index is reset to its array slot, keeping AxisIndex equal to its
-      // position; loading leaves the indexes as stored.
-      if (!loading)
+      // After loading, each axis index is reset to its array slot, keeping AxisIndex equal to its
+      // position; saving leaves the indexes as they are.
+      if (!saving)
       {
          int num2 = 0;
          foreach (Axis axis in this.Axes)

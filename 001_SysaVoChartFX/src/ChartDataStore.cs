@@ -90,9 +90,9 @@ namespace SysaVo.ChartFX
     /// <summary>
     /// Reads and writes run through the same calls in the same order, so any new field has to go in
     /// at the same position for both directions. On load, existing wrappers are re-pointed to the
-    /// loaded arrays (bLoading is true when saving, as for every IPersistable).
+    /// loaded arrays.
     /// </summary>
-    void IPersistable.Serialize(bool bLoading, IPersistBase ad)
+    void IPersistable.Serialize(bool bSaving, IPersistBase ad)
     {
       Flags = (DrawFlags)ad.Serialize("Flags", Flags, default(DrawFlags));
 
@@ -116,7 +116,7 @@ namespace SysaVo.ChartFX
       ad.Serialize("LabelOffset", ref LabelOffset, 0);
       ad.Serialize("MaxPoint", ref MaxPoint, 0);
 
-      if (!bLoading)
+      if (!bSaving)
       {
         if (ValuesObject != null)
           ValuesObject.values = Values;

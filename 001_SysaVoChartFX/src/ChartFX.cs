@@ -99,8 +99,8 @@ namespace SysaVo.ChartFX{
 			}
 		}
 
-		void Base.IPersistable.Serialize(bool loading, Base.IPersistBase persist) {
-			SerializeAttributes(loading, persist);
+		void Base.IPersistable.Serialize(bool saving, Base.IPersistBase persist) {
+			SerializeAttributes(saving, persist);
 		}
 
 		internal int GetRequiredSeries() {

@@ -26,7 +26,7 @@ namespace SysaVo.ChartFX
 			DisplayInfo=di;
 		}
 
-		void IPersistable.Serialize(bool bRead, IPersistBase pb)
+		void IPersistable.Serialize(bool bSaving, IPersistBase pb)
 		{
 			pb.Serialize("Text", ref TextValue, string.Empty);
 			pb.Serialize("Color", ref TextColorValue, Color.Empty);

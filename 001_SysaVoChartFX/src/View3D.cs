@@ -213,9 +213,9 @@ namespace SysaVo.ChartFX {
 		/// <summary>
 		/// IPersistable.Serialize
 		/// </summary>
-		/// <param name="read"></param>
+		/// <param name="saving"></param>
 		/// <param name="persist"></param>
-		void SysaVo.ChartFX.Base.IPersistable.Serialize(bool read, IPersistBase persist) {
+		void SysaVo.ChartFX.Base.IPersistable.Serialize(bool saving, IPersistBase persist) {
 			persist.Serialize("Show3DView", ref view3DEnabled, false);
 			persist.Serialize("AngleX", ref angleXSteps, 6);
 			persist.Serialize("AngleY", ref angleYSteps, 6);

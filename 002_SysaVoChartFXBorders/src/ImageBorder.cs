@@ -54,12 +54,12 @@ public sealed class ImageBorder : IAdornment, IDisposable, IPersistable, IBorder
 	/// The type is read or written first. On load, Reset then rebuilds the painter for that type,
 	/// and Reset carries the current BaseColor over.
 	/// </summary>
-	void IPersistable.Serialize(bool bLoad, IPersistBase pb)
+	void IPersistable.Serialize(bool bSaving, IPersistBase pb)
 		{
 		m_type = (ImageBorderType)pb.Serialize("Type", m_type, ImageBorderType.Emboss);
 		pb.Serialize("Color", ref m_painter.BaseColor, Color.Empty);
 
-		if (!bLoad)
+		if (!bSaving)
 			Reset(m_type, true);
 		}
 

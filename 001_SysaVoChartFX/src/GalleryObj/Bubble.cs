@@ -15,7 +15,7 @@ public sealed class Bubble : IGalleryType, IRequiresDisplayInfo, IPersistable
 	{
 		displayInfo = idi;
 	}
-	void IPersistable.Serialize(bool loading, IPersistBase persist)
+	void IPersistable.Serialize(bool saving, IPersistBase persist)
 	{
 		persist.Serialize("ShowMarkers", ref showMarkers, false);
 	}
