@@ -216,5 +216,16 @@ namespace Dradevo.Tests
 				Assert.Equal("Mean {x}", chart.SerLeg[0]);
 			}
 		}
+
+		[Fact]
+		public void AChartFileNamingAnAssemblyOutsideTheChartsIsRefused()
+		{
+			using (Chart chart = new Chart())
+			{
+				XmlPersistReader reader = new XmlPersistReader(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(
+					"<CHARTFX><EXTRA type=\"System.Xml.XmlDocument\" assembly=\"System.Xml\"/></CHARTFX>")), chart);
+				Assert.Throws<FileLoadException>(() => reader.Serialize("Extra", null, null, ObjFlags.None));
+			}
+		}
 	}
 }

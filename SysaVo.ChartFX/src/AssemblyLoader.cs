@@ -27,7 +27,8 @@ namespace SysaVo.ChartFX
 		/// <summary>
 		/// Optionally drops everything after the first comma, so a qualified name loads by simple
 		/// name only. The two framework assemblies come from types they define rather than
-		/// Assembly.Load.
+		/// Assembly.Load. Beside them only the chart's own assemblies (SysaVo.ChartFX and
+		/// SysaVo.ChartFX.*) are loaded; a file naming any other assembly is refused.
 		/// </summary>
 		public static Assembly LoadAssemblyByName(string name, bool stripQualifier, bool useKnown)
 		{
@@ -45,6 +46,10 @@ namespace SysaVo.ChartFX
 				AnchorStyles anchor = AnchorStyles.None;
 				return anchor.GetType().Assembly;
 			}
+			string chartName = typeof(AssemblyLoader).Assembly.GetName().Name;
+			string simpleName = new AssemblyName(name).Name;
+			if (simpleName != chartName && !simpleName.StartsWith(chartName + "."))
+				throw new System.IO.FileLoadException(name);
 			return Assembly.Load(name);
 		}
 	}
