@@ -105,6 +105,24 @@ namespace Dradevo.Tests
 		}
 
 		[Fact]
+		public void AxisLabelsWidenTheMarginsOnTheSidesTheAxesStandOn()
+		{
+			Chart chart = new Chart();
+			chart.Size = new Size(500, 400);
+			chart.OpenData(COD.Values, 1, 3);
+			for (int i = 0; i < 3; i++)
+				chart.Value[0, i] = 1000 + i;
+			chart.CloseData(COD.Values);
+			chart.AxisY.Font = chart.AxisX.Font = new Font("Arial", 40f);
+			using (MemoryStream stream = new MemoryStream())
+				chart.Export(FileFormat.Bitmap, stream);
+			// The value axis stands on the left and the category axis at the bottom; the other two
+			// sides keep the suggested 30.
+			Assert.True(chart.offsets.left > 30 && chart.offsets.bottom > 30);
+			Assert.Equal(new[] { 30, 30 }, new[] { chart.offsets.top, chart.offsets.right });
+		}
+
+		[Fact]
 		public void LimitLinesAndZonesFillTheirSlotsAndClear()
 		{
 			// As frmDualControlChart's control limits and frmHistogram's lines on axis 3.
@@ -133,11 +151,14 @@ namespace Dradevo.Tests
 			chart.DataSourceSettings.DataType[0] = DataType.Value;
 			chart.DataSourceSettings.DataType[1] = DataType.Value;
 			chart.DataSourceSettings.DataType[2] = DataType.XValue;
-			chart.DataSourceSettings.DataSource = new ListProvider(new object[] { new float[] { 1, 2, 3 }, new float[] { 4, 5, 6 }, new float[] { 0.5f, 1.5f, 2.5f } });
+			chart.DataSourceSettings.DataSource = new ListProvider(new object[] { new float[] { 1, 2, 3 }, new float[] { 4, 5, 6 }, new float[] { 20.5f, 21.5f, 22.5f } });
 
 			Assert.Equal(new double[] { 1, 2, 3 }, Values(chart, 0, 3));
 			Assert.Equal(new double[] { 4, 5, 6 }, Values(chart, 1, 3));
-			Assert.Equal(new double[] { 1.5, 1.5 }, new[] { chart.XValue[0, 1], chart.XValue[1, 1] });
+			Assert.Equal(new double[] { 21.5, 21.5 }, new[] { chart.XValue[0, 1], chart.XValue[1, 1] });
+			// The X values span the X axis only: the Y axis keeps the values' range.
+			Assert.Equal(new double[] { 1, 6 }, new[] { chart.AxisY.DataMin, chart.AxisY.DataMax });
+			Assert.Equal(new double[] { 20.5, 22.5 }, new[] { chart.AxisX.DataMin, chart.AxisX.DataMax });
 		}
 
 		[Fact]

@@ -533,9 +533,9 @@ namespace SysaVo.ChartFX {
 			// The pending flags name the chart side this axis is on. Inverted means the near
 			// position has been flipped to the other side.
 			if (bInverted)
-				PendingFlags=bHorz ? SetPropFlag.LPROP_MARGIN_BOTTOM : SetPropFlag.LPROP_MARGIN_LEFT;
-			else
 				PendingFlags=bHorz ? SetPropFlag.LPROP_MARGIN_TOP : SetPropFlag.LPROP_MARGIN_RIGHT;
+			else
+				PendingFlags=bHorz ? SetPropFlag.LPROP_MARGIN_BOTTOM : SetPropFlag.LPROP_MARGIN_LEFT;
 			if (b)
 				Scale.OwnerChart.Axis.UpdateScaleFlags();
 		}

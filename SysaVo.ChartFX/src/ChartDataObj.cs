@@ -76,12 +76,11 @@ namespace SysaVo.ChartFX
 					values[data.ComputeDataIndex(nSeries, nPoints0)] = value;
 
 				Axis ax;
-				// Y data extends the series' own axis; other data always extends the primary Y
-				// axis.
+				// Y data extends the series' own axis; X data extends the X axis.
 				if (isYAxis)	// is the user setting the Y axis data?
 					ax = this.chart.GetSeriesAxis(null, nSeries);
 				else
-					ax = this.chart.AxisY;
+					ax = this.chart.AxisX;
 
 				// keep track of min & max during assignment
 				ax.ExtendRange(value);

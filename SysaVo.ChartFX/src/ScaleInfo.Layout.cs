@@ -31,6 +31,10 @@ namespace SysaVo.ChartFX
 			m_bUseXData = data.XValues != null && (m_dwTypeProp & GalleryProp.XYValue) != 0;
 			m_bMultiStacked = (attributes.MultiFlags & MultiFlag.MultiMultiStacked) != 0;
 
+			// The category axis is bounded before the margins: an axis's side depends on whether
+			// the axis crossing it runs backwards.
+			if ((axisX.Style2 & AxisStyle.AutoScale) != 0)
+				ComputeAxisBounds();
 			if ((PendingProps & SetPropFlag.LPROP_MARGIN_ALL) != 0)
 				ComputeMargin();
 			RECT offsets = OwnerChart.offsets;

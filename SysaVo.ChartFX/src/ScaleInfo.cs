@@ -161,7 +161,7 @@ namespace SysaVo.ChartFX
 
 			bool bPolar = (this.OwnerChart.Attributes.m_dwTypeProp & GalleryProp.POLAR) != 0;
 
-			if (bPolar) {
+			if (!bPolar) {
 				foreach (Axis a in OwnerChart.Axis) {
 					if (a != null) {
 						a.UpdateSetPropFlags(false);
