@@ -276,5 +276,29 @@ namespace Dradevo.Tests
 				((IBarClient)chart.seriesLegend).BarEvent(BarEvent.InflateSize, size);
 			}
 		}
+
+		[Fact]
+		public void TheSettingsForAllSeriesShowThemAgainAndMoveTheSharedAxisBothWays()
+		{
+			using (Chart chart = new Chart())
+			{
+				// A series counts only the axis it names itself: main is no override.
+				chart.Series[0].YAxis = (YAxis)1;
+				chart.Series[0].YAxis = YAxis.Main;
+				chart.Series[0].YAxis = YAxis.Main;
+				Assert.Equal(new[] { 0, 0 }, new[] { chart.AxisY.LayoutOffset, chart.Axis[1].LayoutOffset });
+
+				// As the series page edits all series: through the shared attributes.
+				UiSeriesAttributes all = new UiSeriesAttributes(chart.Attributes);
+				all.Visible = false;
+				all.Visible = true;
+				Assert.True(chart.Series[0].Visible);
+				all.YAxis = (YAxis)1;
+				Assert.Equal((YAxis)1, all.YAxis);
+				Assert.Equal((YAxis)1, chart.Series[0].YAxis);
+				all.YAxis = YAxis.Main;
+				Assert.Equal(YAxis.Main, chart.Series[0].YAxis);
+			}
+		}
 	}
 }

@@ -174,8 +174,8 @@ namespace SysaVo.ChartFX{
 			}
 			set {
 				// The old axis is released and the new one claimed to keep each axis's
-				// LayoutOffset equal to the number of series bound to it; this runs only when
-				// attached to a chart.
+				// LayoutOffset equal to the number of series that name it (main is stored as no
+				// override and is not counted); this runs only when attached to a chart.
 				if (GlobalAttributes != null) {
 					Axis axis;
 					object current = OverRideValue(Base.AttributeCode.AxisYIndex);
@@ -186,7 +186,7 @@ namespace SysaVo.ChartFX{
 						}
 					}
 					axis = GlobalAttributes.OwnerChart.Axis.GetAxis((short)(int)value);
-					if (axis != null) {
+					if (axis != null && value != YAxis.Main) {
 						axis.LayoutOffset++;
 					}
 				}
@@ -335,7 +335,12 @@ namespace SysaVo.ChartFX.UI{
 
 		override internal bool SetAttribute(Base.AttributeCode code, object value) {
 			// A null never clears a shared default, because the dialog edits shared settings
-			// rather than per-series overrides.
+			// rather than per-series overrides. The Visible and YAxis setters pass null for a
+			// shown series and for the main axis, which here are shared values to write.
+			if (value == null && code == Base.AttributeCode.MarkerVisible)
+				value = true;
+			else if (value == null && code == Base.AttributeCode.AxisYIndex)
+				value = (short)YAxis.Main;
 			if (value == null) {
 				return false;
 			}
@@ -488,10 +493,7 @@ namespace SysaVo.ChartFX.UI{
 				case Base.AttributeCode.Stacked:
 					return GlobalAttributes.m_nStacked == ChartFX.Stacked.Normal;
 				case Base.AttributeCode.AxisYIndex:
-					// Reading the axis code always gives zero here, whatever the shared axis is,
-					// so the YAxis getter casts it to a short and never reaches the shared axis
-					// fallback.
-					return (short)0;
+					return (short)GlobalAttributes.m_axis.AxisPos;
 				case Base.AttributeCode.Gallery:
 					return GlobalAttributes.m_nGallery;
 				case Base.AttributeCode.Pattern:
