@@ -244,5 +244,34 @@ namespace Dradevo.Tests
 			Assert.Equal(3, props.Count);
 			Assert.Empty(rows);
 		}
+
+		[Fact]
+		public void ABoundTableLoadsFromItsFirstRowAndAnEmptyOrFailedLoadLeavesTheChartUsable()
+		{
+			// The chart's own binding manager, moved to the last row as a grid bound beside it would.
+			DataTable table = Sales("2004", "East", 10.0, "2005", "West", 20.0, "2006", "East", 30.0);
+			Chart chart = new Chart();
+			chart.BindingContext[table].Position = 2;
+			chart.DataSource = table;
+			Assert.Equal(new double[] { 10, 20, 30 }, Series(chart, 0));
+			Assert.Equal(2, chart.BindingContext[table].Position);
+
+			// A list of plain numbers has no descriptors: empty, it gives an empty chart.
+			chart.DataSource = new double[0];
+			Assert.Equal(0, chart.NValues);
+
+			// A point column with a fractional cell fails the load; the next reset loads again.
+			DataTable points = new DataTable();
+			points.Columns.Add("Point", typeof(double));
+			points.Columns.Add("Sales", typeof(double));
+			points.Rows.Add(1.5, 7.0);
+			chart = new Chart();
+			chart.DataSourceSettings.DataType[0] = SysaVo.ChartFX.DataType.Point;
+			Assert.Throws<InvalidCastException>(() => chart.DataSource = points);
+			Assert.Equal((RenderFlags)0, chart.PendingRender & RenderFlags.DataLoading);
+			chart.DataSourceSettings.DataType[0] = SysaVo.ChartFX.DataType.Ignore;
+			points.DefaultView.Sort = "Sales";
+			Assert.Equal(new double[] { 7 }, Series(chart, 0));
+		}
 	}
 }

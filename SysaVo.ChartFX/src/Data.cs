@@ -47,14 +47,16 @@ namespace SysaVo.ChartFX
       }
    
       /// <summary>
-      /// The first call does not move: it reports whether there is any row, leaving the manager on
-      /// its current position. Each later call advances by one and returns false once the last
+      /// The first call moves to the first row, wherever the manager stood, and reports whether
+      /// there is any row. Each later call advances by one and returns false once the last
       /// captured row is reached.
       /// </summary>
       bool IDataProvider.MoveNext() {
          if (m_blnFirstRow)
          {
             m_blnFirstRow = false;
+            if (m_count != 0)
+               m_bindMgr.Position = 0;
             return m_count != 0;
          }
          // Stops at the last index of the count taken at construction, not the live count.
@@ -491,17 +493,21 @@ namespace SysaVo.ChartFX
       internal void RefreshData()
          {
             
-            // The DataLoading flag and the Refreshing flag are cleared only if Load returns
-            // normally; an exception leaves both set.
+            // The DataLoading flag and the Refreshing flag are cleared even when Load throws.
             m_chart.PendingRender |= RenderFlags.DataLoading;
 
             m_dataChangeFlags |= DataSourceFlags.Refreshing;
 
-            Load();
+            try
+            {
+               Load();
+            }
+            finally
+            {
+               m_dataChangeFlags &= ~DataSourceFlags.Refreshing;
 
-            m_dataChangeFlags &= ~DataSourceFlags.Refreshing;
-
-            m_chart.PendingRender &= ~RenderFlags.DataLoading;
+               m_chart.PendingRender &= ~RenderFlags.DataLoading;
+            }
             m_chart.SetPropChanged(SetPropFlag.DataInit);
             if (m_chart.commandController != null)
                m_chart.commandController.UpdateCommandStates(SetPropFlag.InitialSettings);
@@ -529,6 +535,13 @@ namespace SysaVo.ChartFX
             m_chart.ClearData(ClearDataFlag.Value | ClearDataFlag.XValue | ClearDataFlag.LabelsAndLegends);
 
             PropertyDescriptorCollection props = dataProvider.GetItemProperties();
+            // The position is taken before the first row is read, so a binding manager goes back
+            // to where it stood; the rows are read before their types, which a source without
+            // descriptors takes from its first row.
+            int initialPos = dataProvider.Position;
+            // empty data binding
+            if (!dataProvider.MoveNext())
+               return;
 
             TypeCode[] types;
 
@@ -558,9 +571,6 @@ namespace SysaVo.ChartFX
                }
             }
 
-            // empty data binding
-            if (!dataProvider.MoveNext())
-               return;
             //
             bool bLegendsAs3rdAxis = (m_dataStyle & DataStyle.LegendsAs3rdAxis) != 0;
             COD closeDataFlags = COD.NoClear;
@@ -671,7 +681,6 @@ namespace SysaVo.ChartFX
 
             DBNull dbNull = (DBNull)System.DBNull.Value;
             TypeCode dbNullType = System.Type.GetTypeCode(dbNull.GetType());
-            int initialPos = dataProvider.Position;
             // building the caption of the labels
             StringBuilder idLabExt = new StringBuilder(128);
             StringBuilder idLegExt = new StringBuilder(128);
