@@ -146,6 +146,14 @@ namespace Dradevo.Tests
 			Assert.Equal("Exceeds Limits = 2", text[0]);
 			Assert.Equal("Total Conditions = 3", text[4]);	// zone checks off
 			Assert.Null(text[5]);
+
+			// Limits before the points: the empty buffer slots are no points of a run.
+			limits.dCenter = 10; limits.dUCL = 13; limits.dLCL = 7;
+			limits.UprZoneAB = 12; limits.UprZoneBC = 11; limits.LwrZoneAB = 8; limits.LwrZoneBC = 9;
+			check = new COutOfControlCheck(10, true);
+			check.SetControlLimits(limits);
+			check.Add(9);
+			Assert.Equal(0, check.m_OutOfControlCounts.TotalOutOfControlCount);
 		}
 
 		[Fact]

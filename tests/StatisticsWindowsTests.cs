@@ -109,17 +109,17 @@ namespace Dradevo.Tests
 		{
 			m_Output.StartHistogram();
 			Form form = (Form)Field(m_Output, "m_frmHistogram");
-			// six points: five groups over the data's range 4 give 8 classes of 0.75 over LSL..USL,
-			// one more on each side: [6.25, 7), [7, 7.75), ... [13, 13.75]
+			// six points: the limits (7..13) are wider than the data's range 4, so five groups of
+			// 1.2 cover LSL..USL: [7, 8.2), [8.2, 9.4), ... [11.8, 13]
 			Feed(8, 9, 10, 10, 11, 12);
-			Assert.Equal(6.25, ((double[])Field(form, "m_dSlots"))[0], 9);
-			Assert.Equal(new[] { 0, 0, 1, 1, 0, 2, 1, 1, 0, 0 }, (int[])Field(form, "m_iPrimaryCount"));
+			Assert.Equal(7, ((double[])Field(form, "m_dSlots"))[0], 9);
+			Assert.Equal(new[] { 1, 1, 2, 1, 1 }, (int[])Field(form, "m_iPrimaryCount"));
 			Assert.Equal("Mean = 10", Limbs(form, "Current Data")[1]);
 
 			m_Output.MemorizeData();
-			Feed(16);	// past the last class: three more of 0.75, the memorized counts padded alike
-			Assert.Equal(new[] { 0, 0, 1, 1, 0, 2, 1, 1, 0, 0, 0, 0, 1 }, (int[])Field(form, "m_iPrimaryCount"));
-			Assert.Equal(new[] { 0, 0, 1, 1, 0, 2, 1, 1, 0, 0, 0, 0, 0 }, (int[])Field(form, "m_iMemorizedCount"));
+			Feed(16);	// past the last class: three more of 1.2, the memorized counts padded alike
+			Assert.Equal(new[] { 1, 1, 2, 1, 1, 0, 0, 1 }, (int[])Field(form, "m_iPrimaryCount"));
+			Assert.Equal(new[] { 1, 1, 2, 1, 1, 0, 0, 0 }, (int[])Field(form, "m_iMemorizedCount"));
 			Assert.Equal("n = 6", Limbs(form, "Memorized Data")[0]);
 			Assert.Equal("n = 7", Limbs(form, "Current Data")[0]);
 
@@ -128,6 +128,10 @@ namespace Dradevo.Tests
 			m_Output.ResetData();
 			Assert.Empty(Limbs(form, "Current Data"));
 			Assert.All((int[])Field(form, "m_iPrimaryCount"), c => Assert.Equal(0, c));
+
+			// data far narrower than the limits: still five classes over LSL..USL
+			Feed(10, 10.001);
+			Assert.Equal(new[] { 0, 0, 2, 0, 0 }, (int[])Field(form, "m_iPrimaryCount"));
 		}
 
 		[Fact]

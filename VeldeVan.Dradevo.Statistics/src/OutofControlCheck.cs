@@ -477,17 +477,17 @@ namespace VeldeVan.Dradevo.Statistics
 				{
 					CheckBeyondLimits(m_Limits, m_Buffer, m_iBufferSize - 1, mOutOfControlArray, ref m_OutOfControlCounts.TotalOutOfControlCount, ref m_OutOfControlCounts.BeyondLimitsCount);
 				}
-				if (bPerformIncrDecr)
+				if (m_iNumPtsInChart >= NUM_INCRDECR && bPerformIncrDecr)
 					CheckIncreasingDecreasing(m_Limits, NUM_INCRDECR, m_Buffer, m_iBufferSize - 1, mOutOfControlArray, ref m_OutOfControlCounts.TotalOutOfControlCount, ref m_OutOfControlCounts.IncreaseDecreaseCount);
-				if (bPerformSideCenter)
+				if (m_iNumPtsInChart >= NUM_SIDE_CENTER && bPerformSideCenter)
 					CheckSideCenter(m_Limits, NUM_SIDE_CENTER, m_Buffer, m_iBufferSize - 1, mOutOfControlArray, ref m_OutOfControlCounts.TotalOutOfControlCount, ref m_OutOfControlCounts.SideCenterCount);
-				if (bPerformAlternating)
+				if (m_iNumPtsInChart >= NUM_ALTERNATING && bPerformAlternating)
 					CheckAlternating(m_Limits, NUM_ALTERNATING,	m_Buffer, m_iBufferSize - 1, mOutOfControlArray, ref m_OutOfControlCounts.TotalOutOfControlCount, ref m_OutOfControlCounts.AlternatingCount);
-				if (bPerformZoneA)
+				if (m_iNumPtsInChart >= ZONE_A_LOWER && bPerformZoneA)
 					CheckZoneA(m_Limits, ZONE_A_UPPER, ZONE_A_LOWER, m_Buffer, m_iBufferSize - 1, mOutOfControlArray, ref m_OutOfControlCounts.TotalOutOfControlCount, ref m_OutOfControlCounts.ZoneACount);
-				if (bPerformZoneB)
+				if (m_iNumPtsInChart >= ZONE_B_LOWER && bPerformZoneB)
 					CheckZoneB(m_Limits, ZONE_B_UPPER, ZONE_B_LOWER, m_Buffer, m_iBufferSize - 1, mOutOfControlArray, ref m_OutOfControlCounts.TotalOutOfControlCount, ref m_OutOfControlCounts.ZoneBCount);
-				if (bPerformZoneC)
+				if (m_iNumPtsInChart >= NUM_ZONE_C && bPerformZoneC)
 					CheckZoneC(m_Limits, NUM_ZONE_C,	m_Buffer, m_iBufferSize - 1, mOutOfControlArray, ref m_OutOfControlCounts.TotalOutOfControlCount, ref m_OutOfControlCounts.ZoneCCount);
 			}
 		}

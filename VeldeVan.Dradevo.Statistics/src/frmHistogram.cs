@@ -509,9 +509,9 @@ namespace VeldeVan.Dradevo.Statistics
 					// Option 1: Make sure LSL and USL fit in bar chart
 					dTotalRange = Math.Abs(In_dUSL - In_dLSL); 
 					// With both limits set, the LSL to USL span fixes the frame when the data has
-					// no range or when the limits are narrower than the data. Bins outside the
+					// no range or when the limits are wider than the data. Bins outside the
 					// limits are added further down.
-					if(dRange == 0 || dTotalRange < dRange)
+					if(dRange == 0 || dTotalRange > dRange)
 					{
 						// if LSL to USL range is larger than min to max range
 						dStep = dTotalRange / (double)In_iNumHistoGroups;
@@ -526,9 +526,9 @@ namespace VeldeVan.Dradevo.Statistics
 						dStep = dRange / (double)In_iNumHistoGroups;
 						// The step from the data range decides the bin count. The step is then
 						// stretched so a whole number of bins covers LSL to USL exactly, with one
-						// extra bin on each side. Example: a data range of 2 over 5 groups gives a
-						// step of 0.4. With a limit span of 10, that makes 25 groups and a final
-						// step of 0.4.
+						// extra bin on each side. Example: a data range of 10 over 5 groups gives a
+						// step of 2. With a limit span of 3, that makes 2 groups and a final
+						// step of 1.5.
 						In_iNumHistoGroups = (int)Math.Ceiling(dTotalRange / dStep);
 						dStep = dTotalRange / (double)In_iNumHistoGroups;
 						dTempMin = In_dLSL -  dStep;
