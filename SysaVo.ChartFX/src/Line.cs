@@ -154,8 +154,8 @@ namespace SysaVo.ChartFX
 		[EditorBrowsable(EditorBrowsableState.Advanced)]
 		public Line Clone()
 		{
-			// Shallow copy: the clone shares the same LineInfo instance and display info, so
-			// changing one copy's style, width or caps also changes the other.
+			// LineInfo is a struct, so the copy gets its own style, width and caps; only the
+			// display info is shared.
 			return (Line)MemberwiseClone();
 		}
 	}
