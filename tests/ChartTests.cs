@@ -118,8 +118,9 @@ namespace Dradevo.Tests
 				chart.Export(FileFormat.Bitmap, stream);
 			// The value axis stands on the left and the category axis at the bottom; the other two
 			// sides keep the suggested 30.
-			Assert.True(chart.offsets.left > 30 && chart.offsets.bottom > 30);
-			Assert.Equal(new[] { 30, 30 }, new[] { chart.offsets.top, chart.offsets.right });
+			SysaVo.ChartFX.Base.RECT margins = chart.offsets;
+			Assert.True(margins.left > 30 && margins.bottom > 30);
+			Assert.Equal(new[] { 30, 30 }, new[] { margins.top, margins.right });
 		}
 
 		[Fact]
